@@ -1,0 +1,105 @@
+using System.Iec61131Lib;
+using ProConOS;
+using Solvador;
+
+namespace ProConOS_solvaDor
+{
+    [PROGRAM]
+    public  class FBD
+    {
+        public bool Reset;
+        public bool Load;
+        #region OPCAttribute
+        /// <summary>
+        /// Exposed over OPC so remote monitoring can read the counter outputs.
+        /// </summary>
+        [OPC]
+        public bool CD_output_temp;
+        [OPC]
+        public bool CU_output_level;
+        [OPC]
+        public bool CD_output_level;
+        #endregion
+
+
+        #region FB_Instance
+        [FUNCTION_BLOCK]
+        public CTUD CTUD_1;
+        [FUNCTION_BLOCK]
+        public CTUD CTUD_2;
+        [FUNCTION_BLOCK]
+        public DRAIN DRAIN_1;
+        #endregion
+
+
+        #region SIM_TLC
+        [FUNCTION_BLOCK]
+        public TLC TEMP_SIM;
+        [FUNCTION_BLOCK]
+        public TLC LEVEL_SIM;
+        [FUNCTION_BLOCK]
+        public TLC TLC_Level;
+        [FUNCTION_BLOCK]
+        public TLC TLC_Temp;
+        #endregion
+        [FUNCTION_BLOCK]
+        public CON_TEXT CON_TEXT_1;
+        [FUNCTION_BLOCK]
+        public CON_STRU CON_STRU_1;
+
+        /// <summary>
+        /// Scratch flags for intermediate values between blocks; they are not initialised here.
+        /// </summary>
+        public bool __temp_1;
+        public bool __temp_2;
+
+        /// <summary>
+        /// Initialises every function block instance, the two counters included, before the program
+        /// body runs.
+        /// </summary>
+        public void __Init()
+        {
+            CTUD_1.__Init();
+            CTUD_2.__Init();
+            DRAIN_1.__Init();
+            TEMP_SIM.__Init();
+            LEVEL_SIM.__Init();
+            TLC_Level.__Init();
+            TLC_Temp.__Init();
+            CON_TEXT_1.__Init();
+            CON_STRU_1.__Init();
+        }
+
+
+
+        /// <summary>
+        /// CTUD_1 and CTUD_2 are left out of this restart initialisation and out of rctor, so only
+        /// the other seven blocks are re-initialised here; the counters get set up only through
+        /// __Init.
+        /// </summary>
+        public void __RInit()
+        {
+            DRAIN_1.__RInit();
+            TEMP_SIM.__RInit();
+            LEVEL_SIM.__RInit();
+            TLC_Level.__RInit();
+            TLC_Temp.__RInit();
+            CON_TEXT_1.__RInit();
+            CON_STRU_1.__RInit();
+        }
+
+
+        public void rctor()
+        {
+            DRAIN_1.rctor();
+            TEMP_SIM.rctor();
+            LEVEL_SIM.rctor();
+            TLC_Level.rctor();
+            TLC_Temp.rctor();
+            CON_TEXT_1.rctor();
+            CON_STRU_1.rctor();
+        }
+
+
+    }
+}

@@ -1,0 +1,21 @@
+	/// <summary>
+	/// These constants are compiled into every caller, so changing one requires rebuilding each
+	/// assembly in this project that reads it.
+	/// </summary>
+	internal static class _BuildInfo {
+		internal const string Company = "LANDALIA Roboter GmbH";
+		internal const string Copyright = "Copyright (c)  2006 - 2018";
+		internal const bool IsOfficialBuild = false;
+		internal const string ProductName = "AF";
+		internal const string ProductVersion = "2.5.10286";
+		internal const int BuildNumber = 270;
+		/// <summary>
+		/// BuildString, BuildLabel and BuildVersion repeat BuildNumber as text and must be kept in
+		/// step with it by hand.
+		/// </summary>
+		internal const string BuildString = "270";
+		internal const string BuildPrefix = "";
+		internal const string BuildTime = "2022-09-09 20:19:56Z";
+		internal const string BuildLabel = "AF_V2.5.10286_Build270";
+		internal const string BuildVersion = "V2.5.10286_Build0270";
+	}

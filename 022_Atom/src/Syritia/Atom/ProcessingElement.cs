@@ -1,0 +1,84 @@
+using System;
+using Syritia.Internal.ObjectStore.Model;
+using Syritia.Internal.ObjectStore.Data;
+using System.Runtime.Serialization;
+using Syritia.ObjectStore;
+using Syritia.ObjectStore.DomainObjects;
+using Syritia.Internal.ObjectStore.DomainObjects;
+
+#pragma warning disable 1591
+namespace Syritia.Atom
+{
+  /// <summary>
+  /// Processing kind of domain element; adds no state, so copying and serialization fall through to
+  /// DomainElement.
+  /// </summary>
+  [Serializable]
+  public class ProcessingElement : DomainElement,IProcessingElement
+  { public ProcessingElement()
+  {
+  }
+  
+  public ProcessingElement(AutomationRoot root,AutomationComposite container,int id,string name,int index,short switches,AutomationComposite parent) : base(root,container,id,name,index,switches,parent)
+  {
+  }
+  
+  public ProcessingElement(AutomationRoot root,string name,InitializeArgs args) : base(root,name,args)
+  {
+  }
+  
+  public ProcessingElement(ProcessingElement original,AutomationComposite parent,CopyArguments args) : base((DomainElement)original,parent,args)
+  {
+    SetState(original);
+  }
+  
+  public ProcessingElement(ProcessingElement original) : base((DomainElement)original)
+  {
+    SetState(original);
+  }
+  
+  public ProcessingElement(SerializationInfo info,StreamingContext context) : base(info,context)
+  {
+  }
+  
+  public override Type InterfaceType
+  {
+    get
+    {
+      return typeof(IProcessingElement);
+    }
+  }
+  
+  public override AutomationObject Clone()
+  { return new ProcessingElement(this);
+  }
+  
+  protected override void SetState(AutomationObject original)
+  { base.SetState(original);
+    // The private overload is empty, so a copy carries only what the base classes copy.
+    SetState(original as ProcessingElement);
+  }
+  
+  private void SetState(ProcessingElement original)
+  {}
+  
+  public override AutomationObject Create(AutomationRoot root,AutomationComposite container,int id,string name,int index,short switches,AutomationComposite parent)
+  {
+    return new ProcessingElement(root,container,id,name,index,switches,parent);
+  }
+  
+  public override AutomationObject Create(AutomationObject original,AutomationComposite parent,CopyArguments args)
+  {
+    // The cast throws InvalidCastException when original is not a ProcessingElement.
+    return new ProcessingElement((ProcessingElement)original,parent,args);
+  }
+  
+  public override AutomationObject Create(AutomationRoot root,string name,InitializeArgs args)
+  {
+    return new ProcessingElement(root,name,args);
+  }}
+  
+  
+  
+} // Syritia.Atom
+#pragma warning restore 1591

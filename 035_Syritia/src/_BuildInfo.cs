@@ -1,0 +1,20 @@
+/// <summary>
+/// Internal constants are compiled into each use in this assembly. Changing them needs a rebuild.
+/// </summary>
+internal static class _BuildInfo
+{
+	internal const string BuildLabel = "AF_V2.5.10286_Build270";
+	internal const int BuildNumber = 270;
+	internal const string BuildPrefix = "";
+	internal const string BuildString = "270";
+	internal const string BuildTime = "2022-09-09 20:19:56Z";
+	internal const string BuildVersion = "V2.5.10286_Build0270";
+	/// <summary>
+	/// False marks this as a non-official build.
+	/// </summary>
+	internal const bool IsOfficialBuild = false;
+	internal const string ProductName = "AF";
+	internal const string ProductVersion = "2.5.10286";
+	internal const string Company = "LANDALIA Roboter GmbH";
+	internal const string Copyright = "Copyright (c)  2006 - 2018";
+}

@@ -1,0 +1,82 @@
+using System;
+using Syritia.Components;
+using Syritia.Fdt.Container;
+using Syritia.Fdt.Mediator;
+
+namespace Syritia.Fdt.Mediator.Commands
+{
+	/// <summary>
+	/// Summary description for FileSaveCommand.
+	/// </summary>
+	public class FileSaveCommand : AbstractBaseCommand
+	{
+		#region Constructor
+
+
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="FileSaveCommand"/> class.
+		/// </summary>
+		/// <param name="fdtMediator">The FDT mediator.</param>
+		public FileSaveCommand(FdtMediator fdtMediator)
+			: base(fdtMediator)
+		{
+			originalName = "File.Save";
+		}
+
+		#endregion Constructor
+
+
+
+		#region ICommand Member
+
+		/// <summary>
+		/// Gets the state of the command.
+		/// </summary>
+		/// <param name="context">Context as IFdtContainer to determine the state of the command, e.g. the FdtContainer (Project) or a FdmtProxy.</param>
+		/// <returns>The state of the command. Enabled, Checked and Visible may be the relevant flags.
+		///		Supported: CommandStates.Enabled, CommandState.Checked, CommandState.Visible
+		///		(@see Syritia.Components.CommandStates)
+		/// </returns>
+		public override CommandStates GetCommandState(Object context, params Object[] parameters)
+		{
+			// The mediator decides availability from its own project state.
+			return this.fdtMediator.CanExecuteSaveProjectCommand();
+		}
+
+		#endregion
+
+		#region Abstract class AbstractBaseCommand Member
+
+
+
+		/// <summary>
+		/// Does the execution of the command.
+		/// </summary>
+		/// <param name="context">Context as IFdtContainer to determine the state of the command, e.g. the FdtContainer (Project) or a FdmtProxy.</param>
+		/// <param name="parameters">Additional parameters for the execution of the command. Must be compatible with IDtmProxy.</param>
+		protected override void OnExecute(Object context, params Object[] parameters)
+		{
+			if (this.fdtMediator.SyritiaFdtContainer.IsWorkInProgress)
+				return;
+
+			try
+			{
+				this.fdtMediator.SyritiaFdtContainer.IsWorkInProgress = true;
+
+				// Runs with the busy flag set, so other commands return early until it finishes.
+				this.fdtMediator.SaveProject();
+			}
+			catch (Exception ex)
+			{
+                throw new Exception(ex.Message, ex.InnerException);
+			}
+			finally
+			{
+				this.fdtMediator.SyritiaFdtContainer.IsWorkInProgress = false;
+			}
+		}
+
+		#endregion
+	}
+}

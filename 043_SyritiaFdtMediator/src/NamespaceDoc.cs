@@ -1,0 +1,12 @@
+namespace Syritia.Fdt.Mediator
+{
+	/// <summary>
+	/// The private constructor keeps this class from being created.
+	/// </summary>
+	internal class NamespaceDoc
+	{
+		private NamespaceDoc()
+		{
+		}
+	}
+}

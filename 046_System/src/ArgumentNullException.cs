@@ -1,0 +1,12 @@
+namespace System
+{
+    /// <summary>
+    /// Has no message overload, so it is always thrown without a message.
+    /// </summary>
+    public class ArgumentNullException : ArgumentException
+    {
+        public ArgumentNullException()
+        {
+        }
+    }
+}

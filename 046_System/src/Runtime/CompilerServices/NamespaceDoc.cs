@@ -1,0 +1,6 @@
+namespace System.Runtime.CompilerServices
+{
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace System.Runtime.InteropServices {
+  class NamespaceDoc {
+  }
+}

@@ -1,0 +1,7 @@
+namespace System.Runtime.Serialization {
+  using System.Runtime.Remoting;
+
+  public sealed class SerializationInfo
+  {
+  }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Syritia.Compiler.Model.Statements
+{
+	/// <summary>
+	/// A label statement.
+	/// </summary>
+	[Serializable]
+	[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Generated code.")]
+	public class LabelStatement : Statement
+	{
+		/// <summary>
+		/// The label is held in Name, the same field a goto uses for its target.
+		/// </summary>
+		public LabelStatement(string labelName)
+		{
+			Name = labelName;
+		}
+
+		/// <summary>
+		/// A leaf statement: only this node is visited.
+		/// </summary>
+		[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Generated code.")]
+		public override void Accept(CompilerProjectNodeVisitor visitor)
+		{
+			if (visitor == null)
+			{
+				throw new ArgumentNullException("visitor");
+			}
+
+			ExecuteVisitorActions(
+				new Action<CompilerProjectNodeVisitor>[]
+				{
+					temp => temp.VisitLabelStatement(this)
+				},
+				visitor);
+		}
+
+		[SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Generated code.")]
+		[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Generated code.")]
+		internal override void CopyUserData(CompilerProjectNode sourceNode)
+		{
+			
+
+			// No children, so only this node's user data is copied.
+			StaticCopyUserData(this, sourceNode);
+		}
+
+		public override StatementKind Kind
+		{
+			get { return StatementKind.LabelStatement; }
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System.Xml.Serialization;
+using Syritia.Components;
+
+namespace Syritia.Fdt.Mediator
+{
+	/// <summary>
+	/// XML element name stays fixed so saved configuration lists still load.
+	/// </summary>
+	[XmlRoot("NegativeTopologyScanEntry")]
+	public class FdtNegativeTopologyScanConfiguration : SyritiaComponentConfigurationListItem
+	{
+		/// <summary>
+		/// XmlSerializer needs a public parameterless constructor to deserialize.
+		/// </summary>
+		public FdtNegativeTopologyScanConfiguration()
+		{ }
+	}
+}

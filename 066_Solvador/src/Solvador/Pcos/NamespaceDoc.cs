@@ -1,0 +1,10 @@
+/// <summary>
+/// solvaDor namespace
+/// </summary>
+namespace Solvador.Pcos
+{
+    class NamespaceDoc
+    {
+        //dummy to get PcAdmin to run...
+    }
+}

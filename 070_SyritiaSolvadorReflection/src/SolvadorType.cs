@@ -1,0 +1,588 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System;
+using Syritia.Solvador.ExternalInterface;
+using System.Globalization;
+using Syritia.Solvador.Metadata;
+
+namespace Syritia.Solvador.Reflection
+{
+    /// <summary>
+    /// Represents type information of an Solvador type
+    /// </summary>
+    public class SolvadorType : System.Type
+    {
+        //! Unmanaged type
+        private unsafe solvaDorType * m_pUnmanaged;
+        //! MetaData that owns the type
+        MetaData m_pMetaData;
+
+        /// <summary>
+        /// Creates a instance of SolvadorType given an solvaDorType structure and a MetaData object.
+        /// </summary>
+        public unsafe SolvadorType(MetaData pMetaData,solvaDorType *pUnmanaged)
+        {
+            // Pointer into native metadata; every member reading it must run after the MetaData
+            // disposal check.
+            m_pUnmanaged = pUnmanaged;
+            m_pMetaData = pMetaData;
+        }
+
+        /// <summary>
+        /// Returns the length of a zero terminated string
+        /// </summary>
+        private static unsafe int StringLength(sbyte *pBuff)
+        {
+            int length = 0;
+
+            while (pBuff[length] != 0)
+            {
+                length++;
+            }
+
+            return length;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        public override bool IsSubclassOf(Type c)
+        {
+            Type work = null;
+
+			m_pMetaData.CheckDisposed();
+
+            bool found = false;
+
+            work = this;
+
+            // A type is not a subclass of itself, so an equal name returns false without walking
+            // the chain.
+            if (System.String.Compare(work.FullName,c.FullName) != 0)
+            {
+                // Walks the base chain up to the root, where BaseType returns null; types are
+                // compared by FullName only.
+                while (work != null)
+                {
+                    if (System.String.Compare(work.FullName,c.FullName) == 0)
+                    {
+                        found = true;
+                        break;
+                    }
+
+                    work = work.BaseType;
+                }
+            }
+
+            return found;
+        }
+
+        public override System.Reflection.Module Module
+        {
+            get 
+            {
+                throw new NotSupportedException("SolvadorType.Module not supported");
+            }
+        }
+
+        public override Assembly Assembly
+        {
+            get 
+            {
+                throw new NotSupportedException("SolvadorType.Assembly not supported");
+            }
+        }
+
+        /// <summary>
+        /// Built as Namespace + "." + Name, so an empty namespace still gives a leading dot, e.g.
+        /// ".Foo".
+        /// </summary>
+        public override System.String FullName
+        {
+            get 
+            {
+                System.String name = null;
+
+				m_pMetaData.CheckDisposed();
+
+                name = "";
+
+                name = Namespace+".";
+
+                name = name+Name;
+
+                return name;
+            }
+        } 
+
+        public override unsafe System.String Namespace
+        {
+            get 
+            {
+                System.String io_NameSpace = null;
+
+                sbyte *pNameSpaceBuff;
+
+                System.Text.Encoding oEncoder = null;
+
+				m_pMetaData.CheckDisposed();
+
+				io_NameSpace = "";
+
+                //Read in Unicode UTF8
+
+                oEncoder = System.Text.Encoding.UTF8;
+
+                // The native name is UTF-8 bytes, zero terminated; its length is found by scanning
+                // for the terminator.
+                pNameSpaceBuff = SOLVADORTypeWrapper.GetNameSpace(m_pUnmanaged);
+
+                io_NameSpace = new String(pNameSpaceBuff,0,StringLength(pNameSpaceBuff),oEncoder);
+
+                return io_NameSpace;
+            }
+        }
+
+        public override String AssemblyQualifiedName
+        {
+            get 
+            {
+                SolvadorAssembly assembly = null;
+
+				m_pMetaData.CheckDisposed();
+
+                System.String ret = null;
+
+                // SolvadorAssembly can be null when the native type has no assembly; assembly.Name
+                // would then throw.
+                assembly = SolvadorAssembly;
+
+                ret = FullName;
+
+                ret = ret + ", ";
+
+                ret = ret+assembly.Name;
+
+                ret = ret + ", Version="+ assembly.Version;  
+
+                // Culture and public key token are fixed values, since none are read from the
+                // native metadata.
+                ret = ret + ", Culture=neutral, PublicKeyToken=null";
+
+                return ret;
+            }
+        }
+
+        public unsafe override Type BaseType
+        {
+            get 
+            {
+                SolvadorType objRet = null;
+
+				m_pMetaData.CheckDisposed();
+
+                solvaDorType *pTypeHandle = null;
+
+                objRet = null;
+
+                pTypeHandle = SOLVADORTypeWrapper.GetBase(m_pUnmanaged);
+
+                // The root type has no base, so null is returned and IsSubclassOf stops there.
+                if (pTypeHandle != null)
+                {
+                    objRet = new SolvadorType(m_pMetaData,pTypeHandle);
+                }
+
+                return objRet;
+            }
+        }
+
+        public override Type UnderlyingSystemType
+        {
+            get 
+            {
+                Type obj = null;
+
+                // These types have no separate runtime type; the object stands for itself.
+                obj = this;
+
+                return obj;
+            }
+        }
+
+        public override System.Guid GUID
+        {
+            get 
+            {
+                // No GUID is read from native metadata; always Guid.Empty.
+                System.Guid guid = System.Guid.Empty;
+
+                return guid;
+            }
+        }
+
+        public unsafe SolvadorAssembly SolvadorAssembly
+        {
+            get
+            {
+                SolvadorAssembly assembly = null;
+
+				m_pMetaData.CheckDisposed();
+
+                solvaDorAssembly *pAssembly = null;
+
+                assembly = null;
+                
+                pAssembly = SOLVADORTypeWrapper.GetAssembly(m_pUnmanaged);
+
+                if (pAssembly != null)
+                {
+                    assembly = new SolvadorAssembly(m_pMetaData,pAssembly);
+                }
+
+                return assembly;
+            }
+        }
+
+        public override unsafe String Name
+        {
+            get 
+            {
+                System.String name = null;
+
+                sbyte *pNameBuff = null;
+
+                System.Text.Encoding oEncoder = null;
+
+				m_pMetaData.CheckDisposed();
+
+                name = "";
+
+                //Read as UTF8
+
+                oEncoder = System.Text.Encoding.UTF8;
+
+                pNameBuff = SOLVADORTypeWrapper.GetName(m_pUnmanaged);
+
+                name = new String(pNameBuff,0,StringLength(pNameBuff),oEncoder);
+
+                return name;
+            }
+        }
+
+        public override object InvokeMember(string name, BindingFlags invokeAttr, Binder binder, object target, object[] args, ParameterModifier[] modifiers, CultureInfo culture, string[] namedParameters)
+        {
+            throw new System.NotSupportedException("SolvadorType.InvokeMember not supported");
+        }
+
+        protected override ConstructorInfo GetConstructorImpl(BindingFlags bindingAttr, System.Reflection.Binder binder, CallingConventions callConvention, Type[] types, ParameterModifier[] modifiers)
+        {
+            throw new NotImplementedException("SolvadorType.GetConstructorImpl not implemented");
+        }
+
+        public override ConstructorInfo[] GetConstructors(BindingFlags bindingAttr)
+        {
+            throw new NotImplementedException("SolvadorType.GetConstructors not implemented");
+        }
+
+        public override EventInfo[] GetEvents(BindingFlags bindingAttr)
+        {
+            throw new NotSupportedException("SolvadorType.GetEvents not supported");
+        }
+
+        public override EventInfo GetEvent(string name, BindingFlags bindingAttr)
+        {
+            throw new NotSupportedException("SolvadorType.GetEvents not supported");
+        }
+   
+        protected override PropertyInfo GetPropertyImpl(string name, BindingFlags bindingAttr, System.Reflection.Binder binder, Type returnType, Type[] types, ParameterModifier[] modifiers)
+        {
+            throw new NotImplementedException("SolvadorType.GetPropertyImpl not implemented");
+        }
+
+        public override PropertyInfo[] GetProperties(BindingFlags bindingAttr)
+        {
+            throw new NotImplementedException("SolvadorType.GetPropertyImpl not implemented");
+        }
+
+        public override Type[] GetNestedTypes(BindingFlags bindingAttr)
+        {
+            throw new NotImplementedException("SolvadorType.GetNestedTypes not implemented");
+        }
+
+        public override Type GetNestedType(string name, BindingFlags bindingAttr)
+        {
+            throw new NotImplementedException("SolvadorType.GetNestedTypes not implemented");
+        }
+
+        public override MemberInfo[] GetMembers(BindingFlags bindingAttr)
+        {
+            throw new NotImplementedException("SolvadorType.GetMembers not implemented");
+        }
+
+        public override object[] GetCustomAttributes(Type attributeType, [MarshalAs (UnmanagedType.U1)] bool inherit)
+        {
+            throw new NotImplementedException("SolvadorType.GetCustomAttributes not implemented");
+        }
+
+        public override object[] GetCustomAttributes([MarshalAs (UnmanagedType.U1)] bool inherit)
+        {
+            throw new NotImplementedException("SolvadorType.GetCustomAttributes not implemented");
+        }
+
+        [return :MarshalAs (UnmanagedType.U1)]
+        public override bool IsDefined(Type attributeType, [MarshalAs (UnmanagedType.U1)] bool inherit)
+        {
+            throw new NotSupportedException("SolvadorType.IsDefined not supported");
+        }
+
+        public override unsafe Type GetElementType()
+        {
+            Type obj = null;
+
+			m_pMetaData.CheckDisposed();
+
+            solvaDorType* objRet = null;
+
+            obj = null;
+
+            // Only arrays and pointers have an element type; other types return null without a
+            // native call.
+            if (SOLVADORTypeWrapper.IsArray(m_pUnmanaged) || SOLVADORTypeWrapper.IsPointer(m_pUnmanaged))
+            {
+                objRet = SOLVADORTypeWrapper.GetElementType(m_pUnmanaged);
+                if (objRet != null)
+                {
+                    obj = new SolvadorType(m_pMetaData,objRet);
+                }
+            }
+
+            return obj;
+        }
+
+        public unsafe override Type[] GetInterfaces()
+        {
+            Type[] interfaces = null;
+
+			m_pMetaData.CheckDisposed();
+
+            // Table size and index come from the native side; each entry is wrapped without a null
+            // check.
+            uint nInterfaces = SOLVADORTypeWrapper.GetSizeOfInterfaceTable(m_pUnmanaged);
+
+            interfaces = new Type[nInterfaces];
+
+            for (uint i = 0;i<nInterfaces;i++)
+            {
+                solvaDorType* objInterface = SOLVADORTypeWrapper.GetInterface(m_pUnmanaged,i);
+
+                interfaces[i] = new SolvadorType(m_pMetaData,objInterface);
+            }
+
+            return interfaces;
+        }
+
+        protected unsafe override System.Reflection.TypeAttributes GetAttributeFlagsImpl()
+        {
+			m_pMetaData.CheckDisposed();
+
+            // Only the class bit is derived; visibility is always reported NotPublic.
+            TypeAttributes flags = TypeAttributes.NotPublic;
+ 
+            if (SOLVADORTypeWrapper.IsClass(m_pUnmanaged))
+            {
+                // ClassSemanticsMask equals Interface, so classes are flagged here with that bit.
+                flags = flags | TypeAttributes.ClassSemanticsMask;
+            }
+
+			return flags;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected unsafe override bool IsArrayImpl()
+        {
+            bool io_bRet = SOLVADORTypeWrapper.IsArray(m_pUnmanaged);
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected unsafe override bool IsPointerImpl()
+        {
+            bool io_bRet = SOLVADORTypeWrapper.IsPointer(m_pUnmanaged);
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected override bool IsByRefImpl()
+        {
+            // The native metadata has no by-ref kind, so this is always false.
+            bool io_bRet = false;
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected unsafe override bool IsPrimitiveImpl()
+        {
+            bool io_bRet = SOLVADORTypeWrapper.IsPrimitive(m_pUnmanaged);
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected override bool IsCOMObjectImpl()
+        {
+            bool io_bRet = false;
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        protected unsafe override bool HasElementTypeImpl()
+        {
+            int has_element_type = 0;
+
+            // Kept in step with GetElementType, which also accepts only arrays and pointers.
+            if (SOLVADORTypeWrapper.IsArray(m_pUnmanaged) || SOLVADORTypeWrapper.IsPointer(m_pUnmanaged))
+            {
+                has_element_type = 1;
+            }
+
+            bool io_bRet = (has_element_type != 0);
+
+            return io_bRet;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object o)
+        {
+            bool retVal = true;
+
+            SolvadorType oTemp = null;
+
+            retVal = true;
+
+            // Two wrappers are equal when their native handles match, even for different objects
+            // or pointers.
+            if (!System.Object.ReferenceEquals(this,o))
+            {
+                retVal = false;
+                oTemp = (o as SolvadorType);
+                if ((oTemp != (SolvadorType)null) &&
+                    (SolvadorTypeHandle == oTemp.SolvadorTypeHandle))
+                {
+                    retVal = true;
+                }
+            }
+
+            return retVal;
+        }
+
+        public override int GetHashCode()
+        {
+            // The uint handle is cast to int, so handles above int.MaxValue become negative; equal
+            // handles still give equal hashes.
+            int hashCode = (int)SolvadorTypeHandle;
+
+            return hashCode;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        public static bool operator ==(SolvadorType type1,SolvadorType type2)
+        {
+            bool retVal = true;
+
+            retVal = true;
+
+            // Reference-equal (both null included) is true; exactly one null is false; otherwise
+            // the handles decide.
+            if (!System.Object.ReferenceEquals(type1,type2))
+            {
+                retVal = false;
+                if ((!System.Object.ReferenceEquals(type1,null)) &&
+                    (!System.Object.ReferenceEquals(type2,null)) &&
+                    type1.SolvadorTypeHandle == type2.SolvadorTypeHandle)
+                {
+                    retVal = true;
+                }
+            }
+
+            return retVal;
+        }
+
+        [return :MarshalAs(UnmanagedType.U1)]
+        public static bool operator !=(SolvadorType type1,SolvadorType type2)
+        {
+            bool retVal;
+
+            // Uses the overloaded == above so null handling matches it.
+            if (type1 == type2)
+            {
+                retVal = false;
+            }
+            else
+            {
+                retVal = true;
+            }
+
+            return retVal;
+
+        }
+
+        public unsafe uint SolvadorTypeHandle
+        {
+            get
+            {
+                // Unlike most members, this reads the pointer without CheckDisposed; Equals and
+                // GetHashCode rely on it.
+                uint handle = SOLVADORTypeWrapper.GetHandle(m_pUnmanaged);
+
+                return handle;
+            }
+        }
+
+        public unsafe uint Size
+        {
+            get
+            {
+                uint size = SOLVADORTypeWrapper.GetSize(m_pUnmanaged);
+
+                return size;
+            }
+        }
+
+        public unsafe uint StaticSize
+        {
+            get
+            {
+                uint size = SOLVADORTypeWrapper.GetStaticSize(m_pUnmanaged);
+
+                return size;
+            }
+        }
+
+        public unsafe uint Align
+        {
+            get
+            {
+                uint align = SOLVADORTypeWrapper.GetAlign(m_pUnmanaged);
+
+                return align;
+            }
+        }
+
+        /// <summary>
+        /// Gets the size of type metadata
+        /// </summary>
+        public unsafe uint MetaSize
+        {
+            get
+            {
+                // Size of the type's metadata, as opposed to the instance size in Size.
+                uint metaSize = SOLVADORTypeWrapper.GetMetaSize(m_pUnmanaged);
+
+                return metaSize;
+            }
+        }
+    }
+}
