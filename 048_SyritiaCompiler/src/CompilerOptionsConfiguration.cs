@@ -10,7 +10,7 @@ namespace Syritia.Compiler
     /// </summary>
     [XmlRoot("CompilerOptions")]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public class CompilerOptionsConfiguration : ComponentConfiguration
+    public class CompilerOptionsConfiguration : SyritiaComponentConfiguration
     {
         /// <summary>
         /// Gets or sets a value indicating whether or not the 'old' (pre IEC 2.8) identifier style using '_' is allowed.

@@ -11,7 +11,7 @@ namespace Syritia.Compiler
 	/// Specifies the configuration for a predefined variable.
 	/// </summary>
 	[XmlRoot("VariableTypeConfiguration")]
-	public class VariableTypeConfiguration : ComponentConfigurationListItem
+	public class VariableTypeConfiguration : SyritiaComponentConfigurationListItem
 	{
 		/// <summary>
 		/// Fields start empty so that XML serialization with DefaultValue("") omits unset

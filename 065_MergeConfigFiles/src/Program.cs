@@ -13,15 +13,13 @@ namespace MergeConfigFiles {
 			try {
 				string mainFileName = args[0];
 				// Path.ChangeExtension replaces only the last extension, so "App.exe.config" gives
-				// "App.exe.Merged.config" and "App.exe.User.config"; a name without an extension
-				// just gains one.
-				string mergedFileName = Path.ChangeExtension(mainFileName, "Merged.config");
+				// "App.exe.User.config"; a name without an extension just gains one.
 				string userFileName = Path.ChangeExtension(mainFileName, "User.config");
 				
 				// The type is found by its assembly-qualified name at run time, so the component
 				// library must be resolvable by this process; a null result, not an exception,
 				// signals absence.
-				Type t = Type.GetType("Syritia.Components.ComponentFramework, Syritia.ComponentsImpl");
+				Type t = Type.GetType("Syritia.Components.SyritiaComponentFramework, Syritia.ComponentsImpl");
 				if (t == null) {
 					Console.WriteLine("Error: ComponentFramework not found.");
 					return 1;
@@ -33,7 +31,7 @@ namespace MergeConfigFiles {
 					return 1;
 				}
 				
-				object obj = Activator.CreateInstance(t, new object[] { mainFileName, mergedFileName, userFileName });
+				object obj = Activator.CreateInstance(t, new object[] { mainFileName, userFileName });
 				if (obj == null) {
 					Console.WriteLine("Error: ComponentFramework could not be instantiated.");
 					return 1;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics;
 using System.IO;
-using Syritia.Components.Design;
 using Syritia.Internal.Components;
 using System.Configuration;
 using System.Threading;
@@ -38,7 +37,13 @@ namespace Syritia.Components
 			}
 			else
 			{
-				configurationService = new ConfigurationService();
+				// This path merges nothing into a file: it reads the main config and its
+				// <name>.*.config add-ons together, so the read below shows whether they load.
+				if (this.requestedAppConfig == null)
+					configurationService = new ConfigurationService();
+				else
+					configurationService = new ConfigurationService(this.requestedAppConfig, this.requestedUserConfig);
+				configurationService.ReadConfiguration("Syritia.SyritiaComponentFramework.Components");
 			}
 		}
 		/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using Syritia.Components.Design;
 using Syritia.Internal.Components;
 using System.Reflection;
 using Syritia.Properties;

@@ -9,7 +9,7 @@ namespace Syritia.Components
     /// Contains information about a common resource file.
     /// </summary>
     [XmlRoot("Resource")]
-    public class CommonResourceConfiguration : ComponentConfigurationListItem
+    public class CommonResourceConfiguration : SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// All four fields start empty, so attributes missing from the file read as empty strings,

@@ -9,14 +9,14 @@ namespace Syritia.Components
     /// Instructs the configuration framework to ignore the specified property when comparing configuration objects.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class ConfigurationKeyAttribute : Attribute
+    public sealed class SyritiaConfigurationKeyAttribute : Attribute
     {
     }
 
     /// <summary>
     /// Defines which configuration parameters that may be set in the XML config file.
     /// </summary>
-    public abstract class ComponentConfiguration
+    public abstract class SyritiaComponentConfiguration
     {
         /// <summary>
         /// A configuration counts as valid until a derived class clears this through the protected
@@ -30,9 +30,9 @@ namespace Syritia.Components
         private string errorMessage = string.Empty;
  
         /// <summary>
-        /// Initializes a new instance of the <see cref="ComponentConfiguration"/> class.
+        /// Initializes a new instance of the <see cref="SyritiaComponentConfiguration"/> class.
         /// </summary>
-        protected ComponentConfiguration()
+        protected SyritiaComponentConfiguration()
         {
         }
         

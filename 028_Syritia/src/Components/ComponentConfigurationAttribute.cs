@@ -8,7 +8,7 @@ namespace Syritia.Components
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     [SuppressMessage("Microsoft.Design", "CA1019:DefineAccessorsForAttributeArguments")]
-    public sealed class ComponentConfigurationAttribute : Attribute
+    public sealed class SyritiaComponentConfigurationAttribute : Attribute
     {
         /// <summary>
         /// Both constructors leave a type name string here, so readers get the same kind of value
@@ -39,11 +39,11 @@ namespace Syritia.Components
             }
         }
         /// <summary>
-        /// Initializes a new instance of the <see cref="ComponentConfigurationAttribute"/> class.
+        /// Initializes a new instance of the <see cref="SyritiaComponentConfigurationAttribute"/> class.
         /// </summary>
         /// <param name="sectionName">Name of the configuration section.</param>
         /// <param name="settingsClass">The Type of the settings class.</param>
-        public ComponentConfigurationAttribute(string sectionName, Type settingsClass)
+        public SyritiaComponentConfigurationAttribute(string sectionName, Type settingsClass)
         {
             // A null Type leaves SettingsClass null instead of throwing.
             if (settingsClass != null)
@@ -57,11 +57,11 @@ namespace Syritia.Components
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ComponentConfigurationAttribute"/> class.
+        /// Initializes a new instance of the <see cref="SyritiaComponentConfigurationAttribute"/> class.
         /// </summary>
         /// <param name="sectionName">Name of the configuration section.</param>
         /// <param name="settingsClass">The settings class.</param>
-        public ComponentConfigurationAttribute(string sectionName, string settingsClass)
+        public SyritiaComponentConfigurationAttribute(string sectionName, string settingsClass)
         {
             // Stored as given, with no check that it names a loadable type.
             this.settingsClass = settingsClass;

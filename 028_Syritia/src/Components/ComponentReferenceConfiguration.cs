@@ -9,7 +9,7 @@ namespace Syritia.Components
     /// Describes the content and lifetime of the component as well as its dependencies.
     /// </summary>
     [XmlRoot("Component")]
-    public class ComponentReferenceConfiguration : ComponentConfigurationListItem
+    public class ComponentReferenceConfiguration : SyritiaComponentConfigurationListItem
     {
         private string type;
         /// <summary>
@@ -24,7 +24,7 @@ namespace Syritia.Components
         /// <value>A string containing information about the component type.</value>
         [XmlAttribute]
         [SuppressMessage("Microsoft.Naming", "CA1721:PropertyNamesShouldNotMatchGetMethods")]
-        [ConfigurationKey]
+        [SyritiaConfigurationKey]
         public string Type
         {
             get

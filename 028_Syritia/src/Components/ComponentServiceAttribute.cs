@@ -7,7 +7,7 @@ namespace Syritia.Components
     /// Exports a component as a service of the given type.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class ComponentServiceAttribute : ExportAttribute
+    public sealed class SyritiaComponentServiceAttribute : ExportAttribute
     {
         private Type serviceType;
 
@@ -24,10 +24,10 @@ namespace Syritia.Components
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ComponentServiceAttribute" /> class.
+        /// Initializes a new instance of the <see cref="SyritiaComponentServiceAttribute" /> class.
         /// </summary>
         /// <param name="serviceType">The type of the export.</param>
-        public ComponentServiceAttribute(Type serviceType) : base(serviceType)
+        public SyritiaComponentServiceAttribute(Type serviceType) : base(serviceType)
         {
             // The base ExportAttribute takes the same type as its contract. This copy exposes the
             // Type object itself, and several attributes may be applied to one class.

@@ -7,7 +7,7 @@ namespace Syritia.Components
     /// A command that's not connected to a specific sender but rather a 'core' command that has no sender at all, for
     /// example 'Open' or 'Add New'.
     /// </summary>
-    public class GlobalCommand : Command
+    public class GlobalSyritiaCommand : Command
     {
         /// <summary>
         /// Each instance uses either the parameterless pair or the with-params pair. Every
@@ -20,12 +20,12 @@ namespace Syritia.Components
         private CommandStateMethodWithParams stateMethodParams;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="GlobalCommand"/> class.
+        /// Initializes a new instance of the <see cref="GlobalSyritiaCommand"/> class.
         /// </summary>
         /// <param name="originalName">The original name.</param>
         /// <param name="executeMethod">The delegate method that's executed when the command is executed.</param>
         /// <param name="stateMethod">The delegate method that determines the current state of the command.</param>
-        public GlobalCommand(string originalName, ExecuteCommandMethod executeMethod, CommandStateMethod stateMethod)
+        public GlobalSyritiaCommand(string originalName, ExecuteCommandMethod executeMethod, CommandStateMethod stateMethod)
         {
             // This overload requires both delegates. The execute check comes first, so when both
             // are null the exception names executeMethod.
@@ -45,14 +45,14 @@ namespace Syritia.Components
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="GlobalCommand"/> class. This overload is meant to be used with
+        /// Initializes a new instance of the <see cref="GlobalSyritiaCommand"/> class. This overload is meant to be used with
         /// parameters passed to the <see cref="Command.Execute" /> and <see cref="Command.GetCommandState" /> methods.
         /// </summary>
         /// <param name="originalName">The original name.</param>
         /// <param name="executeMethodWithParams">The delegate method that's executed when the command is executed.</param>
         /// <param name="stateMethodWithParams">The delegate method that determines the current state of the command.</param>
         [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Params")]
-        public GlobalCommand(string originalName, ExecuteCommandMethodWithParams executeMethodWithParams, CommandStateMethodWithParams stateMethodWithParams)
+        public GlobalSyritiaCommand(string originalName, ExecuteCommandMethodWithParams executeMethodWithParams, CommandStateMethodWithParams stateMethodWithParams)
         {
             // The same rules as the parameterless three-argument overload apply, for delegates
             // that receive the context and parameters.
@@ -72,11 +72,11 @@ namespace Syritia.Components
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="GlobalCommand"/> class.
+        /// Initializes a new instance of the <see cref="GlobalSyritiaCommand"/> class.
         /// </summary>
         /// <param name="originalName">The original name.</param>
         /// <param name="executeMethod">The delegate method that's executed when the command is executed.</param>
-        public GlobalCommand(string originalName, ExecuteCommandMethod executeMethod)
+        public GlobalSyritiaCommand(string originalName, ExecuteCommandMethod executeMethod)
         {
             if (executeMethod == null)
             {
@@ -90,14 +90,14 @@ namespace Syritia.Components
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="GlobalCommand" /> class. This overload is meant to be used with
+        /// Initializes a new instance of the <see cref="GlobalSyritiaCommand" /> class. This overload is meant to be used with
         /// parameters passed to the <see cref="Syritia.Components.Command.Execute" /> and
         ///  <see cref="Syritia.Components.Command.GetCommandState" /> methods.
         /// </summary>
         /// <param name="originalName">The original name.</param>
         /// <param name="executeMethodWithParams">The execute method with parameters.</param>
         [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Params")]
-        public GlobalCommand(string originalName, ExecuteCommandMethodWithParams executeMethodWithParams)
+        public GlobalSyritiaCommand(string originalName, ExecuteCommandMethodWithParams executeMethodWithParams)
         {
             if (executeMethodWithParams == null)
             {

@@ -7,7 +7,7 @@ namespace Syritia.Components
     /// A configuration section containing limits.
     /// </summary>
     [XmlRoot("Limits")]
-    public class LimitsConfiguration : ComponentConfigurationListItem
+    public class LimitsConfiguration : SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// Storage for the `Limits` property.

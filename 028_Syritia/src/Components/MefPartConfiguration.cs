@@ -10,7 +10,7 @@ namespace Syritia.Components
     [EditorBrowsable(EditorBrowsableState.Never)]
     [XmlRoot("MefPart")]
     [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Mef")]
-    public class MefPartConfiguration : ComponentConfiguration
+    public class MefPartConfiguration : SyritiaComponentConfiguration
     {
         /// <summary>
         /// This field has no initializer, so Name is null when the MefPart element has no Name

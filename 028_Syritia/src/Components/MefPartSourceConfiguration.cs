@@ -10,7 +10,7 @@ namespace Syritia.Components
     [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Mef")]
     [XmlRoot("MefPartSource")]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public class MefPartSourceConfiguration : ComponentConfigurationListItem
+    public class MefPartSourceConfiguration : SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// The configured parts.

@@ -309,7 +309,7 @@ namespace Syritia.Components
 		/// Returns the service if available.
 		/// </summary>
 		/// <param name="throwException">
-		/// A logical flag to define whether a <see cref="SyritiaServiceNotFoundException"/>
+		/// A logical flag to define whether a <see cref="ServiceNotFoundException"/>
 		/// will be thrown in case the service is not available.
 		/// </param>
 		/// <typeparam name="T">The requested service type.</typeparam>
@@ -317,7 +317,7 @@ namespace Syritia.Components
 		/// The service if it is available; <see langword="null"/> if the service is
 		/// not available and <paramref name="throwException"/> is set to <see langword="false"/>.
 		/// </returns>
-		/// <exception cref="SyritiaServiceNotFoundException">The service requested is not available and <paramref name="throwException"/> is <see langword="true"/>.</exception>
+		/// <exception cref="ServiceNotFoundException">The service requested is not available and <paramref name="throwException"/> is <see langword="true"/>.</exception>
 		public T GetService<T>(bool throwException) where T : class
 		{
 			// The cast uses "as", so a registered object of a different type is treated the same
@@ -328,7 +328,7 @@ namespace Syritia.Components
 				if (throwException)
 				{
 					// The message names both the requested type and the concrete container type.
-					throw new SyritiaServiceNotFoundException(typeof(T).FullName, this.GetType().FullName);
+					throw new ServiceNotFoundException(typeof(T).FullName, this.GetType().FullName);
 				}
 			}
 

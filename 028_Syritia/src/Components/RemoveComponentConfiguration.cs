@@ -6,14 +6,14 @@ namespace Syritia.Components
     /// A configuration entry that removes a component.
     /// </summary>
     [XmlRoot("RemovedComponent")]
-    public class RemoveComponentConfiguration : ComponentConfigurationListItem
+    public class RemoveComponentConfiguration : SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// Gets or sets the name of the component.
         /// </summary>
         /// <value>The name of the component.</value>
         [XmlAttribute]
-        [ConfigurationKey]
+        [SyritiaConfigurationKey]
         public string ClassName { get; set; }
     }
 }

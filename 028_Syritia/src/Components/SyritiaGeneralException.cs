@@ -9,41 +9,41 @@ namespace Syritia.Components
     /// Thrown when a general exception occurs.
     /// </summary>
     [Serializable]
-    public sealed class SyritiaGeneralException : SyritiaException
+    public sealed class GeneralSyritiaException : SyritiaException
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaGeneralException" /> class.
+        /// Initializes a new instance of the <see cref="GeneralSyritiaException" /> class.
         /// </summary>
         /// <param name="message">The message.</param>
         /// <param name="innerException">The inner exception.</param>
-        public SyritiaGeneralException(string message, Exception innerException)
+        public GeneralSyritiaException(string message, Exception innerException)
             : base(message, innerException)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaGeneralException" /> class.
+        /// Initializes a new instance of the <see cref="GeneralSyritiaException" /> class.
         /// </summary>
         /// <param name="message">The message.</param>
-        public SyritiaGeneralException(string message)
+        public GeneralSyritiaException(string message)
             : base(message)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaGeneralException" /> class.
+        /// Initializes a new instance of the <see cref="GeneralSyritiaException" /> class.
         /// </summary>
-        public SyritiaGeneralException()
+        public GeneralSyritiaException()
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaGeneralException" /> class.
+        /// Initializes a new instance of the <see cref="GeneralSyritiaException" /> class.
         /// </summary>
         /// <param name="info">The serialization information.</param>
         /// <param name="context">The streaming context.</param>
         [SecurityPermission(SecurityAction.LinkDemand, SerializationFormatter = true)]
-        private SyritiaGeneralException(SerializationInfo info, StreamingContext context)
+        private GeneralSyritiaException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
         }

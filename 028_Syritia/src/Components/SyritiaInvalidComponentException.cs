@@ -8,39 +8,39 @@ namespace Syritia.Components
     /// Thrown when a invalid Syritia configuration component is specified.
     /// </summary>
     [Serializable]
-    public sealed class SyritiaInvalidComponentException : SyritiaException
+    public sealed class InvalidSyritiaComponentException : SyritiaException
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaInvalidComponentException" /> class.
+        /// Initializes a new instance of the <see cref="InvalidSyritiaComponentException" /> class.
         /// </summary>
         /// <param name="message">The message.</param>
         /// <param name="innerException">The inner exception.</param>
-        public SyritiaInvalidComponentException(string message, Exception innerException) : base(message, innerException)
+        public InvalidSyritiaComponentException(string message, Exception innerException) : base(message, innerException)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaInvalidComponentException" /> class.
+        /// Initializes a new instance of the <see cref="InvalidSyritiaComponentException" /> class.
         /// </summary>
         /// <param name="message">The message.</param>
-        public SyritiaInvalidComponentException(string message) : base(message)
+        public InvalidSyritiaComponentException(string message) : base(message)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaInvalidComponentException" /> class.
+        /// Initializes a new instance of the <see cref="InvalidSyritiaComponentException" /> class.
         /// </summary>
-        public SyritiaInvalidComponentException()
+        public InvalidSyritiaComponentException()
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SyritiaInvalidComponentException" /> class.
+        /// Initializes a new instance of the <see cref="InvalidSyritiaComponentException" /> class.
         /// </summary>
         /// <param name="info">The serialization information.</param>
         /// <param name="context">The streaming context.</param>
         [SecurityPermission(SecurityAction.LinkDemand, SerializationFormatter = true)]
-        private SyritiaInvalidComponentException(SerializationInfo info, StreamingContext context)
+        private InvalidSyritiaComponentException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
         }

@@ -52,7 +52,7 @@ namespace Syritia.Components
         /// <param name="serviceProvider">The service provider from which the wrapped service type is retrieved.</param>
         /// <param name="callback">An action delegate that will call the callback method after the service is available. This is
         /// methods lets client code choose when to retrieve the service.</param>
-        /// <param name="throwException">A value indicating whether a `SyritiaGeneralException` should be thrown if the service type is not
+        /// <param name="throwException">A value indicating whether a `GeneralSyritiaException` should be thrown if the service type is not
         /// available.</param>
         public SyritiaLazy(ISyritiaServiceProvider serviceProvider, Action<T> callback, bool throwException)
         {
@@ -85,7 +85,7 @@ namespace Syritia.Components
             }
             else
             {
-                throw new SyritiaGeneralException("The service provider must provide an observable service container.");
+                throw new GeneralSyritiaException("The service provider must provide an observable service container.");
             }
         }
 
@@ -137,7 +137,7 @@ namespace Syritia.Components
                 {
                     // With throwException set, this can throw from the constructor, from Service,
                     // or from inside the container's ServiceAdded event.
-                    throw new SyritiaGeneralException(string.Format(CultureInfo.InvariantCulture, "The required service of type {0} is not available.", typeof(T)));
+                    throw new GeneralSyritiaException(string.Format(CultureInfo.InvariantCulture, "The required service of type {0} is not available.", typeof(T)));
                 }
             }
         }

@@ -8,36 +8,36 @@ namespace Syritia.Components
 	/// support on resource limitations but was actually performed.
 	/// </summary>
 	[Serializable]
-	public sealed class SyritiaReadOnlyLimitException : SyritiaException
+	public sealed class ReadOnlyLimitException : SyritiaException
 	{
 		/// <summary>
-		/// Initializes an instance of type <see cref="SyritiaReadOnlyLimitException"/>.
+		/// Initializes an instance of type <see cref="ReadOnlyLimitException"/>.
 		/// </summary>
-		public SyritiaReadOnlyLimitException()
+		public ReadOnlyLimitException()
 		{ }
 
 		/// <summary>
-		/// Initializes an instance of type <see cref="SyritiaReadOnlyLimitException"/>.
+		/// Initializes an instance of type <see cref="ReadOnlyLimitException"/>.
 		/// </summary>
 		/// <param name="message">The exception text to set.</param>
-		public SyritiaReadOnlyLimitException(string message)
+		public ReadOnlyLimitException(string message)
 			: base(message)
 		{ }
 		/// <summary>
-		/// Initializes an instance of type <see cref="SyritiaReadOnlyLimitException"/>.
+		/// Initializes an instance of type <see cref="ReadOnlyLimitException"/>.
 		/// </summary>
 		/// <param name="message">The exception text to set.</param>
 		/// <param name="innerException">The inner exception.</param>
-		public SyritiaReadOnlyLimitException(string message, Exception innerException)
+		public ReadOnlyLimitException(string message, Exception innerException)
 			: base(message, innerException)
 		{ }
 
 		/// <summary>
-		/// Initializes an instance of type <see cref="SyritiaReadOnlyLimitException"/>.
+		/// Initializes an instance of type <see cref="ReadOnlyLimitException"/>.
 		/// </summary>
 		/// <param name="info">Holds serialized object data about the exception being thrown.</param>
 		/// <param name="context">Contains contextual information about the source or destination.</param>
-		private SyritiaReadOnlyLimitException(SerializationInfo info, StreamingContext context)
+		private ReadOnlyLimitException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{ }
 	}

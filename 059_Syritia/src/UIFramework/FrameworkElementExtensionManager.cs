@@ -47,9 +47,9 @@ namespace Syritia.UIFramework
                 // instances each time.
                 return new Command[]
                 {
-                    new GlobalCommand("Edit.Cut", Cut, CanCut),
-                    new GlobalCommand("Edit.Copy", Copy, CanCopy),
-                    new GlobalCommand("Edit.Paste", Paste, CanPaste)
+                    new GlobalSyritiaCommand("Edit.Cut", Cut, CanCut),
+                    new GlobalSyritiaCommand("Edit.Copy", Copy, CanCopy),
+                    new GlobalSyritiaCommand("Edit.Paste", Paste, CanPaste)
                 };
             }
         }
@@ -74,7 +74,7 @@ namespace Syritia.UIFramework
         }
 
         /// <summary>
-        /// <see cref="GlobalCommand.CommandStateMethodWithParams"/>.
+        /// <see cref="GlobalSyritiaCommand.CommandStateMethodWithParams"/>.
         /// </summary>
         CommandStates CanCut(object context, params object[] parameters)
         {
@@ -106,7 +106,7 @@ namespace Syritia.UIFramework
         }
 
         /// <summary>
-        /// <see cref="GlobalCommand.CommandStateMethodWithParams"/>.
+        /// <see cref="GlobalSyritiaCommand.CommandStateMethodWithParams"/>.
         /// </summary>
         CommandStates CanCopy(object context, params object[] parameters)
         {
@@ -135,7 +135,7 @@ namespace Syritia.UIFramework
         }
 
         /// <summary>
-        /// <see cref="GlobalCommand.CommandStateMethodWithParams"/>.
+        /// <see cref="GlobalSyritiaCommand.CommandStateMethodWithParams"/>.
         /// </summary>
         CommandStates CanPaste(object context, params object[] parameters)
         {

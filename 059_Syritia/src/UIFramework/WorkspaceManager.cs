@@ -11,7 +11,7 @@ namespace Syritia.UIFramework
     using Syritia.Components;
     using Syritia.Internal.UIFramework;
 
-    [ComponentService(typeof(IWorkspaceManagement))]
+    [SyritiaComponentService(typeof(IWorkspaceManagement))]
     public class WorkspaceManager : SyritiaComponent, IWorkspaceManagement
     {
         /// <summary>
@@ -620,7 +620,7 @@ namespace Syritia.UIFramework
 
                 if (!layoutConfig.IsValid)
                 {
-                    throw new SyritiaGeneralException(string.Format(CultureInfo.InvariantCulture, "Error in WorkspaceLayout configuration for workspace '{0}': {1}", layoutConfig.WorkspaceSystemName, layoutConfig.ErrorMessage));
+                    throw new GeneralSyritiaException(string.Format(CultureInfo.InvariantCulture, "Error in WorkspaceLayout configuration for workspace '{0}': {1}", layoutConfig.WorkspaceSystemName, layoutConfig.ErrorMessage));
                 }
             }
         }

@@ -33,7 +33,7 @@ using UserControl=System.Windows.Controls.UserControl;
 
 namespace Syritia.UIFramework
 {
-	[ComponentService(typeof(IUIFramework))]
+	[SyritiaComponentService(typeof(IUIFramework))]
 	[ComponentMetadata(Name = "Syritia.UIFramework.WpfUIFramework")]
 	public class WpfUIFramework :
 		SyritiaComponent,
@@ -1187,10 +1187,10 @@ namespace Syritia.UIFramework
 			{
 				List<Command> commands = new List<Command>();
 				commands.AddRange(CreateShowHideControlBarCommands());
-				commands.Add(new GlobalCommand("File.Exit", new GlobalCommand.ExecuteCommandMethod(Exit), new GlobalCommand.CommandStateMethod(CanExit)));
-				commands.Add(new GlobalCommand("Application.Exit", new GlobalCommand.ExecuteCommandMethod(Exit), new GlobalCommand.CommandStateMethod(CanExit)));
-				commands.Add(new GlobalCommand("File.Save", new GlobalCommand.ExecuteCommandMethod(SaveEditor), new GlobalCommand.CommandStateMethod(CanSaveEditor)));
-				commands.Add(new GlobalCommand("File.SaveAll", new GlobalCommand.ExecuteCommandMethod(SaveAllEditors), new GlobalCommand.CommandStateMethod(CanSaveAllEditors)));
+				commands.Add(new GlobalSyritiaCommand("File.Exit", new GlobalSyritiaCommand.ExecuteCommandMethod(Exit), new GlobalSyritiaCommand.CommandStateMethod(CanExit)));
+				commands.Add(new GlobalSyritiaCommand("Application.Exit", new GlobalSyritiaCommand.ExecuteCommandMethod(Exit), new GlobalSyritiaCommand.CommandStateMethod(CanExit)));
+				commands.Add(new GlobalSyritiaCommand("File.Save", new GlobalSyritiaCommand.ExecuteCommandMethod(SaveEditor), new GlobalSyritiaCommand.CommandStateMethod(CanSaveEditor)));
+				commands.Add(new GlobalSyritiaCommand("File.SaveAll", new GlobalSyritiaCommand.ExecuteCommandMethod(SaveAllEditors), new GlobalSyritiaCommand.CommandStateMethod(CanSaveAllEditors)));
 				commands.Add(new OpenFileCommand(this));
 				commands.Add(new ShowHideControlBarCollectionCommand(this));
 				commands.Add(new CloseActiveEditorCommand(this));
@@ -2338,17 +2338,17 @@ namespace Syritia.UIFramework
 						// A view factory is required. A missing or wrong component, or a null
 						// view, throws before any frame is created. A missing model factory only
 						// leaves the model null.
-						throw new SyritiaGeneralException("The editor view factory returned null for key: " + editorFrameDescription.ViewKey);
+						throw new GeneralSyritiaException("The editor view factory returned null for key: " + editorFrameDescription.ViewKey);
 					}
 				}
 				else
 				{
-					throw new SyritiaGeneralException("The component is not a view factory: " + editorFrameDescription.ViewFactory);
+					throw new GeneralSyritiaException("The component is not a view factory: " + editorFrameDescription.ViewFactory);
 				}
 			}
 			else
 			{
-				throw new SyritiaGeneralException("No view factory defined for the editor: " + editorFrameDescription.EditorSystemName);
+				throw new GeneralSyritiaException("No view factory defined for the editor: " + editorFrameDescription.EditorSystemName);
 			}
 
 			var editorFrame = new EditorFrame(editorFrameDescription.EditorSystemName, viewFactory, view, modelFactory, model,
@@ -2513,7 +2513,7 @@ namespace Syritia.UIFramework
 					}
 					else
 					{
-						throw new SyritiaGeneralException(jumpResolver.ErrorMessage);
+						throw new GeneralSyritiaException(jumpResolver.ErrorMessage);
 					}
 				}
 			}

@@ -1,3 +1,5 @@
+using Syritia.Components;
+
 namespace Syritia.Internal.Components
 {
     using System;
@@ -6,10 +8,8 @@ namespace Syritia.Internal.Components
     using System.Text;
     using System.Xml;
 
-    using Syritia.Components;
-    using Syritia.Components.Tracing;
+    using static Syritia.Components.Tracing;
 
-    using SyritiaComponentFramework = Syritia.Components.Tracing.SyritiaComponentFramework;
     using Application = System.Windows.Forms.Application;
 
     /// <summary>

@@ -6,10 +6,11 @@ using System.Diagnostics;
 using System.Globalization; 
 using System.IO; 
 using Syritia.Components; 
-using static Syritia.Components.Tracing; 
 
 namespace Syritia.Internal.Components 
 { 
+   using static Syritia.Components.Tracing;
+
    /// <summary>
    /// Holds one merged Configuration built from the application config, its add-on configs and
    /// extension folder configs, with the user file as roaming user level.

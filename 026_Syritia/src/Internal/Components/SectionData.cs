@@ -1,3 +1,5 @@
+using Syritia.Components;
+
 namespace Syritia.Internal.Components
 {
     using System;
@@ -8,10 +10,8 @@ namespace Syritia.Internal.Components
     using System.Xml;
     using System.Xml.Serialization;
 
-    using Syritia.Components;
-    using Syritia.Components.Tracing;
+    using static Syritia.Components.Tracing;
 
-    using SyritiaComponentFramework = Syritia.Components.Tracing.SyritiaComponentFramework;
 
     /// <summary>
     /// Holds one configuration section: its type name and the deserialized extension objects.

@@ -12,7 +12,7 @@ namespace Syritia.Security.Cryptography
     /// </summary>
     [XmlRoot("Factory")]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public class SecurityFactoryConfiguration : ComponentConfigurationListItem
+    public class SecurityFactoryConfiguration : SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// Delimiter
@@ -35,7 +35,7 @@ namespace Syritia.Security.Cryptography
         /// <value>A name like "Syritia.Security.Cryptography.HMACSha1Factory"</value>
         [Description("Component which implements the algorithm factory (ISecurityAlgorithmFactory).")]
         [XmlAttribute]
-        [ConfigurationKey]
+        [SyritiaConfigurationKey]
         public string FactoryName
         {
             get
@@ -55,7 +55,7 @@ namespace Syritia.Security.Cryptography
         /// </summary>
         /// <value>A space separated string with algorithm names</value>
         [Description("Space separated list of algorithm names that the factory can provide implementations for for example 'hmac-sha1-96'.")]
-        [ConfigurationKey]
+        [SyritiaConfigurationKey]
         [XmlAttribute]
         public string Algorithms
         {

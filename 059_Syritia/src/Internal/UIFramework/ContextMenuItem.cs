@@ -59,7 +59,7 @@ namespace Syritia.Internal.UIFramework
 				{
 					// The new exception carries the command name and the inner exception's
 					// message.
-					throw new SyritiaGeneralException(string.Format("Exception during retrieving state of command'{0}': {1}", commandInfo.SystemName, e.Message));
+					throw new GeneralSyritiaException(string.Format("Exception during retrieving state of command'{0}': {1}", commandInfo.SystemName, e.Message));
 				}
 			}
 		}

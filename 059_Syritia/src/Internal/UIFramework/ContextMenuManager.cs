@@ -116,7 +116,7 @@ namespace Syritia.Internal.UIFramework
                         else
                         {
                             string message = string.Format(CultureInfo.InvariantCulture, "Cyclic usages of context menu '{0}'!", cmic.IncludeContextMenu);
-                            throw new SyritiaGeneralException(message);
+                            throw new GeneralSyritiaException(message);
                         }
                     }
                     else

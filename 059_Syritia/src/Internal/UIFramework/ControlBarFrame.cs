@@ -223,16 +223,16 @@ namespace Syritia.Internal.UIFramework
 
                         if (viewFactory != null)
                         {
-                            control = viewFactory.CreateView(this.ControlBarConfiguration.ViewKey, this.model) ?? throw new SyritiaGeneralException("View factory returned null for key: " + this.ControlBarConfiguration.ViewKey);
+                            control = viewFactory.CreateView(this.ControlBarConfiguration.ViewKey, this.model) ?? throw new GeneralSyritiaException("View factory returned null for key: " + this.ControlBarConfiguration.ViewKey);
                         }
                         else
                         {
-                            throw new SyritiaGeneralException("The component is not a view factory: " + this.ControlBarConfiguration.ViewFactory);
+                            throw new GeneralSyritiaException("The component is not a view factory: " + this.ControlBarConfiguration.ViewFactory);
                         }
                     }
                     else
                     {
-                        throw new SyritiaGeneralException("No view factory defined for control bar: " + this.SystemName);
+                        throw new GeneralSyritiaException("No view factory defined for control bar: " + this.SystemName);
                     }
 
                     // if there is a control bar factory, let it finalize the control bar before the control is shown
@@ -249,7 +249,7 @@ namespace Syritia.Internal.UIFramework
                         }
                         else
                         {
-                            throw new SyritiaGeneralException("The component is not a control bar factory: " + this.ControlBarConfiguration.ControlBarFactory);
+                            throw new GeneralSyritiaException("The component is not a control bar factory: " + this.ControlBarConfiguration.ControlBarFactory);
                         }
                     }
 
@@ -364,7 +364,7 @@ namespace Syritia.Internal.UIFramework
         /// Gets the service object of a specified type or throws an exception if the service is not found.
         /// </summary>
         /// <typeparam name="T">An object that specifies the type of service object to get. </typeparam>
-        /// <param name="throwException">If true and a service of type T is not found, throws SyritiaServiceNotFoundException.</param>
+        /// <param name="throwException">If true and a service of type T is not found, throws ServiceNotFoundException.</param>
         /// <returns>A service object of type T if the object is found, or null if no object is found and throwException is false.</returns>
         public virtual T GetService<T>(bool throwException) where T : class
         {
@@ -374,7 +374,7 @@ namespace Syritia.Internal.UIFramework
             {
                 if (throwException)
                 {
-                    throw new SyritiaServiceNotFoundException(typeof(T).FullName, this.GetType().FullName);
+                    throw new ServiceNotFoundException(typeof(T).FullName, this.GetType().FullName);
                 }
             }
 

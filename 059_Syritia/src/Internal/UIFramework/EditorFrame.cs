@@ -499,7 +499,7 @@ namespace Syritia.Internal.UIFramework
             T result = GetService(typeof(T)) as T;
             if ((result == null) && throwException)
             {
-                throw new SyritiaServiceNotFoundException(typeof(T).FullName, GetType().FullName);
+                throw new ServiceNotFoundException(typeof(T).FullName, GetType().FullName);
             }
 
             return result;

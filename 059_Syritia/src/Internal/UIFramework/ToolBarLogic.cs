@@ -94,7 +94,7 @@ namespace Syritia.Internal.UIFramework
             // null reference.
             if (this.CommandManager == null)
             {
-                throw new SyritiaServiceNotFoundException(typeof(ICommandManager).FullName);
+                throw new ServiceNotFoundException(typeof(ICommandManager).FullName);
             }
 
             return this.CommandManager.GetCommandInfo(commandName);
@@ -109,7 +109,7 @@ namespace Syritia.Internal.UIFramework
         {
             if (this.CommonResourceService == null)
             {
-                throw new SyritiaServiceNotFoundException(typeof(ICommonResourceService).FullName);
+                throw new ServiceNotFoundException(typeof(ICommonResourceService).FullName);
             }
 
             // The key is passed as its own fallback, so an unknown key yields the key text itself.
@@ -127,7 +127,7 @@ namespace Syritia.Internal.UIFramework
             // and not through the service.
             if (this.CommonResourceService == null)
             {
-                throw new SyritiaServiceNotFoundException(typeof(ICommonResourceService).FullName);
+                throw new ServiceNotFoundException(typeof(ICommonResourceService).FullName);
             }
 
             return UIHelper.GetImage(uri);

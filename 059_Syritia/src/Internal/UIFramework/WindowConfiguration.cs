@@ -6,7 +6,7 @@ using System.Windows;
 namespace Syritia.Internal.UIFramework
 {
     [Serializable]
-    public class WindowConfiguration : ComponentConfigurationListItem
+    public class WindowConfiguration : SyritiaComponentConfigurationListItem
     {
         #region Constructors
 
