@@ -23,6 +23,6 @@ namespace BootstrapperApplication
         /// <summary>
         /// Read from the launch command on every access.
         /// </summary>
-        public ResumeType ResumeType => bootstrapperApplication.Command.Resume;
+        public ResumeType ResumeType => (ResumeType)bootstrapperApplication.Command.Resume;
     }
 }

@@ -4,7 +4,8 @@ namespace BootstrapperApplication
     using System.Diagnostics;
     using System.Linq;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
-    using BootstrapperApplication.Core;
+    using global::BootstrapperApplication.Core;
+    using ApplyRestart = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.ApplyRestart;
 
     /// <summary>
     /// Forwards engine events to every imported plug-in of the matching kind. Handlers are attached
@@ -92,7 +93,7 @@ namespace BootstrapperApplication
         {
             foreach (var implementation in this.DetectImplementations)
             {
-                implementation.DetectRelatedBundle(e.Operation);
+                implementation.DetectRelatedBundle((Core.RelatedOperation)e.Operation);
             }
         }
 
@@ -132,7 +133,7 @@ namespace BootstrapperApplication
         {
             foreach (var implementation in this.ApplyImplementations)
             {
-                implementation.ApplyFinished(e.Restart);
+                implementation.ApplyFinished((Core.ApplyRestart)e.Restart);
             }
 
             // Both the required and the initiated restart states turn the result into Restart. Any

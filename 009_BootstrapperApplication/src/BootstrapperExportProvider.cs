@@ -6,7 +6,7 @@ namespace BootstrapperApplication
     using System.ComponentModel.Composition.Hosting;
     using System.ComponentModel.Composition.Primitives;
     using System.Linq;
-    using BootstrapperApplication.Core;
+    using global::BootstrapperApplication.Core;
 
     /// <summary>
     /// Wraps a MEF export provider so plug-ins can list the exports of one contract type without

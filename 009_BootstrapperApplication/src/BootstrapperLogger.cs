@@ -4,7 +4,7 @@ namespace BootstrapperApplication
     using System.Diagnostics;
     using System.Globalization;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
-    using BootstrapperApplication.Core;
+    using global::BootstrapperApplication.Core;
 
     /// <summary>
     /// Sends plug-in log lines to the engine log, formatted with the invariant culture so the

@@ -35,7 +35,7 @@ namespace BootstrapperApplication.UI
         /// and has no lock.
         /// </summary>
         private bool isDetectFinished = false;
-        private bool ShowUI { get; set; } = true;
+        internal bool ShowUI { get; set; } = true;
 
         private RelatedOperation relatedBundleOperation;
 
@@ -82,20 +82,11 @@ namespace BootstrapperApplication.UI
         #region public methods
 
         /// <summary>
-        /// Returns false when the language window is cancelled, a condition fails or a downgrade is
-        /// detected; otherwise returns what the root view returns, or true when running silently.
+        /// Chooses the plan action from the installed state and the switches, which also set the
+        /// silent mode, the installation path and the Npcap choice.
         /// </summary>
-        public bool? ShowDialog()
+        internal PlanAction ReadCommandLine(string[] args)
         {
-            CultureInfo selectedLanguageCulture = CultureInfo.InvariantCulture;
-
-            // Falls back to the default path only when none is set, so a path already in the
-            // engine or given on the command line takes priority.
-            if (String.IsNullOrEmpty(Engine.InstallationPath))
-            {
-                Engine.InstallationPath = Engine.DefaultInstallationPath;
-            }
-
             PlanAction planAction;
             
             if (KnownProperties.IsBundleInstalled)
@@ -109,7 +100,6 @@ namespace BootstrapperApplication.UI
 
             // Switches are matched case-insensitively with a slash or dash prefix; when switches
             // conflict, the last /UNINSTALL or /REPAIR wins.
-            string[] args = Environment.GetCommandLineArgs();
             foreach (string arg in args)
             {
                 if(arg.ToUpper() == "/S" || arg.ToUpper() == "-S" || arg.ToUpper() == "/QUIET" || arg.ToUpper() == "-QUIET")
@@ -162,6 +152,26 @@ namespace BootstrapperApplication.UI
                     Engine.SetStringVariableValue("INSTALL_NPCAP", "false");
                 }
             }
+
+            return planAction;
+        }
+
+        /// <summary>
+        /// Returns false when the language window is cancelled, a condition fails or a downgrade is
+        /// detected; otherwise returns what the root view returns, or true when running silently.
+        /// </summary>
+        public bool? ShowDialog()
+        {
+            CultureInfo selectedLanguageCulture = CultureInfo.InvariantCulture;
+
+            // Falls back to the default path only when none is set, so a path already in the
+            // engine or given on the command line takes priority.
+            if (String.IsNullOrEmpty(Engine.InstallationPath))
+            {
+                Engine.InstallationPath = Engine.DefaultInstallationPath;
+            }
+
+            PlanAction planAction = ReadCommandLine(Environment.GetCommandLineArgs());
 
             // The dispatcher is only captured for UI runs; silent runs leave Current null, and
             // InvokeIfRequired then falls back to the calling thread's dispatcher.

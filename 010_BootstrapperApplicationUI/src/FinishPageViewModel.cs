@@ -146,8 +146,8 @@ namespace BootstrapperApplication.UI
         {
             // Both restart-required results switch the page to the restart message; any other
             // result leaves it unchanged.
-            if (applyRestart == Core.ApplyRestart.RequiredNoPrompt
-                    || applyRestart == Core.ApplyRestart.RequiredPrompt)
+            if (applyRestart == Core.ApplyRestart.RestartRequired
+                    || applyRestart == Core.ApplyRestart.RestartInitiated)
             {
                 this.SetRestartRequired();
             }           

@@ -525,7 +525,7 @@ namespace BootstrapperApplication.UI.ViewModel
 
         public void ApplyFinished(ApplyRestart applyRestart)
         {
-            if (applyRestart == ApplyRestart.RestartRequired || applyRestart == ApplyRestart.RestartRequiredByOtherApplication)
+            if (applyRestart == ApplyRestart.RestartRequired || applyRestart == ApplyRestart.RestartInitiated)
             {
                 restartRequired = true;
             }

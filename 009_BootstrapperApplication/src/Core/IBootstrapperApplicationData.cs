@@ -1,0 +1,10 @@
+namespace BootstrapperApplication.Core
+{
+    /// <summary>
+    /// The bundle conditions from BootstrapperApplicationData.xml.
+    /// </summary>
+    public interface IBootstrapperApplicationData
+    {
+        IBootstrapperConditionModel[] GetAllConditions();
+    }
+}

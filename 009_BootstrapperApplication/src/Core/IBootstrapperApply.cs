@@ -1,0 +1,9 @@
+namespace BootstrapperApplication.Core
+{
+    public interface IBootstrapperApply
+    {
+        void ApplyStarting();
+
+        void ApplyFinished(ApplyRestart applyRestart);
+    }
+}

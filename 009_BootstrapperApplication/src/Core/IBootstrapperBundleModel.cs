@@ -1,0 +1,7 @@
+namespace BootstrapperApplication.Core
+{
+    public interface IBootstrapperBundleModel
+    {
+        string BundleName { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BootstrapperApplication.Core
+{
+    public interface IBootstrapperDetect
+    {
+        void DetectStarting();
+
+        void DetectRelatedBundle(RelatedOperation relatedOperation);
+
+        void DetectFinished();
+    }
+}

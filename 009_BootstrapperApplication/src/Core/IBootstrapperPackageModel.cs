@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BootstrapperApplication.Core
+{
+    public interface IBootstrapperPackageModel
+    {
+        IReadOnlyCollection<IBootstrapperPackageModelItem> Packages { get; }
+    }
+}

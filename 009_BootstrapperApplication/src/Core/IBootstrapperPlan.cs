@@ -1,0 +1,9 @@
+namespace BootstrapperApplication.Core
+{
+    public interface IBootstrapperPlan
+    {
+        void PlanStarting();
+
+        void PlanFinished();
+    }
+}
