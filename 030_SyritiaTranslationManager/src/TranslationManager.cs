@@ -13,7 +13,7 @@ namespace Syritia.TranslationManager
     /// </summary>
     /// <seealso cref="ITranslationManager.CreateManager"/>
     [SuppressMessage( "Microsoft.Naming", "CA1724:TypeNamesShouldNotMatchNamespaces" )]
-    public class TranslationManager : ITranslationManager
+    public class TranslationManager : Syritia.Components.SyritiaComponent, ITranslationManager
     {
         // Data variables
         private string xmlFileName;
@@ -895,7 +895,7 @@ namespace Syritia.TranslationManager
                         if (doc.CurrentLanguage == requestedLanguage)
                         {
                             // Need to change the current language, select the first one
-                            doc.CurrentLanguage = doc.Languages[0].Name;
+                            doc.CurrentLanguage = doc.Languages[0].Id;
                         }
 
                         // Flag as dirty, so text is written to disk
