@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Iec61131Lib;
 using Solvador;
+using Solvador.Pcos;
 
 #line 1 "resource.cs"
 
@@ -13,6 +14,12 @@ namespace ProConOS_solvaDor {
 	[AT_M1(5000,128)]
 	public class __TInfo0 {
 		public static Solvador.Pcos.TInfo TI;
+		/// <summary>
+		/// The block's place in M1, whose start is that of M1_1 (%M 0).
+		/// </summary>
+		public static unsafe void* GetMemPtr() {
+			return (byte*)Solvador.Pcos.M1_1.GetMemPtr() + 5000;
+		}
 	}
 	/// <summary>
 	/// Starts right after __TInfo0 at 5128 (0x1408), so the two blocks are contiguous.
@@ -20,6 +27,9 @@ namespace ProConOS_solvaDor {
 	[AT_M1(5128,128)]
 	public class __TInfo1 {
 		public static Solvador.Pcos.TInfo TI;
+		public static unsafe void* GetMemPtr() {
+			return (byte*)Solvador.Pcos.M1_1.GetMemPtr() + 5128;
+		}
 	}
 
 	/// <summary>
@@ -58,6 +68,9 @@ namespace ProConOS_solvaDor {
 	[AT_M1(8968,128)]
 	public class __TInfoDummy {
 		public static Solvador.Pcos.TInfo TI;
+		public static unsafe void* GetMemPtr() {
+			return (byte*)Solvador.Pcos.M1_1.GetMemPtr() + 5256;
+		}
 	}
 	
 	/// <summary>

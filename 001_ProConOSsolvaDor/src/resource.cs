@@ -48,6 +48,17 @@ namespace ProConOS_solvaDor
 		public const int LB=0;
 		public const int UB=2;
 		[FieldOffset(0)] public Container_Struct Anchor;
+		
+		public unsafe void ctor()
+		{
+			fixed (Container_Struct* p = &Anchor)
+			{
+				for (int i = 0; i <= UB - LB; i++)
+				{
+					p[i].ctor();
+				}
+			}
+		}
 	}
 	
 	#endregion Container_Struct_ARRAY

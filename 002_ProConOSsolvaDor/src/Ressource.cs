@@ -23,6 +23,13 @@ namespace ProConOS_solvaDor
         public static __StringConstantLayout scl;
     }
 
+    /// <summary>
+    /// Layout of the application's string constants; this application keeps none there.
+    /// </summary>
+    public struct __StringConstantLayout
+    {
+    }
+
     [RESOURCE]
     public class __Ressource
     {

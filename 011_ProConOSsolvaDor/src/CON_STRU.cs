@@ -1,5 +1,4 @@
 using System.Iec61131Lib;
-using System.Iec61131Lib.SFC;
 
 namespace ProConOS_solvaDor
 {

@@ -36,6 +36,27 @@ namespace ProConOS_solvaDor
         public void rctor()
         {
         }
+
+        /// <summary>
+        /// Text tells the container's state in words, Text_Value its level and temperature in
+        /// figures, e.g. "Level:Full Temp:Hot" and "Level:800 Temp:35".
+        /// </summary>
+        public void __Process()
+        {
+            IecString80 blank = new IecString80(" ");
+            LEVEL_TEXT.Init(Drain ? "Draining" : (Intake ? "Empty" : "Full"));
+            Temp_Text.Init(Heater ? "Cold" : "Hot");
+            Text = TEXT_1;
+            Text.s.Append(ref LEVEL_TEXT.s);
+            Text.s.Append(ref blank.s);
+            Text.s.Append(ref TEXT_2.s);
+            Text.s.Append(ref Temp_Text.s);
+            Text_Value = TEXT_1;
+            Text_Value.s.ToString('D', (int)Level);
+            Text_Value.s.Append(ref blank.s);
+            Text_Value.s.Append(ref TEXT_2.s);
+            Text_Value.s.ToString('D', (int)Temp);
+        }
     }
     #endregion
 }

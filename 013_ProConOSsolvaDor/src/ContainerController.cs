@@ -1,5 +1,4 @@
 using System.Iec61131Lib;
-using System.MathLib;
 
 using ProConOS_solvaDor;
 

@@ -1,6 +1,5 @@
 namespace SELVOZA.Managed
 {
-	using System.Core;
 
 
 	using System.Iec61131Lib;

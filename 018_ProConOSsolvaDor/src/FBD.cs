@@ -1,5 +1,4 @@
 using System.Iec61131Lib;
-using ProConOS;
 using Solvador;
 
 namespace ProConOS_solvaDor
@@ -98,6 +97,37 @@ namespace ProConOS_solvaDor
             TLC_Temp.rctor();
             CON_TEXT_1.rctor();
             CON_STRU_1.rctor();
+        }
+
+
+        /// <summary>
+        /// Simulates the container: the level counter CTUD_1 steps up while the intake is open and
+        /// down while the drain is open, the temperature counter CTUD_2 steps up while the heater is
+        /// on and down while it is off. A count input is true only every second cycle, so that the
+        /// counter sees its edges. The level is the count times SIMLEVEL_MUL; Load fills the
+        /// container to Level_Max at once and Reset empties it.
+        /// </summary>
+        public void __Process()
+        {
+            CU_output_level = ResGlobalVars.Intake_Q & !CU_output_level;
+            CD_output_level = ResGlobalVars.Drain_Q & !CD_output_level;
+            CTUD_1.CU = CU_output_level;
+            CTUD_1.CD = CD_output_level;
+            CTUD_1.RESET = Reset;
+            CTUD_1.LOAD = Load;
+            CTUD_1.PV = (short)(ResGlobalVars.Level_Max / ResGlobalVars.SIMLEVEL_MUL);
+            CTUD_1.__Process();
+            ResGlobalVars.Level = (short)(CTUD_1.CV * ResGlobalVars.SIMLEVEL_MUL);
+
+            ResGlobalVars.CU_output_temp = ResGlobalVars.Heater_Q & !ResGlobalVars.CU_output_temp;
+            CD_output_temp = !ResGlobalVars.Heater_Q & !CD_output_temp;
+            CTUD_2.CU = ResGlobalVars.CU_output_temp;
+            CTUD_2.CD = CD_output_temp;
+            CTUD_2.RESET = Reset;
+            CTUD_2.LOAD = Load;
+            CTUD_2.PV = ResGlobalVars.SIMTEMP_MAX;
+            CTUD_2.__Process();
+            ResGlobalVars.Temp = CTUD_2.CV;
         }
 
 

@@ -1,5 +1,4 @@
 using System.Iec61131Lib;
-using Solvador.TaskExecution;
 
 namespace ProConOS_solvaDor
 {

@@ -70,6 +70,66 @@ namespace Solvador.Pcos
 			io_write = new IOwrite(write);
 		}
 
+		/// <summary>
+		/// Describes the groups to win32io.dll, each with a data buffer of its size, and opens them.
+		/// </summary>
+		public static unsafe void Init(IOGroup[] in_array, IOGroup[] out_array)
+		{
+			in_arr = ToIODefs(in_array);
+			out_arr = ToIODefs(out_array);
+			io_install(0);
+			fixed (PlcIODef* pin = in_arr, pout = out_arr)
+			{
+				io_init(pin, (UInt16)in_arr.Length, pout, (UInt16)out_arr.Length);
+				io_open(pin, (UInt16)in_arr.Length, pout, (UInt16)out_arr.Length);
+			}
+		}
+
+		private static unsafe PlcIODef[] ToIODefs(IOGroup[] groups)
+		{
+			PlcIODef[] defs = new PlcIODef[groups.Length];
+			for (int i = 0; i < groups.Length; i++)
+			{
+				defs[i].descId = (ushort)i;
+				defs[i].size = groups[i].Size;
+				defs[i].typ = groups[i].Type;
+				defs[i].mode = groups[i].Mode;
+				defs[i].task = groups[i].Task;
+				defs[i].data = (Byte*)Marshal.AllocHGlobal(groups[i].Size);
+			}
+			return defs;
+		}
+
+		/// <summary>
+		/// Fills the data buffers of all input groups.
+		/// </summary>
+		public static unsafe void ReadAll()
+		{
+			fixed (PlcIODef* pin = in_arr)
+			{
+				io_read(null, pin, (UInt16)in_arr.Length);
+			}
+		}
+
+		/// <summary>
+		/// Hands the data buffers of all output groups to the outputs.
+		/// </summary>
+		public static unsafe void WriteAll()
+		{
+			fixed (PlcIODef* pout = out_arr)
+			{
+				io_write(null, pout, (UInt16)out_arr.Length);
+			}
+		}
+
+		/// <summary>
+		/// The data buffer of an input or output group.
+		/// </summary>
+		public static unsafe Byte* GetData(bool input, int group)
+		{
+			return input ? in_arr[group].data : out_arr[group].data;
+		}
+
 		[DllImport("win32io.dll", EntryPoint = "io_install")]
 		static extern int install(int hWnd);
 		/// <summary>

@@ -3,9 +3,6 @@ using System.IO;
 using Solvador;
 
 using System.Iec61131Lib;
-using Iec61131Lib;
-using Motion_IEC;
-using MotionWorksIEC;
 
 namespace com.ixbeza.MotionWorksIEC
 {

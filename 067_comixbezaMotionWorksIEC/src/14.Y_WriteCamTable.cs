@@ -1,9 +1,6 @@
 using Solvador;
 
 using System.Iec61131Lib;
-using Iec61131Lib;
-using Motion_IEC;
-using MotionWorksIEC;
 
 namespace com.ixbeza.MotionWorksIEC
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using IecStringHead = System.Iec61131Lib.IecStringEx;
 
 namespace Solvador.Pcos
 {

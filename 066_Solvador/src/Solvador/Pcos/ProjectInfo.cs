@@ -37,7 +37,7 @@ namespace Solvador.Pcos
         {
             M1_6.m1_6.ProjectSign = 0;
             Environment.ImageHeader imgHeader = default(Environment.ImageHeader);
-            Environment.GetImageHeader(ref imgHeader);
+            Environment.GetImageHeader(out imgHeader);
             if (imgHeader.IsValid)
             {
                 ulong codeSign = imgHeader.CodeSign;

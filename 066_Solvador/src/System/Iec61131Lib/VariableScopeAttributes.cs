@@ -13,7 +13,7 @@ namespace System.Iec61131Lib
     /// </summary>
     [SkipAttribute()]
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
-    public class TASK : Attribute
+    public class TASKAttribute : Attribute
     {
     }
 
@@ -31,6 +31,13 @@ namespace System.Iec61131Lib
         /// </summary>
         string m_sIecType;
         bool m_bIsByReference;
+
+        /// <summary>
+        /// Constructor for a VarList entry whose IEC type is given by TypeName.
+        /// </summary>
+        public VAR_INPUT()
+        {
+        }
 
         /// <summary>
         /// Constructor for a VarList entry, profiles the type values by their passing by value.
@@ -60,6 +67,15 @@ namespace System.Iec61131Lib
         public string IecType
         {
             get { return m_sIecType; }
+        }
+
+        /// <summary>
+        /// Gets or sets the IEC type.
+        /// </summary>
+        public string TypeName
+        {
+            get { return m_sIecType; }
+            set { m_sIecType = value; }
         }
 
         /// <summary>
@@ -110,12 +126,28 @@ namespace System.Iec61131Lib
         string m_sIecType;
 
         /// <summary>
+        /// Constructor for a VarList entry whose IEC type is given by TypeName.
+        /// </summary>
+        public VAR_OUTPUT()
+        {
+        }
+
+        /// <summary>
         /// Constructor for a VarList entry
         /// </summary>
         /// <param name="iecType"></param>
         public VAR_OUTPUT(string iecType)
         {
             m_sIecType = iecType;
+        }
+
+        /// <summary>
+        /// Gets or sets the IEC type.
+        /// </summary>
+        public string TypeName
+        {
+            get { return m_sIecType; }
+            set { m_sIecType = value; }
         }
         /// <summary>
         /// Gets the IEC type.
