@@ -10,6 +10,7 @@ using Jigfdt.Fdt100;
 using Syritia.Fdt.Container;
 using Syritia.Fdt.Container.XmlWrapper;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
+using IDtm = Jigfdt.Fdt100.IDtm;
 
 namespace Syritia.Internal.Fdt.Container
 {

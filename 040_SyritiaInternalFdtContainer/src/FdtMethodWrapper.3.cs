@@ -15,6 +15,8 @@ namespace Syritia.Internal.Fdt.Container
 
     using IDtmActiveXInformation = Jigfdt.Fdt100.IDtmActiveXInformation;
     using IDtmActiveXControl = Jigfdt.Fdt100.IDtmActiveXControl;
+    using IDtm = Jigfdt.Fdt100.IDtm;
+    using IDtmDocumentation = Jigfdt.Fdt100.IDtmDocumentation;
 
     /// <summary>
     /// The Fdt Method Wrapper (FMW) implementation.

@@ -704,8 +704,22 @@ namespace Syritia.Internal.Fdt.Container
             [DllImport("user32.dll", EntryPoint = "MsgWaitForMultipleObjects", CharSet = CharSet.Auto, ExactSpelling = true)]
             public static extern System.Int32 MsgWaitForMultipleObjects([In] System.Int32 nCount, [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] pHandles, [In] System.Boolean fWaitAll, [In] System.Int32 dwMilliseconds, [In] System.Int32 dwWakeMask);
 
+            /// <summary>
+            /// Waits for posted window messages; where there is no Win32 message queue (Mono on
+            /// Linux) it only lets a short time pass and answers WAIT_TIMEOUT.
+            /// </summary>
+            public static System.Int32 MsgWaitForMultipleObjectsEx(System.Int32 nCount, IntPtr[] pHandles, System.Int32 dwMilliseconds, System.Int32 dwWakeMask, System.Int32 dwFlags)
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    return MsgWaitForMultipleObjectsExNative(nCount, pHandles, dwMilliseconds, dwWakeMask, dwFlags);
+                }
+                System.Threading.Thread.Sleep(Math.Min(dwMilliseconds, 50));
+                return 258;
+            }
+
             [DllImport("user32.dll", EntryPoint = "MsgWaitForMultipleObjectsEx", CharSet = CharSet.Auto, ExactSpelling = true)]
-            public static extern System.Int32 MsgWaitForMultipleObjectsEx([In] System.Int32 nCount, [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] pHandles, [In] System.Int32 dwMilliseconds, [In] System.Int32 dwWakeMask, [In] System.Int32 dwFlags);
+            private static extern System.Int32 MsgWaitForMultipleObjectsExNative([In] System.Int32 nCount, [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] pHandles, [In] System.Int32 dwMilliseconds, [In] System.Int32 dwWakeMask, [In] System.Int32 dwFlags);
 
             [DllImport("kernel32.dll", EntryPoint = "GetLastError", CharSet = CharSet.Auto, ExactSpelling = true)]
             public static extern System.Int32 GetLastError();

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.Resources;
 
 using Syritia.Fdt.Container;
-using Syritia.Fdt.Container.Xml;
-using Syritia.Internal.Fdt.Container.Xml;
 using Syritia.Fdt.Container.XmlWrapper;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Syritia.Fdt.Container;
-using Syritia.Fdt.ContainerUtil;
 using Syritia.Fdt.Container.XmlWrapper;
-using Syritia.Fdt.ContainerWrapper;
 using Jigfdt.Fdt100;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 

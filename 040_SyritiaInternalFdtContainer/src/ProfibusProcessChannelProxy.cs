@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using Syritia.Fdt.Container;
 using Syritia.Fdt.Container.XmlWrapper;
-using Syritia.Fdt.ContainerUtil;
-using Syritia.Fdt.ContainerWrapper;
 using Jigfdt.Fdt100;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 

@@ -4,7 +4,7 @@ namespace Syritia.Internal.Fdt.Container
 
     using Syritia.Fdt.Container;
     using Syritia.Fdt.Container.XmlWrapper;
-    using Syritia.Properties;
+    using Syritia.Internal.Fdt.Container.XmlWrapper;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -906,5 +906,14 @@ namespace Syritia.Internal.Fdt.Container
             namesDictionary.Remove(projectNode.Name);
         }
         #endregion
+
+        /// <summary>
+        /// The project's own state machine (ReadWrite), made when the project is initialized.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public override IStateMachine StateMachine
+        {
+            get { return stateMachine ?? base.StateMachine; }
+        }
     }
 }

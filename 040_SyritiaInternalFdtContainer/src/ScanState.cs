@@ -4,6 +4,7 @@ namespace Syritia.Internal.Fdt.Container
     using Syritia.Fdt.Container.XmlWrapper;
     using Syritia.Internal.Fdt.Container.Manager;
     using Syritia.Internal.Fdt.Container.XmlWrapper;
+    using ProgressChangedEventArgs = Syritia.Fdt.Container.ProgressChangedEventArgs;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using Syritia.Fdt.ContainerWrapper;
 using Jigfdt.Fdt100;
 using Syritia.Fdt.Container;
-using Syritia.Fdt.ContainerWrapper.Errors;
 using Syritia.Fdt.Container.XmlWrapper;
-using Syritia.Fdt.ContainerUtil;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
-using ErrorDefinition = Syritia.Fdt.Container.ErrorDefinition;
-using ErrorDefinitionList = Syritia.Fdt.Container.ErrorDefinitionList;
-using ExceptionPropagationState = Syritia.Fdt.ContainerWrapper.ExceptionPropagationState;
-using HandledFaults = Syritia.Fdt.Container.HandledFaults;
 using IBusCategory = Syritia.Fdt.Container.XmlWrapper.IBusCategory;
-using IErrorDefinition = Syritia.Fdt.Container.XmlWrapper.IErrorDefinition;
-using IErrorDefinitionList = Syritia.Fdt.Container.XmlWrapper.IErrorDefinitionList;
 
 // ReSharper disable once CheckNamespace
 namespace Syritia.Internal.Fdt.Container

@@ -9,7 +9,6 @@ namespace Syritia.Internal.Fdt.Container
     using Syritia.Fdt;
     using Syritia.Fdt.Container;
 
-    using Syritia.FdtContainerUtil;
     using Syritia.Internal.Fdt.Container.XmlWrapper;
 
     /// <summary>

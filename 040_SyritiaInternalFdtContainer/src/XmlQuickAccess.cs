@@ -10,6 +10,7 @@ using System.Xml;
 using Syritia.Fdt.Container;
 using Syritia.Fdt.Container.XmlWrapper;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
+using ApplicationId = Syritia.Internal.Fdt.Container.XmlWrapper.ApplicationId;
 
 namespace Syritia.Internal.Fdt.Container {
   public static class XmlQuickAccess {

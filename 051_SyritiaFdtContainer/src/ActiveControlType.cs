@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using JIGFDT.FieldbusAdfFrame;
 using Syritia.Fdt.Container.XmlWrapper;
 
 namespace Syritia.Fdt.Container
@@ -17,6 +16,9 @@ namespace Syritia.Fdt.Container
         /// </summary>
         ProjectTree,
         StructureTree,
-        None
+        None,
+        // Views that callers name besides the two trees.
+        FdtView,
+        Tasks
     }
 }

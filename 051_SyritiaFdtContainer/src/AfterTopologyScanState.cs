@@ -24,5 +24,14 @@ namespace Syritia.Fdt.Container
         /// Provides the information that the project topology was scanned successfully.
         /// </summary>
         Finished,
+        // Names that callers use for the same outcomes.
+        Failure = Error,
+        Faulted = Error,
+        NotFinishedError = Error,
+        CommunicationFault = CommunicationError,
+        NotFinishedNoConnectionError = CommunicationError,
+        NotFinishedCanceled = Canceled,
+        Aborted = Canceled,
+        Completed = Finished
     }
 }

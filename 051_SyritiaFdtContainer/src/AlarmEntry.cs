@@ -16,6 +16,11 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// None comes last, so it takes the highest value, not 0.
         /// </summary>
-        None
+        None,
+        // Names that callers use for the same entries.
+        ByStatic = StaticValue,
+        ByData = NumberData,
+        ByEnumeration = AlarmEnumerationEntries,
+        ByChannel = ChannelReferences
     }
 }

@@ -44,6 +44,15 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// Error occured during asynchronous communication
         /// </summary>
-        OnErrorMessage = 4096
+        OnErrorMessage = 4096,
+        // Names that callers use for the same events, and the container's own flags.
+        NotActive = NoEventFired,
+        OnlineStateChanged = OnOnlineStateChanged,
+        IDtmEventsOnOnlineStateChanged = OnOnlineStateChanged,
+        IDtmEventsOnParameterChanged = OnParameterChanged,
+        IDtmEventsOnFunctionChanged = OnFunctionChanged,
+        DtmStateChanged = OnStateChanged,
+        DtmCommunicationChanged = 256,
+        IFdtTopologyOnlineWithDeviceType = 512
     }
 }

@@ -11,6 +11,10 @@ namespace Syritia.Fdt.Container
         SlaveAddress,
         MasterSlaveBus,
         UserDefinedBus,
-        None
+        None,
+        // Names that callers use for the same entries.
+        Slave = SlaveAddress,
+        MasterSlave = MasterSlaveBus,
+        UserDefined = UserDefinedBus
     }
 }

@@ -9,6 +9,11 @@ namespace Syritia.Fdt.Container
         /// Implicit values 0 and 1; a reorder swaps which callback a stored value names.
         /// </summary>
         IDtmEventsOnPreparedToRelease,
-        IDtmEventsOnPreparedToReleaseCommunication
+        IDtmEventsOnPreparedToReleaseCommunication,
+        // Names that callers use for the same callbacks, and the ones only the container schedules.
+        PrepareToRelease = IDtmEventsOnPreparedToRelease,
+        PrepareToReleaseCommunication = IDtmEventsOnPreparedToReleaseCommunication,
+        ShowUiDialog,
+        Destroy
     }
 }

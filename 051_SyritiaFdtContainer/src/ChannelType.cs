@@ -19,6 +19,27 @@ namespace Syritia.Fdt.Container
         IFdtInterbusChannel,
         IFdtHartChannel,
         IFdtFoundationFieldbusChannel,
-        IFdtEthercatChannel
+        IFdtEthercatChannel,
+        // Names that callers use for the same channel types.
+        Unknown = Unkown,
+        UNKNOWN = Unkown,
+        Basic_Channel = IFdtBasicChannel,
+        Profibus = IFdtProfibusChannel,
+        PROFIBUS = IFdtProfibusChannel,
+        Profibus_Channel = IFdtProfibusChannel,
+        ProfinetIO = IFdtProfinetChannel,
+        ProfiNET = IFdtProfinetChannel,
+        Profinet_Channel = IFdtProfinetChannel,
+        Interbus = IFdtInterbusChannel,
+        Interbus_Channel = IFdtInterbusChannel,
+        Hart = IFdtHartChannel,
+        HART = IFdtHartChannel,
+        Hart_Channel = IFdtHartChannel,
+        FF = IFdtFoundationFieldbusChannel,
+        ETHERCAT = IFdtEthercatChannel,
+        IECAT = IFdtEthercatChannel,
+        Ethercat_Channel = IFdtEthercatChannel,
+        InterbusCyclicData,
+        EthercatCyclicData
     }
 }

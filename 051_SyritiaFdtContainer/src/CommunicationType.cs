@@ -12,6 +12,12 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// The @ prefix is not part of the name; the member name is required.
         /// </summary>
-        @required
+        @required,
+        // Names that callers use for the two types, and the implied ones of a communication DTM.
+        Supported = supported,
+        Required = @required,
+        Master,
+        Slave,
+        ParameterMode
     }
 }

@@ -9,6 +9,7 @@ namespace Syritia.Fdt.Container
         /// itemConsistency is 0 and the default.
         /// </summary>
         itemConsistency,
-        allItemsConsistency
+        allItemsConsistency,
+        item = itemConsistency
     }
 }

@@ -34,6 +34,45 @@ namespace Syritia.Fdt.Container
         /// renumbering.
         /// </summary>
         @bool,
-        @string
+        @string,
+        // Names that callers use for the same data types.
+        Byte = @byte,
+        Float = @float,
+        Double = @double,
+        Int = @int,
+        Unsigned = unsigned,
+        Enumerator = enumerator,
+        BitEnumerator = bitEnumerator,
+        Index = index,
+        Ascii = ascii,
+        PackedAscii = packedAscii,
+        Password = password,
+        BitString = bitString,
+        HexString = hexString,
+        Date = date,
+        Time = time,
+        DateAndTime = dateAndTime,
+        Duration = duration,
+        Binary = binary,
+        Structured = structured,
+        DtmSpecific = dtmSpecific,
+        Bool = @bool,
+        Bit = @bool,
+        String = @string,
+        // Data types of the EtherCAT and PROFIBUS channels.
+        BitES,
+        BOOL,
+        BOOLEAN,
+        SINT,
+        Integer,
+        IntegerArray,
+        Hex,
+        OctetString,
+        IPoctetString,
+        MACoctetString,
+        UnicodeString,
+        TimeDuration,
+        Object,
+        ObjectReference
     }
 }

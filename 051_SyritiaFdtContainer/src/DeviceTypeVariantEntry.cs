@@ -12,6 +12,10 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// FDT 1.2 DeviceTypeVariants entry - used also if FDT 1.1 DeviceTypeVariant entry is reported
         /// </summary>
-        DeviceTypeVariants
+        DeviceTypeVariants,
+        // Names that callers use for the same entries.
+        VARIANT = DeviceTypeVariant,
+        TYPE = DeviceTypeVariants,
+        None
     }
 }

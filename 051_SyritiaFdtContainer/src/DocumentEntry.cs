@@ -10,6 +10,10 @@ namespace Syritia.Fdt.Container
         /// </summary>
         DocumentFile,
         DocumentUrl,
-        DocumentExe
+        DocumentExe,
+        // Names that callers use for the same entries.
+        DOCUMENT_FILE = DocumentFile,
+        DOCUMENT_URL = DocumentUrl,
+        DOCUMENT_EXE = DocumentExe
     }
 }

@@ -10,6 +10,15 @@ namespace Syritia.Fdt.Container
         /// </summary>
         IndividualName,
         OriginalName,
-        FdtTag
+        FdtTag,
+        /// <summary>
+        /// Names that callers use for the same patterns: the catalog and manufacturer's names are
+        /// the original name.
+        /// </summary>
+        Name = IndividualName,
+        DTM_NAME_USER_DEFINITION = IndividualName,
+        DTM_NAME_FDT_TAG = FdtTag,
+        CatalogName = OriginalName,
+        ManufacturerDeviceNameAddress = OriginalName
     }
 }

@@ -29,6 +29,31 @@ namespace Syritia.Fdt.Container
         /// PreInitialization is last despite its meaning; its position only keeps earlier values
         /// fixed.
         /// </summary>
-        PreInitialization
+        PreInitialization,
+        // The project node, which holds no DTM, and a DTM showing its own dialog.
+        ReadWrite,
+        DtmStateDialogue,
+        // Names that the container and its views use for the same states: no DTM object yet, the
+        // object without data, the data loaded, configured offline, communication set (connected)
+        // and online with the device.
+        ComInstance = PreInitialization,
+        NoInstance = Up,
+        Init = NewCreated,
+        Offline = Configured,
+        ConfiguredOffline = Configured,
+        ConfiguredOnlineOffline = Configured,
+        Connected = CommunicationSet,
+        ConnectedOnlineOffline = CommunicationSet,
+        CommunicationActive = CommunicationSet,
+        DeviceInstanceCreated = CommunicationSet,
+        Initialized = CommunicationSet,
+        Configuring = GoingOnline,
+        Busy = GoingOnline,
+        DtmStateBusy = GoingOnline,
+        Operating = Online,
+        ConnectedOnlineOnline = Online,
+        ConfiguredOnlineOnline = Online,
+        DtmStateOnline = Online,
+        FatalError = Zombie
     }
 }

@@ -20,6 +20,7 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// The DTM is in the state representing online
         /// </summary>
-        online
+        online,
+        Online = online
     }
 }

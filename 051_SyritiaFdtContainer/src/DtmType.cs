@@ -11,6 +11,16 @@ namespace Syritia.Fdt.Container
         Unknown,
         CommunicationDtm,
         GatewayDtm,
-        DeviceDtm
+        DeviceDtm,
+        // Names that callers use for the same types.
+        Communication = CommunicationDtm,
+        ComDtm = CommunicationDtm,
+        COM_DTM = CommunicationDtm,
+        DtmTypeServerGateway = GatewayDtm,
+        Gateway = GatewayDtm,
+        GW_DTM = GatewayDtm,
+        Device = DeviceDtm,
+        DtmTypeClient = DeviceDtm,
+        SENSOR_DTM = DeviceDtm
     }
 }

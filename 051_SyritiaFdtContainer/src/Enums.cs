@@ -99,7 +99,8 @@ namespace Syritia.Fdt.Container
     public enum LevelOfSupport
     {
         full,
-        partial
+        partial,
+        Full = full
     }
 
     public enum LimitBits
@@ -134,7 +135,15 @@ namespace Syritia.Fdt.Container
         buttonOk,
         buttonCancel,
         buttonYes,
-        buttonNo
+        buttonNo,
+        // No default and the optional buttons, and names that callers use for the same defaults.
+        None,
+        DefaultOptional1,
+        DefaultOptional2,
+        DefaultOk = buttonOk,
+        DefaultCancel = buttonCancel,
+        DefaultNo = buttonNo,
+        DefaultRetry = buttonRetry,
     }
 
     public enum MessageType
@@ -142,7 +151,12 @@ namespace Syritia.Fdt.Container
         messageExclamation,
         messageInformation,
         messageQuestion,
-        messageStop
+        messageStop,
+        // Names that callers use for the same types.
+        Information = messageInformation,
+        Warning = messageExclamation,
+        Error = messageStop,
+        Question = messageQuestion
     }
 
     /// <summary>
@@ -155,7 +169,22 @@ namespace Syritia.Fdt.Container
         FdtChannelProxy,
         Project,
         ProcessChannel,
-        Virtual
+        Virtual,
+        Application,
+        BridgeDtm,
+        // Names that callers use for the same node types; a device in the tree is a DTM proxy.
+        Dtm = DtmProxy,
+        DTM = DtmProxy,
+        Device = DtmProxy,
+        ProjectNode = DtmProxy,
+        Channel = FdtChannelProxy,
+        FdtChannel = FdtChannelProxy,
+        ChannelProxy = FdtChannelProxy,
+        CHANNEL_PROXY = FdtChannelProxy,
+        PROJECT = Project,
+        VirtualNodeImpl = Virtual,
+        ABSTRACT_VIRTUAL = Virtual,
+        DeviceTypeManager = DtmProxy,
     }
 
     public enum OnlineStatusFlag
@@ -168,7 +197,12 @@ namespace Syritia.Fdt.Container
     {
         Success,
         Aborted,
-        Error
+        Error,
+        // Names that callers use for the same results.
+        OK = Success,
+        Abort = Aborted,
+        UserAbort = Aborted,
+        Canceled = Aborted
     }
 
     public enum OperationState
@@ -177,13 +211,19 @@ namespace Syritia.Fdt.Container
         commissioning,
         runtime,
         service,
-        notSupported
+        notSupported,
+        // States of a phase before it is set.
+        ready,
+        Idle
     }
 
     public enum OperationType
     {
         Cut,
-        Copy
+        Copy,
+        // Names that callers use for the same operations.
+        CutOperation = Cut,
+        CopyOperation = Copy
     }
 
     /// <summary>
@@ -216,7 +256,10 @@ namespace Syritia.Fdt.Container
         StringData,
         TimeData,
         ChannelReference,
-        None
+        None,
+        // Names that callers use for the same entry.
+        Unknown = None,
+        Unintialized = None
     }
 
     public enum ReduceInputSubmoduleDataLength
@@ -252,7 +295,11 @@ namespace Syritia.Fdt.Container
     {
         provisional,
         final,
-        error
+        error,
+        // Names that callers use for the same states.
+        Undefined = provisional,
+        Success = final,
+        Failed = error
     }
 
     public enum ResultStatus
@@ -261,7 +308,8 @@ namespace Syritia.Fdt.Container
         denied,
         systemResponse,
         ok,
-        unknown
+        unknown,
+        UserActionComplete
     }
 
     public enum SharedInput
@@ -274,13 +322,17 @@ namespace Syritia.Fdt.Container
     {
         openUserInterface,
         noUserInterface,
-        setNextValidAddress
+        setNextValidAddress,
+        Internal
     }
 
     public enum SignalType
     {
         input,
-        output
+        output,
+        // Names that callers use for the same types.
+        Input = input,
+        Output = output
     }
 
     public enum StatusFlag
@@ -301,7 +353,10 @@ namespace Syritia.Fdt.Container
     {
         Display,
         DtmVaraibleReference,
-        None
+        None,
+        // Names that callers use for the same entries.
+        IDisplay = Display,
+        IDtmVariableReference = DtmVaraibleReference
     }
 
     public enum SubstituteType
@@ -321,7 +376,10 @@ namespace Syritia.Fdt.Container
     public enum ThreadUsage
     {
         UseDedicatedThread,
-        UseDefaultThread
+        UseDefaultThread,
+        // Names that callers use for the same usages.
+        Off = UseDefaultThread,
+        SingleThreaded = UseDedicatedThread
     }
 
     /// <summary>
@@ -335,7 +393,17 @@ namespace Syritia.Fdt.Container
         Matching,
         BuildingTopology,
         PreparingIteration,
-        Cancelation
+        Cancelation,
+        // The wait for the user's choice, and names that callers use for the same states.
+        WaitForExternalSelection,
+        None = NotSpecified,
+        Scan = Scanning,
+        Match = Matching,
+        BuildTopology = BuildingTopology,
+        PrepareIteration = PreparingIteration,
+        RemoveSubTopology = RemovingSubtopology,
+        RemovingDtms = RemovingSubtopology,
+        ScanningComplete = Matching,
     }
 
     /// <summary>
@@ -349,14 +417,33 @@ namespace Syritia.Fdt.Container
         UploadParameter,
         DownloadParameter,
         CanScanTopology,
-        CanScanTopology2
+        CanScanTopology2,
+        // Names that the menus use for the same items, and the ones only the menus have.
+        Connect = SetOnline,
+        CONNECT = SetOnline,
+        EnumStructureConnect = SetOnline,
+        DisConnrct = SetOffline,
+        DISCONNECT = SetOffline,
+        EnumStructureDisconnect = SetOffline,
+        Upload = UploadParameter,
+        UPLOAD = UploadParameter,
+        Downlaod = DownloadParameter,
+        DOWNLOAD = DownloadParameter,
+        ScanTopology = CanScanTopology,
+        DTM_TOPOLOGY_SCAN = CanScanTopology,
+        EnumStructureScanTopology = CanScanTopology,
+        ScanTopology2 = CanScanTopology2,
+        DTM_IDTM2_TOPOLOGY_SCAN = CanScanTopology2,
+        EnumStructureChannelScanTopology = CanScanTopology2,
+        DeviceDocking
     }
 
     public enum UnitEntry
     {
         EnumeratorVariable,
         ChannelReference,
-        None
+        None,
+        NotInitialized = None
     }
 
     public enum Usage
@@ -376,13 +463,23 @@ namespace Syritia.Fdt.Container
         /// </summary>
         @operator,
         maintenance,
-        planningEngineer
+        planningEngineer,
+        // Levels that the mediator and the container hand on.
+        Anonymous,
+        Operator,
+        Maintenance,
+        PlanningEngineer,
+        Expert,
+        Service
     }
 
     public enum ValueEntry
     {
         Display,
-        Variant
+        Variant,
+        // Names that callers use for the same entries.
+        eDisplay = Display,
+        eVariant = Variant
     }
 
     public enum VariantEntry

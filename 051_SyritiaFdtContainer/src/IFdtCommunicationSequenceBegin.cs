@@ -1,4 +1,3 @@
-using FDT;
 
 namespace Syritia.Fdt.Container
 {

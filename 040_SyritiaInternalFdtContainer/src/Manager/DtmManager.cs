@@ -13,11 +13,25 @@ namespace Syritia.Internal.Fdt.Container.Manager
         private const int RemaingDtmInstanceAlertStarts = 3;
 
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        public static extern bool EnableWindow(IntPtr HWnd, bool Enabled);
+        /// <summary>
+        /// Enables or disables the window; where there are no Win32 windows (Mono on Linux) there
+        /// is nothing to block.
+        /// </summary>
+        public static bool EnableWindow(IntPtr HWnd, bool Enabled)
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && EnableWindowNative(HWnd, Enabled);
+        }
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        public static extern IntPtr GetForegroundWindow();
+        public static IntPtr GetForegroundWindow()
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT ? GetForegroundWindowNative() : IntPtr.Zero;
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "EnableWindow")]
+        private static extern bool EnableWindowNative(IntPtr HWnd, bool Enabled);
+
+        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetForegroundWindow")]
+        private static extern IntPtr GetForegroundWindowNative();
 
         #region Fields (9) 
 
@@ -218,6 +232,14 @@ namespace Syritia.Internal.Fdt.Container.Manager
             }
             return success;
         }
+        /// <summary>
+        /// Adds the child at the end of the channel, with no id tags (as the topology scan does).
+        /// </summary>
+        public bool AddChild(IFdtChannelProxy parent, IDtmProxy child)
+        {
+            return AddChild(parent, child, -1, new List<object>(0));
+        }
+
 
         /// <summary>
         /// This method adds the passed IDtmProxy object as child to the passed IFdtChannelProxy.

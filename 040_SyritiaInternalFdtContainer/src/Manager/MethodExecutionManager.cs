@@ -47,8 +47,38 @@ namespace Syritia.Internal.Fdt.Container.Manager
             [DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = true)]
             public static extern int MsgWaitForMultipleObjects([In] int nCount, [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] pHandles, [In] bool fWaitAll, [In] int dwMilliseconds, [In] int dwWakeMask);
 
-            [DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = true)]
-            public static extern int MsgWaitForMultipleObjectsEx(
+            /// <summary>
+            /// Waits for one of the events or a window message; where there is no Win32 message
+            /// queue (Mono on Linux) it waits for the events alone.
+            /// </summary>
+            public static int MsgWaitForMultipleObjectsEx(int nCount, IntPtr[] pHandles, int dwMilliseconds, int dwWakeMask, int dwFlags)
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    return MsgWaitForMultipleObjectsExNative(nCount, pHandles, dwMilliseconds, dwWakeMask, dwFlags);
+                }
+                WaitHandle[] waitHandles = new WaitHandle[nCount];
+                for (int i = 0; i < nCount; i++)
+                {
+                    waitHandles[i] = new BorrowedWaitHandle(pHandles[i]);
+                }
+                int index = WaitHandle.WaitAny(waitHandles, dwMilliseconds);
+                return index == WaitHandle.WaitTimeout ? 258 : index;
+            }
+
+            /// <summary>
+            /// Waits on a handle that an event owns, without closing it.
+            /// </summary>
+            private sealed class BorrowedWaitHandle : WaitHandle
+            {
+                public BorrowedWaitHandle(IntPtr handle)
+                {
+                    SafeWaitHandle = new Microsoft.Win32.SafeHandles.SafeWaitHandle(handle, false);
+                }
+            }
+
+            [DllImport("user32.dll", EntryPoint = "MsgWaitForMultipleObjectsEx", CharSet = CharSet.Auto, ExactSpelling = true)]
+            private static extern int MsgWaitForMultipleObjectsExNative(
                 [In] int nCount,
                 [In, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IntPtr[] pHandles,
                 [In] int dwMilliseconds,

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Resources;
 using System.Reflection;
-using MethodBase = Syritia.Fdt.Container.MethodBaseWrapper;
 using Trace = Syritia.Fdt.Container.TraceWrapper;
 
 using Syritia.Fdt.Container;

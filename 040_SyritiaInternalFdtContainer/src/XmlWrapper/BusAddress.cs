@@ -24,6 +24,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         #region Constructors
         /// <summary>
+        /// A bus address without a node id.
+        /// </summary>
+        public BusAddress(ResourceManager resourceManager, string busAddress)
+            : this(resourceManager, busAddress, null)
+        {
+        }
+
+        /// <summary>
         /// Construktor for instanziation from program.
         /// </summary>
         /// <param name="resourceManager">Resources with strings for error log.</param>

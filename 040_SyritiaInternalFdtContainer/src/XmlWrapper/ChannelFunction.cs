@@ -85,5 +85,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         {
             return new ChannelFunction(this);
         }
+
+        /// <summary>
+        /// A channel function is not written as a child element, like the other functions.
+        /// </summary>
+        public override void WriteInstanceToXml(System.Xml.XmlWriter xmlWriter)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

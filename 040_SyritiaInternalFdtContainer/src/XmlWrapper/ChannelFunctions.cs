@@ -124,5 +124,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          // The clone goes through the copy constructor, so it carries its own copy of the status.
          return new ChannelFunctions(this);
       }
+
+      public override void WriteInstanceToXml(XmlWriter xmlWriter)
+      {
+         // Like the other function lists, it is not written as a child element.
+         throw new NotSupportedException();
+      }
    }
 }

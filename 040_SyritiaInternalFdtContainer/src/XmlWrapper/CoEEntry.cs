@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Resources;
 using Syritia.Fdt.Container;
+using Syritia.Fdt.Container.XmlWrapper;
 
 namespace Syritia.Internal.Fdt.Container.XmlWrapper
 {

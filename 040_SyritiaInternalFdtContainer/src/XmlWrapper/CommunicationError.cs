@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Reflection;
 using System.Resources;
-using MethodBase = Syritia.Fdt.Container.MethodBaseWrapper;
 using Trace = Syritia.Fdt.Container.TraceWrapper;
 
 using Syritia.Fdt.Container;

@@ -57,6 +57,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         #region Constructor
         /// <summary>
+        /// A device entry without a node id.
+        /// </summary>
+        public Device(ResourceManager resourceManager, string systemTag)
+            : this(resourceManager, systemTag, null)
+        {
+        }
+
+        /// <summary>
         /// Construct a new Device object.
         /// </summary>
         /// <param name="resourceManager">ResourceManager</param>

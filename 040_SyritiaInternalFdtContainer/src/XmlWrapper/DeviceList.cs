@@ -63,6 +63,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         #region Constructor
         /// <summary>
+        /// A device list without a node id.
+        /// </summary>
+        public DeviceList(ResourceManager resourceManager, ShowUserInterface showUserInterface)
+            : this(resourceManager, showUserInterface, null)
+        {
+        }
+
+        /// <summary>
         /// Builds an empty list to fill in code, with no error attributes.
         /// </summary>
         public DeviceList(ResourceManager resourceManager, ShowUserInterface showUserInterface, string nodeId)

@@ -43,7 +43,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         //a path where the FDT container locates the device type information
         private Uri deviceTypeInformationPath;
         //a number uniquely identifying the class/family of the device
-        private ClassificationId? classificationId;
+        private Syritia.Fdt.Container.ClassificationId? classificationId;
         //the device type variant entry for the non-modular device (if non modular device there are no deviceTypeVariants)
         private DeviceTypeVariantEntry deviceTypeVariantEntry;
         //a device specific string
@@ -208,7 +208,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         ///		Get		:
         ///		Set		:
         /// </summary>
-        public ClassificationId? ClassificationId
+        public Syritia.Fdt.Container.ClassificationId? ClassificationId
         {
             get
             {
@@ -395,7 +395,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 IDeviceTypeVariants deviceTypeVariants,
                 IDeviceTypeVariant deviceTypeVariant,
                 Uri deviceTypeInformationPath,
-                ClassificationId? classificationId,
+                Syritia.Fdt.Container.ClassificationId? classificationId,
                 DeviceTypeVariantEntry deviceTypeVariantEntry,
                 string subDeviceType,
                 string deviceTypeInformation,
@@ -490,9 +490,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 attributeValue = xmlReader.GetAttribute("deviceTypeInformationPath");
                 if (attributeValue != null && attributeValue.Length > 0)
                     deviceTypeInformationPath = new Uri(attributeValue, UriKind.RelativeOrAbsolute);
-                object attributeAsEnum = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "classificationId", typeof(ClassificationId), false);
+                object attributeAsEnum = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "classificationId", typeof(Syritia.Fdt.Container.ClassificationId), false);
                 if (attributeAsEnum != null)
-                    classificationId = (ClassificationId)attributeAsEnum;
+                    classificationId = (Syritia.Fdt.Container.ClassificationId)attributeAsEnum;
                 attributeValue = xmlReader.GetAttribute("dtmDevTypeID");
                 // The Guid constructor throws FormatException for text that is not a valid GUID.
                 if (!string.IsNullOrEmpty(attributeValue))

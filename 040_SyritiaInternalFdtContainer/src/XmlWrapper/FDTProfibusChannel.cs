@@ -14,7 +14,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
     /// FDTProfibusChannel
     /// </summary>
     [Serializable]
-    public class FdtProfibusChannel : FdtChannelData, IFdtProfibusChannel
+    public class FdtProfibusChannel : FdtChannelData, Syritia.Fdt.Container.XmlWrapper.IFdtProfibusChannel
     {
         /// <summary>
         /// Number

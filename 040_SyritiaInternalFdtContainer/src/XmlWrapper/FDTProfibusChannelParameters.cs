@@ -30,7 +30,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             string nodeId,
             IProcessChannelProxy processChannelProxy,
             IFdtChannelType fdtChannelType,
-            IFdtProfibusChannel fdtProfibusChannel,
+            Syritia.Fdt.Container.XmlWrapper.IFdtProfibusChannel fdtProfibusChannel,
             uint? schemaVersion)
             : base(resourceManager, nodeId, processChannelProxy, fdtChannelType, fdtProfibusChannel, ChannelType.PROFIBUS, schemaVersion)
         {
@@ -49,7 +49,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             string nodeId,
             IProcessChannelProxy processChannelProxy,
             IFdtChannelType fdtChannelType,
-            IFdtProfibusChannel fdtProfibusChannel)
+            Syritia.Fdt.Container.XmlWrapper.IFdtProfibusChannel fdtProfibusChannel)
             : this(resourceManager, nodeId, processChannelProxy, fdtChannelType, fdtProfibusChannel, null)
         {
         }

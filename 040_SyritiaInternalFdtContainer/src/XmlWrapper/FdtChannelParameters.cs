@@ -379,19 +379,19 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                             // Each concrete type is built with a null resource manager, so default
                             // organisation resources apply, and the project node serves as the
                             // process channel proxy.
-                            fdtChannelParameter = new FdtProfibusChannelParameters(null, xmlReader, projectNode);
+                            fdtChannelParameter = new FdtProfibusChannelParameters(null, xmlReader, projectNode as IProcessChannelProxy);
                             break;
                         case ChannelType.ETHERCAT:
-                            fdtChannelParameter = new FdtEthercatChannelParameters(null, xmlReader, projectNode);
+                            fdtChannelParameter = new FdtEthercatChannelParameters(null, xmlReader, projectNode as IProcessChannelProxy);
                             break;
                         case ChannelType.Interbus:
-                            fdtChannelParameter = new FdtInterbusChannelParameters(null, xmlReader, projectNode);
+                            fdtChannelParameter = new FdtInterbusChannelParameters(null, xmlReader, projectNode as IProcessChannelProxy);
                             break;
                         case ChannelType.ProfiNET:
-                            fdtChannelParameter = new FdtProfinetIOChannelParameters(null, xmlReader, projectNode);
+                            fdtChannelParameter = new FdtProfinetIOChannelParameters(null, xmlReader, projectNode as IProcessChannelProxy);
                             break;
                         case ChannelType.HART:
-                            fdtChannelParameter = new FdtHartChannelParameters(null, xmlReader, projectNode);
+                            fdtChannelParameter = new FdtHartChannelParameters(null, xmlReader, projectNode as IProcessChannelProxy);
                             break;
                         // FF and any channel type not listed leave the result null; in release
                         // builds the assertion does nothing.

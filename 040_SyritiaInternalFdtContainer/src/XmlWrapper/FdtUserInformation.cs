@@ -6,7 +6,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
     using System.Windows.Forms;
     using System;
     using System.Xml;
-    using Syritia.Fdt.Container.TraceWrapper;
+    using Trace = Syritia.Fdt.Container.TraceWrapper;
     using System.Text;
     using System.Globalization;
 
@@ -313,5 +313,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         #endregion Public Methods
 
+
+        /// <summary>
+        /// Not supported: like AddInstanceAsXmlTo, the user information is only given as a whole
+        /// document by ReturnInstanceAsXml.
+        /// </summary>
+        public override void WriteInstanceToXml(XmlWriter xmlWriter)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -3,7 +3,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
     using System.Resources;
     using Syritia.Fdt.Container;
     using Syritia.Fdt.Container.XmlWrapper;
-    using Syritia.Fdt.Container.TraceWrapper;
+    using Trace = Syritia.Fdt.Container.TraceWrapper;
     using System;
     using System.Xml;
 
@@ -109,5 +109,16 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         #endregion Public Methods
 
+
+        /// <summary>
+        /// Writes the icon as the Icon element that XmlQuickAccess reads: its path and node id.
+        /// </summary>
+        public override void WriteInstanceToXml(XmlWriter xmlWriter)
+        {
+            xmlWriter.WriteStartElement("Icon");
+            this.WriteBaseAttributes(xmlWriter);
+            xmlWriter.WriteAttributeString("path", this.path);
+            xmlWriter.WriteEndElement();
+        }
     }
 }

@@ -1,7 +1,7 @@
 namespace Syritia.Internal.Fdt.Container.XmlWrapper
 {
     using Syritia.Fdt.Container.XmlWrapper;
-    using Syritia.Fdt.Container.TraceWrapper;
+    using Trace = Syritia.Fdt.Container.TraceWrapper;
     using System;
     using System.Resources;
 

@@ -109,5 +109,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Not supported: the phase is only given as the document of ReturnInstanceAsXml.
+		/// </summary>
+		public override void WriteInstanceToXml(XmlWriter xmlWriter)
+		{
+			throw new NotSupportedException();
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using Syritia.Fdt.Container;
+using Syritia.Fdt.Container.XmlWrapper;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

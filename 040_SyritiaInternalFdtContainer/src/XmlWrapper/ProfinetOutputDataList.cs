@@ -60,7 +60,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 else
                 {
                     // default value as specified in the schema, non optional attribute
-                    this.consistency = Consistency.item;
+                    this.consistency = Syritia.Fdt.Container.Consistency.item;
                 }
                                 
                 XmlReader xmlSubtree = xmlReader.ReadSubtree();

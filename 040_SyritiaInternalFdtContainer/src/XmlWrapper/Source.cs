@@ -2,7 +2,6 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 {
 	using Syritia.Fdt.Container;
 	using Syritia.Fdt.Container.XmlWrapper;
-	using Syritia.Fdt.ContainerUtil;
 	using System.Resources;
 	using System.Xml;
 	
@@ -69,5 +68,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			xmlWriter.WriteEndElement();
 		}
 		#endregion
+
+		/// <summary>
+		/// Export elements are written once and not cloned, like the other export elements.
+		/// </summary>
+		public override object Clone()
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }

@@ -123,5 +123,19 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         }
         #endregion
         #endregion
+
+        /// <summary>
+        /// A standard function of the catalog is neither written as a child element nor sent as a
+        /// function-call document.
+        /// </summary>
+        public override void WriteInstanceToXml(XmlWriter xmlWriter)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override string ReturnInstanceAsXml(IOperationPhase operationPhase)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

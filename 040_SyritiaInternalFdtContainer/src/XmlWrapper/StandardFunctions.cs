@@ -91,5 +91,19 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         }
         #endregion
         #endregion
+
+        /// <summary>
+        /// The catalog's standard function list is neither written as a child element nor sent as
+        /// a function-call document.
+        /// </summary>
+        public override void WriteInstanceToXml(System.Xml.XmlWriter xmlWriter)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override string ReturnInstanceAsXml(IOperationPhase operationPhase)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

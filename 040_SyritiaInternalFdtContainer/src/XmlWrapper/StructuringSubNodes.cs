@@ -82,5 +82,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			xmlWriter.WriteEndElement();
 		}
 		#endregion
+
+		/// <summary>
+		/// Export elements are written once and not cloned, like the other export elements.
+		/// </summary>
+		public override object Clone()
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }

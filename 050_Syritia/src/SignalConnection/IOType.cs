@@ -24,6 +24,6 @@ namespace Syritia.SignalConnection
 		/// Flag if the signal is an inout.
 		/// </summary>
 		InOut = 3,
-        
+		Undefined = Unknown
 	}
 }

@@ -15,5 +15,18 @@ namespace Syritia.Fdt.Container
     /// last node, followed by the second to last and so on until the first node is reached.
     /// </summary>
     Reversed,
+    /// <summary>
+    /// Names that callers use for the same two orders; the down-first ones list children before
+    /// their parents.
+    /// </summary>
+    BfsDtm = Normal,
+    BfsNode = Normal,
+    InOrder = Normal,
+    Ordered = Normal,
+    PreOrder = Normal,
+    Sequencial = Normal,
+    TopDown = Normal,
+    DownFirst = Reversed,
+    Rightsidefirst = Reversed,
   }
 }

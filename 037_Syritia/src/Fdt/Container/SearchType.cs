@@ -14,5 +14,16 @@ namespace Syritia.Fdt.Container
     /// The algorithm may only seeks through the tree using a breadth-first searching order.
     /// </summary>
     BreadthFirst,
+    /// <summary>
+    /// Names that callers use for the same two orders.
+    /// </summary>
+    Bfs = BreadthFirst,
+    TopDown = BreadthFirst,
+    All = BreadthFirst,
+    DepthFirstSearch = DepthFirst,
+    DepthSearch = DepthFirst,
+    Recursive = DepthFirst,
+    SearchBelow = DepthFirst,
+    Postorder = DepthFirst,
   }
 }

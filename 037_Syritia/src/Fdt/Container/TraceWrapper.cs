@@ -513,6 +513,26 @@ namespace Syritia.Fdt.Container
 
 
         /// <summary>
+        /// Forms without a level, as the XML wrappers call them: an error entry, and a verbose one
+        /// for the debug form.
+        /// </summary>
+        public static void WriteMessageToLog(TraceSource traceSource, ResourceManager resourceManager, string resourceKey)
+        {
+            WriteMessageToLog(traceSource, resourceManager, resourceKey, TraceEventType.Error);
+        }
+
+        public static void WriteMessageToLog(TraceSource traceSource, ResourceManager resourceManager, string resourceKey, string value)
+        {
+            WriteMessageToLog(traceSource, resourceManager, resourceKey, value, TraceEventType.Error);
+        }
+
+        [System.Diagnostics.Conditional("DEBUG")]
+        public static void WriteMessageToLogDebug(TraceSource traceSource, ResourceManager resourceManager, string resourceKey)
+        {
+            WriteMessageToLog(traceSource, resourceManager, resourceKey, TraceEventType.Verbose);
+        }
+
+        /// <summary>
         /// schreibt Nachricht in ein log  (0-8 Werte)
         /// </summary>
         /// <remarks>to be used in all case, but the FDT Container modules<br/>

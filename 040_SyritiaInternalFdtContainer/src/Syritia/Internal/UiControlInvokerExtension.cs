@@ -24,7 +24,7 @@ internal static class UiControlInvokerExtension
         }
         else
         {
-            return invoker.BeginInvoke(invoker, args, null, null);
+            return invoker.BeginInvoke(method, args, null, null);
         }
     }
 

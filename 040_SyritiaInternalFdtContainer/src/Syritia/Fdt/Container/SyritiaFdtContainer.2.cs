@@ -12,35 +12,14 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using Syritia.Fdt.Container.Infrastructure.Services;
 using Jigfdt.Fdt100;
-using Jigfdt.FdtCommunication100;
 using Jigfdt.FdtFa;
 using Syritia.Fdt.Container.Events;
-using Syritia.Shared.Hardware;
-using Syritia.Fdt.Container.Helper;
 using Syritia.Internal.Fdt.Container;
-using Syritia.Internal.Fdt.Container.Dtm;
-using Syritia.Internal.Fdt.Container.DtmInterfaceProxy;
 using Syritia.Internal.Fdt.Container.Manager;
-using Syritia.Internal.Fdt.Container.Project;
-using Syritia.Internal.Fdt.Container.UI;
-using Syritia.Internal.Fdt.Container.UI.Controls;
-using Syritia.Internal.Fdt.Container.Xml;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
-using Syritia.Fdt.Container.DataHandling;
-using Syritia.Internal.Fdt.Container.XmlWrapper.Values;
-using Syritia.Fdt.Container.DtmInterfaceProxy;
-using Syritia.Fdt.Container.DtmInterfaceProxy.Interfaces.Primaries;
-using Syritia.Internal.Fdt.Container.Manager.ProgressedObjectState.Impl;
-using Syritia.Fdt.Container.External;
-using Jigfdt.Fdt100.Errorhandling;
-using Syritia.Utils;
 using Syritia.Fdt.Container;
 using Syritia.Components;
-using Syritia.Fdt.Container.Infrastructure.Services.Impl;
-using Syritia.Internal.Fdt.Container.Manager.UIExecution;
-using Syritia.Fdt.Container.Impl;
 
 namespace Syritia.Fdt.Container
 {

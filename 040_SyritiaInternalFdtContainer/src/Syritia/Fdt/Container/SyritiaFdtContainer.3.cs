@@ -4,18 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Resources;
 using Syritia.Internal.Fdt.Container;
-using Syritia.Internal.Fdt.Container.Browser;
-using Syritia.Internal.Fdt.Container.Browser.Nodes;
-using Syritia.Internal.Fdt.Container.Configuration;
-using Syritia.Internal.Fdt.Container.FixedNodes;
 using Syritia.Internal.Fdt.Container.Manager;
-using Syritia.Internal.Fdt.Container.OnlineUpdate;
-using Syritia.Internal.Fdt.Container.Resources;
-using Syritia.Internal.Fdt.Container.UserInterface;
-using Syritia.Internal.Fdt.Container.Utilities;
-using Syritia.Internal.SignalConnection;
-using Syritia.OutReferencingEnvironment;
-using Syritia.Internal.Types;
 using Jigfdt.Fdt100;
 using Jigfdt.FdtFa;
 

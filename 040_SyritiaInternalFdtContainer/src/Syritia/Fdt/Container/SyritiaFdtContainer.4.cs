@@ -7,22 +7,12 @@ using System.Linq;
 using System.Resources;
 using System.Threading;
 using Syritia.Fdt.Container;
-using Syritia.Fdt.ContainerUtil;
 using Syritia.SignalConnection;
 using Syritia.Internal.Fdt.Container;
 using Syritia.Internal.Fdt.Container.Manager;
-using Syritia.Internal.Fdt.Container.Message;
-using Syritia.Internal.Fdt.Container.PersistenceStorage;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 using Jigfdt.Fdt100;
 using Jigfdt.FdtFa;
-using ErrorCode = Syritia.Fdt.Container.ErrorCode;
-using FdtException = Syritia.Fdt.Container.FdtException;
-using InvalidArgumentException = Syritia.Fdt.Container.InvalidArgumentException;
-using InvalidOperationException = Syritia.Fdt.Container.InvalidOperationException;
-using ProcessDeviceClassFactory = Syritia.Fdt.Container.ProcessDeviceClassFactory;
-using ProcessImageNonValuePropertyChangedArgs = Syritia.Fdt.Container.ProcessImageNonValuePropertyChangedArgs;
-using ProcessImageValueChangedEventArg = Syritia.Fdt.Container.ProcessImageValueChangedEventArg;
 
 namespace Syritia.Fdt.Container
 {

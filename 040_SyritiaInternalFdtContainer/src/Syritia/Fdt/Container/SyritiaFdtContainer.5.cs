@@ -1,9 +1,7 @@
 namespace Syritia.Fdt.Container {
 	using Syritia.Fdt.Container.XmlWrapper;
-	using Syritia.Fdt.ContainerUtil;
 	using Syritia.Internal.Fdt.Container;
 	using Syritia.Internal.Fdt.Container.Manager;
-	using Syritia.Internal.Fdt.Container.Store;
 	using Jigfdt.Fdt100;
 	using Jigfdt.FdtFa;
 	using System;
@@ -11,11 +9,6 @@ namespace Syritia.Fdt.Container {
 	using System.Diagnostics;
 	using System.Linq;
 	using System.Threading;
-	using static Syritia.Fdt.ContainerUtil.ExceptionUtility;
-	using static Syritia.Fdt.ContainerUtil.FileUtility;
-	using static Syritia.Fdt.ContainerUtil.RegsvrUtility;
-	using static Syritia.Fdt.ContainerUtil.StringUtility;
-	using static Syritia.Fdt.ContainerUtil.ThreadUtility;
 	using static Syritia.Internal.UiControlInvokerExtension;
 	using DtmProxy = Syritia.Internal.Fdt.Container.DtmProxy;
 	using ProjectNode = Syritia.Internal.Fdt.Container.ProjectNode;

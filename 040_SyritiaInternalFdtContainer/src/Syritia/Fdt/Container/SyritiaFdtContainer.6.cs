@@ -6,9 +6,7 @@ using System.Text;
 using System.Xml;
 
 using Syritia.Components;
-using Syritia.Fdt.Container.Enumerations;
 using Syritia.Internal.Fdt.Container;
-using Syritia.Internal.Fdt.Container.Communication;
 using Syritia.Internal.Fdt.Container.Manager;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 

@@ -10,7 +10,6 @@ using Syritia.Fdt.Container.XmlWrapper;
 using Syritia.Fdt.Container.XmlWrapper.FdtFa;
 using Syritia.Internal.Fdt.Container.XmlWrapper;
 using Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa;
-using Syritia.Internal.Signaling;
 
 using Jigfdt.Fdt100;
 #endregion Using Directives
@@ -639,16 +638,16 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// <see cref="Jigfdt.Fdt100.IFdtTopology.GetDtmForSystemTag"/>
         /// </summary>
-        public IDtm GetDtmForSystemTag(String systemTag)
+        public Jigfdt.Fdt100.IDtm GetDtmForSystemTag(String systemTag)
         {
-            IDtm dtmFunctionality;
+            Jigfdt.Fdt100.IDtm dtmFunctionality;
             if (methodExecutionManager.InvokeRequired)
             {
                 object[] methodParameters = new object[] {systemTag};
 
                 dtmFunctionality = methodExecutionManager.AddMethodQuery(
                     new MethodExecutionCall(InternalGetDtmForSystemTag),
-                    methodParameters) as IDtm;
+                    methodParameters) as Jigfdt.Fdt100.IDtm;
             }
             else
             {

@@ -25,9 +25,6 @@ namespace Syritia.Fdt.Container
         /// </summary>
         private static readonly TraceSource traceSource = new TraceSource("Syritia.Fdt.Container", SourceLevels.Error);
 
-        private readonly ResourceManager resourceManager;
-        private IDtmCatalog dtmCatalog;
-
         /// <summary>
         /// While true, child node lists are built with the proxy being inserted into the topology,
         /// so a tool asking during an add child sequence sees the new node.
@@ -36,35 +33,6 @@ namespace Syritia.Fdt.Container
 
         private IDtmProxy dtmProxyInsertedToTopology;
 
-        /// <summary>
-        /// Gets the DTM catalog containing instances of the parser <see cref="IDtmProxy"/> and its belonging <see cref="FdtChannelProxy"/> objects.
-        /// </summary>
-        /// <value>The DTM catalog instance.</value>
-        public IDtmCatalog DtmCatalog
-        {
-            get
-            {
-                return this.dtmCatalog;
-            }
-        }
-
-        /// <summary>
-        /// Internal unrestricted access to the containers resource manager.
-        /// </summary>
-        /// <value>The container resource manager.</value>
-        internal ResourceManager ResourceManager
-        {
-            get
-            {
-                return this.resourceManager;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the internal clipboard node which is used to transfer the container internal node instances.
-        /// </summary>
-        /// <value>The internal clipboard node.</value>
-        internal IDtmProxy InternalClipboardNode { get; set; }
 
 
         /// <summary>
@@ -143,15 +111,15 @@ namespace Syritia.Fdt.Container
                     if (!this.isInAddChildSequence)
                     {
                         // use an empty SystemTag as the topology is just establishing 
-                        return new XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, fdtChannelProxy, null).ToString();
+                        return new Syritia.Internal.Fdt.Container.XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, fdtChannelProxy, null).ToString();
                     }
 
-                    return new XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, fdtChannelProxy, null, this.dtmProxyInsertedToTopology).ToString();
+                    return new Syritia.Internal.Fdt.Container.XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, fdtChannelProxy, null, this.dtmProxyInsertedToTopology).ToString();
                 }
 
                 // An unknown tag or channel still returns a well formed document with an empty
                 // child list, so callers never receive null here.
-                return new XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, new XmlWrapper.DtmChildList(this.resourceManager, null, null)).ToString();
+                return new Syritia.Internal.Fdt.Container.XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, new Syritia.Internal.Fdt.Container.XmlWrapper.DtmChildList(this.resourceManager, null, null)).ToString();
             }
             catch (ArgumentNullException ex)
             {
@@ -162,7 +130,7 @@ namespace Syritia.Fdt.Container
                     ex.Message,
                     TraceEventType.Warning);
 
-                return new XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, new XmlWrapper.DtmChildList(this.resourceManager, null, null)).ToString();
+                return new Syritia.Internal.Fdt.Container.XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, new Syritia.Internal.Fdt.Container.XmlWrapper.DtmChildList(this.resourceManager, null, null)).ToString();
             }
         }
 
@@ -478,7 +446,7 @@ namespace Syritia.Fdt.Container
 
                     foreach (EthercatProcessChannelProxy processChannel in dtmProxy.ProcessChannelProxies)
                     {
-                        XmlWrapper.FdtEthercatChannel ethercatChannel = processChannel.FdtChannelData as XmlWrapper.FdtEthercatChannel;
+                        Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannel ethercatChannel = processChannel.FdtChannelData as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannel;
                         // A PDO is matched to a process channel when its name equals the channel's
                         // PDO index printed in decimal, so names in any other form never match.
                         if (ethercatChannel.RxPdoRef != null && rxPdoName == ethercatChannel.RxPdoRef.Index.ToString())
@@ -509,7 +477,7 @@ namespace Syritia.Fdt.Container
 
                     foreach (EthercatProcessChannelProxy processChannel in dtmProxy.ProcessChannelProxies)
                     {
-                        XmlWrapper.FdtEthercatChannel ethercatChannel = processChannel.FdtChannelData as XmlWrapper.FdtEthercatChannel;
+                        Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannel ethercatChannel = processChannel.FdtChannelData as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannel;
                         if (ethercatChannel.TxPdoRef != null && txPdoName == ethercatChannel.TxPdoRef.Index.ToString())
                         {
                             EthercatProcessDataInfo processInfo = new EthercatProcessDataInfo(dtmProxy.SystemTag);

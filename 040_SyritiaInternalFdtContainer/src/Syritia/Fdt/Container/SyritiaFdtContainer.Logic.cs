@@ -1,12 +1,7 @@
-using Syritia.Components.InformationBar;
 using Syritia.Fdt.Container.Events;
-using Syritia.Fdt.Container.Exceptions;
-using Syritia.Fdt.Container.FdtXmlCommonNamespace;
-using Syritia.Fdt.Container.FdtXmlDtmInfoNamespace;
 using Syritia.Fdt.Container.TopologyScan;
 using Syritia.Fdt.Container.TopologyScan.States;
 using Syritia.Fdt.Container.XmlWrapper;
-using Syritia.FdtMain;
 using Syritia.Internal.Fdt.Container;
 using Syritia.Internal.Fdt.Container.Manager;
 using Jigfdt.Fdt100;

@@ -17,9 +17,7 @@ using Syritia.Fdt.Container.Events;
 using Syritia.Fdt.Container.XmlWrapper;
 using Syritia.Internal.Fdt.Container;
 using Syritia.Internal.Fdt.Container.Manager;
-using Syritia.Internal.Fdt.Container.ProjectCommands;
 
-using Syritia.Fdt.ContainerUtil;
 
 using Syritia.SignalConnection;
 
@@ -111,9 +109,7 @@ namespace Syritia.Fdt.Container
         private CultureInfo currentUICultureInfo;
         private IList<string> dtmFilterProgId;
         private string userName;
-        private bool isInAddChildSequence;
         private bool isInPasteSequence;
-        private IDtmProxy dtmProxyInsertedToTopology;
         private ISite site;
         private bool delayTopologyChangedEvent;
         /// <summary>
@@ -903,10 +899,9 @@ namespace Syritia.Fdt.Container
             // The culture is read on the main form's thread through the invoker. A caller on
             // another thread therefore waits for the UI thread, and would block if the UI thread
             // is waiting on that caller.
-            get { return (CultureInfo)this.MainFormInvoker.Invoke(new generalInvokeDelegate(GetCurrentCultureInfo)); }
+            get { return (CultureInfo)this.MainFormInvoker.Invoke(new generalInvokeDelegate(GetCurrentCultureInfo), null); }
         }
 
-        private delegate CultureInfo generalInvokeDelegate();
 
         public CultureInfo CurrentUICultureInfo
         {

@@ -1,0 +1,105 @@
+namespace Syritia.Tests.Fdt
+{
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Runtime.Serialization.Formatters.Binary;
+    using Syritia.Fdt.Container;
+    using Syritia.Fdt.Store;
+    using Syritia.Internal.Fdt.Container;
+    using Syritia.Internal.Fdt.Container.XmlWrapper;
+    using Xunit;
+
+    public class FdtRulesTests
+    {
+        [Fact]
+        public void DtmStateFollowsTheFdtStateChartThroughCreationConnectAndRelease()
+        {
+            var stateMachine = new StateMachine(null, null, DtmState.ComInstance);
+            Assert.False(stateMachine.CanExecuteMethod(FdtMethod.SetCommunication));
+
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.CreateInstance));
+            Assert.Equal(DtmState.NoInstance, stateMachine.DtmState);
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.IPersistXXX_Load));
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.Environment));
+            Assert.Equal(DtmState.Offline, stateMachine.DtmState);
+            Assert.False(stateMachine.CanExecuteMethod(FdtMethod.dtmOnlineParameterDownloadRequest));
+
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.SetCommunication));
+            Assert.Equal(DtmState.Connected, stateMachine.DtmState);
+            Assert.True(stateMachine.CanExecuteMethod(FdtMethod.dtmOnlineParameterDownloadRequest));
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.PrepareToReleaseCommunication));
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.ReleaseCommunication));
+            Assert.Equal(DtmState.Offline, stateMachine.DtmState);
+
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.Release));
+            Assert.Equal(DtmState.ComInstance, stateMachine.DtmState);
+        }
+
+        [Fact]
+        public void RefusedMethodKeepsTheStateAndAFailedCallIsUndone()
+        {
+            var stateMachine = new StateMachine(null, null, DtmState.Offline);
+            var changes = new List<DtmState>();
+            stateMachine.DtmStateChanged += (sender, e) => changes.Add(e.DtmState);
+
+            Assert.False(stateMachine.ChangeStateAfterMethodCall(FdtMethod.ReleaseCommunication));
+            Assert.True(stateMachine.ChangeStateAfterMethodCall(FdtMethod.SetCommunication, false));
+            Assert.Equal(DtmState.Offline, stateMachine.DtmState);
+
+            stateMachine.ChangeStateAfterMethodCall(FdtMethod.SetCommunication);
+            stateMachine.RestorePreviousState();
+            Assert.Equal(DtmState.Offline, stateMachine.DtmState);
+            Assert.Equal(new[] { DtmState.Connected, DtmState.Offline }, changes.ToArray());
+        }
+
+        [Fact]
+        public void DeviceListIsWrittenAndReadBackWithItsDevicesAndAddresses()
+        {
+            var deviceList = new DeviceList(null, ShowUserInterface.noUserInterface);
+            var device = new Device(null, "Sensor_1");
+            device.BusAddressList.BusAddresses.Add(new BusAddress(null, "7"));
+            deviceList.Devices.Add(device);
+
+            DeviceList read = DeviceList.CreateInstance(deviceList.ToString(), null, false);
+
+            Syritia.Fdt.Container.XmlWrapper.IDevice readDevice = Assert.Single(read.Devices);
+            Assert.Equal("Sensor_1", readDevice.SystemTag);
+            Assert.Equal("7", Assert.Single(readDevice.BusAddressList.BusAddresses).BusAddressValue);
+        }
+
+        [Fact]
+        public void DtmParametersGiveTheDeviceTagAndBusAddress()
+        {
+            const string parameters = "<FDT xmlns=\"x-schema:DTMParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
+                "<fdt:DtmDeviceType deviceTypeId=\"6045\"><fdt:VersionInformation name=\"RS6045\" vendor=\"Las\" version=\"1.0\" date=\"2022-09-09\"/></fdt:DtmDeviceType>" +
+                "<DtmDevice fdt:tag=\"TT-101\"><BusInformation busCategory=\"x\"><SlaveAddress slaveAddress=\"12\"/></BusInformation></DtmDevice></FDT>";
+
+            Syritia.Fdt.Container.XmlWrapper.IDtmParameters read = DtmParameters.CreateInstance(parameters, null, false);
+
+            Assert.Equal("TT-101", read.DtmDevice.Tag);
+            Assert.Equal(12u, read.DtmDevice.BusInformations[0].SlaveAddresses[0].SlaveAddressValue);
+        }
+
+        [Fact]
+        public void StoreLoadsAStreamWithOrWithoutTheFormatVersionInFront()
+        {
+            var store = new FdtStore();
+            var plain = new MemoryStream();
+            store.SaveProject(new List<string> { "project" }, plain);
+            plain.Position = 0;
+            Assert.Equal(new List<string> { "project" }, store.LoadProject(plain));
+
+            var versioned = new MemoryStream();
+            versioned.Write(new byte[] { 1, 0, 0, 0 }, 0, 4);
+            new BinaryFormatter().Serialize(versioned, new List<string> { "versioned" });
+            versioned.Position = 0;
+            Assert.Equal(new List<string> { "versioned" }, store.LoadProject(versioned));
+        }
+
+        [Fact]
+        public void StoreGivesNoProjectForAMissingFile()
+        {
+            Assert.Null(new FdtStore().LoadProject(Path.Combine(Path.GetTempPath(), "missing.fdt")));
+        }
+    }
+}
