@@ -6,7 +6,7 @@ namespace Syritia.UIFramework {
   /// <summary>
   /// Base class for decorators of a <see cref="Syritia.UIFramework.CollectionCommand"/>.
   /// </summary>
-  public abstract class CollectionCommandDecorator : CollectionCommand, Syritia.Components.ISyritiaCommandDecorator
+  public abstract class CollectionCommandDecorator : CollectionCommand, Syritia.Components.ICommandDecorator
   {
     private String systemName;
     private CollectionCommand command;
@@ -15,7 +15,7 @@ namespace Syritia.UIFramework {
     /// Creates a new instance of this command.
     /// </summary>
     /// <returns></returns>
-    public abstract Syritia.Components.ISyritiaCommandDecorator Clone();
+    public abstract Syritia.Components.ICommandDecorator Clone();
 
     protected CollectionCommandDecorator() { }
 

@@ -7,6 +7,12 @@ namespace Syritia.UIFramework {
 		CollectionProxy = 1,
 		CollectionParent = 2,
 		UserControl = 3,
-		DynamicUI = 4
+		DynamicUI = 4,
+		Toggle = 5,
+		Invisible = 6,
+		Command = Standard,
+		CollectionCommand = CollectionProxy,
+		DynamicTopParentCollection = CollectionProxy,
+		ParentCollection = CollectionParent
 	}
 }

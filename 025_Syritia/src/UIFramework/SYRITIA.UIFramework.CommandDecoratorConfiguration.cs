@@ -1,6 +1,5 @@
 using Syritia.Components;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 using System.Xml.Serialization;
 
 namespace Syritia.UIFramework

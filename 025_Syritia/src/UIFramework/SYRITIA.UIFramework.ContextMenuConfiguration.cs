@@ -4,7 +4,6 @@ using Syritia.Components;
 using Syritia.Components.Design;
 using Syritia.UIFramework.Implementation;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 
 namespace Syritia.UIFramework
 {

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Syritia.Components;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 
 namespace Syritia.UIFramework
 {

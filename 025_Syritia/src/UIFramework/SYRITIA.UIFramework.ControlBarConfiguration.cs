@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 using System.Drawing.Design;
 using Syritia.Components.Design;
 using Syritia.Components;

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using Syritia.Components;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 using System.ComponentModel;
 
 namespace Syritia.UIFramework

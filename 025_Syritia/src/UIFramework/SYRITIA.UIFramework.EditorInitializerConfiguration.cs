@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Syritia.Components;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 
 namespace Syritia.UIFramework
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Syritia.Components;
 using Syritia.Components.Design;
 
-using DesignConfiguration = Syritia.Components.Design.Configuration;
 
 namespace Syritia.UIFramework
 {

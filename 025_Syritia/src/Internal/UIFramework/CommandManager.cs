@@ -8,7 +8,7 @@ using System.Globalization;
 using Syritia.Components;
 using Syritia.Internal.UIFramework;
 using Syritia.UIFramework;
-using Syritia.UIFramework.Tracing;
+using static Syritia.UIFramework.Tracing;
 using System.Diagnostics;
 
 namespace Syritia.Internal.UIFramework
@@ -215,7 +215,7 @@ namespace Syritia.Internal.UIFramework
 				throw new SyritiaCommandNotInstalledException(String.Format(CultureInfo.CurrentUICulture, "Cannot find the '{0}' command for the context '{1}'.",command.SystemName,windowContext));
 			}
 
-			System.Diagnostics.Debug.Assert(command.SystemName == commandForContext.Name, "CommandInitializer: command with name " + command.SystemName + " not registered as queried command name?");
+			System.Diagnostics.Debug.Assert(command.SystemName == commandForContext.OriginalName, "CommandInitializer: command with name " + command.SystemName + " not registered as queried command name?");
 
 			CommandStates state = commandForContext.GetCommandState(activeWindowControl, parameters);
 
@@ -253,7 +253,7 @@ namespace Syritia.Internal.UIFramework
 			// Unlike GetCommandState, this has no explicit null check. A SharedCommandInfo throws
 			// on its own when no context matches.
 			Command cmdForCtx = command.GetCommandForContext(windowContext);
-			System.Diagnostics.Debug.Assert(command.SystemName == cmdForCtx.Name, "CommandInitializer: command with name " + command.SystemName + " not registered as queried command name?");
+			System.Diagnostics.Debug.Assert(command.SystemName == cmdForCtx.OriginalName, "CommandInitializer: command with name " + command.SystemName + " not registered as queried command name?");
 
 			// Commands without window contexts are global: they run with a null control, and the
 			// activeWindowControl argument is ignored.
@@ -351,7 +351,7 @@ namespace Syritia.Internal.UIFramework
 
             foreach ( Command command in comp )
             {
-                ISyritiaCommandDecorator commandDecorator = command as ISyritiaCommandDecorator;
+                ICommandDecorator commandDecorator = command as ICommandDecorator;
                 if (commandDecorator != null)
                 {
                     commandDecoratorDictionary.Add(GetFullQualifiedName(commandDecorator.SystemName, componentName), commandDecorator);
@@ -379,7 +379,7 @@ namespace Syritia.Internal.UIFramework
             Collection<Command> commands = new Collection<Command>();
             foreach ( Command command in comp )
             {
-                if (!(command is ISyritiaCommandDecorator))
+                if (!(command is ICommandDecorator))
                 {
                     commands.Add(command);
                 }
@@ -402,7 +402,7 @@ namespace Syritia.Internal.UIFramework
             {
                 foreach (CommandDecoratorConfiguration decoratorConfig in commandToDecoratorsMap[key])
                 {
-                    ISyritiaCommandDecorator commandDecorator = GetCommandDecorator(decoratorConfig);
+                    ICommandDecorator commandDecorator = GetCommandDecorator(decoratorConfig);
 
                     if (commandDecorator != null)
                     {
@@ -415,7 +415,7 @@ namespace Syritia.Internal.UIFramework
             commandInfo.AnnounceCommand(decoratedCommand);
         }
 
-        private ISyritiaCommandDecorator GetCommandDecorator(CommandDecoratorConfiguration commandDecoratorConfiguration)
+        private ICommandDecorator GetCommandDecorator(CommandDecoratorConfiguration commandDecoratorConfiguration)
         {
             string key = GetFullQualifiedName(commandDecoratorConfiguration.DecoratorSystemName, commandDecoratorConfiguration.DecoratorComponentName);
 
@@ -425,7 +425,7 @@ namespace Syritia.Internal.UIFramework
                 LoadCommandDecoratorsFromComponent(commandDecoratorConfiguration.DecoratorComponentName);
             }
 
-            ISyritiaCommandDecorator commandDecorator = null;
+            ICommandDecorator commandDecorator = null;
             try
             {
                 commandDecorator = commandDecoratorDictionary[key];
@@ -481,7 +481,7 @@ namespace Syritia.Internal.UIFramework
         private Hashtable                                                   commands                 = new Hashtable(200);
         private Hashtable                                                   componentsWithCommands   = new Hashtable(200);
         private Dictionary<string, Collection<CommandDecoratorConfiguration>> commandToDecoratorsMap = new Dictionary<string, Collection<CommandDecoratorConfiguration>>();
-        private Dictionary<string, ISyritiaCommandDecorator>                    commandDecoratorDictionary        = new Dictionary<string, ISyritiaCommandDecorator>(); // Full qualified name is key
+        private Dictionary<string, ICommandDecorator>                    commandDecoratorDictionary        = new Dictionary<string, ICommandDecorator>(); // Full qualified name is key
 
         #endregion Private fileds
 
@@ -520,7 +520,7 @@ namespace Syritia.Internal.UIFramework
             {
                 foreach (CommandDecoratorConfiguration decoratorConfig in commandToDecoratorsMap[key])
                 {
-                    ISyritiaCommandDecorator commandDecorator = GetCommandDecorator(decoratorConfig);
+                    ICommandDecorator commandDecorator = GetCommandDecorator(decoratorConfig);
 
                     if (commandDecorator != null)
                     {
