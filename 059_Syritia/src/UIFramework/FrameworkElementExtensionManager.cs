@@ -15,7 +15,7 @@ namespace Syritia.UIFramework
     /// Component that registers the <see cref="Components.Command"/>s of framework elements, for example common
     /// <see cref="FrameworkElement"/>.
     /// </summary>
-    public class FrameworkElementExtensionManager : SyritiaComponent
+    public partial class FrameworkElementExtensionManager : SyritiaComponent
     {
         IContextMenuManager contextMenuManager;
 

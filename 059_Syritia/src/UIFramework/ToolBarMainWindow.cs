@@ -82,7 +82,7 @@ namespace Syritia.UIFramework
 
             // Settings are loaded last, after the icon and bindings exist, so restored values are
             // applied to a fully configured window.
-            UserSettingsManager userSettingsManager = new UserSettingsManager(this, ComponentFramework.GetService<IConfigurationService>());
+            UserSettingsManager userSettingsManager = new UserSettingsManager(this, ComponentFramework.GetService<ISyritiaConfigurationService>());
             userSettingsManager.LoadSettings();
         }
 
@@ -221,7 +221,7 @@ namespace Syritia.UIFramework
             // then save all user settings
             if (e != null && !e.Cancel)
             {
-                UserSettingsManager userSettingsManager = new UserSettingsManager(this, ComponentFramework.GetService<IConfigurationService>());
+                UserSettingsManager userSettingsManager = new UserSettingsManager(this, ComponentFramework.GetService<ISyritiaConfigurationService>());
                 userSettingsManager.SaveSettings();
                 // Throws if the template was never applied, because workspaceManager is only set
                 // in OnApplyTemplate.

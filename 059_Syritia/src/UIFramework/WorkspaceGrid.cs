@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using Syritia.UIFramework;
 using Syritia.Internal.UIFramework;
-using Syritia.Components.Security;
 
 namespace Syritia.UIFramework
 {

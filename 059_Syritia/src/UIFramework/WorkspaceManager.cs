@@ -12,7 +12,7 @@ namespace Syritia.UIFramework
     using Syritia.Internal.UIFramework;
 
     [SyritiaComponentService(typeof(IWorkspaceManagement))]
-    public class WorkspaceManager : SyritiaComponent, IWorkspaceManagement
+    public partial class WorkspaceManager : SyritiaComponent, IWorkspaceManagement
     {
         /// <summary>
         /// Section name default workspace layout configuration in application configuration file.
@@ -455,7 +455,7 @@ namespace Syritia.UIFramework
         {
             if (this.workspaceConfigurations == null)
             {
-                IConfigurationService configurationService = this.GetService<IConfigurationService>(true);
+                ISyritiaConfigurationService configurationService = this.GetService<ISyritiaConfigurationService>(true);
                 var configurationItems = (WorkspaceConfiguration[])configurationService.ReadConfiguration("Syritia.UIFramework.Workspace");
                 if (configurationItems != null && configurationItems.Length > 0)
                 {

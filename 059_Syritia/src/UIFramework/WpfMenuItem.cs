@@ -222,7 +222,7 @@ namespace Syritia.UIFramework
         {
             var collectionCommand = menuDataItem.CommandInfo.Command as CollectionCommand;
             // Throws if the command is not a CollectionCommand.
-            foreach (var commandInfo in collectionCommand.SubCommandInfos)
+            foreach (CommandInfo commandInfo in collectionCommand.SubCommandInfos)
             {
                 // A display name of "-" marks a separator entry.
                 if (commandInfo.DisplayName == "-")

@@ -35,7 +35,7 @@ namespace Syritia.UIFramework
 {
 	[SyritiaComponentService(typeof(IUIFramework))]
 	[ComponentMetadata(Name = "Syritia.UIFramework.WpfUIFramework")]
-	public class WpfUIFramework :
+	public partial class WpfUIFramework :
 		SyritiaComponent,
 		IUIFramework,
 		IServiceProvider,
@@ -743,7 +743,7 @@ namespace Syritia.UIFramework
 
 		public void CreateRoutedCommands()
 		{
-			IConfigurationService configurationService = GetService<IConfigurationService>(true);
+			ISyritiaConfigurationService configurationService = GetService<ISyritiaConfigurationService>(true);
 			ICommandManager cm = GetService<ICommandManager>(true);
 
 			ShortcutConfiguration[] shortcutConfigurations = configurationService.ReadConfiguration("Syritia.UIFramework.Shortcuts") as ShortcutConfiguration[];
@@ -1898,7 +1898,7 @@ namespace Syritia.UIFramework
 						IEditorControl editorControl = ((ISyritiaServiceProvider)editor).GetService<IEditorControl>();
 						if (editorControl != null)
 						{
-							IDocument document = editor.Document;
+							IDocument2 document = editor.Document;
 							if (document != null)
 							{
 								document.RequestDataUpdate();
@@ -2401,12 +2401,12 @@ namespace Syritia.UIFramework
 			}
 		}
 
-		public IDocument OpenDocument(string documentType, object data, bool writeAccess)
+		public IDocument2 OpenDocument(string documentType, object data, bool writeAccess)
 		{
 			return DocumentHandler.OpenDocument(documentType, data, writeAccess);
 		}
 
-		public IDocument OpenDocument(string documentType, Uri uri, bool writeAccess)
+		public IDocument2 OpenDocument(string documentType, Uri uri, bool writeAccess)
 		{
 			return DocumentHandler.OpenDocument(documentType, uri, writeAccess);
 		}

@@ -8,7 +8,7 @@ namespace Syritia.UIFramework
 	/// <summary>
 	/// For more information see the XmlDoc of class <see cref="ZoomSliderStatusBarPanel"/>.
 	/// </summary>
-	public class ZoomSliderComponent : SyritiaComponent, IModelFactory
+	public partial class ZoomSliderComponent : SyritiaComponent, IModelFactory
 	{
 		private IDisposable zoomComponentDisposer;
 

@@ -50,7 +50,7 @@ namespace ToolResources {
         /// </summary>
         public static string NegativeInfinity {
             get {
-                return ResourceManager.GetString("PositiveInfinity");
+                return ResourceManager.GetString("NegativeInfinity");
             }
         }
 

@@ -80,7 +80,7 @@ namespace Syritia.Internal.UIFramework
 
         private ContextMenuConfiguration[] GetMergedContextMenuConfigurations()
         {
-            IConfigurationService configService = this.framework.GetService<IConfigurationService>(true);
+            ISyritiaConfigurationService configService = this.framework.GetService<ISyritiaConfigurationService>(true);
             ContextMenuConfiguration[] rawConfig = (ContextMenuConfiguration[])configService.ReadConfiguration("Syritia.UIFramework.ContextMenus");
             if (rawConfig != null)
             {

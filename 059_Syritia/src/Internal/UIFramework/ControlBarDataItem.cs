@@ -10,7 +10,6 @@ namespace Syritia.Internal.UIFramework
     using System.Windows;
     using System.Windows.Media;
     using System.Reflection;
-    using Syritia.Globalization;
 
     /// <summary>
     /// Data item for a controlbar.

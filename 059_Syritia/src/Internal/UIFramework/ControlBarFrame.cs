@@ -1,7 +1,5 @@
 namespace Syritia.Internal.UIFramework
 {
-    using Syritia.Components.Diagnostics;
-
     #region Using Directives
 
     using System;
@@ -31,6 +29,24 @@ namespace Syritia.Internal.UIFramework
         /// </summary>
         public ControlBarFrame()
         {
+        }
+
+        /// <summary>
+        /// Creates the frame of a configured control bar; its control is made on first use. The frame
+        /// follows the focus through the framework's contexts and registers its data item by system name.
+        /// </summary>
+        internal ControlBarFrame(ControlBarConfiguration configuration, IComponentFramework componentFramework, WpfUIFramework uiFramework)
+        {
+            this.ControlBarConfiguration = configuration;
+            this.SystemName = configuration.SystemName;
+            this.Caption = configuration.Caption;
+            this.componentFramework = componentFramework;
+            this.uiFramework = uiFramework;
+            this.serviceContainer = new ServiceContainer();
+            this.currentControlBarContext = uiFramework.GetContext(Context.CurrentControlBar);
+            this.focusedFrameworkWindowContext = uiFramework.GetContext(Context.FocusedFrameworkWindow);
+            this.focusedFrameworkWindowContext.ValueChanged += this.OnFocusedFrameworkWindowContextChanged;
+            this.CreateViewModelDataItem();
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ namespace Syritia.Internal.UIFramework
     using System.Collections.Generic;
     using System.Linq;
 
-    using Syritia.Components.Diagnostics;
     using Syritia.UIFramework;
 
     /// <summary>

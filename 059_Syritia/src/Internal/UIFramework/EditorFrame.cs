@@ -41,14 +41,14 @@ namespace Syritia.Internal.UIFramework
         private IContext currentEditorContext;
         private IContext focusedFrameworkWindowContext;
 
-        private IUriResolver uriResolver;
+        private Syritia.Documents.IUriResolverService uriResolver;
 
         private string imageUri;
         private bool isModified;
         private string caption;
         private bool isVisible = false;
 
-        private IDocument document;
+        private IDocument2 document;
         private EditorWindowsFormsHost winFormHost;
 
         #endregion
@@ -72,16 +72,36 @@ namespace Syritia.Internal.UIFramework
         /// Resolved on first use and then cached, so a resolver registered after this frame was
         /// created is still found.
         /// </summary>
-        private IUriResolver UriResolver
+        private Syritia.Documents.IUriResolverService UriResolver
         {
             get
             {
                 if (uriResolver == null)
                 {
-                    uriResolver = framework.GetService<IUriResolver>();
+                    uriResolver = framework.GetService<Syritia.Documents.IUriResolverService>();
                 }
                 return uriResolver;
             }
+        }
+
+        /// <summary>
+        /// Creates the frame of an editor with its view and model and the factories that made them, and its
+        /// document; the frame is shown by <see cref="WpfUIFramework.AttachEditorFrame"/>.
+        /// </summary>
+        internal EditorFrame(string systemName, IViewFactory viewFactory, object view, IModelFactory modelFactory, object model, IDocument2 document, WpfUIFramework framework)
+        {
+            this.SystemName = systemName;
+            this.viewFactory = viewFactory;
+            this.view = view;
+            this.modelFactory = modelFactory;
+            this.model = model;
+            this.document = document;
+            this.framework = framework;
+            this.isVisible = true;
+            this.currentEditorContext = framework.GetContext(Context.CurrentEditor);
+            this.focusedFrameworkWindowContext = framework.GetContext(Context.FocusedFrameworkWindow);
+            this.focusedFrameworkWindowContext.ValueChanged += OnFocusedFrameworkWindowContextChanged;
+            this.statusBarPanels.CollectionChanged += OnStatusBarPanelsChanged;
         }
 
         internal EditorDataItem EditorDataItem
@@ -258,7 +278,7 @@ namespace Syritia.Internal.UIFramework
             OnStatusBarPanelsChanged();
         }
 
-        public IDocument Document
+        public IDocument2 Document
         {
             get
             {

@@ -123,7 +123,7 @@ namespace Syritia.Internal.UIFramework
 
             // We need access to the managements.
             this.workspaceManagement = componentFramework.GetService<IWorkspaceManagement>(true);
-            IConfigurationService configurationService = componentFramework.GetService<Syritia.Components.IConfigurationService>(true);
+            ISyritiaConfigurationService configurationService = componentFramework.GetService<ISyritiaConfigurationService>(true);
             ICommonResourceService resource = componentFramework.GetService<Syritia.Components.ICommonResourceService>(true);
 
             // Read config (if it exists)...

@@ -14,7 +14,7 @@ namespace Syritia.Internal.UIFramework
         /// Every menu item in every source is given its predefined merge order first. The top-level
         /// columns are then merged into one configuration.
         /// </summary>
-        public MenuConfiguration GetMergedMenuConfiguration(IConfigurationService configurationService)
+        public MenuConfiguration GetMergedMenuConfiguration(ISyritiaConfigurationService configurationService)
         {
             MenuConfiguration[] menus = (MenuConfiguration[])configurationService.ReadConfiguration("Syritia.UIFramework.Menu");
             MenuItemConfigurationCollection columns = new MenuItemConfigurationCollection();

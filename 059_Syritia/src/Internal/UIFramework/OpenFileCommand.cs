@@ -40,7 +40,7 @@ namespace Syritia.Internal.UIFramework
                     // The lower-cased extension, including its dot, selects the document type; for
                     // example "Plan.XML" gives ".xml".
                     string documentType = SysPath.GetExtension(uri.LocalPath).ToLowerInvariant();
-                    Syritia.Documents.IDocument document = this.framework.OpenDocument(documentType, uri, false);
+                    Syritia.Documents.IDocument2 document = this.framework.OpenDocument(documentType, uri, false);
                     if (document != null)
                     {
                         EditorFrameDescription frameDescription = new EditorFrameDescription();

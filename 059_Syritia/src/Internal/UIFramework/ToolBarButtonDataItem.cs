@@ -8,7 +8,6 @@ namespace Syritia.Internal.UIFramework
     using System.Windows.Media;
     using Syritia.WpfCommon;
 
-    using Syritia.Globalization;
 
     /// <summary>
     /// Data item for a command based button.

@@ -6,7 +6,6 @@ namespace Syritia.Internal.UIFramework
     using System.Threading;
     using Syritia.UIFramework;
     using Syritia.WpfCommon;
-    using Syritia.Globalization;
     using System.Windows;
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace Syritia.Internal.UIFramework
 	{
 		#region Private Members
 
-		private IConfigurationService configurationService = null;
+		private ISyritiaConfigurationService configurationService = null;
 
 		private IDictionary<string, int> toolBarImageSizes = null;
 		private ILookup<string, ToolbarAvailabilityConfiguration> toolBarAvailability = null;
@@ -757,7 +757,7 @@ namespace Syritia.Internal.UIFramework
 			valueParis[valueName] = value;
 		}
 
-		private IConfigurationService ConfigurationService
+		private ISyritiaConfigurationService ConfigurationService
 		{
 			get
 			{
@@ -765,7 +765,7 @@ namespace Syritia.Internal.UIFramework
 				{
 					// Fetched on first use and cached. While the framework returns null, every
 					// access asks again.
-					configurationService = ToolBarMainWindow.ComponentFramework.GetService<IConfigurationService>();
+					configurationService = ToolBarMainWindow.ComponentFramework.GetService<ISyritiaConfigurationService>();
 				}
 
 				return configurationService;

@@ -7,7 +7,6 @@ namespace Syritia.Internal.UIFramework
     using System.Windows.Media;
     using System.ComponentModel;
 
-    using Syritia.Globalization;
 
     /// <summary>
     /// Data item for sub ui controls.

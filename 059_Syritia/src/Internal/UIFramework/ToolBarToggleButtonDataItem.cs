@@ -10,7 +10,6 @@ namespace Syritia.Internal.UIFramework
     using Syritia.Components;
     using Syritia.WpfCommon;
 
-    using Syritia.Globalization;
 
     /// <summary>
     /// Data item for a command based toggle button.

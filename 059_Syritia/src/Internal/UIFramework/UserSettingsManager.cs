@@ -8,7 +8,7 @@ namespace Syritia.Internal.UIFramework
 {
   internal class UserSettingsManager
   {
-    internal UserSettingsManager(Window window, IConfigurationService configurationService)
+    internal UserSettingsManager(Window window, ISyritiaConfigurationService configurationService)
     {
       if (window == null) { throw new ArgumentNullException("window"); }
       if (configurationService == null) { throw new ArgumentNullException("configurationService"); }
@@ -109,6 +109,6 @@ namespace Syritia.Internal.UIFramework
 
     private Window window;
 
-    private IConfigurationService configurationService;
+    private ISyritiaConfigurationService configurationService;
   }
 }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Text;
 using System.Windows.Controls;
 using System.IO;
+using Syritia.Components;
 using Syritia.UIFramework;
 using System.Windows.Media.Imaging;
 using System.Globalization;
