@@ -7,14 +7,11 @@ using System.Windows.Forms;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.Model;
 
-using Syritia.Controls;
 using Syritia.Internal.ObjectStore;
 using Syritia.Internal.ObjectStore.Model;
-using Syritia.Internal.ObjectStore.Model.UITypeEditors;
 using Syritia.ObjectStore.DomainObjects;
 using CoreResources = Syritia.Properties.Resources;
 using Syritia.Components;
-using Syritia.Components.Design;
 
 namespace Syritia.ObjectStore {
 	[SyritiaComponentConfiguration("Syritia.ObjectStore", typeof(ObjectStoreConfiguration))]

@@ -67,15 +67,15 @@ namespace Syritia.Internal.Archive{
 			this.name=value;
 			// The in-memory name changes before the move, so if File.Move throws the object points
 			// at a path that does not exist while the disk file keeps its old name.
-			File.Move(oldPath, this.FullName);
+			File.Move(this.archive.DiskPath(oldPath), this.archive.DiskPath(this.FullName));
 			}
 
 		protected override void RemoveItem(){
-			File.Delete(this.FullName);
+			File.Delete(this.archive.DiskPath(this.FullName));
 			}
 
 		public override Stream OpenRead(){
-			return File.OpenRead(this.FullName);
+			return File.OpenRead(this.archive.DiskPath(this.FullName));
 			}
 
 		protected override void CreateItem(){
@@ -84,19 +84,20 @@ namespace Syritia.Internal.Archive{
 
 		protected override void UpdateFileData(object data, System.IO.FileAttributes fileAttributes){
 			// Disk first, then the field, so a failed SetAttributes leaves the cached value
-			// matching the file. The data argument is not written here.
-			File.SetAttributes(this.FullName, fileAttributes);
+			// matching the file.
+			File.WriteAllBytes(this.archive.DiskPath(this.FullName), (byte[])data ?? new byte[0]);
+			File.SetAttributes(this.archive.DiskPath(this.FullName), fileAttributes);
 			this.attributes=fileAttributes;
 			}
 
 		protected override bool ExistsItem(){
-			return File.Exists(this.FullName);
+			return File.Exists(this.archive.DiskPath(this.FullName));
 			}
 
 		private void CreateItem(byte[] data){
 			// WriteAllBytes replaces any existing file at this path, so creating over an existing
 			// entry truncates it.
-			File.WriteAllBytes(this.FullName, data);
+			File.WriteAllBytes(this.archive.DiskPath(this.FullName), data);
 			}
 		}
 	}

@@ -127,7 +127,7 @@ namespace Syritia.Internal.Archive
 		public override IArchiveFolder[] GetFolders(string filter)
 		{
 			return
-				Directory.GetDirectories(this.FullName, filter, SearchOption.TopDirectoryOnly).Select(
+				Directory.GetDirectories(this.archive.DiskPath(this.FullName), filter, SearchOption.TopDirectoryOnly).Select(
 					x => new FlatArchiveFolder(this.archive, Path.GetFileName(x), this.FullName)).OfType<IArchiveFolder>()
 					.ToArray();
 		}
@@ -141,7 +141,7 @@ namespace Syritia.Internal.Archive
 			}
 
 			return
-				Directory.GetFiles(this.FullName, filter, SearchOption.TopDirectoryOnly).Select(
+				Directory.GetFiles(this.archive.DiskPath(this.FullName), filter, SearchOption.TopDirectoryOnly).Select(
 					x => new FlatArchiveFile(this.archive, Path.GetFileName(x), this.FullName)).OfType<IArchiveFile>().ToArray();
 		}
 		#endregion
@@ -163,12 +163,12 @@ namespace Syritia.Internal.Archive
 
 		protected override bool OnFileExists(string fileName, string folder)
 		{
-			return File.Exists(Path.Combine(folder, fileName));
+			return File.Exists(this.archive.DiskPath(Path.Combine(folder, fileName)));
 		}
 
 		protected override bool OnFolderExists(string folderName, string parentFolder)
 		{
-			return Directory.Exists(Path.Combine(parentFolder, folderName));
+			return Directory.Exists(this.archive.DiskPath(Path.Combine(parentFolder, folderName)));
 		}
 
 		protected override ArchiveFile OnGetFile(string fileName, string folder)
@@ -183,14 +183,14 @@ namespace Syritia.Internal.Archive
 
 		protected override void CreateItem()
 		{
-			Directory.CreateDirectory(this.FullName);
+			Directory.CreateDirectory(this.archive.DiskPath(this.FullName));
 			this.attributes = FileAttributes.Directory;
 		}
 
 		protected override void RemoveItem()
 		{
 			// Deletes recursively, removing every file and subfolder beneath this one.
-			Directory.Delete(this.FullName, true);
+			Directory.Delete(this.archive.DiskPath(this.FullName), true);
 		}
 
 		protected override bool ExistsItem()
@@ -221,7 +221,7 @@ namespace Syritia.Internal.Archive
 		{
 			string oldPath = this.FullName;
 			this.name = Path.GetFileName(newPath);
-			Directory.Move(oldPath, Path.Combine(parent.FolderName, this.name));
+			Directory.Move(this.archive.DiskPath(oldPath), this.archive.DiskPath(Path.Combine(parent.FolderName, this.name)));
 		}
 		#endregion
 	}

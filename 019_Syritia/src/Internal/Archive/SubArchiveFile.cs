@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Syritia.Archive;
-using Syritia.Internal.Data;
 
 namespace Syritia.Internal.Archive
 {

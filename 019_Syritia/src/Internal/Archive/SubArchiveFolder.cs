@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Syritia.Archive;
-using Syritia.Internal.Data;
 
 namespace Syritia.Internal.Archive
 {

@@ -5,7 +5,6 @@ namespace Syritia.Internal.Archive
   using System.IO;
   using System.Linq;
   using Syritia.Archive;
-  using Syritia.Archive.Controls;
   using Syritia.Internal.ObjectStore.Zip;
   using Syritia.ObjectStore;
 

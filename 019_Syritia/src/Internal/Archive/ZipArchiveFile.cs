@@ -1,7 +1,6 @@
 namespace Syritia.Internal.Archive
 {
   using Syritia.Archive;
-  using Syritia.Archive.Controls;
   using System.IO;
 
   /// <summary>

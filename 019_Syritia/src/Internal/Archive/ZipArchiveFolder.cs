@@ -4,7 +4,6 @@ namespace Syritia.Internal.Archive
   using System.Linq;
 
   using Syritia.Archive;
-  using Syritia.Archive.Controls;
   using Syritia.Internal.ObjectStore.Zip;
   using System.IO;
 

@@ -63,10 +63,10 @@ namespace Syritia.Internal.ObjectStore {
 			if (name == null) throw new ArgumentNullException("name");
 			if (fileName == null) throw new ArgumentNullException("fileName");
 			if (version == null) throw new ArgumentNullException("version");
-			// GetEntry can return a different version of the same name, so any existing entry with
-			// this name blocks registration, not only an exact version match.
+			// GetEntry can return a different version of the same name; only the same version is
+			// registered already.
 			RegistryEntry entry = GetEntry(name, version);
-			if (entry != null)
+			if (entry != null && entry.Version.Equals(version))
 				throw new ArgumentException("A catalog with the specified name and version is already registered.");
 			entry = new RegistryEntry(name, version, fileName, loadOnNew, automaticUpdate);
 			base.Add(entry);

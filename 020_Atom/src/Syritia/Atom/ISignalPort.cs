@@ -12,19 +12,19 @@ namespace Syritia.Atom
         /// <summary>
         /// The parent element.
         /// </summary>
-        [Composition(CompositionRole.Part)]
+        [Composition(CompositionRole.Parent)]
         IDomainElement Domain { get; }
 
         /// <summary>
         /// Signals, with this instance as source.
         /// </summary>
-        [Association(AssociationRole.One, "From")]
+        [Association(AssociationRole.Consumer, "From")]
         IList<ISignalConnection> FromConnections { get; }
 
         /// <summary>
         /// Signal, with this instance as target.
         /// </summary>
-        [Association(AssociationRole.One, "To")]
+        [Association(AssociationRole.Consumer, "To")]
         ISignalConnection ToConnection { get; }
     }
 }

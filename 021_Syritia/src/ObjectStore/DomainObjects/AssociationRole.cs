@@ -4,6 +4,9 @@ namespace Syritia.ObjectStore.DomainObjects {
 	/// </summary>
 	public enum AssociationRole {
 		Supplier,
-		Consumer
+		Consumer,
+		// The names of another version: the side that holds the references, and the side that sees them.
+		Source = Supplier,
+		Target = Consumer
 	}
 }

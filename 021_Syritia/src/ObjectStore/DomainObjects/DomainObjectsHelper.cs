@@ -35,7 +35,7 @@ namespace Syritia.ObjectStore.DomainObjects
       /// <param name="type"></param>
       /// <param name="name"></param>
       /// <returns>Returns the resource or null if the resource couldn't be found.</returns>
-      public static object GetResourceImage (Type type, string name)
+      public static object GetResourceImage (this Type type, string name)
       {
          if (commonResourceService == null)
             return null;

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Syritia.Internal.ObjectStore.Common;
+using Logging = Syritia.Internal.ObjectStore.Common.Logging;
 
 namespace Syritia.Internal.ObjectStore.Data
 {

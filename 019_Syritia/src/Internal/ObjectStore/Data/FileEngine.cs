@@ -11,7 +11,6 @@ using Syritia.Archive;
 using Syritia.Components;
 using Syritia.Internal.ObjectStore.Common;
 using Syritia.Internal.ObjectStore.Common.Collections;
-using Syritia.Internal.ObjectStore.Common.Cultures;
 using Syritia.Internal.ObjectStore.Data.ExternalData;
 using Syritia.Internal.ObjectStore.Data.File;
 using Syritia.ObjectStore;

@@ -8,6 +8,8 @@ using System.Runtime.Serialization;
 using Syritia.Internal.ObjectStore.Model;
 using Syritia.ObjectStore.DomainObjects;
 using Syritia.ObjectStore.Model;
+using Syritia.ObjectStore;
+using ObjectManager = Syritia.Internal.ObjectStore.Model.ObjectManager;
 
 namespace Syritia.Internal.ObjectStore.DomainObjects
 {

@@ -35,6 +35,8 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
         /// references cannot loop back around the object graph.
         /// </summary>
         private bool isReference;
+        // The owner of the relation property that the current object was reached through.
+        private object referrer;
         /// <summary>
         /// Per-navigator caches keyed by interface type. Clones and copy-constructed navigators
         /// share the same dictionary instances.
@@ -110,6 +112,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
             currObj = original.currObj;
             isDataProperty = original.isDataProperty;
             isReference = original.isReference;
+            referrer = original.referrer;
             relationProperties = original.relationProperties;
             dataProperties = original.dataProperties;
         }
@@ -239,13 +242,16 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     case AutomationObject automationObject:
                         // The element name comes from the type, not the property. The name of a
                         // list's item interface, or of the property's declared type, has its first
-                        // character dropped, so "IPart" gives "Part". This needs a non-null Parent
-                        // and an existing property, otherwise it throws.
+                        // character dropped, so "IPart" gives "Part". A root, or an object that no
+                        // property of its parent names (a root's contents), is named by its own
+                        // interface.
                         string[] strArray = automationObject.Name.Split(new char[]
                         {
                             '#'
                         });
-                        PropertyInfo property = DomainObjectsHelper.GetProperty(automationObject.Parent.InterfaceType, strArray[0]);
+                        PropertyInfo property = automationObject.Parent == null ? null : DomainObjectsHelper.GetProperty(automationObject.Parent.InterfaceType, strArray[0]);
+                        if (property == null)
+                            return automationObject.InterfaceType.Name.Substring(1);
                         if (property.GetValue(automationObject.Parent, null) is IDomainObjectList value)
                             return value.InterfaceType.Name.Substring(1);
                         return property.PropertyType.Name.Substring(1);
@@ -282,6 +288,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 currObj = navigator.currObj;
                 isDataProperty = navigator.isDataProperty;
                 isReference = navigator.isReference;
+                referrer = navigator.referrer;
                 return Result(true);
             }
             return Result(false);
@@ -374,12 +381,13 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     {
                         if (value1.Count > 0)
                         {
+                            referrer = parent;
                             parent = currObj;
                             currObj = value1[0];
                             isDataProperty = false;
                             // Children of an association are marked as references. Children of a
                             // composition are walked in full.
-                            isReference = DomainObjectsHelper.IsAssociation(propertyInfo);
+                            isReference = IsReference(propertyInfo);
                             return Result(true);
                         }
                         return Result(false);
@@ -387,10 +395,11 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     var value2 = currValue as AutomationObject;
                     if (value2 != null)
                     {
+                        referrer = parent;
                         parent = currObj;
                         currObj = value2;
                         isDataProperty = false;
-                        isReference = DomainObjectsHelper.IsAssociation(propertyInfo);
+                        isReference = IsReference(propertyInfo);
                         return Result(true);
                     }
                     return Result(false);
@@ -606,7 +615,8 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                         case AutomationObject automationObject3:
                             currObj = parent;
                             parent = automationObject3.Parent;
-                            currValue = null;
+                            // The list that holds the owner, so that its siblings can be reached.
+                            currValue = new Navigator(automationObject3).currValue;
                             isDataProperty = false;
                             return Result(true);
                         default:
@@ -625,6 +635,17 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     isDataProperty = false;
                     return Result(true);
                 case AutomationObject automationObject5:
+                    // A referenced object goes back to the association it was reached through, not
+                    // to its own parent.
+                    if (isReference && parent is PropertyInfo association && referrer != null)
+                    {
+                        currObj = association;
+                        parent = referrer;
+                        currValue = association.GetValue(referrer, null);
+                        isReference = false;
+                        isDataProperty = false;
+                        return Result(true);
+                    }
                     switch (automationObject5.Parent)
                     {
                         case Project project2:
@@ -892,6 +913,15 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     }
             }
             return relationPropertyList;
+        }
+
+        /// <summary>
+        /// An association, or the composition that leads back to an object's parent, refers to an
+        /// object that stands elsewhere in the tree.
+        /// </summary>
+        private static bool IsReference(PropertyInfo property)
+        {
+            return DomainObjectsHelper.IsAssociation(property) || DomainObjectsHelper.IsComposition(property, CompositionRole.Parent);
         }
 
         private IList<PropertyInfo> DataProperties(Type interfaceType)

@@ -350,7 +350,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
 		#region Operações "CanX"
 
-		public bool CanAdd(Type type, CanResult reason)
+		public bool CanAdd(Type type, CanResult reason = null)
 		{
 			return OnCanAdd(type, reason);
 		}
@@ -406,7 +406,7 @@ namespace Syritia.Internal.ObjectStore.Model
 		/// <item><paramref name="newParent"/> is <b>null</b></item>
 		/// </list>
 		/// </exception>
-		public virtual bool CanMove(AutomationObject child, AutomationComposite newParent, int index, CanResult reason)
+		public virtual bool CanMove(AutomationObject child, AutomationComposite newParent, int index, CanResult reason = null)
 		{
 			//---------------------------------------------------------------------------------
 			if(child == null)
@@ -510,7 +510,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			return OnCanOverride(target, source, reason);
 		}
 
-		public virtual bool CanRemove(AutomationObject obj, CanResult reason)
+		public virtual bool CanRemove(AutomationObject obj, CanResult reason = null)
 		{
 			//---------------------------------------------------------------------------------
 			if(obj == null)
@@ -547,7 +547,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			return OnCanRemove(obj, reason);
 		}
 
-		public bool CanReplace(AutomationObject oldObj, AutomationObject newObj, CanResult reason)
+		public bool CanReplace(AutomationObject oldObj, AutomationObject newObj, CanResult reason = null)
 		{
 			//---------------------------------------------------------------------------------
 			if(oldObj == null)

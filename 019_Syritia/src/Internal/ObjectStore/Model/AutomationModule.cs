@@ -7,10 +7,8 @@ namespace Syritia.Internal.ObjectStore.Model {
 	using System.Globalization;
 	using System.Runtime.Serialization;
 	using System.Security.Permissions;
-	using Syritia.Internal.ObjectStore.Collections;
 	using Syritia.Internal.ObjectStore.Data;
 	using Syritia.Internal.ObjectStore.Model.Design;
-	using Syritia.Internal.Reflection;
 	using Syritia.ObjectStore;
 	using Syritia.ObjectStore.DomainObjects;
 	using Syritia.ObjectStore.Model;

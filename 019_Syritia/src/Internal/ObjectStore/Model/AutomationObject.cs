@@ -8,7 +8,7 @@ using System.Collections.ObjectModel;
 using System.Security.Permissions;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.Model;
-using ObjectStatus = Syritia.Internal.ObjectStore.Data.ObjectStatus;
+using ObjectStatus = Syritia.Internal.ObjectStore.Model.ObjectStatus;
 using System.Runtime.Serialization;
 using Syritia.ObjectStore.DomainObjects;
 using System.Globalization;

@@ -4,7 +4,6 @@ namespace Syritia.Internal.ObjectStore.Model
   using System.Security.Permissions;
 
   using Implementation = Syritia.Internal.ObjectStore.DomainObjects;
-  using CompositeImpl = Syritia.Internal.ObjectStore.DomainObjects.Composite;
 
   /// <summary>
   /// The first overload takes the same instanceId, name, index and switches as

@@ -114,10 +114,11 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (sid != null)
 				return ResolveReference(sid.Id);
 
-			Int32Id iid = id as Int32Id;
-
-			if (iid != null)
+			if (id is Int32Id)
+			{
+				Int32Id iid = (Int32Id)id;
 				return ResolveReference(iid.Root, iid.ModulePath, iid.Id);
+			}
 
 			return null;
 		}

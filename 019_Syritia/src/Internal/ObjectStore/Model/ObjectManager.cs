@@ -4,7 +4,6 @@ using System.Linq;
 using Syritia.Components;
 using Syritia.Internal.ObjectStore.Common;
 using Syritia.Internal.ObjectStore.Data;
-using Syritia.Internal.ObjectStore.Data.Internal;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.DomainObjects;
 using Syritia.ObjectStore.Model;
@@ -969,7 +968,7 @@ namespace Syritia.Internal.ObjectStore.Model
                         {
                             // With a deep save every object that is not transient is written,
                             // whatever its status.
-                            if (obj.Status == ObjectStatus.Modified || (obj.Status == ObjectStatus.None || root.DeepSavingRequested))
+                            if (obj.Status == ObjectStatus.Modified || (obj.Status == ObjectStatus.Created || root.DeepSavingRequested))
                             {
                                 dac.Store(obj);
                                 pg.Progress(++progressIndex);

@@ -16,7 +16,7 @@ namespace Syritia.Internal.ObjectStore.Model
   using System.Text;
 
   [Serializable]
-	public sealed class ObjectReferenceList : ObjRefBase, IList<AutomationObject>, IIdCollection
+	public sealed class ObjectReferenceList : ObjRefBase, IList<AutomationObject>, System.Collections.IList, IIdCollection
 	{
     /*
      dynamic list -> dictionary             

@@ -42,7 +42,10 @@ namespace Syritia.Internal.ObjectStore.Model
     Loading,
     Loaded,
     Finished,
-    Expanded
+    Expanded,
+    // The names of another version for the state before any child is loaded.
+    None = Empty,
+    DBInfo = Empty
   }
 
   public enum CopyMode
@@ -51,7 +54,8 @@ namespace Syritia.Internal.ObjectStore.Model
     Clone,
     CreateExemplar,
     CreateTransient,
-    CopyModule
+    CopyModule,
+    CopyTemplate
   }
 
   public enum MessageType

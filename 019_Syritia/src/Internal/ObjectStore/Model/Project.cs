@@ -11,7 +11,7 @@ namespace Syritia.Internal.ObjectStore.Model
 	/// Root of a project; it belongs to the solution and reports close and removal to
 	/// ProjectManager.
 	/// </summary>
-	public class Project : AutomationRoot, IDomainProject
+	public class Project : AutomationRoot, IDomainProject, IProject
 	{
 		[ReadOnly(true)]
 		public override string Name

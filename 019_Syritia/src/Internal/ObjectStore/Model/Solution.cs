@@ -1020,7 +1020,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (path == null)
 				throw new ArgumentNullException("path");
 
-			if (!File.Exists(path))
+			if (!File.Exists(path) && !Directory.Exists(path))
 				throw new FileNotFoundException(string.Format(CultureInfo.CurrentCulture, ModelResources.SolutionFileNotFound, path), path);
 
 			if (!FileTypes.IsValidFile(path))
@@ -1068,7 +1068,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (path == null)
 				throw new ArgumentNullException("path");
 
-			if (!File.Exists(path))
+			if (!File.Exists(path) && !Directory.Exists(path))
 				throw new FileNotFoundException(string.Format(CultureInfo.CurrentCulture, ModelResources.SolutionFileNotFound, path), path);
 
 			if (!FileTypes.IsValidFile(path))
@@ -1121,7 +1121,8 @@ namespace Syritia.Internal.ObjectStore.Model
 				throw new ArgumentNullException("path");
 			if (this.State != SolutionStates.Closed)
 				throw new InvalidOperationException("Solution already opened.");
-			if (!File.Exists(path))
+			// A solution in the directory format is a folder.
+			if (!File.Exists(path) && !Directory.Exists(path))
 				throw new FileNotFoundException(string.Format(CultureInfo.CurrentCulture, ModelResources.SolutionFileNotFound, path), path);
 			if (!FileTypes.IsValidFile(path))
 				throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, ModelResources.InvalidSolutionFile, path));
@@ -2269,6 +2270,8 @@ namespace Syritia.Internal.ObjectStore.Model
 
 		private static bool IsZipFile(string dataSource)
 		{
+			if (Directory.Exists(dataSource))
+				return false;
 			using(FileStream fileStream = File.Open(dataSource, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 			{
 				byte[] buf = new byte[4];

@@ -9,6 +9,9 @@ using AutomationFramework.PMCAF.Interfaces;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.PatternMatching;
 using Syritia.ObjectStore.Model;
+using IDirectRuleAction = Syritia.ObjectStore.PatternMatching.IDirectRuleAction;
+using IRuleAction = Syritia.ObjectStore.PatternMatching.IRuleAction;
+using IRule = Syritia.ObjectStore.PatternMatching.IRule;
 
 
 namespace Syritia.Internal.ObjectStore.PatternMatching

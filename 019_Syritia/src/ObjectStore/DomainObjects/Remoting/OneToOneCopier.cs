@@ -268,10 +268,12 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting {
 			if (string.IsNullOrEmpty(name)) return;
 			this.WriteInfo ("Kopiere Bild {0} für die Kultur {1}.", name, culture);
 			if (IsIcon (name))
+			{
 				using (Stream source = srcPool.OpenRead (srcKey, culture))
 				if (source != null)
 				using (Icon sourceImage = new Icon (ToMemoryStream (source)))
 				dstPool.Add (dstKey, culture, name, sourceImage);
+			}
 			else
 				using (Stream source = srcPool.OpenRead (srcKey, culture))
 				if (source != null)

@@ -5,7 +5,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Metadata;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.Model;
-using Syritia.Reflection;
 using System.Globalization;
 
 namespace Syritia.ObjectStore.DomainObjects.Remoting

@@ -4,7 +4,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Metadata;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.Model;
-using Syritia.Reflection;
 using Syritia.Internal.ObjectStore.Model;
 
 namespace Syritia.ObjectStore.DomainObjects.Remoting

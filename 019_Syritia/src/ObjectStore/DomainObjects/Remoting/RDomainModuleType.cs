@@ -4,7 +4,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Metadata;
 using Syritia.ObjectStore;
 using Syritia.ObjectStore.Model;
-using Syritia.Reflection;
 using System.Globalization;
 
 namespace Syritia.ObjectStore.DomainObjects.Remoting
@@ -170,11 +169,11 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
       throw new Exception("The method or operation is not implemented.");
     }
 
-    bool IDomainModuleType.IsSubTypeOf(IDomainModuleType type)
+    bool IDomainModuleType.IsSubtypeOf(IDomainModuleType type)
     {
       // The argument goes to the wrapped type as given, which may be a proxy rather than a store
       // object.
-      return moduleType.IsSubTypeOf(type);
+      return moduleType.IsSubtypeOf(type);
     }
 
     void IDomainModuleType.SetDisplayName(System.Globalization.CultureInfo culture, string value )
