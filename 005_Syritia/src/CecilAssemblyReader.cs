@@ -9,6 +9,21 @@ internal class CecilAssemblyReader:AssemblyReader
     Mono.Cecil.MethodDefinition m_method;
 
 
+    /// <summary>
+    /// Reads the library of the method path and looks up its class and the method with the given
+    /// parameter types; both stay null when not found.
+    /// </summary>
+    public CecilAssemblyReader(MethodPath methodPath, System.Type[] pRequiredParameterTypes)
+    {
+        m_methodPath = methodPath;
+        m_asmlib = Mono.Cecil.AssemblyDefinition.ReadAssembly(methodPath.m_libPath);
+        m_type = m_asmlib.MainModule.GetType(methodPath.m_className);
+        if (m_type != null)
+        {
+            m_method = GetMethod(m_type, methodPath.m_methodName, pRequiredParameterTypes);
+        }
+    }
+
     public Mono.Cecil.MethodDefinition GetMethodInfo()
     {
         return m_method;

@@ -302,8 +302,8 @@ internal class InlinerOpcodes {
 		RegisterOpcode(Mono.Cecil.Cil.Code.Stelem_R4, OpCodes.Stelem_R4);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Stelem_R8, OpCodes.Stelem_R8);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Stelem_Ref, OpCodes.Stelem_Ref);
-		RegisterOpcode(Mono.Cecil.Cil.Code.Ldelem, OpCodes.Ldelem);
-		RegisterOpcode(Mono.Cecil.Cil.Code.Stelem, OpCodes.Stelem);
+		RegisterOpcode(Mono.Cecil.Cil.Code.Ldelem_Any, OpCodes.Ldelem);
+		RegisterOpcode(Mono.Cecil.Cil.Code.Stelem_Any, OpCodes.Stelem);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Unbox_Any, OpCodes.Unbox_Any);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Conv_Ovf_I1, OpCodes.Conv_Ovf_I1);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Conv_Ovf_U1, OpCodes.Conv_Ovf_U1);
@@ -354,7 +354,7 @@ internal class InlinerOpcodes {
 		// instruction is up to the caller.
 		RegisterOpcode(Mono.Cecil.Cil.Code.Unaligned, OpCodes.Unaligned);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Volatile, OpCodes.Volatile);
-		RegisterOpcode(Mono.Cecil.Cil.Code.Tailcall, OpCodes.Tailcall);
+		RegisterOpcode(Mono.Cecil.Cil.Code.Tail, OpCodes.Tailcall);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Initobj, OpCodes.Initobj);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Constrained, OpCodes.Constrained);
 		RegisterOpcode(Mono.Cecil.Cil.Code.Cpblk, OpCodes.Cpblk);

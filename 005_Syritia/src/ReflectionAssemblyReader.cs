@@ -44,6 +44,18 @@ internal class ReflectionAssemblyReader
             m_type = type;
             m_loadedMethods = new Dictionary<string, MethodInfo>();
         }
+
+        /// <summary>
+        /// Methods are cached by name like the types; a name the type lacks is cached as null.
+        /// </summary>
+        public MethodInfo getLoadedMethod(String methodName)
+        {
+            if (!m_loadedMethods.ContainsKey(methodName))
+            {
+                m_loadedMethods.Add(methodName, m_type != null ? m_type.GetMethod(methodName) : null);
+            }
+            return m_loadedMethods[methodName];
+        }
     }
 
     public class LoadedAsmLib

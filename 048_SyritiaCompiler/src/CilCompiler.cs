@@ -97,12 +97,22 @@ namespace Syritia.Compiler
                             }
                         };
                         process.Start();
-                        // On Unix and Mac no asynchronous read is started, so errorMessages stays
-                        // empty there and no errors are logged.
                         if (Environment.OSVersion.Platform != PlatformID.Unix && Environment.OSVersion.Platform != PlatformID.MacOSX)
                         {
-                            // async read on win causes a lot of errors on mono
                             process.BeginErrorReadLine();
+                        }
+                        else
+                        {
+                            // async read causes a lot of errors on mono, so on Unix and Mac the
+                            // lines are read here, up to the end of the stream.
+                            string line;
+                            while ((line = process.StandardError.ReadLine()) != null)
+                            {
+                                if (!string.IsNullOrEmpty(line))
+                                {
+                                    errorMessages.Add(line);
+                                }
+                            }
                         }
                         // There is no timeout. The call blocks until the tool exits, and the
                         // parameterless overload also waits for pending error-line callbacks.
@@ -133,8 +143,14 @@ namespace Syritia.Compiler
             return result;
         }
 
+        /// <summary>
+        /// Drops repeated lines, keeping the first of each.
+        /// </summary>
         private static void FilterMessages(List<string> errorMessages)
         {
+            List<string> distinct = errorMessages.Distinct().ToList();
+            errorMessages.Clear();
+            errorMessages.AddRange(distinct);
         }
 
         #endregion

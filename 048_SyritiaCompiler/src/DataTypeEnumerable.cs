@@ -132,7 +132,7 @@ namespace Syritia.Compiler
 					{
 						// Although the message names program organization units, this branch only
 						// sees data types.
-						throw new SyritiaGeneralException( "One or more program organization units have no name specified." );
+						throw new GeneralSyritiaException( "One or more program organization units have no name specified." );
 					}
 				}
 				
@@ -149,7 +149,7 @@ namespace Syritia.Compiler
 						}
 						else
 						{
-							throw new SyritiaGeneralException( "One or more dependencies are missing." );
+							throw new GeneralSyritiaException( "One or more dependencies are missing." );
 						}
 					}
 				}
@@ -172,7 +172,7 @@ namespace Syritia.Compiler
 								}
 								else
 								{
-									throw new SyritiaGeneralException( "Recursive dependency found!" );
+									throw new GeneralSyritiaException( "Recursive dependency found!" );
 								}
 							}
 						}
@@ -219,7 +219,7 @@ namespace Syritia.Compiler
 
 				if ( countOfNonReadyTypes > 0 )
 				{
-					throw new SyritiaGeneralException( "Recursive dependency found!" );
+					throw new GeneralSyritiaException( "Recursive dependency found!" );
 				}
 
 				foreach( IecType type in types )

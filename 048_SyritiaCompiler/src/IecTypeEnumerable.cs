@@ -235,7 +235,7 @@ namespace Syritia.Compiler
                     }
                     else
                     {
-                        throw new Components.SyritiaGeneralException("One or more program organization units / data types have no name specified.");
+                        throw new Components.GeneralSyritiaException("One or more program organization units / data types have no name specified.");
                     }
                 }
 
@@ -252,7 +252,7 @@ namespace Syritia.Compiler
                         {
                             // Every name in Dependencies has to resolve within the project or its
                             // libraries; unknown names fail the sort rather than being skipped.
-                            throw new Components.SyritiaGeneralException("One or more dependencies are missing.");
+                            throw new Components.GeneralSyritiaException("One or more dependencies are missing.");
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace Syritia.Compiler
                             }
                             else
                             {
-                                throw new Components.SyritiaGeneralException("Recursive dependency found!");
+                                throw new Components.GeneralSyritiaException("Recursive dependency found!");
                             }
                         }
                     }
@@ -315,7 +315,7 @@ namespace Syritia.Compiler
 
                 if (count > 0)
                 {
-                    throw new Components.SyritiaGeneralException("Recursive dependency found!");
+                    throw new Components.GeneralSyritiaException("Recursive dependency found!");
                 }
 
                 // The whole sort finishes before the first item is yielded. Any exceptions are

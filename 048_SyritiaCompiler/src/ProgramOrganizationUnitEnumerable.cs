@@ -117,7 +117,7 @@ namespace Syritia.Compiler
 					}
 					else
 					{
-						throw new SyritiaGeneralException( "One or more program organization units have no name specified." );
+						throw new GeneralSyritiaException( "One or more program organization units have no name specified." );
 					}
 				}
 
@@ -136,7 +136,7 @@ namespace Syritia.Compiler
 					}
 					else
 					{
-						throw new SyritiaGeneralException( "One or more data types have no name specified." );
+						throw new GeneralSyritiaException( "One or more data types have no name specified." );
 					}
 				}
 				
@@ -154,7 +154,7 @@ namespace Syritia.Compiler
 						}
 						else
 						{
-							throw new SyritiaGeneralException( "One or more dependencies are missing." );
+							throw new GeneralSyritiaException( "One or more dependencies are missing." );
 						}
 					}
 				}
@@ -175,7 +175,7 @@ namespace Syritia.Compiler
 							}
 							else
 							{
-								throw new SyritiaGeneralException( "Recursive dependency found!" );
+								throw new GeneralSyritiaException( "Recursive dependency found!" );
 							}
 						}
 					}
@@ -218,7 +218,7 @@ namespace Syritia.Compiler
 				// one.
 				if ( countOfNonReadyTypes > 0 )
 				{
-					throw new SyritiaGeneralException( "Recursive dependency found!" );
+					throw new GeneralSyritiaException( "Recursive dependency found!" );
 				}
 
 				// Data types were only needed to order the units, and they are dropped here.

@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 
 namespace Syritia.Online
 {
@@ -16,5 +17,19 @@ namespace Syritia.Online
     void EndConnect(IAsyncResult asyncResult);
 
     void Disconnect();
+
+    /// <summary>
+    /// True when the connection asks for a sign-in (Prologue) before services can be used.
+    /// </summary>
+    bool IsPrologueNecessary
+    {
+      get;
+    }
+
+    /// <summary>
+    /// Signs in; on success password2 holds the device's own password for the security service,
+    /// otherwise wrongPasswordDelay gives the seconds to wait before the next try.
+    /// </summary>
+    bool Prologue(string user, SecureString password, out SecureString password2, out int wrongPasswordDelay);
   }
 }

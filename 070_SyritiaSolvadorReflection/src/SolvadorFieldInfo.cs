@@ -34,6 +34,63 @@ namespace Syritia.Solvador.Reflection
         }
 
 
+        public override unsafe string Name
+        {
+            get
+            {
+                m_pMetaData.CheckDisposed();
+
+                sbyte *pNameBuff = SOLVADORFieldWrapper.GetName(m_pUnmanaged);
+
+                int length = 0;
+
+                while (pNameBuff[length] != 0)
+                {
+                    length++;
+                }
+
+                return new String(pNameBuff,0,length,System.Text.Encoding.UTF8);
+            }
+        }
+
+        /// <summary>
+        /// Every field is reported as Public, as the methods are.
+        /// </summary>
+        public override unsafe FieldAttributes Attributes
+        {
+            get
+            {
+                m_pMetaData.CheckDisposed();
+
+                FieldAttributes flags = FieldAttributes.Public;
+
+                if (SOLVADORFieldWrapper.IsStatic(m_pUnmanaged))
+                {
+                    flags |= FieldAttributes.Static;
+                }
+
+                if (SOLVADORFieldWrapper.IsLiteral(m_pUnmanaged))
+                {
+                    flags |= FieldAttributes.Literal;
+                }
+
+                return flags;
+            }
+        }
+
+        /// <summary>
+        /// Is the field kept in retain memory
+        /// </summary>
+        public unsafe bool IsRetain
+        {
+            get
+            {
+                m_pMetaData.CheckDisposed();
+
+                return SOLVADORFieldWrapper.IsRetain(m_pUnmanaged);
+            }
+        }
+
         public override RuntimeFieldHandle FieldHandle
         {
             get 

@@ -43,6 +43,41 @@ namespace Syritia.Solvador.Reflection
 			}
 		}
 
+		public override unsafe string Name
+		{
+			get
+			{
+				m_pMetaData.CheckDisposed();
+
+				sbyte *pNameBuff = SOLVADORMethodWrapper.GetName(m_pUnmanaged);
+
+				int length = 0;
+
+				while (pNameBuff[length] != 0)
+				{
+					length++;
+				}
+
+				return new String(pNameBuff,0,length,System.Text.Encoding.UTF8);
+			}
+		}
+
+		public override unsafe ParameterInfo[] GetParameters()
+		{
+			m_pMetaData.CheckDisposed();
+
+			uint nParameters = SOLVADORMethodWrapper.GetSizeOfParameterTable(m_pUnmanaged);
+
+			ParameterInfo[] parameters = new ParameterInfo[nParameters];
+
+			for (uint i = 0;i<nParameters;i++)
+			{
+				parameters[i] = new SolvadorParameterInfo(m_pMetaData,SOLVADORMethodWrapper.GetParameter(m_pUnmanaged,i));
+			}
+
+			return parameters;
+		}
+
 		public unsafe bool IsDebug
 		{
 			[return :MarshalAs (UnmanagedType.U1)]

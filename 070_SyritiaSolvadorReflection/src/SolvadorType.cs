@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System;
+using System.Linq;
 using Syritia.Solvador.ExternalInterface;
 using System.Globalization;
 using Syritia.Solvador.Metadata;
@@ -283,6 +284,77 @@ namespace Syritia.Solvador.Reflection
             throw new NotImplementedException("SolvadorType.GetConstructors not implemented");
         }
 
+        /// <summary>
+        /// Returns the type's own fields, static and instance alike.
+        /// </summary>
+        public unsafe SolvadorFieldInfo[] GetSolvadorFields()
+        {
+			m_pMetaData.CheckDisposed();
+
+            uint nFields = SOLVADORTypeWrapper.GetSizeOfFieldTable(m_pUnmanaged);
+
+            SolvadorFieldInfo[] fields = new SolvadorFieldInfo[nFields];
+
+            for (uint i = 0;i<nFields;i++)
+            {
+                fields[i] = new SolvadorFieldInfo(m_pMetaData,SOLVADORTypeWrapper.GetField(m_pUnmanaged,i));
+            }
+
+            return fields;
+        }
+
+        public override FieldInfo[] GetFields(BindingFlags bindingAttr)
+        {
+            return Array.FindAll(GetSolvadorFields(), f => (bindingAttr & (f.IsStatic ? BindingFlags.Static : BindingFlags.Instance)) != 0);
+        }
+
+        public override FieldInfo GetField(string name, BindingFlags bindingAttr)
+        {
+            return Array.Find(GetFields(bindingAttr), f => String.Compare(f.Name, name, (bindingAttr & BindingFlags.IgnoreCase) != 0) == 0);
+        }
+
+        public unsafe override MethodInfo[] GetMethods(BindingFlags bindingAttr)
+        {
+			m_pMetaData.CheckDisposed();
+
+            uint nMethods = SOLVADORTypeWrapper.GetSizeOfMethodTable(m_pUnmanaged);
+
+            System.Collections.Generic.List<MethodInfo> methods = new System.Collections.Generic.List<MethodInfo>();
+
+            for (uint i = 0;i<nMethods;i++)
+            {
+                SolvadorMethodInfo method = new SolvadorMethodInfo(m_pMetaData,SOLVADORTypeWrapper.GetMethod(m_pUnmanaged,i));
+
+                if ((bindingAttr & (method.IsStatic ? BindingFlags.Static : BindingFlags.Instance)) != 0)
+                {
+                    methods.Add(method);
+                }
+            }
+
+            return methods.ToArray();
+        }
+
+        /// <summary>
+        /// Finds a method by name and, when types are given, by its parameter types' full names.
+        /// </summary>
+        protected override MethodInfo GetMethodImpl(string name, BindingFlags bindingAttr, System.Reflection.Binder binder, CallingConventions callConvention, Type[] types, ParameterModifier[] modifiers)
+        {
+            MethodInfo[] candidates = Array.FindAll(GetMethods(bindingAttr), m => String.Compare(m.Name, name, (bindingAttr & BindingFlags.IgnoreCase) != 0) == 0 &&
+                (types == null || Array.ConvertAll(m.GetParameters(), p => p.ParameterType.FullName).SequenceEqual(Array.ConvertAll(types, t => t.FullName))));
+
+            if (candidates.Length > 1)
+            {
+                throw new AmbiguousMatchException("SolvadorType.GetMethod found more than one " + name);
+            }
+
+            return candidates.Length == 1 ? candidates[0] : null;
+        }
+
+        public override Type GetInterface(string name, [MarshalAs (UnmanagedType.U1)] bool ignoreCase)
+        {
+            return Array.Find(GetInterfaces(), t => String.Compare(t.Name, name, ignoreCase) == 0 || String.Compare(t.FullName, name, ignoreCase) == 0);
+        }
+
         public override EventInfo[] GetEvents(BindingFlags bindingAttr)
         {
             throw new NotSupportedException("SolvadorType.GetEvents not supported");
@@ -387,10 +459,10 @@ namespace Syritia.Solvador.Reflection
             // Only the class bit is derived; visibility is always reported NotPublic.
             TypeAttributes flags = TypeAttributes.NotPublic;
  
-            if (SOLVADORTypeWrapper.IsClass(m_pUnmanaged))
+            if (!SOLVADORTypeWrapper.IsClass(m_pUnmanaged))
             {
-                // ClassSemanticsMask equals Interface, so classes are flagged here with that bit.
-                flags = flags | TypeAttributes.ClassSemanticsMask;
+                // Classes keep TypeAttributes.Class, which is zero; the rest carry the interface bit.
+                flags = flags | TypeAttributes.Interface;
             }
 
 			return flags;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using Syritia.Compiler.Internal;
-using Syritia.Compiler.Model.Internal;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
@@ -324,6 +323,21 @@ namespace Syritia.Compiler.Model
             {
                 item.Accept(visitor);
             }
+        }
+
+        internal static void ExecuteVisitorActions(Action<CompilerProjectNodeVisitor> action, CompilerProjectNodeVisitor visitor)
+        {
+            ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] { action }, visitor);
+        }
+
+        internal static void ExecuteVisitorActions(Action<CompilerProjectNodeVisitor> action1, Action<CompilerProjectNodeVisitor> action2, CompilerProjectNodeVisitor visitor)
+        {
+            ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] { action1, action2 }, visitor);
+        }
+
+        internal static void ExecuteVisitorActions(Action<CompilerProjectNodeVisitor> action1, Action<CompilerProjectNodeVisitor> action2, Action<CompilerProjectNodeVisitor> action3, CompilerProjectNodeVisitor visitor)
+        {
+            ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] { action1, action2, action3 }, visitor);
         }
 
         internal static void ExecuteVisitorActions(

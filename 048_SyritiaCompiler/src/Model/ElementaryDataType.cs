@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Syritia.Compiler.Model.Internal;
 using Syritia.Compiler.Internal;
 
 namespace Syritia.Compiler.Model

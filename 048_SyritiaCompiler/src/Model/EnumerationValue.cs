@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Syritia.Compiler.Model.Internal;
 
 namespace Syritia.Compiler.Model
 {

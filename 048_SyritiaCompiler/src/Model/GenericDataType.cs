@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Syritia.Compiler.Model.Internal;
 using Syritia.Compiler.Internal;
 
 namespace Syritia.Compiler.Model

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Runtime.Serialization;
-using Syritia.Compiler.Model.Internal;
 
 namespace Syritia.Compiler.Model
 {

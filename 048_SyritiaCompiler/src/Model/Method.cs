@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Syritia.Compiler.Internal;
-using Syritia.Compiler.Model.Internal;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Runtime.Serialization;

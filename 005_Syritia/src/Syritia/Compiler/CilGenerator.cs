@@ -14,7 +14,7 @@ using Syritia.Online.Services;
 
 namespace Syritia.Compiler
 {
-    public class CilGenerator : SyritiaComponent, ICilGenerator, ISerializationHelper
+    public class CilGenerator : CilGeneratorBase
     {
         #region Members
 

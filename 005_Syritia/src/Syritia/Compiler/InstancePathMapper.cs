@@ -23,7 +23,7 @@ namespace Syritia.Compiler
         /// Returns one mapped string per input, in input order; empty input gives an empty array.
         /// Each element is converted with ToString, so a null element throws.
         /// </summary>
-        public override string[] MapInstancePaths(IEnumerable iecPaths)
+        public string[] MapInstancePaths(IEnumerable iecPaths)
         {
             List<string> list = new List<string>();
             IEnumerator enumerator = iecPaths.GetEnumerator();

@@ -25,5 +25,13 @@ namespace Syritia.Compiler
             m_nIdCount = 1;
             node.Accept((CompilerProjectNodeVisitor)this);
         }
+
+        /// <summary>
+        /// Every node reaches this hook once, in visiting order, and gets the next number.
+        /// </summary>
+        public override void VisitCompilerProjectNode(CompilerProjectNode compilerProjectNode)
+        {
+            m_pNodeIDList.Add(m_nIdCount++, compilerProjectNode);
+        }
     }
 }

@@ -15,5 +15,15 @@ namespace Syritia.Security.Authentication
         None = 0,
         NameAndPassword = 1,
         Certificate = 2,
+
+        /// <summary>
+        /// Credentials of some kind, not known which.
+        /// </summary>
+        Unknown = 4,
+
+        /// <summary>
+        /// An identity proven by the peer.
+        /// </summary>
+        Identity = 8,
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
-using Syritia.Compiler.Model.Internal;
 
 namespace Syritia.Compiler.Model.NetworkGraph
 {

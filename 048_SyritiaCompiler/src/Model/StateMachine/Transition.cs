@@ -148,7 +148,7 @@ namespace Syritia.Compiler.Model.StateMachine
         {
             // Any constant condition, not only TRUE, prints as unconditional, for example "->4". A
             // null condition throws here.
-            if (condition.Kind == ExpressionKind.ConstantValueExpression)
+            if (condition.Kind == ExpressionKind.ConstantValue)
             {
                 return "->" + TargetStateId; // unconditional transition 
             }

@@ -16,12 +16,12 @@ namespace Syritia.Internal.Compiler
 		public static TraceIndent Indent (TraceSource source, String format, Object[] args)
 		{
 			// The returned TraceIndent should be disposed to end the indented scope.
-			return new TraceIndent(source, format, args);
+			return TraceIndent.Create(source, String.Format(format, args));
 		}
 
 		public static TraceIndent Indent (TraceSource source)
 		{
-			return new TraceIndent(source);
+			return TraceIndent.Create(source, null);
 		}
 	}
 }

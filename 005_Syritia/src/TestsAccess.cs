@@ -1,0 +1,2 @@
+// The assembly readers are internal; the test project reaches them.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Syritia.Tests")]
