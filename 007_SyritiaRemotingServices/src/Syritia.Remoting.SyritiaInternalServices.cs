@@ -21,16 +21,6 @@ namespace Syritia.Remoting.Services
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]
-	[System.Flags]
-	public enum CredentialsTypes
-	{
-		None = 0x00,		// [ 0]
-
-		NameAndPassword = 0x01,	// [ 1]
-		Certificate = 0x02,		// [ 2]
-	}
-
-	[EditorBrowsable(EditorBrowsableState.Never)]
 	public enum BasicProtectionAlgorithm
 	{
 		NoProtection = 0,

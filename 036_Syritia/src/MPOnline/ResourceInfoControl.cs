@@ -16,6 +16,10 @@ using Syritia.Properties;
 using Syritia.Remoting.Services;
 using Syritia.RemotingUI;
 using System.Collections;
+using CombinedPlcState = Syritia.RemotingUI.CombinedPlcState;
+using IDataAccessService = Syritia.Online.Services.IDataAccessService2;
+using IDeviceInfoService = Syritia.Online.Services.IDeviceInfoService;
+using IForceService = Syritia.Online.Services.IForceService;
 
 namespace Syritia.MPOnline
 {
@@ -647,7 +651,7 @@ namespace Syritia.MPOnline
                 case LogicAnalyzerState.Active:
                     stateString = Resources.LogicAnalyzerActive;
                     break;
-                case LogicAnalyzerState.ActiveWaitContinue:
+                case LogicAnalyzerState.ActiveCont:
                     stateString = Resources.LogicAnalyzerActiveCont;
                     break;
                 default:

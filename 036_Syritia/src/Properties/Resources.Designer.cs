@@ -329,6 +329,24 @@ namespace Syritia.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The login failed. Please try again in {0} seconds..
+        /// </summary>
+        internal static string RepeatSecureLogin {
+            get {
+                return ResourceManager.GetString("RepeatSecureLogin", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PLC login failed.
+        /// </summary>
+        internal static string SecureLoginFailed {
+            get {
+                return ResourceManager.GetString("SecureLoginFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to OnlineBackend Service Not Available
         ///
         ///The OnlineBackend is not available.  Is it running?.

@@ -175,7 +175,7 @@ namespace Syritia.Internal.Remoting
                 for (int i = 0; i != add_length; i++)
                     bw.Write(((byte)0));
 
-                if ((str_bytes.Length & 1) == 0)
+                if (((str_bytes.Length + add_length) & 1) == 1)
                     bw.Write(((byte)0));
             }
             else if (type == typeof(byte[]))

@@ -140,7 +140,7 @@ namespace Syritia.Internal.Remoting
 				this.stream = (Stream)this.securityLayer;
 
 				// to increase performance we pack our 'small' communication blocks into a larger buffer and send it.
-				stream = new Syritia.Remoting.Internal.SyritiaRemotingStream(
+				stream = new RemotingStream(
 					new BufferedStream(stream));
 			}
 			catch (SocketException ex)

@@ -16,5 +16,10 @@ namespace Syritia.Security.Cryptography
         /// value changes.
         /// </summary>
         ConfidentialityAndAuthenticity = 3,
+
+        /// <summary>
+        /// The user program on the device.
+        /// </summary>
+        UserProgram = 4,
     }
 }
