@@ -10,9 +10,9 @@ namespace Syritia.UserManagement {
     public interface IAuthorizationRuleCheck {
 
         /// <summary>
-        /// Indicates whether the component specific check is valid for the life time of the user (<see cref="ResultVolatility.UserSpecific"/>),
-        /// a specific context (<see cref="ResultVolatility.ContextSpecific"/>), just one operation (<see cref="ResultVolatility.Volatile"/>) 
-        /// or not volatile (<see cref="ResultVolatility.Permanent"/>)
+        /// Indicates whether the component specific check is valid for the life time of the user (<see cref="ResultVolatility.Auth"/>),
+        /// a specific context (<see cref="ResultVolatility.ContextData"/>), just one operation (<see cref="ResultVolatility.Stable"/>) 
+        /// or not volatile (<see cref="ResultVolatility.Static"/>)
         /// </summary>
         ResultVolatility Volatility { get; }
 

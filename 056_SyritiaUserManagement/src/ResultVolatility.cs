@@ -7,21 +7,21 @@ namespace Syritia.UserManagement {
         /// <summary>
         /// The result of the embedded check is valid for unlimited time
         /// </summary>
-        Permanent,
+        Static,
 
         /// <summary>
         /// The result of the embedded check is valid for specific users (user name unknown)
         /// </summary>
-        UserSpecific,
+        Auth,
 
         /// <summary>
         /// The result of the embedded check is valid for specific contexts
         /// </summary>
-        ContextSpecific,
+        ContextData,
 
         /// <summary>
         /// The result of the embedded check is valid for only one check, all subsequent checks should be invalidly, too
         /// </summary>
-        Volatile
+        Stable
     }
 }

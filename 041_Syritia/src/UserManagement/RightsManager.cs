@@ -222,6 +222,15 @@ namespace Syritia.UserManagement
         }
 
         /// <summary>
+        /// Determines whether a right is available, without a specific task context.
+        /// </summary>
+        /// <param name="accessRight">The access right (name).</param>
+        public bool HasRight(string accessRight)
+        {
+            return HasRight(accessRight, null);
+        }
+
+        /// <summary>
         /// Gets the minimum level for a specific right within a specific access context.
         /// </summary>
         /// <param name="accessRight">The access right.</param>

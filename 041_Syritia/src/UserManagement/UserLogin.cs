@@ -155,7 +155,7 @@ namespace Syritia.UserManagement
                         // Authentication with windows login is configured
                         WindowsIdentity ident = WindowsIdentity.GetCurrent();
                         string userName = string.Empty;
-                        if (ExistsUser(ident.User.Value, ref userName))
+                        if (ExistsUser(GetWindowsSid(ident), ref userName))
                         {
                             if (Authenticate(userName, Decrypt(pws[userName].Password)))
                             {
@@ -388,7 +388,11 @@ namespace Syritia.UserManagement
             // identify the windows user using windows internals
             WindowsIdentity winIdentity = WindowsIdentity.GetCurrent();
 
-            StoreSID(userName, winIdentity.User.Value, true);
+            string sid = GetWindowsSid(winIdentity);
+            if (sid != null)
+            {
+                StoreSID(userName, sid, true);
+            }
         }
 
         /// <summary>
@@ -429,7 +433,23 @@ namespace Syritia.UserManagement
             // identify the windows user using windows internals
             WindowsIdentity winIdentity = WindowsIdentity.GetCurrent();
 
-            return (winIdentity.User.Value.Equals(psw.Sid));
+            return psw.Sid.Equals(GetWindowsSid(winIdentity));
+        }
+
+        /// <summary>
+        /// Gets the SID of the Windows user, or null where the runtime has none (Mono does not implement
+        /// WindowsIdentity.User): then no user is linked and the login dialog is shown.
+        /// </summary>
+        private static string GetWindowsSid(WindowsIdentity winIdentity)
+        {
+            try
+            {
+                return winIdentity.User.Value;
+            }
+            catch (NotImplementedException)
+            {
+                return null;
+            }
         }
 
         private bool ExistsUser(string sid, ref string name)
@@ -874,8 +894,8 @@ namespace Syritia.UserManagement
 
         private bool authenticateStartup = true;
         private string defaultUser = "";
-        private int pwQuality;
-        private int goodPwQuality;
+        private int pwQuality = 6;
+        private int goodPwQuality = 6;
         private bool useWindowsAuthentication;
         private bool showUsernameInStatusBar;
 

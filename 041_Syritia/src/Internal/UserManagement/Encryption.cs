@@ -63,10 +63,11 @@ namespace Syritia.Internal.UserManagement
 				return password;
 			}
 
-			//Converting the Normal text to CipherText
+			//Converting the Normal text to CipherText; a new transform for each text, as Mono's transforms
+			//keep the chaining state of the previous text
 			byt = System.Text.Encoding.UTF8.GetBytes(password);
 			ms = new MemoryStream();
-			cs = new CryptoStream(ms, ce, CryptoStreamMode.Write);
+			cs = new CryptoStream(ms, mCSP.CreateEncryptor(mCSP.Key, mCSP.IV), CryptoStreamMode.Write);
 
 			cs.Write(byt, 0, byt.Length);
 			cs.FlushFinalBlock();
@@ -90,7 +91,7 @@ namespace Syritia.Internal.UserManagement
 			//Converting the CipherText to Normal Text
 			byt = Convert.FromBase64String(password);
 			ms = new MemoryStream(byt);
-			cs = new CryptoStream(ms, cd, CryptoStreamMode.Read);
+			cs = new CryptoStream(ms, mCSP.CreateDecryptor(mCSP.Key, mCSP.IV), CryptoStreamMode.Read);
 
 			StreamReader sr = new StreamReader(cs);
 
