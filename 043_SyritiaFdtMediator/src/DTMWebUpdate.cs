@@ -322,7 +322,7 @@ namespace Syritia.Fdt.Mediator {
 			}
 			if (updateDialog != null)
 			{
-				updateDialog.OnProgressChanged(arg.Text, (int)arg.Percent);
+				updateDialog.OnProgressChanged(arg.Text, arg.Percent);
 			}
 		}
 		/// <summary>

@@ -1,5 +1,6 @@
 using Syritia.Fdt.Container;
 using Syritia.Fdt.Mediator;
+using Syritia.Fdt.Mediator.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

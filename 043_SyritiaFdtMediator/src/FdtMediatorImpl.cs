@@ -33,6 +33,7 @@ using Syritia.Internal.Fdt.Mediator;
 using Syritia.UIFramework;
 using Syritia.UserManagement;
 using Syritia.Internal.Fdt.Container.Manager;
+using MessageSeverity = Syritia.Components.MessageSeverity;
 
 #pragma warning disable 1591
 
@@ -327,7 +328,19 @@ namespace Syritia.Fdt.Mediator {
     /// <summary>Gets the handle of the main window.</summary>
     /// <value>The handle of the main window.</value>
     internal IWin32Window MainWinHandle {
-      get { return new WindowWrapper(Process.GetCurrentProcess().MainWindowHandle); }
+      get {
+        IntPtr handle = Process.GetCurrentProcess().MainWindowHandle;
+        // Mono reports no main window handle, and its message boxes need an owner that is a control:
+        // the program's first visible top-level form (what the handle names on Windows) stands for it.
+        if (handle == IntPtr.Zero) {
+          foreach (Form form in Application.OpenForms)
+            if (form.Visible && form.TopLevel && form.Owner == null && !form.Modal)
+              return form;
+          if (synchronizeInvoke is IWin32Window uiParent)
+            return uiParent;
+        }
+        return new WindowWrapper(handle);
+      }
     }
 
     /// <summary>Windows framework used in the component.</summary>
@@ -1053,6 +1066,8 @@ namespace Syritia.Fdt.Mediator {
           resourceManager.GetString("DefaultDir"));
         FdtMediatorConfiguration.DefaultProjectDirectory = this.defaultProjectDirectory;
       }
+      // The open and save dialogs start in this directory and require it to exist.
+      Directory.CreateDirectory(this.defaultProjectDirectory);
     }
 
     private void SetDefaultTemplateDirectory(string defaultTemplateDirectory) {
@@ -1787,12 +1802,14 @@ namespace Syritia.Fdt.Mediator {
 
       if (uiFramework.ControlBarFrameDictionary.ContainsKey("FdtTree")) {
         var resourceView = uiFramework.ControlBarFrameDictionary["FdtTree"].Control as FdtTreeCtrl;
+        AttachTreeCtrl(resourceView);
         resourceView.SetDtmNameDisplayPattern(FdtMediatorConfiguration.DtmNameDisplayPattern, FdtMediatorConfiguration.DtmNameDisplayBusAddress);
         resourceView.SetUniqueNamesOptions(FdtMediatorConfiguration.UseUniqueNames);
         resourceView.ShowChannels = FdtMediatorConfiguration.ShowChannels;
       }
       if (uiFramework.ControlBarFrameDictionary.ContainsKey("FdtStructTree")) {
         var projectView = uiFramework.ControlBarFrameDictionary["FdtStructTree"].Control as FdtStructTreeCtrl;
+        AttachTreeCtrl(projectView);
         projectView.SetDtmNameDisplayPattern(FdtMediatorConfiguration.DtmNameDisplayPattern, FdtMediatorConfiguration.DtmNameDisplayBusAddress);
         projectView.SetUniqueNamesOptions(FdtMediatorConfiguration.UseUniqueNames);
         projectView.ShowChannels = FdtMediatorConfiguration.ShowChannels;
@@ -2497,17 +2514,17 @@ namespace Syritia.Fdt.Mediator {
         return;
 
       switch (e.State) {
-          case MarqueeChangedEventArgs.MarqueeState.MarqueeStart:
+          case MarqueeChangedEventArgs.MarqueeState.Start:
           counter = 0;
           var taskDescriptionStart = new StringBuilder(e.Text);
           progress.Begin(taskDescriptionStart.ToString(), 100);
           break;
-        case MarqueeChangedEventArgs.MarqueeState.MarqueeUpdate:
+        case MarqueeChangedEventArgs.MarqueeState.SetText:
           counter += 20;
           var taskDescriptionUpdate = new StringBuilder(e.Text);
           progress.Progress(counter, taskDescriptionUpdate.ToString());
           break;
-      case MarqueeChangedEventArgs.MarqueeState.MarqueeStop:
+      case MarqueeChangedEventArgs.MarqueeState.Stop:
           counter = 0;
           progress.End();
         break;
@@ -2765,7 +2782,8 @@ namespace Syritia.Fdt.Mediator {
     /// <returns>List of deactivated FDT menu commands as string.</returns>
     public IList<String> GetDeactivatedMenuEntriesforDtm(String progId)
     {
-      return deactivatedMenuEntryList.GetOrAdd(progId);
+      // The project and the folders of the project view have no ProgId: no entries are configured for them.
+      return deactivatedMenuEntryList.GetOrAdd(progId ?? string.Empty);
     }
 
     /// <summary>

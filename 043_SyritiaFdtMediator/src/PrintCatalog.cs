@@ -140,8 +140,21 @@ namespace Syritia.Fdt.Mediator
 
 				fdtResourcesAssembly = new ResourceManager("FDTResources.PrintTemplates", System.Reflection.Assembly.Load("FDTResources"));
 				fdtResourceManagerSrings = new ResourceManager("FDTResources.Strings", System.Reflection.Assembly.Load("FDTResources"));
+				// The catalog's DTMs grouped by vendor, between the header and the footer.
+				var document = string.Empty;
+				Header(ref document);
+				Vendor(fdtMediator, ref document);
+				Footer(ref document);
+				ReplaceConstants(ref document);
+				Document = document;
+				DocumentPrinter.Print(mainWinHandle, fdtMediator, fdtResourceManagerSrings.GetString("Print.Catalog.Title"), document);
 			}
 		}
+
+		/// <summary>
+		/// Gets the text that the last <see cref="Print"/> filled and printed.
+		/// </summary>
+		public string Document { get; private set; }
 		
 		/// <summary>
 		/// $$DateTime has to be replaced before $$Date and $$Time, since both are prefixes of it

@@ -131,8 +131,21 @@ namespace Syritia.Fdt.Mediator
 				fdtmediator = fdtMediator;
 				fdtResourcesAssembly = new ResourceManager("FDTResources.PrintTemplates", System.Reflection.Assembly.Load("FDTResources"));
 				fdtResourceManagerSrings = new ResourceManager("FDTResources.Strings", System.Reflection.Assembly.Load("FDTResources"));
+				// The documentation of the DTMs below the node, between the header and the footer.
+				var document = string.Empty;
+				Header(ref document);
+				ProceedProxies(dtmProxy, ref document);
+				Footer(ref document);
+				ReplaceConstants(ref document);
+				Document = document;
+				DocumentPrinter.Print(fdtMediator.MainWinHandle, fdtMediator, dtmProxy.Name, document);
 			}
 		}
+
+		/// <summary>
+		/// Gets the text that the last <see cref="Print"/> filled and printed.
+		/// </summary>
+		public string Document { get; private set; }
 
 		/// <summary>
 		/// Walks the tree depth first and prints every node that is not the root and is a DTM

@@ -995,7 +995,7 @@ namespace ALROTRA.Wizard
 
                 if( iSyritiaCommandManager != null )
                 {
-                    iSyritiaCommandManager.Execute( @"Device.Connect" );
+                    iSyritiaCommandManager.Execute( @"Device.Connect", null, null );
                 }
             }
             // now take over

@@ -14,10 +14,11 @@ using Syritia.Fdt.Mediator;
 using Syritia.UIFramework;
 using Syritia.UserManagement;
 using ALROTRA.SensorStudio.Properties;
-using ALROTRA.SplashScreen;
 
 namespace ALROTRA.SensorStudio
 {
+    using SplashScreen = ALROTRA.SplashScreen.SplashScreen;
+
     /// <summary>
     /// Class containing the applications entry point.
     /// </summary>
@@ -73,9 +74,9 @@ namespace ALROTRA.SensorStudio
         {
             //Check if OS is XP or higher (with necessary framework extensions)
             OperatingSystem winOs = System.Environment.OSVersion;
-            // Win32NT with major version 5 or higher corresponds to Windows 2000/XP and later. Any
-            // other platform ends startup.
-            if(winOs.Platform != PlatformID.Win32NT || winOs.Version.Major < 5 )
+            // Win32NT with major version 5 or higher corresponds to Windows 2000/XP and later; Unix
+            // (Mono) runs too. Any other platform ends startup.
+            if(winOs.Platform != PlatformID.Unix && (winOs.Platform != PlatformID.Win32NT || winOs.Version.Major < 5))
             {
                 // The UI culture is set first so that the resource message appears in the
                 // configured language.
@@ -85,7 +86,7 @@ namespace ALROTRA.SensorStudio
             }
 
             //Check if Framework Extension 3.5 SP1 ist installed
-            if (!Utils.IsFramework35SP1Installed())
+            if (winOs.Platform != PlatformID.Unix && !Utils.IsFramework35SP1Installed())
             {
                 // Unlike the OS check, a missing 3.5 SP1 only produces a warning, and startup
                 // continues.
@@ -257,7 +258,10 @@ namespace ALROTRA.SensorStudio
                     = componentFramework.GetService(typeof(IFdtMediator2)) as IFdtMediator2;
             if (fdtMediator == null)
             {
-                throw new ServiceNotFoundException("IFdtMediator2");
+                // Without the FDT mediator in the configuration the main window starts with no
+                // project, login or wizard.
+                SplashScreen.CloseForm();
+                return;
             }
 
 

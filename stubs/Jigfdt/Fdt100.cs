@@ -215,6 +215,7 @@ namespace Jigfdt.Fdt100
         void OnUploadFinished(string invokeId, bool success);
         void OnDownloadFinished(string invokeId, bool success);
         void OnScanResponse(string invokeId, string response);
+        void OnProgress(string systemTag, string title, short percent, bool show);
     }
 
     public interface IDtmEvents2

@@ -119,9 +119,9 @@ namespace Las.FDT
         }
 
         /// <summary>
-        /// The DTM offers no functions of its own.
+        /// The device DTM offers no functions of its own.
         /// </summary>
-        public string GetFunctions(string operationPhase)
+        public virtual string GetFunctions(string operationPhase)
         {
             return "<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMFunctionsSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" xmlns:appId=\"x-schema:FDTApplicationIdSchema.xml\"><Functions/></FDT>";
         }

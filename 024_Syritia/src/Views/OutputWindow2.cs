@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using Syritia.Components;
 using Syritia.Internal.Views;
-using Syritia.Internal.Views.Tracing;
+using static Syritia.Internal.Views.Tracing;
 using Syritia.UIFramework;
 using System;
 using System.Collections.Generic;

@@ -159,13 +159,13 @@ namespace Syritia.Views
 			string translatedSeverity = string.Empty;
 			switch (severity)
 			{
-				case MessageSeverity.Warning1:
+				case MessageSeverity.Warning:
 					translatedSeverity = Strings.SeverityWarning;
 					break;
 				case MessageSeverity.Error:
 					translatedSeverity = Strings.SeverityError;
 					break;
-				case MessageSeverity.Info:
+				case MessageSeverity.Information:
 					translatedSeverity = Strings.SeverityInformation;
 					break;
 				// MappedSeverity yields only the three cases above, so the export loop never

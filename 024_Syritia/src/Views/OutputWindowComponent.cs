@@ -6,7 +6,7 @@ using Syritia.Internal.Views;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
-using Syritia.Internal.Views.Tracing;
+using static Syritia.Internal.Views.Tracing;
 using System.Diagnostics;
 using System.Collections;
 using System.Linq;

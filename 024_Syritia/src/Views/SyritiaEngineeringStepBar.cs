@@ -19,7 +19,7 @@ namespace Syritia.Views
     /// sited, because it resolves services through GetService.
     /// </summary>
     [SyritiaComponentConfiguration("Syritia.EngineeringStepUI", typeof(SyritiaEngineeringStepBarConfiguration))]
-    [SyritiaSuppressMessage("Syritia.Localization", "SYRITIA1000:NotLocalizable")]
+    [SuppressMessage("Syritia.Localization", "SYRITIA1000:NotLocalizable")]
     public class SyritiaEngineeringStepBar : UserControl, IControlBarControl
     {
         #region field declarations

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 
-using Syritia.Internal.Syritia;
 
 namespace Syritia.ConsoleUI
 {

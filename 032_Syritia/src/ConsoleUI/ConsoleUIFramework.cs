@@ -13,17 +13,14 @@ using System.Windows.Threading;
 
 using Syritia.ConsoleUI;
 using Syritia.Documents;
-using Syritia.Documents.Provider;
-using Syritia.Internal.Syritia;
 using Syritia.Internal.StandardUI;
 using Syritia.UIFramework;
 using Syritia.UIFramework.Implementation;
 using Syritia.Components.Design;
 using Syritia.Components;
-using Syritia.Configuration;
 using Syritia.StandardUI;
 using Syritia.Properties;
-using Syritia.Internal.StandardUI.Tracing;
+using static Syritia.Internal.StandardUI.Tracing;
 
 using WFControl = System.Windows.Forms.Control;
 using WFPoint = System.Drawing.Point;

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Globalization;
-using Syritia.Internal.StandardUI.Tracing;
+using static Syritia.Internal.StandardUI.Tracing;
 using Syritia.UIFramework.Implementation;
 using Syritia.Components;
 

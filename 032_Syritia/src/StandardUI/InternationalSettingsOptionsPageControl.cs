@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Syritia.UIFramework;
 
-using Syritia.Internal.StandardUI.Tracing;
+using static Syritia.Internal.StandardUI.Tracing;
 using Syritia.Components;
 using Syritia.Properties;
 using System.Diagnostics;

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Syritia.Components;
-using Syritia.Internal.StandardUI.Tracing;
+using static Syritia.Internal.StandardUI.Tracing;
 using Syritia.Properties;
 using Syritia.UIFramework;
 using Syritia.UIFramework.Implementation;
@@ -581,8 +581,9 @@ namespace Syritia.StandardUI
       }
 
       // applyData is set only by the OK button, so Cancel and closing the window skip validation
-      // and apply.
-      if (applyData)
+      // and apply. Mono closes the dialog on the OK button's DialogResult before its Click
+      // handler runs, so that result counts too.
+      if (applyData || this.DialogResult == DialogResult.OK)
       {
         // validate all pages
         foreach (Control control in optionsPagePanel.Controls)

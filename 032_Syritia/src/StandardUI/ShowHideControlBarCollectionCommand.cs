@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Syritia.Components;
 using Syritia.UIFramework;
+using Syritia.UIFramework.Implementation;
 
 namespace Syritia.StandardUI
 {

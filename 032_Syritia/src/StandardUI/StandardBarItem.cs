@@ -42,9 +42,9 @@ namespace Syritia.StandardUI
                     obj = focusedFrameworkWindow.Control;
                     // For WPF content hosted in an ElementHost, the hosted child is passed instead
                     // of the host.
-                    if (obj is ElementHost)
+                    if (Syritia.Internal.StandardUI.Wpf.IsAvailable)
                     {
-                        obj = (obj as ElementHost).Child;
+                        obj = HostedChild(obj);
                     }
                 }
                 if (!commandInfo.IsAvailable(context))
@@ -57,9 +57,9 @@ namespace Syritia.StandardUI
                         context = framework.CurrentEditor.DocumentType;
                         //--
                         obj = framework.CurrentEditor.Control;
-                        if (obj is ElementHost)
+                        if (Syritia.Internal.StandardUI.Wpf.IsAvailable)
                         {
-                            obj = (obj as ElementHost).Child;
+                            obj = HostedChild(obj);
                         }
                     }
                 }
@@ -83,6 +83,11 @@ namespace Syritia.StandardUI
                 }
             }
             base.OnItemClicked(args);
+        }
+
+        private static object HostedChild(object obj)
+        {
+            return obj is ElementHost ? (obj as ElementHost).Child : obj;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using Syritia.Components;
+using Syritia.UIFramework;
 using Syritia.UIFramework.Implementation;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.XPMenus;

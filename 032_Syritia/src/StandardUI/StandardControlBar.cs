@@ -9,7 +9,6 @@ namespace Syritia.StandardUI {
     using System.Windows;
     using Syncfusion.Windows.Forms.Tools;
     using System.Windows.Interop;
-    using Syritia.UIFramework.Resources;
 
     /// <summary>
     /// A class that extends the functionality of the ControlBarFrame class.
@@ -34,6 +33,12 @@ namespace Syritia.StandardUI {
             control.Dock = dockStyle;
 
             //PreviewMouseDown event is not detected in ElementHost
+            if( Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                this.HookWpfControl();
+            }
+        }
+
+        private void HookWpfControl() {
             FrameworkElement element = (this as IFrameworkWindow2).Control as FrameworkElement;
             // Only a WPF element gets this hook; a plain Windows Forms control yields null here
             // and relies on the docking manager's activation events alone.
@@ -147,7 +152,12 @@ namespace Syritia.StandardUI {
             // Base startup runs first so the DataContext is in place before the hosted WPF child
             // is sited and initialized.
             base.StartupCompletedInterop();
+            if( Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                this.StartupCompletedElementHost();
+            }
+        }
 
+        private void StartupCompletedElementHost() {
             ElementHost elementHost = this.Control as ElementHost;
             if(elementHost != null) {
                 IComponent childComponent = elementHost.Child as IComponent;
@@ -188,6 +198,12 @@ namespace Syritia.StandardUI {
         #region IFrameworkWindow2 Members
 
         object IFrameworkWindow2.Control {
+            get {
+                return Syritia.Internal.StandardUI.Wpf.IsAvailable ? this.HostedControl : this.Control;
+            }
+        }
+
+        private object HostedControl {
             get {
                 // Callers receive the hosted WPF child rather than the Windows Forms host; any
                 // other control is returned as is.

@@ -9,10 +9,10 @@ namespace Syritia.StandardUI {
     using System.Windows.Forms.Integration;
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
+    using Syritia.Components;
     using Syritia.Documents;
     using Syritia.UIFramework;
     using Syritia.UIFramework.Implementation;
-    using Syncfusion.Runtime.InteropServices;
     using System.Windows;
 
     /// <summary>
@@ -40,11 +40,20 @@ namespace Syritia.StandardUI {
             this.framework = (StandardUIFramework) parent;
 
             //PreviewMouseDown event is not detected in ElementHost
+            if( Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                this.HookWpfControl( true );
+            }
+        }
+
+        private void HookWpfControl( bool hook ) {
             FrameworkElement element = (this as IFrameworkWindow2).Control as FrameworkElement;
-            if( element != null ) {
+            if( element != null && hook ) {
                 // This handler is removed again in editorForm_Closed, so the subscription does not
                 // outlive the editor.
                 element.PreviewMouseDown += new MouseButtonEventHandler( wpfEditorControl_PreviewMouseDown );
+            }
+            else if( element != null ) {
+                element.PreviewMouseDown -= new MouseButtonEventHandler( wpfEditorControl_PreviewMouseDown );
             }
         }
 
@@ -189,9 +198,8 @@ namespace Syritia.StandardUI {
         
         protected override void editorForm_Closed( object sender, EventArgs e ) {
             //Clean up the event handler
-            FrameworkElement element = ( this as IFrameworkWindow2 ).Control as FrameworkElement;
-            if( element != null ) {
-                element.PreviewMouseDown -= new MouseButtonEventHandler( wpfEditorControl_PreviewMouseDown );
+            if( Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                this.HookWpfControl( false );
             }
             // Both handlers attached by this editor are detached here before base cleanup runs.
             mdiChildForm.Activated -= new EventHandler( mdiChildForm_Activated );
@@ -220,15 +228,20 @@ namespace Syritia.StandardUI {
             }
 
             object service = base.GetService( serviceType );
-            if( service == null ) {
-                ElementHost elementHost = this.Control as ElementHost;
-                // If neither the frame nor its base provides the service, the hosted WPF child is
-                // offered whenever it implements the requested type.
-                if( elementHost != null && serviceType.IsInstanceOfType( elementHost.Child ) ) {
-                    return elementHost.Child;
-                }
+            if( service == null && Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                return this.GetHostedService( serviceType );
             }
             return service;
+        }
+
+        private object GetHostedService( Type serviceType ) {
+            ElementHost elementHost = this.Control as ElementHost;
+            // If neither the frame nor its base provides the service, the hosted WPF child is
+            // offered whenever it implements the requested type.
+            if( elementHost != null && serviceType.IsInstanceOfType( elementHost.Child ) ) {
+                return elementHost.Child;
+            }
+            return null;
         }
         #endregion
 
@@ -427,28 +440,34 @@ namespace Syritia.StandardUI {
                 }
 
                 //Attempt to parse the URI to get the Icon
-                try {
-                    BitmapEncoder encoder = GetBitmapEncoder( value );
-                    if (encoder != null) {
-                        // The image is decoded from the URI and re-encoded into memory so that a
-                        // GDI+ Bitmap can be built from it.
-                        encoder.Frames.Add(BitmapFrame.Create(new Uri(value, UriKind.RelativeOrAbsolute)));
-
-                        using (MemoryStream stream = new MemoryStream()) {
-                            encoder.Save(stream);
-                            stream.Flush();
-
-                            Bitmap bmp = new Bitmap(stream);
-                            this.Icon = Icon.FromHandle(bmp.GetHicon());
-                        }
-                    }
-                }
-                catch( Exception ex ) {
-                    // A name that cannot be loaded is only traced; the previous icon is kept, but
-                    // the name is still stored.
-                    Trace.TraceError( ex.Message );
+                if( Syritia.Internal.StandardUI.Wpf.IsAvailable ) {
+                    this.LoadIcon( value );
                 }
                 iconName = value;
+            }
+        }
+
+        private void LoadIcon( string value ) {
+            try {
+                BitmapEncoder encoder = GetBitmapEncoder( value );
+                if (encoder != null) {
+                    // The image is decoded from the URI and re-encoded into memory so that a
+                    // GDI+ Bitmap can be built from it.
+                    encoder.Frames.Add(BitmapFrame.Create(new Uri(value, UriKind.RelativeOrAbsolute)));
+
+                    using (MemoryStream stream = new MemoryStream()) {
+                        encoder.Save(stream);
+                        stream.Flush();
+
+                        Bitmap bmp = new Bitmap(stream);
+                        this.Icon = Icon.FromHandle(bmp.GetHicon());
+                    }
+                }
+            }
+            catch( Exception ex ) {
+                // A name that cannot be loaded is only traced; the previous icon is kept, but
+                // the name is still stored.
+                Trace.TraceError( ex.Message );
             }
         }
         bool IEditorFrame2.Visible { get { return Visible; } set { Visible = value; } }
@@ -462,6 +481,12 @@ namespace Syritia.StandardUI {
         #endregion
 
         object IFrameworkWindow2.Control {
+            get {
+                return Syritia.Internal.StandardUI.Wpf.IsAvailable ? this.HostedControl : this.Control;
+            }
+        }
+
+        private object HostedControl {
             get {
                 ElementHost host = this.Control as ElementHost;
                 if( host == null ) {

@@ -96,32 +96,40 @@ namespace Syritia.StandardUI
                 // Either a failed resource lookup or a file URI reaches this path. An unknown
                 // extension gives no encoder, so the icon stays unchanged while the name is still
                 // stored.
-                try
+                if (Syritia.Internal.StandardUI.Wpf.IsAvailable)
                 {
-                    System.Windows.Media.Imaging.BitmapEncoder encoder = StandardSyritiaStatusBarPanel.GetBitmapEncoder(value);
-
-                    if (null != encoder)
-                    {
-                        // The image is re-encoded through WPF into memory, and GDI+ reads it back
-                        // from there to produce an HICON for the panel.
-                        encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(value, UriKind.RelativeOrAbsolute)));
-                        using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
-                        {
-                            encoder.Save(ms);
-                            ms.Flush();
-                            Bitmap bmp = new Bitmap(ms);
-                            this.Icon = Icon.FromHandle(bmp.GetHicon());
-                        }
-                    }
-                }
-                catch (Exception ex)
-                {
-                    // Load failures are only traced. The name is still stored below, so the getter
-                    // may return a name whose icon never loaded.
-                    Trace.TraceError(ex.Message);
+                    this.LoadIcon(value);
                 }
 
                 this.iconName = value;
+            }
+        }
+
+        private void LoadIcon(string value)
+        {
+            try
+            {
+                System.Windows.Media.Imaging.BitmapEncoder encoder = StandardSyritiaStatusBarPanel.GetBitmapEncoder(value);
+
+                if (null != encoder)
+                {
+                    // The image is re-encoded through WPF into memory, and GDI+ reads it back
+                    // from there to produce an HICON for the panel.
+                    encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(value, UriKind.RelativeOrAbsolute)));
+                    using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+                    {
+                        encoder.Save(ms);
+                        ms.Flush();
+                        Bitmap bmp = new Bitmap(ms);
+                        this.Icon = Icon.FromHandle(bmp.GetHicon());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Load failures are only traced. The name is still stored below, so the getter
+                // may return a name whose icon never loaded.
+                Trace.TraceError(ex.Message);
             }
         }
 
@@ -130,6 +138,31 @@ namespace Syritia.StandardUI
         /// </summary>
         /// <value>The control.</value>
         object ISyritiaStatusBarPanel2.Control
+        {
+            get
+            {
+                return Syritia.Internal.StandardUI.Wpf.IsAvailable ? this.HostedControl : this.Control;
+            }
+
+            set
+            {
+                // Values that are neither WinForms controls nor WPF elements are ignored, and the
+                // current control stays in place.
+                System.Windows.Forms.Control f = value as System.Windows.Forms.Control;
+                if (null != f)
+                {
+                    this.Control = f;
+                    return;
+                }
+
+                if (Syritia.Internal.StandardUI.Wpf.IsAvailable)
+                {
+                    this.HostedControl = value;
+                }
+            }
+        }
+
+        private object HostedControl
         {
             get
             {
@@ -142,15 +175,6 @@ namespace Syritia.StandardUI
             }
             set
             {
-                // Values that are neither WinForms controls nor WPF elements are ignored, and the
-                // current control stays in place.
-                System.Windows.Forms.Control f = value as System.Windows.Forms.Control;
-                if (null != f)
-                {
-                    this.Control = f;
-                    return;
-                }
-
                 System.Windows.FrameworkElement frameworkElemnet = value as System.Windows.FrameworkElement;
                 if (null != frameworkElemnet)
                 {
@@ -178,8 +202,7 @@ namespace Syritia.StandardUI
                     changeBackColor = true;
                     // WPF's converter accepts "#AARRGGBB", "#RGB" and named colours. For anything
                     // else it throws and the catch falls back to a GDI colour name.
-                    System.Windows.Media.Color color = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(value);
-                    this.BackColor = Color.FromArgb(color.A, color.R, color.G, color.B);
+                    this.BackColor = Syritia.Internal.StandardUI.Wpf.IsAvailable ? ConvertColor(value) : Color.FromName(value);
                     this.backColorName = value;
                 }
                 catch (Exception ex)
@@ -208,6 +231,12 @@ namespace Syritia.StandardUI
         #endregion
 
         #region Private Methods
+        private static Color ConvertColor(string value)
+        {
+            System.Windows.Media.Color color = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(value);
+            return Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+
         /// <summary>
         /// 根据图标url的后缀名来获取相应的解码器
         /// </summary>

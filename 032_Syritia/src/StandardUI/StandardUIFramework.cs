@@ -22,7 +22,7 @@ namespace Syritia.StandardUI
 	using Syritia.UIFramework.Dialogs;
 	using Syritia.UIFramework.Implementation;
 	using Syritia.StandardUI.Dialog;
-	using Syritia.Internal.StandardUI.Tracing;
+	using static Syritia.Internal.StandardUI.Tracing;
 
 	/// <summary>
 	/// This is the main implementation class of the Syritia Standard UI.
@@ -202,7 +202,7 @@ namespace Syritia.StandardUI
 				this.ComponentFramework_Terminating;
 			var serviceContainer = (IServiceContainer)GetService(typeof(IServiceContainer));
 			serviceContainer.AddService(typeof(IProgress), this.progressSink);
-			serviceContainer.AddService(typeof(IMarqueeService), this.marqueeSink);
+			serviceContainer.AddService(typeof(IMarquee), this.marqueeSink);
 
 			//
 			// Create the ui parent form. Necessary for some of the Standard UI services.
@@ -297,15 +297,9 @@ namespace Syritia.StandardUI
 								// A control bar class can be either a WinForms Control or a WPF
 								// UIElement; WPF elements are wrapped in a host control so that
 								// both can be docked the same way.
-								if (newControl == null && instance is System.Windows.UIElement)
+								if (newControl == null && Syritia.Internal.StandardUI.Wpf.IsAvailable)
 								{
-									newControl =
-										new SyritiaControlBarElementHost
-										{
-											Child = instance as System.Windows.UIElement,
-											BackColor = Color.White,
-											Dock = DockStyle.Fill
-										};
+									newControl = CreateControlBarElementHost(instance);
 								}
 
 								// If the type is neither a Control nor a UIElement, newControl is
@@ -399,6 +393,25 @@ namespace Syritia.StandardUI
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Wraps a WPF element in a host control; null for anything else.
+		/// </summary>
+		private static Control CreateControlBarElementHost(object instance)
+		{
+			if (instance is System.Windows.UIElement)
+			{
+				return
+					new SyritiaControlBarElementHost
+					{
+						Child = instance as System.Windows.UIElement,
+						BackColor = Color.White,
+						Dock = DockStyle.Fill
+					};
+			}
+
+			return null;
 		}
 
 		/// <summary>
@@ -1282,24 +1295,31 @@ namespace Syritia.StandardUI
 			{
 				c = winFormsControl;
 			}
-			else
+			else if (Syritia.Internal.StandardUI.Wpf.IsAvailable)
 			{
-				var element = editorControl as System.Windows.FrameworkElement;
-				if (element != null)
-				{
-					c = 
-						new System.Windows.Forms.Integration.ElementHost
-						{
-							Child = element, 
-							BackColor = Color.White,
-							Dock = DockStyle.Fill
-						};
-				}
+				c = CreateEditorElementHost(editorControl);
 			}
 
 			// A value that is neither a WinForms Control nor a WPF FrameworkElement is passed on
 			// as null.
 			return (IEditorFrame2)this.OpenEditorWindow(documentType, c);
+		}
+
+		private static Control CreateEditorElementHost(object editorControl)
+		{
+			var element = editorControl as System.Windows.FrameworkElement;
+			if (element != null)
+			{
+				return
+					new System.Windows.Forms.Integration.ElementHost
+					{
+						Child = element, 
+						BackColor = Color.White,
+						Dock = DockStyle.Fill
+					};
+			}
+
+			return null;
 		}
 
 		IEditorFrame2 IUIFramework2.OpenEditor(string documentType, IDocument2 document)

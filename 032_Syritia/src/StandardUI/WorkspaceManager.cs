@@ -356,7 +356,10 @@ namespace Syritia.StandardUI {
         }
 
         AppStateSerializer getStartupLayoutStorage() {
-            return new AppStateSerializer(serializeMode, "SyritiaStartupLayout");
+            // In the user's data rather than the working folder, which need not be writable and
+            // which other instances share.
+            Directory.CreateDirectory(ApplicationPaths.UserAppDataPath);
+            return new AppStateSerializer(serializeMode, Path.Combine(ApplicationPaths.UserAppDataPath, "SyritiaStartupLayout"));
         }
 
         void deleteStartupLayoutStorage() {

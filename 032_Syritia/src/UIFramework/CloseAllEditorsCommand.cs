@@ -23,7 +23,7 @@ namespace Syritia.UIFramework
 
 		protected override void OnExecute(object context, params object [] parameters)
 		{
-			((EditorFrameCollection) (IEditorFrameCollection) framework.Editors).CloseAll();
+			((EditorFrameCollection) framework.Editors).CloseAll();
 		}
 
 		#endregion Protected Methods

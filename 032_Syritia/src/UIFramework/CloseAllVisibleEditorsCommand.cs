@@ -23,7 +23,7 @@ namespace Syritia.UIFramework
 
 		protected override void OnExecute(object context, params object [] parameters)
 		{
-			((EditorFrameCollection) (IEditorFrameCollection) framework.Editors).CloseAllVisible();
+			((EditorFrameCollection) framework.Editors).CloseAllVisible();
 		}
 
 		#endregion Protected Methods

@@ -613,8 +613,8 @@ namespace Syritia.Internal.Fdt.Container.Manager
         private bool CreateUIControl(Type controlType, ProjectNode projectNode, string classId,
                                      object comObject, string functionCall, bool showDialog, bool isInPasteSequence)
         {
-            // remember active window
-            IntPtr lastFocus = GetFocus();
+            // remember active window (only a paste sequence restores it; user32 is not there on every platform)
+            IntPtr lastFocus = isInPasteSequence ? GetFocus() : IntPtr.Zero;
             object control = null;
             bool isResultOk = false;
 

@@ -32,6 +32,16 @@ namespace Syritia.Fdt.Mediator.Commands
 		{
 			get { return resourceManager; }
 		}
+
+		/// <summary>
+		/// The command's name in the configuration (<see cref="Command.OriginalName"/>), under the
+		/// name that the commands set in their constructors.
+		/// </summary>
+		protected string originalName
+		{
+			get { return this.OriginalName; }
+			set { this.OriginalName = value; }
+		}
 			
 		#endregion
 

@@ -14,7 +14,7 @@ namespace Syritia.Fdt.Mediator.Commands
 	public class DeviceFunctionsCommand : AbstractBaseCollectionCommand
 	{
 		#region Fields
-		private IList _subCommandInfos;
+		private IList _subCommandInfos = new List<CommandInfo>();
 		private IDtmProxy _currentProxy;
 		#endregion
 		#region Properties

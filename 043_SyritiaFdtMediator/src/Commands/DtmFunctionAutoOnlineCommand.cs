@@ -6,6 +6,7 @@ using Syritia.Fdt.UI.Controls;
 using System;
 using System.Collections.Generic;
 using Syritia.Internal.Fdt.Container;
+using MessageSeverity = Syritia.Components.MessageSeverity;
 
 namespace Syritia.Fdt.Mediator.Commands
 {

@@ -72,7 +72,7 @@ namespace Syritia.Fdt.Mediator.Commands
 
 			// CanCut decides the final state; its error message is only collected, never shown
 			// here.
-			if (controller != null && controller.CanCut(out errorMessage))
+			if (controller != null && controller.CanCut(ref errorMessage))
 			{
 				returnValue = CommandStates.Enabled;
 			}

@@ -72,7 +72,7 @@ namespace Syritia.Fdt.Mediator.Commands
 				// Removal is asked of the parent, so the root node, which has no parent, can never
 				// be deleted.
 				IProjectNode parent = controller.Parent;
-				if (parent != null && parent.CanRemove(controller, out errorMessage))
+				if (parent != null && parent.CanRemove(controller, ref errorMessage))
 				{
 					returnValue = CommandStates.Enabled;
 				}

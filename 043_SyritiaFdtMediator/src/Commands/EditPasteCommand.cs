@@ -81,7 +81,7 @@ namespace Syritia.Fdt.Mediator.Commands
 				return returnValue;
 			}
 
-            if (controller != null && controller.CanPaste(out errorMessageContainer))
+            if (controller != null && controller.CanPaste(ref errorMessageContainer))
 			{
 				returnValue = CommandStates.Enabled;
 			}

@@ -46,6 +46,21 @@ namespace Syritia.Fdt.Mediator.Commands
 			return CommandStates.Disabled;
 		}
 
+		/// <summary>
+		/// Starts the verification of the project; the mediator shows the progress and, when the
+		/// container reports the project verified, the result.
+		/// </summary>
+		protected override void OnExecute(Object context, params Object[] parameters)
+		{
+			// A running operation owns the container; the command is then ignored.
+			if (this.fdtMediator.SyritiaFdtContainer.IsWorkInProgress)
+			{
+				return;
+			}
+
+			this.fdtMediator.SyritiaFdtContainer.StartVerifyProject();
+		}
+
 		#endregion
 	}
 }

@@ -180,7 +180,8 @@ namespace Syritia.Internal.Views
 			get
 			{
 				// Collapses to three values: Fatal, Error and Assertion become Error; Warning1 and
-				// Warning2 become Warning1; everything else becomes Info. The hidden column, the
+				// Warning2 become Warning; everything else becomes Information, the values that
+				// the filter and the counters compare with. The hidden column, the
 				// UIA help text and the CSV export all use this.
 				MessageSeverity mappedSev = MessageSeverity.None;
 				switch (this.severity)
@@ -195,19 +196,19 @@ namespace Syritia.Internal.Views
 						mappedSev = MessageSeverity.Error;
 						break;
 					case MessageSeverity.Warning1:
-						mappedSev = MessageSeverity.Warning1;
+						mappedSev = MessageSeverity.Warning;
 						break;
 					case MessageSeverity.Warning2:
-						mappedSev = MessageSeverity.Warning1;
+						mappedSev = MessageSeverity.Warning;
 						break;
 					case MessageSeverity.Info:
-						mappedSev = MessageSeverity.Info;
+						mappedSev = MessageSeverity.Information;
 						break;
 					case MessageSeverity.Debug:
-						mappedSev = MessageSeverity.Info;
+						mappedSev = MessageSeverity.Information;
 						break;
 					default:
-						mappedSev = MessageSeverity.Info;
+						mappedSev = MessageSeverity.Information;
 						break;
 				}
 				return mappedSev;

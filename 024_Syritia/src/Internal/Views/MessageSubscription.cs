@@ -93,7 +93,7 @@ namespace Syritia.Internal.Views
 		{
 			lock (this)
 			{
-				this.messageList.Add(new SyritiaMessage(text, severity, jumpUri, helpUri, tag));
+				this.messageList.Add(new SyritiaMessage(string.Empty, text, severity, jumpUri, helpUri, tag, DateTime.Now));
 			}
 
 			// Only the first message since the last GetMessages raises the event. Later messages

@@ -2,8 +2,8 @@ using Syritia.UIFramework.Dialogs;
 using Button = Syritia.UIFramework.Dialogs.MessageBoxButton;
 using Icon = Syritia.UIFramework.Dialogs.MessageBoxImage;
 using Result = Syritia.UIFramework.Dialogs.MessageBoxResult;
-using SysMessageBox = System.Windows.MessageBox;
-using Win = System.Windows;
+using SysMessageBox = System.Windows.Forms.MessageBox;
+using Win = System.Windows.Forms;
 
 namespace Syritia.StandardUI.Dialog
 {
@@ -21,51 +21,50 @@ namespace Syritia.StandardUI.Dialog
         #region IMessageBox Members
 
         /// <summary>
-        /// Each overload forwards its arguments unchanged to the matching System.Windows.MessageBox
-        /// overload.
+        /// Each overload forwards its arguments to the matching Windows Forms MessageBox overload;
+        /// the buttons, icons and results have the same values there.
         /// </summary>
         public MessageBoxResult Show(string messageBoxText)
         {
-            return SysMessageBox.Show(messageBoxText);
+            return (Result)SysMessageBox.Show(messageBoxText);
         }
 
         public MessageBoxResult Show(string messageBoxText, string caption)
         {
-            return SysMessageBox.Show(messageBoxText, caption);
+            return (Result)SysMessageBox.Show(messageBoxText, caption);
         }
 
         /// <summary>
-        /// Any owner that is not a WPF Window is passed on as null, so a Windows Forms owner is not
-        /// used as the parent.
+        /// Any owner that is not a window is passed on as null.
         /// </summary>
         public MessageBoxResult Show(object owner, string messageBoxText)
         {
-            return SysMessageBox.Show(owner as Win.Window, messageBoxText);
+            return (Result)SysMessageBox.Show(owner as Win.IWin32Window, messageBoxText);
         }
 
         public MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
         {
-            return SysMessageBox.Show(messageBoxText, caption, button);
+            return (Result)SysMessageBox.Show(messageBoxText, caption, (Win.MessageBoxButtons)button);
         }
 
         public MessageBoxResult Show(object owner, string messageBoxText, string caption)
         {
-            return SysMessageBox.Show(owner as Win.Window, messageBoxText, caption);
+            return (Result)SysMessageBox.Show(owner as Win.IWin32Window, messageBoxText, caption);
         }
 
         public MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
         {
-            return SysMessageBox.Show(messageBoxText, caption, button, icon);
+            return (Result)SysMessageBox.Show(messageBoxText, caption, (Win.MessageBoxButtons)button, (Win.MessageBoxIcon)icon);
         }
 
         public MessageBoxResult Show(object owner, string messageBoxText, string caption, MessageBoxButton button)
         {
-            return SysMessageBox.Show(owner as Win.Window, messageBoxText, caption, button);
+            return (Result)SysMessageBox.Show(owner as Win.IWin32Window, messageBoxText, caption, (Win.MessageBoxButtons)button);
         }
 
         public MessageBoxResult Show(object owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
         {
-            return SysMessageBox.Show(owner as Win.Window, messageBoxText, caption, button, icon);
+            return (Result)SysMessageBox.Show(owner as Win.IWin32Window, messageBoxText, caption, (Win.MessageBoxButtons)button, (Win.MessageBoxIcon)icon);
         }
 
         #endregion

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Syritia.UIFramework;
 using Syritia.Components;
-using Syritia.Internal.StandardUI.Tracing;
+using static Syritia.Internal.StandardUI.Tracing;
 using System.Diagnostics;
 
 namespace Syritia.UIFramework.Implementation {

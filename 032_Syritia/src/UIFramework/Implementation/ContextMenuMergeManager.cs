@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Syritia.UIFramework;
+using Syritia.Internal.UIFramework;
 
 namespace Syritia.UIFramework.Implementation {
     /// <summary>

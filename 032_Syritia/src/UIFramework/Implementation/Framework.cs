@@ -12,10 +12,7 @@ using System.Windows.Forms;
 using Syritia.Components;
 using Syritia.Components.Design;
 using Syritia.Documents;
-using Syritia.Documents.Framework;
-using Syritia.Expression;
-using Syritia.UIFramework.Odf;
-using Syritia.UIFramework.Tracing;
+using Syritia.Internal.UIFramework;
 
 namespace Syritia.UIFramework.Implementation
 {
@@ -73,6 +70,16 @@ namespace Syritia.UIFramework.Implementation
         public UIFrameworkConfiguration Configuration
         {
             get { return configuration; }
+        }
+
+        public new ISyritiaComponentFramework ComponentFramework
+        {
+            get { return base.ComponentFramework; }
+        }
+
+        public new ISyritiaConfigurationService ConfigurationService
+        {
+            get { return base.ConfigurationService; }
         }
 
         #region IServiceProvider Members
@@ -871,8 +878,8 @@ namespace Syritia.UIFramework.Implementation
                                 else
                                 {
                                     merged.Remove(other.MergeOrder);
-                                    SyritiaMenuItem newItem = MergeSortMenuItems(other, item);
-                                    merged.Add(newItem.MergeOrder, newItem);
+                                    SyritiaMenuItem mergedItem = MergeSortMenuItems(other, item);
+                                    merged.Add(mergedItem.MergeOrder, mergedItem);
                                 }
                             }
                             else
@@ -925,9 +932,9 @@ namespace Syritia.UIFramework.Implementation
                         if (existing != null)
                         {
                             Internal.StandardUI.Tracing.SyritiaStandardUI.TraceEvent(TraceEventType.Warning, 0, "MenuMerging: Merging identical subitem \"" + existing.DisplayName + "\".");
-                            SyritiaMenuItem newItem = MergeSortMenuItems(existing, item);
+                            SyritiaMenuItem mergedItem = MergeSortMenuItems(existing, item);
                             normal.RemoveAt(pos);
-                            normal.Insert(pos, newItem);
+                            normal.Insert(pos, mergedItem);
                         }
                         else
                         {
@@ -1029,7 +1036,7 @@ namespace Syritia.UIFramework.Implementation
                 return null;
             }
 
-            ToolbarMergeManager manager = new ToolbarMergeManager(toolbars);
+            ToolBarMergeManager manager = new ToolBarMergeManager(toolbars);
             return manager.GetMergedConfiguration();
         }
 

@@ -763,7 +763,7 @@ namespace Syritia.Fdt.UI.Controls
 
         private void InitializeComponent()
         {
-            this.components = new Container();
+            this.components = new System.ComponentModel.Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DtmCatalogManagement));
             this.splitContainer1 = new SplitContainer();
             this.listViewKnownDtms = new ListView();

@@ -102,7 +102,7 @@ namespace Syritia.Fdt.UI.Controls
             }
             
             IVirtualNode newNode = parentNode.CreateVirtualNode(this.syritiaFdtContainer, text);
-            parentNode.AddVirtualNode(newNode);
+            parentNode.AddVirtualNode(newNode, -1);
             // Maps addnode to the new folder so later drops and removals on it resolve.
             // Dictionary.Add throws for a null or duplicate addnode.
             this.treeNodeToVirtualNodeTable.Add(addnode, newNode);
@@ -1018,7 +1018,7 @@ namespace Syritia.Fdt.UI.Controls
 				}
 
 				// Add the given projectnode (and childnodes) to the virtual folder.
-				destinationVirtual.AddVirtualNode(node);
+				destinationVirtual.AddVirtualNode(node, -1);
                 // Children are mirrored as nested new folders, each wrapping one project node.
                 foreach (IProjectNode childNode in node.Children)
                 {
@@ -1039,7 +1039,7 @@ namespace Syritia.Fdt.UI.Controls
 
             IVirtualNode newDestinationNode = destinationVirtual.CreateVirtualNode(this.syritiaFdtContainer, textForNewFolder);
             destinationVirtual.AddVirtualNode(newDestinationNode, position);
-            newDestinationNode.AddVirtualNode(node);
+            newDestinationNode.AddVirtualNode(node, -1);
             
             // Add children...
             if (node.Children.Count > 0)
@@ -1075,8 +1075,8 @@ namespace Syritia.Fdt.UI.Controls
             // Each child gets its own new folder appended at the end of destinationVirtual.
             // Nesting depth equals the child's depth.
             IVirtualNode newChild = destinationVirtual.CreateVirtualNode(this.syritiaFdtContainer, textForNewFolder);
-            destinationVirtual.AddVirtualNode(newChild);
-            newChild.AddVirtualNode(node);
+            destinationVirtual.AddVirtualNode(newChild, -1);
+            newChild.AddVirtualNode(node, -1);
 
             // ---
             // Add all children recursively.

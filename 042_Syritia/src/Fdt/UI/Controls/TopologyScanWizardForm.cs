@@ -302,20 +302,54 @@ namespace Syritia.Fdt.UI.Controls
 			this.syritiaFdtContainer.DelayTopologyChangedEvent = false;
 		}
 
+		/// <summary>
+		/// The foreground window through user32; where there is no user32 (Mono on Linux), the
+		/// active form of this program stands for it.
+		/// </summary>
+		private static nint ForegroundWindow()
+		{
+			try
+			{
+				return GetForegroundWindow();
+			}
+			catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+			{
+				Form active = Form.ActiveForm;
+				return active != null ? active.Handle : 0;
+			}
+		}
+
+		/// <summary>Activates the window again: through user32, or else as the form of this program it is.</summary>
+		private static void ActivateWindow(nint handle)
+		{
+			try
+			{
+				SetActiveWindow(handle);
+			}
+			catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+			{
+				Form form = Control.FromHandle(handle) as Form;
+				if (form != null)
+				{
+					form.Activate();
+				}
+			}
+		}
+
 		private void OpenInMainFormThread()
 		{
 			// Each opening starts from the before-scan state.
 			this.CurrentState = new BeforeScanWizardState(this.resourceManager, this);
 			// Captured before ShowDialog, so it is the window that was active before the wizard
 			// appeared.
-			this.hWnd = GetForegroundWindow();
+			this.hWnd = ForegroundWindow();
 			this.ShowDialog(this.mainWinHandle);
 		}
 
 		#region Buttons
 		private void nextStepButton_Click(object sender, System.EventArgs e)
 		{
-			SetActiveWindow(this.hWnd);
+			ActivateWindow(this.hWnd);
 			this.CurrentState.DoContinue();
 		}
 

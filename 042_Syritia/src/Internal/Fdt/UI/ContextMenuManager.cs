@@ -1522,7 +1522,8 @@ namespace Syritia.Internal.Fdt.UI
         private FdtContextMenu CreateBaseVirtualMenu(IProjectNode currentProxy, TreeNodeAdv currentNode, IAuthorizationService authorizationService)
         {
             #region inits
-            IList<string> deactivatedMenuEntryList = mediatorDeactivedMenuEntryList.GetDeactivatedMenuEntriesforDtm(currentProxy.ProgId);
+            // The project root is looked up under Project.Root, as in the project's own menu.
+            IList<string> deactivatedMenuEntryList = mediatorDeactivedMenuEntryList.GetDeactivatedMenuEntriesforDtm(currentProxy is IProject ? "Project.Root" : currentProxy.ProgId);
             List<FdtMenuItem> ctxMenu = new List<FdtMenuItem>(2);
             FdtMenuItem addFdtMenuItem = new FdtMenuItem(resourceManager.GetString("ADD"), new System.EventHandler(OnAddVirtualClicked));
             FdtMenuItem removeFdtMenuItem;
@@ -1936,7 +1937,7 @@ namespace Syritia.Internal.Fdt.UI
                     }
 
                     item = new FdtMenuItem(text,
-                        delegate { if (command.GetCommandState(CommandState.HOST_PROXY_CONTEXT_MENU) == CommandStates.Available) { command.Execute(CommandState.HOST_PROXY_CONTEXT_MENU); } });
+                        delegate { if (command.GetCommandState(CommandState.HOST_PROXY_CONTEXT_MENU, this.treeCtrl) == CommandStates.Available) { command.Execute(CommandState.HOST_PROXY_CONTEXT_MENU, this.treeCtrl); } });
 
                     item.Enabled = currentProxy.IsUsable;
                 }

@@ -9,5 +9,13 @@ namespace Syritia.Internal.Fdt.UI
     /// </summary>
     public class FdtContextMenu : ContextMenu
     {
+        public FdtContextMenu()
+        {
+        }
+
+        public FdtContextMenu(MenuItem[] menuItems)
+            : base(menuItems)
+        {
+        }
     }
 }

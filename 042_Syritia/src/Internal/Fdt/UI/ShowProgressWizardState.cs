@@ -57,7 +57,7 @@ namespace Syritia.Internal.Fdt.UI
                 case TopologyScanState.Matching:
                     progState = this.ResourceManager.GetString("TopologyScan_ProgressState_Matching");
                     break;
-                case TopologyScanState.ScanningComplete:
+                case TopologyScanState.BuildingTopology:
                     progState = this.ResourceManager.GetString("TopologyScan_ProgressState_BuildingTopology");
                     break;
             }

@@ -6,8 +6,8 @@ namespace Syritia.Fdt.Mediator
 	/// <summary>
 	/// XML element name stays fixed so saved configuration lists still load.
 	/// </summary>
-	[XmlRoot("NegativeTopologyScanEntry")]
-	public class FdtNegativeTopologyScanConfiguration : SyritiaComponentConfigurationListItem
+	// The XmlRoot stands on the other half (FdtNegativeTopologyScanConfiguration.cs).
+	public partial class FdtNegativeTopologyScanConfiguration : SyritiaComponentConfigurationListItem
 	{
 		/// <summary>
 		/// XmlSerializer needs a public parameterless constructor to deserialize.

@@ -8,7 +8,7 @@ namespace Syritia.Fdt.Mediator
     /// If scan is done for such a Dtm, it may crash.
     /// </summary>
     [System.Xml.Serialization.XmlRootAttribute("NegativeTopologyScanEntry")]
-    public class FdtNegativeTopologyScanConfiguration : Syritia.Components.SyritiaComponentConfigurationListItem
+    public partial class FdtNegativeTopologyScanConfiguration : Syritia.Components.SyritiaComponentConfigurationListItem
     {
         /// <summary>
         /// Gets or sets the ProgId of a Dtm for which it is not possible to get the device tree.

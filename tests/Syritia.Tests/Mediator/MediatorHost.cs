@@ -1,0 +1,586 @@
+namespace Syritia.Tests.Mediator
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Threading;
+    using System.Windows.Forms;
+    using Syritia.Components;
+    using Syritia.StandardUI;
+    using Syritia.Fdt.Container;
+    using Syritia.Fdt.Mediator;
+    using Syritia.Fdt.UI.Controls;
+    using Syritia.UIFramework;
+    using Syritia.UserManagement;
+    using Syncfusion.Windows.Forms.Tools;
+    using Xunit;
+
+    /// <summary>
+    /// The FDT mediator as a program joins it: the component framework with the standard UI, the
+    /// output window, the user management, the project store and the mediator with its two tree
+    /// control bars, from a configuration of the test's own (the DTM catalog filter and the
+    /// deactivated menu entries filled), on a UI thread, in an application domain of its own (the
+    /// standard UI has one main form per domain). The user "admin" (engineer and administrator)
+    /// logs in, which makes the mediator open its start project.
+    /// </summary>
+    public sealed class MediatorHost : MarshalByRefObject, IDisposable
+    {
+        public const string FilteredProgId = "Las.FDT.Filtered";
+        public const string DeactivatedProgId = "Las.FDT.RS6045DTM";
+        private readonly ManualResetEvent shown = new ManualResetEvent(false);
+        private readonly Thread thread;
+        private Exception startError;
+
+        public MediatorHost()
+        {
+            this.Folder = Path.Combine(Path.GetTempPath(), "fdtm" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(this.Folder);
+
+            // The catalog file exists, so that writing it sets no access rights (a Windows-only step).
+            Directory.CreateDirectory(ApplicationPaths.ApplicationDataPath);
+            string catalogFile = Path.Combine(ApplicationPaths.ApplicationDataPath, "DTMCatalog.dat");
+            if (!File.Exists(catalogFile))
+            {
+                File.WriteAllBytes(catalogFile, new byte[0]);
+            }
+
+            string config = Path.Combine(this.Folder, "App.exe.config");
+            File.WriteAllText(config, this.Configuration());
+            string userConfig = Path.Combine(this.Folder, "User.config");
+            File.WriteAllText(userConfig, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration />");
+            this.thread = new Thread(() => this.Run(config, userConfig)) { IsBackground = true };
+            this.thread.SetApartmentState(ApartmentState.STA);
+            this.thread.Start();
+            if (!this.shown.WaitOne(120000) || this.startError != null)
+            {
+                throw new InvalidOperationException("The framework did not start: " + this.startError);
+            }
+
+            this.Ui(() =>
+            {
+                var users = this.Service<IUserAdministration>();
+                System.Security.Principal.IIdentity admin = users.CreateUser("admin");
+                users.SetUserRoles(admin, users.Roles.ToList());
+                this.Service<IUserLogin>().Authenticate("admin", string.Empty);
+            });
+        }
+
+        /// <summary>The host in a new application domain of the output folder.</summary>
+        public static MediatorHost Create()
+        {
+            AppDomain domain = AppDomain.CreateDomain("FdtMediator", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            return (MediatorHost)domain.CreateInstanceAndUnwrap(typeof(MediatorHost).Assembly.FullName, typeof(MediatorHost).FullName);
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        private string Folder { get; set; }
+
+        private SyritiaComponentFramework Framework { get; set; }
+
+        private Form Form { get; set; }
+
+        private FdtMediator Mediator
+        {
+            get { return (FdtMediator)this.Service<IFdtMediator2>(); }
+        }
+
+        private ISyritiaFdtContainer Container
+        {
+            get { return (ISyritiaFdtContainer)((IServiceProvider)this.Mediator).GetService(typeof(ISyritiaFdtContainer)); }
+        }
+
+        /// <summary>The device of the last <see cref="NewProjectWithDevice"/>.</summary>
+        private IDtmProxy Device { get; set; }
+
+        public bool IsProjectOpen
+        {
+            get { return this.Ui(() => this.Mediator.IsProjectOpen); }
+        }
+
+        public bool IsDemoVersion
+        {
+            get { return this.Mediator.IsDemoVersion(); }
+        }
+
+        public UserLevel UserLevel
+        {
+            get { return this.Ui(() => this.Container.UserLevel); }
+        }
+
+        public DtmState DeviceState
+        {
+            get { return this.Ui(() => this.Device.DtmState); }
+        }
+
+        public string[] RecentFiles
+        {
+            get { return this.Ui(() => this.Mediator.RecentFiles.ToArray()); }
+        }
+
+        /// <summary>The ProgIds of the user catalog after the catalog update that runs without a window.</summary>
+        public string[] UpdateCatalogWithoutWindow()
+        {
+            return this.Ui(() =>
+            {
+                this.Mediator.SilentUpdateCatalog(true);
+                return this.Container.DtmCatalog.DtmTypes.Where(d => d.IsUserCatalogObject).Select(d => d.ProgId).ToArray();
+            });
+        }
+
+        /// <summary>A new project with the communication DTM and (unless not wanted) the RS6045 below its channel.</summary>
+        public void NewProjectWithDevice(bool withDevice = true)
+        {
+            this.Ui(() =>
+            {
+                // The project in hand is dropped unsaved.
+                this.Mediator.InteractiveMode = false;
+                bool created = this.Mediator.NewProject();
+                this.Mediator.InteractiveMode = true;
+                if (!created)
+                {
+                    throw new InvalidOperationException("No new project.");
+                }
+                ISyritiaFdtContainer container = this.Container;
+                var comm = (IDtmProxy)container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.StdCommDTM").Clone();
+                container.AddChild(container.Project, comm);
+                if (withDevice)
+                {
+                    this.Device = (IDtmProxy)container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.RS6045DTM").Clone();
+                    container.AddChild((IFdtChannelProxy)comm.Children[0], this.Device);
+                }
+            });
+        }
+
+        /// <summary>Saves the project through the project store (not the demo's disabled command); returns the file.</summary>
+        public string SaveProjectFile(string name)
+        {
+            string path = Path.Combine(this.Folder, name + ".fdt");
+            this.Ui(() => this.Service<IStorageHandler>().SaveProject(this.Container.SaveProject(), path));
+            return path;
+        }
+
+        public bool OpenProject(string path)
+        {
+            return this.Ui(() => this.Mediator.OpenProject(path));
+        }
+
+        /// <summary>Closes the project without asking to save it.</summary>
+        public bool CloseProject()
+        {
+            return this.Ui(() =>
+            {
+                this.Mediator.InteractiveMode = false;
+                try
+                {
+                    return this.Mediator.CloseProject();
+                }
+                finally
+                {
+                    this.Mediator.InteractiveMode = true;
+                }
+            });
+        }
+
+        public CommandStates CanSave
+        {
+            get { return this.Ui(() => this.Mediator.CanExecuteSaveProjectCommand()); }
+        }
+
+        /// <summary>Prints the project's documentation (or the catalog); returns the text given to the printer.</summary>
+        public string Print(bool catalog)
+        {
+            return this.Ui(() =>
+            {
+                if (catalog)
+                {
+                    var print = new PrintCatalog();
+                    print.Print(this.Form, this.Mediator);
+                    return print.Document;
+                }
+
+                var documentation = new PrintDocumentation();
+                documentation.Print(this.Mediator, (IDtmProxy)this.Container.Project);
+                return documentation.Document;
+            });
+        }
+
+        /// <summary>Logs a user in, made with the engineer's and administrator's roles or with none.</summary>
+        public bool LogIn(string name, bool engineer)
+        {
+            return this.Ui(() =>
+            {
+                var users = this.Service<IUserAdministration>();
+                System.Security.Principal.IIdentity user = users.Users.FirstOrDefault(u => u.Name == name);
+                if (user == null)
+                {
+                    user = users.CreateUser(name);
+                    users.SetUserRoles(user, engineer ? users.Roles.ToList() : new System.Collections.Generic.List<IRole>());
+                }
+
+                return this.Service<IUserLogin>().Authenticate(name, string.Empty);
+            });
+        }
+
+        /// <summary>The texts of a tree control bar's nodes, depth first, once it shows the text (or after 30 s).</summary>
+        public string[] TreeTexts(string controlBar, string text)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            string[] texts;
+            while (!(texts = this.Ui(() => Texts(this.Tree(controlBar).FdtTree.Root).ToArray())).Contains(text) && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+            }
+
+            return texts;
+        }
+
+        /// <summary>
+        /// Makes a folder below the project in the project view (as its context menu's Add does), then
+        /// drags the device from the resource view onto it: the events a mouse drag raises on the target
+        /// (DragOver at the folder's node, then DragDrop) with the data the resource view puts on the
+        /// drag. True if the project view took it.
+        /// </summary>
+        public bool DragDeviceToProjectView()
+        {
+            return this.Ui(() =>
+            {
+                // The project view's tab is brought up, as the user does to see where to drop.
+                this.Service<IUIFramework2>().ControlBarFrameDictionary["FdtStructTree"].Activate();
+                Application.DoEvents();
+                FdtCommonTreeCtrl source = this.Tree("FdtTree");
+                var target = (FdtStructTreeCtrl)this.Tree("FdtStructTree");
+                TreeNodeAdv projectNode = Nodes(target.FdtTree.Root).First(n => n.Tag == this.Container.Project);
+                var folder = new TreeNodeAdv();
+                IVirtualNode folderNode = target.AddVirtualFolderNode(projectNode, folder);
+                folder.Tag = folderNode;
+                folder.Text = folderNode.Name;
+                projectNode.Nodes.Add(folder);
+                projectNode.Expand();
+                Application.DoEvents();
+
+                TreeNodeAdv sourceNode = Nodes(source.FdtTree.Root).First(n => n.Tag == this.Device);
+                var data = new DataObject(typeof(FdtTreeDragDropItemArgs).FullName, new FdtTreeDragDropItemArgs(source, this.Device, sourceNode));
+                System.Drawing.Rectangle bounds = folder.Bounds;
+                System.Drawing.Point point = target.FdtTree.PointToScreen(new System.Drawing.Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2)));
+                var drag = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                Raise(target, "fdtTree_DragOver", drag);
+                if (drag.Effect == DragDropEffects.None)
+                {
+                    return false;
+                }
+
+                Raise(target, "fdtTree_DragDrop", drag);
+                return true;
+            });
+        }
+
+        private static void Raise(FdtCommonTreeCtrl control, string handler, DragEventArgs e)
+        {
+            typeof(FdtCommonTreeCtrl).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(control, new object[] { control.FdtTree, e });
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNodeAdv> Nodes(TreeNodeAdv node)
+        {
+            yield return node;
+            foreach (TreeNodeAdv child in node.Nodes)
+            {
+                foreach (TreeNodeAdv descendant in Nodes(child))
+                {
+                    yield return descendant;
+                }
+            }
+        }
+
+        /// <summary>Selects the device (or else the project) in the resource view, as a click does.</summary>
+        public void Select(bool device)
+        {
+            this.Ui(() => this.Tree("FdtTree").SelectedNode = device ? (IProjectNode)this.Device : this.Container.Project);
+        }
+
+        /// <summary>Selects the first device of the opened project in the resource view.</summary>
+        public void SelectFirstDevice()
+        {
+            this.Ui(() =>
+            {
+                this.Device = (IDtmProxy)this.Container.Project.Children[0].Children[0].Children[0];
+                this.Tree("FdtTree").SelectedNode = this.Device;
+            });
+        }
+
+        /// <summary>The state of one of the mediator's commands, asked as a menu asks it.</summary>
+        public CommandStates State(string command)
+        {
+            return this.Ui(() => this.Service<ISyritiaCommandManager>().GetCommandInfo(command).GetCommandState(string.Empty, null));
+        }
+
+        public void Execute(string command)
+        {
+            this.Ui(() => this.Service<ISyritiaCommandManager>().GetCommandInfo(command).Execute(string.Empty, null));
+        }
+
+        /// <summary>
+        /// Scans the communication DTM's bus from the Device menu's Topology Scan: the wizard opens, Next
+        /// starts the scan, and once the wizard shows its result, Finish closes it. Returns the wizard's
+        /// texts after the scan and the errors the scan reported.
+        /// </summary>
+        public string[] TopologyScan()
+        {
+            var errors = new System.Collections.Generic.List<string>();
+            EventHandler<TopologyScanErrorOccuredEventArgs> onError = (s, e) => errors.Add("scan error");
+            this.Ui(() =>
+            {
+                this.Container.TopologyScanErrorOccured += onError;
+                this.Tree("FdtTree").SelectedNode = this.Container.Project.Children[0];
+                this.Service<ISyritiaCommandManager>().GetCommandInfo("Device.TopologyScan").Execute(string.Empty, null);
+            });
+            Form wizard = this.WaitForForm(typeof(TopologyScanWizardForm));
+            // Next starts the scan and, once it shows the devices found, takes them; then Finish is enabled.
+            DateTime end = DateTime.Now.AddSeconds(60);
+            var states = new System.Collections.Generic.List<string>();
+            while (!this.Ui(() => Button(wizard, "finishButton").Enabled) && DateTime.Now < end)
+            {
+                string state = this.Ui(() => WizardState(wizard));
+                if (this.Ui(() => Button(wizard, "nextButton").Enabled) && !states.Contains(state))
+                {
+                    states.Add(state);
+                    this.Ui(() => Button(wizard, "nextButton").PerformClick());
+                }
+
+                Thread.Sleep(50);
+            }
+
+            string[] texts = this.Ui(() => Controls(wizard).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0).ToArray());
+            this.Ui(() =>
+            {
+                Button(wizard, "finishButton").PerformClick();
+                this.Container.TopologyScanErrorOccured -= onError;
+            });
+            return texts.Concat(errors).ToArray();
+        }
+
+        private static string WizardState(Form wizard)
+        {
+            object state = wizard.GetType().GetProperty("CurrentState", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(wizard);
+            return state == null ? string.Empty : state.GetType().Name;
+        }
+
+        private Form WaitForForm(Type type)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            Form form;
+            while ((form = this.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => type.IsInstanceOfType(f) && f.Visible))) == null)
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException(type.Name);
+                }
+
+                Thread.Sleep(50);
+            }
+
+            return form;
+        }
+
+        private static Button Button(Form form, string field)
+        {
+            return (Button)form.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Controls(child))
+                {
+                    yield return descendant;
+                }
+            }
+        }
+
+        /// <summary>Lets the UI thread work until the device has the state and the container is idle.</summary>
+        public void WaitForDevice(DtmState state)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!this.Ui(() => this.Device.DtmState == state && !this.Container.IsWorkInProgress))
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException(state.ToString());
+                }
+
+                Thread.Sleep(50);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(TreeNodeAdv node)
+        {
+            foreach (TreeNodeAdv child in node.Nodes)
+            {
+                yield return child.Text;
+                foreach (string text in Texts(child))
+                {
+                    yield return text;
+                }
+            }
+        }
+
+        private FdtCommonTreeCtrl Tree(string systemName)
+        {
+            return (FdtCommonTreeCtrl)this.Service<IUIFramework2>().ControlBarFrameDictionary[systemName].Control;
+        }
+
+        private T Service<T>()
+        {
+            return (T)this.Framework.GetService(typeof(T));
+        }
+
+        private void Ui(Action action)
+        {
+            this.Form.Invoke(action);
+        }
+
+        private T Ui<T>(Func<T> function)
+        {
+            return (T)this.Form.Invoke(function);
+        }
+
+        public void Dispose()
+        {
+            if (this.thread.IsAlive)
+            {
+                this.Ui(() => this.Form.Close());
+                this.thread.Join(30000);
+            }
+
+            try
+            {
+                Directory.Delete(this.Folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        private void Run(string config, string userConfig)
+        {
+            try
+            {
+                this.Form = StandardUIFramework.GetMainForm();
+                this.Form.Shown += delegate { this.shown.Set(); };
+                this.Framework = new SyritiaComponentFramework(config, userConfig);
+                this.Framework.UnexpectedException += (s, e) => { this.startError = this.startError ?? e.Exception; };
+                this.Framework.Init();
+            }
+            catch (Exception ex)
+            {
+                this.startError = ex;
+                this.shown.Set();
+                return;
+            }
+
+            Application.Run(this.Form);
+        }
+
+        private static string Section(string name, string type, string content)
+        {
+            return "<" + name + " type=\"" + type + "\">" + content + "</" + name + ">";
+        }
+
+        private string Configuration()
+        {
+            const string Handler = " type=\"Syritia.Internal.ConfigurationSectionHandler, Syritia.ComponentsImpl\" />";
+            const string Med = "Syritia.Fdt.MediatorImpl";
+            string[] sections =
+            {
+                "Syritia.SyritiaComponentFramework.Components", "Syritia.SyritiaComponentFramework.CommonResources", "Syritia.UIFramework",
+                "Syritia.UIFramework.Commands", "Syritia.StandardUI.ControlBars", "Syritia.OutputWindow", "Syritia.OutputWindow.Tabs",
+                "Syritia.UserLogin", "Syritia.UserManagement", "Syritia.UserManagement.UserRoles", "Syritia.UserManagement.AccessRights",
+                "Syritia.Fdt.Mediator.Configuration", "Syritia.Fdt.Mediator.RecentFiles", "Syritia.Fdt.Mediator.DtmCatalogFilter",
+                "Syritia.Fdt.Mediator.DeactivateFdtMenuEntryList", "Syritia.Fdt.Mediator.NegativeTopologyScanList",
+                "Syritia.Fdt.Container.Configuration", "Syritia.Fdt.Store.Configuration", "Syritia.Fdt.User.Configuration",
+            };
+            string[] commands =
+            {
+                "File.New", "File.Open", "File.Save", "File.SaveAs", "File.Close", "File.Verify", "Edit.Add", "Edit.Cut", "Edit.Copy",
+                "Edit.Paste", "Edit.Delete", "Device.Connect", "Device.Disconnect", "Device.Upload", "Device.Download", "Device.Info", "Device.TopologyScan",
+                "Print.Tree", "Print.Catalog", "Extras.CatalogManagement",
+            };
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"
+                + string.Concat(sections.Select(s => "<section name=\"" + s + "\"" + Handler)) + "</configSections>"
+                + Section("Syritia.SyritiaComponentFramework.Components", "Syritia.Components.ComponentReferenceConfiguration, Syritia.Components",
+                    "<Component Type=\"Syritia.ComponentFramework.SyritiaComponentFramework, Syritia.ComponentsImpl\"><Service>Syritia.Components.ICommonResourceService2, Syritia.Components</Service></Component>"
+                    + "<Component Type=\"Syritia.StandardUI.StandardUIFramework, Syritia.StandardUIImpl\"><Service>Syritia.UIFramework.IUIFramework2, Syritia.UIFramework</Service><Service>Syritia.UIFramework.ISyritiaCommandManager, Syritia.UIFramework</Service><Service>Syritia.UIFramework.IWorkspaceManagement, Syritia.UIFramework</Service><Service>Syritia.UIFramework.ISyritiaContextMenuManager2, Syritia.UIFramework</Service><Service>Syritia.Components.IMessageBox, Syritia.Components</Service></Component>"
+                    + "<Component Type=\"Syritia.Views.OutputWindowComponent, Syritia.ViewsImpl\"><Service>Syritia.Components.IMessageLogs2, Syritia.Components</Service></Component>"
+                    + "<Component Type=\"Syritia.UserManagement.UserLogin, Syritia.UserManagementImpl\"><Service>Syritia.UserManagement.IUserLogin, Syritia.UserManagement</Service><Service>Syritia.UserManagement.IWindowsUserLinkAdministration, Syritia.UserManagement</Service></Component>"
+                    + "<Component Type=\"Syritia.UserManagement.UserManager, Syritia.UserManagementImpl\"><Service>Syritia.UserManagement.IAuthentication, Syritia.UserManagement</Service><Service>Syritia.UserManagement.IUserAdministration, Syritia.UserManagement</Service><Service>Syritia.UserManagement.IRoleAccess, Syritia.UserManagement</Service></Component>"
+                    + "<Component Type=\"Syritia.UserManagement.RightsManager, Syritia.UserManagementImpl\"><Service>Syritia.Components.IAuthorizationService, Syritia.Components</Service></Component>"
+                    + "<Component Type=\"Syritia.Fdt.Store.FdtStore, Syritia.Fdt.Store\"><Service>Syritia.Fdt.Container.IStorageHandler, Syritia.Fdt.Container</Service></Component>"
+                    + "<Component Type=\"Syritia.Fdt.Mediator.FdtMediator, " + Med + "\"><Service>Syritia.Fdt.Mediator.IFdtMediator2, Syritia.Fdt.Mediator</Service><Service>Syritia.Fdt.Mediator.IFdtMediatorDeactivatedMenuEntry, Syritia.Fdt.Mediator</Service></Component>")
+                + Section("Syritia.SyritiaComponentFramework.CommonResources", "Syritia.Components.CommonResourceConfiguration, Syritia.Components",
+                    "<Resource AssemblyName=\"FDTResources\" ResourceName=\"FDTResources.Strings\" SystemName=\"FDTResources\" />")
+                + Section("Syritia.UIFramework", "Syritia.UIFramework.UIFrameworkConfiguration, Syritia.UIFramework", "<UIFramework ApplicationName=\"FDT\" />")
+                + Section("Syritia.UIFramework.Commands", "Syritia.UIFramework.CommandInfo, Syritia.UIFramework",
+                    string.Concat(commands.Select(c => "<CommandInfo ComponentName=\"Syritia.Fdt.Mediator.FdtMediator\" SystemName=\"" + c + "\" DisplayName=\"#" + c + "\" />")))
+                + Section("Syritia.StandardUI.ControlBars", "Syritia.StandardUI.StandardUIControlBarConfiguration, Syritia.StandardUIImpl",
+                    "<ControlBar ClassName=\"Syritia.Fdt.UI.Controls.FdtTreeCtrl, Syritia.Fdt.UIImpl\" SystemName=\"FdtTree\" DefaultDockStyle=\"Left\" Caption=\"#Resource View\" />"
+                    + "<ControlBar ClassName=\"Syritia.Fdt.UI.Controls.FdtStructTreeCtrl, Syritia.Fdt.UIImpl\" SystemName=\"FdtStructTree\" DefaultDockStyle=\"Left\" Caption=\"#Project View\" />")
+                + Section("Syritia.OutputWindow", "Syritia.UIFramework.OutputWindowConfiguration, Syritia.UIFramework", "<OutputWindowConfiguration />")
+                + Section("Syritia.OutputWindow.Tabs", "Syritia.UIFramework.OutputWindowTabConfiguration, Syritia.UIFramework",
+                    "<OutputWindowTabConfiguration SystemName=\"FDT\" Name=\"#FDT\" /><OutputWindowTabConfiguration SystemName=\"General\" Name=\"#General\" />")
+                + Section("Syritia.UserLogin", "Syritia.UserManagement.UserLoginConfiguration, Syritia.UserManagementImpl",
+                    "<UserLogin AuthenticationFile=\"" + Path.Combine(this.Folder, "users.bin") + "\" />")
+                + Section("Syritia.UserManagement", "Syritia.UserManagement.UserManagementConfiguration, Syritia.UserManagementImpl",
+                    "<UserManagement UserRolesFile=\"" + Path.Combine(this.Folder, "roles.bin") + "\" />")
+                + Section("Syritia.UserManagement.UserRoles", "Syritia.UserManagement.UserRoleConfiguration, Syritia.UserManagementImpl",
+                    "<UserRole SystemName=\"Syritia.UserAdministrator\" DisplayName=\"Administrator\" /><UserRole SystemName=\"FDT.Engineer\" DisplayName=\"Engineer\" />")
+                + Section("Syritia.UserManagement.AccessRights", "Syritia.UserManagement.AccessRightConfiguration, Syritia.UserManagementImpl",
+                    "<AccessRight SystemName=\"Syritia.UserAdministration\" Expression=\"Syritia.UserAdministrator\" />"
+                    + "<AccessRight SystemName=\"Project.Edit\" Expression=\"FDT.Engineer\" />"
+                    + "<AccessRight SystemName=\"FDT.PlanningEngineerLogin\" Expression=\"FDT.Engineer\" />"
+                    + "<AccessRight SystemName=\"FDT.MaintenanceLogin\" Expression=\"FDT.Engineer\" />"
+                    + "<AccessRight SystemName=\"FDT.OperatorLogin\" Expression=\"FDT.Engineer\" />"
+                    + "<AccessRight SystemName=\"FDT.AdministratorLoginFlag\" Expression=\"Syritia.UserAdministrator\" />")
+                + Section("Syritia.Fdt.Mediator.Configuration", "Syritia.Fdt.Mediator.Configuration.FdtMediatorConfiguration, " + Med,
+                    "<FdtMediatorConfiguration StartUpOpenSelection=\"LoadEmptyProject\" DisableDTMCatalogInstalledCheck=\"true\" DTMUpdateOption=\"2\" RecentFileListMaxListLength=\"2\" DefaultProjectDirectory=\"/" + Path.Combine(this.Folder, "Projects") + "\" />")
+                + Section("Syritia.Fdt.Mediator.RecentFiles", "Syritia.Fdt.Mediator.Configuration.RecentFileListEntryConfiguration, " + Med, string.Empty)
+                + Section("Syritia.Fdt.Mediator.DtmCatalogFilter", "Syritia.Fdt.Mediator.Configuration.DtmCatalogFilterEntryConfiguration, " + Med,
+                    "<DtmCatalogFilterEntry ProgId=\"" + FilteredProgId + "\" />")
+                + Section("Syritia.Fdt.Mediator.DeactivateFdtMenuEntryList", "Syritia.Fdt.Mediator.DeactivateFdtMenuEntriesConfiguration, Syritia.Fdt.Mediator",
+                    "<DeactivateFdtMenuEntry ProgId=\"" + DeactivatedProgId + "\" MenuId=\"Edit.Cut\" />")
+                + Section("Syritia.Fdt.Mediator.NegativeTopologyScanList", "Syritia.Fdt.Mediator.FdtNegativeTopologyScanConfiguration, Syritia.Fdt.Mediator", string.Empty)
+                + Section("Syritia.Fdt.Container.Configuration", "Syritia.Fdt.Mediator.Configuration.FdtContainerConfiguration, " + Med,
+                    "<FdtContainerConfiguration XmlSchemaCachePath=\"/" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FDTSchemas") + "\" />")
+                + Section("Syritia.Fdt.Store.Configuration", "Syritia.Fdt.Container.FdtStoreConfiguration, Syritia.Fdt.Container",
+                    "<FdtStoreConfiguration ProjectFileFilter=\"ProjectFileFilter@FDTResources\" />")
+                + Section("Syritia.Fdt.User.Configuration", "Syritia.Fdt.Mediator.Configuration.FdtUserConfiguration, " + Med, "<FdtUserConfiguration />")
+                + "</configuration>";
+        }
+    }
+
+    /// <summary>The host for the tests of a run; they run after the others, none beside them.</summary>
+    public sealed class MediatorFixture : IDisposable
+    {
+        public MediatorFixture()
+        {
+            this.Host = MediatorHost.Create();
+        }
+
+        public MediatorHost Host { get; private set; }
+
+        public void Dispose()
+        {
+            this.Host.Dispose();
+        }
+    }
+
+    [CollectionDefinition("FdtMediator", DisableParallelization = true)]
+    public class MediatorCollection : ICollectionFixture<MediatorFixture>
+    {
+    }
+}
