@@ -19,7 +19,7 @@ namespace Syritia.Internal.Fdt.Container
     /// A Project is the topmost element and can contain next to various DTMs also other projects.
     /// </summary>
     [Serializable()]
-    public class Project : DtmProxy, IProject
+    public class Project : DtmProxy, IProject, IVirtualNode
     {
         #region Private members
 

@@ -258,10 +258,7 @@ namespace ALROTRA.SensorStudio
                     = componentFramework.GetService(typeof(IFdtMediator2)) as IFdtMediator2;
             if (fdtMediator == null)
             {
-                // Without the FDT mediator in the configuration the main window starts with no
-                // project, login or wizard.
-                SplashScreen.CloseForm();
-                return;
+                throw new ServiceNotFoundException("IFdtMediator2");
             }
 
 

@@ -825,7 +825,8 @@ namespace Syritia.Views
 			{
 				// The grid is given the wrappers rather than the raw objects, so category names
 				// can be translated and properties filtered.
-				this.propertyGrid.SelectedObjects = wrapper;
+				// A plain object array: Mono's grid stores the wrapped objects into the array it is given.
+				this.propertyGrid.SelectedObjects = Array.ConvertAll( wrapper, w => (object)w );
 				if ( this.showsGrid == false )
 				{
 					this.SwitchPropertyControl( this.propertyGrid );

@@ -53,7 +53,7 @@ namespace Syritia.Tests.Mediator
             this.host.WaitForDevice(DtmState.Offline);
         }
 
-        [Fact(Skip = "Needs 040's Project to declare IVirtualNode (it has the members): without it the project view has no folder to drop on. Passes with that one-word change.")]
+        [Fact]
         public void ADeviceDraggedFromTheResourceViewOntoTheProjectShowsInTheProjectView()
         {
             this.host.NewProjectWithDevice();

@@ -7,6 +7,7 @@ namespace Syritia.Tests.UI
     using System;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Threading;
     using System.Windows.Forms;
     using Syritia.Components;
@@ -30,17 +31,29 @@ namespace Syritia.Tests.UI
             this.Folder = Path.Combine(Path.GetTempPath(), "ui" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(this.Folder);
             this.UserConfig = Path.Combine(this.Folder, "User.config");
+            // The user's own choices: the start-up action "empty project" instead of the wizard, a project
+            // folder ("//" keeps it from being taken as relative to the entry assembly, which the test host
+            // lacks), and user and role files of their own.
+            string handler = "\" type=\"Syritia.Internal.ConfigurationSectionHandler, Syritia.ComponentsImpl\" />";
             File.WriteAllText(this.UserConfig, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"
-                + "<section name=\"Syritia.SyritiaComponentFramework.UserPaths\" type=\"Syritia.Internal.ConfigurationSectionHandler, Syritia.ComponentsImpl\" />"
+                + "<section name=\"Syritia.SyritiaComponentFramework.UserPaths" + handler
+                + "<section name=\"Syritia.Fdt.Mediator.Configuration" + handler
+                + "<section name=\"Syritia.UserLogin" + handler + "<section name=\"Syritia.UserManagement" + handler
                 + "</configSections><Syritia.SyritiaComponentFramework.UserPaths type=\"Syritia.Components.Configuration.ApplicationPathConfiguration, Syritia.Components\">"
-                + "<Path Identifier=\"UserAppDataPath\" Value=\"" + this.Folder + "\" /></Syritia.SyritiaComponentFramework.UserPaths></configuration>");
+                + "<Path Identifier=\"UserAppDataPath\" Value=\"" + this.Folder + "\" /></Syritia.SyritiaComponentFramework.UserPaths>"
+                + "<Syritia.Fdt.Mediator.Configuration type=\"Syritia.Fdt.Mediator.Configuration.FdtMediatorConfiguration, Syritia.Fdt.MediatorImpl\">"
+                + "<FdtMediatorConfiguration StartUpOpenSelection=\"LoadEmptyProject\" DisableDTMCatalogInstalledCheck=\"true\" DTMUpdateOption=\"2\" DefaultProjectDirectory=\"/" + Path.Combine(this.Folder, "Projects") + "\" /></Syritia.Fdt.Mediator.Configuration>"
+                + "<Syritia.UserLogin type=\"Syritia.UserManagement.UserLoginConfiguration, Syritia.UserManagementImpl\">"
+                + "<UserLogin AuthenticationFile=\"" + Path.Combine(this.Folder, "users.bin") + "\" ShowUsernameInStatusBar=\"true\" /></Syritia.UserLogin>"
+                + "<Syritia.UserManagement type=\"Syritia.UserManagement.UserManagementConfiguration, Syritia.UserManagementImpl\">"
+                + "<UserManagement UserRolesFile=\"" + Path.Combine(this.Folder, "roles.bin") + "\" /></Syritia.UserManagement></configuration>");
             this.thread = new Thread(this.Run) { IsBackground = true };
             this.thread.SetApartmentState(ApartmentState.STA);
             this.thread.Start();
             Assert.True(this.shown.WaitOne(120000), "The main window did not show.");
             if (this.startError != null)
             {
-                throw this.startError;
+                throw new InvalidOperationException("The main window did not start.", this.startError);
             }
         }
 
@@ -160,6 +173,11 @@ namespace Syritia.Tests.UI
                 this.Framework = new SyritiaComponentFramework(AppConfig, this.UserConfig);
                 this.Form = StandardUIFramework.GetMainForm();
                 this.Form.Shown += delegate { this.shown.Set(); };
+
+                // Main's start-up handler: the first user "admin", logged in as the only user.
+                Type startup = Type.GetType("ALROTRA.SensorStudio.Startup, ALROTRA.SensorStudio", true);
+                startup.GetField("componentFramework", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, this.Framework);
+                this.Framework.StartupCompleted += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), startup.GetMethod("componentFramework_StartupCompleted", BindingFlags.NonPublic | BindingFlags.Static));
                 this.Framework.Init();
             }
             catch (Exception ex)

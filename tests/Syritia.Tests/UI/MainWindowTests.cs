@@ -28,7 +28,7 @@ namespace Syritia.Tests.UI
         public void TheMainWindowShowsMenusToolbarsStatusBarAndControlBars()
         {
             string[] menus = this.window.Ui(() => this.window.Form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", string.Empty)).ToArray());
-            Assert.Equal(new[] { "File", "Edit", "View", "Tools", "Window", "Help" }, menus);
+            Assert.Equal(new[] { "File", "Edit", "View", "Device", "Tools", "Window", "Help" }, menus);
             Assert.True(this.window.Ui(() => this.window.Form.Controls.OfType<ToolStripPanel>().Single().Controls.OfType<ToolStrip>().Any(t => t.Items.Count > 0)));
             Assert.True(this.window.Ui(() => this.window.Form.Controls["StatusBar"].Controls.Count > 0));
             Assert.IsType<Syritia.Views.OutputWindow2>(this.window.ControlBar("OutputWindow").Control);
@@ -76,8 +76,9 @@ namespace Syritia.Tests.UI
 
             // The next start reads the user's configuration again and takes its UI language.
             string appConfig = Path.Combine(this.window.Folder, "Next.exe.config");
-            File.WriteAllText(appConfig, File.ReadAllText(MainWindow.AppConfig).Replace("<Component Type=\"Syritia.StandardUI.StandardUIFramework", "<Component LoadOnDemand=\"true\" Type=\"Syritia.StandardUI.StandardUIFramework")
-                .Replace("<Component Type=\"Syritia.Views", "<Component LoadOnDemand=\"true\" Type=\"Syritia.Views"));
+            // Only the framework itself starts: the components of the program stay with its first start.
+            File.WriteAllText(appConfig, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(MainWindow.AppConfig),
+                "<Component Type=\"(?!Syritia.ComponentFramework)", "<Component LoadOnDemand=\"true\" Type=\""));
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
             try
             {

@@ -55,6 +55,7 @@ namespace Syritia.Tests.UI
                 string exe = "\"" + Path.Combine(folder, "ALROTRA.SensorStudio.exe") + "\"";
                 string output = Run("mono", exe, home, "View>Output|File>Exit");
                 Assert.Contains("Seen ALROTRA.SplashScreen.SplashScreen+SplashForm", output);
+                Assert.Contains("Seen ALROTRA.Wizard.WizardForm", output);
                 Assert.Contains("Seen Syritia.StandardUI.StandardUIForm", output);
                 Assert.Contains("Output window shown: True", output);
                 Assert.Contains("Clicking File>Exit", output);
@@ -83,10 +84,18 @@ namespace Syritia.Tests.UI
             start.EnvironmentVariables["PROGRAM_USER_CLICKS"] = clicks;
             using (Process process = Process.Start(start))
             {
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000), program + " did not end: " + output);
+                var output = new System.Text.StringBuilder();
+                process.OutputDataReceived += (sender, e) => { lock (output) { output.AppendLine(e.Data); } };
+                process.BeginOutputReadLine();
+                if (!process.WaitForExit(120000))
+                {
+                    process.Kill();
+                    Assert.True(false, program + " did not end: " + output);
+                }
+
+                process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
-                return output;
+                return output.ToString();
             }
         }
     }
@@ -124,10 +133,17 @@ namespace Syritia.Tests.UI
             {
                 try
                 {
-                    foreach (string name in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().FullName).Except(seen).ToArray())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !seen.Contains(f.GetType().FullName)).ToArray())
                     {
-                        seen.Add(name);
-                        Console.WriteLine("Seen " + name);
+                        seen.Add(form.GetType().FullName);
+                        Console.WriteLine("Seen " + form.GetType().FullName);
+
+                        // The start action of the shipped configuration is the wizard: the user cancels it.
+                        Control cancel = form.Controls.Find("cancelButton", true).FirstOrDefault();
+                        if (form.GetType().FullName == "ALROTRA.Wizard.WizardForm" && cancel != null)
+                        {
+                            form.BeginInvoke(new MethodInvoker(((Button)cancel).PerformClick));
+                        }
                     }
                 }
                 catch (InvalidOperationException)
