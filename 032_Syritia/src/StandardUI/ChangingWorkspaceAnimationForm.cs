@@ -65,7 +65,8 @@ namespace Syritia.StandardUI
 			else
 			{
 				this.timer.Stop();
-				this.Close();
+				// Dispose, not Close: Mono ignores Close while a modal dialog has disabled this form.
+				this.Dispose();
 			}
 		}
 	}

@@ -46,6 +46,10 @@ namespace Syritia.Tests.Fdt
     {
         public FdtContainerFixture()
         {
+            // A process has one topology-scan manager, bound to the first container; the main window's
+            // tests made theirs in this process before.
+            typeof(SyritiaFdtContainer).Assembly.GetType("Syritia.Internal.Fdt.Container.Manager.TopologyScanManager", true)
+                .GetField("topologyScanManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             var invoker = new TestInvoker();
             Container = new SyritiaFdtContainer("FdtDefaultUser", UserLevel.PlanningEngineer, false, false, 100,
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FDTSchemas"), true, invoker.Invoke,

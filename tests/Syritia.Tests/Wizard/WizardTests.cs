@@ -121,6 +121,7 @@ namespace Syritia.Tests.Wizard
             WaitFor(() => this.window.Ui(() => device.DtmState) == DtmState.Connected);
             Assert.Equal("__DeviceMode", this.ActiveWorkspace());
             this.window.Ui(() => device.Disconnect());
+            WaitFor(() => this.window.Ui(() => device.DtmState) == DtmState.Offline);
         }
 
         [Fact]
