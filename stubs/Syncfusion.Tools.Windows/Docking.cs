@@ -194,6 +194,22 @@ namespace Syncfusion.Windows.Forms.Tools
             }
         }
 
+        /// <summary>Disposes the docked controls with the manager, those hidden (out of the form) too.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (DockHost host in new ArrayList(this.hosts.Values))
+                {
+                    host.Dispose();
+                }
+
+                this.hosts.Clear();
+            }
+
+            base.Dispose(disposing);
+        }
+
         public event DockActivationChangedEventHandler DockControlActivated;
 
         public event DockActivationChangedEventHandler DockControlDeactivated;

@@ -38,7 +38,7 @@ namespace Syritia.Tests.UI
             }
         }
 
-        [Fact(Skip = "On the first test run of a fresh build the program, started beside the other tests, can exit with 255 after 4 s; alone, and on later runs, it passes. Run it with --filter.")]
+        [Fact]
         public void TheProgramShowsItsSplashAndMainWindowAndFileExitEndsItKeepingTheLayout()
         {
             // The program's folder, linked file by file, with an add-on config that adds the user.
