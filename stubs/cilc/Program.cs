@@ -1,7 +1,8 @@
 // Stand-in for cilc, the maker's IEC compiler that CilCompiler.GenerateImage starts. It is no compiler:
 // it reads the options file given with -optfile (one option a line, "-exename NAME" first), finds the
-// source NAME.* beside it, checks the options and the source, and answers the way GenerateImage reads
-// it: each error as one line on standard error, exit code 0 when there was none and 1 otherwise.
+// IEC text source NAME.st or NAME.il beside it, checks the options and the source, and answers the way
+// GenerateImage reads it: each error as one line on standard error, exit code 0 when there was none and
+// 1 otherwise.
 // On success it writes NAME.img, the source's bytes, as the "image".
 using System;
 using System.Collections.Generic;
@@ -46,10 +47,14 @@ namespace Cilc
                 errors.Add(optionsFile + ": error: -exename missing");
 
             string directory = Path.GetDirectoryName(Path.GetFullPath(optionsFile));
-            string source = exeName == null ? null : Directory.GetFiles(directory, exeName + ".*")
-                .FirstOrDefault(f => !f.EndsWith(".img", StringComparison.OrdinalIgnoreCase));
-            if (exeName != null && source == null)
+            // CilCompiler names the source without its extension: an IEC text source, NAME.st or NAME.il.
+            string[] sources = string.IsNullOrEmpty(exeName) ? new string[0] : new[] { ".st", ".il" }
+                .Select(extension => Path.Combine(directory, exeName + extension)).Where(File.Exists).ToArray();
+            string source = sources.Length == 1 ? sources[0] : null;
+            if (!string.IsNullOrEmpty(exeName) && sources.Length == 0)
                 errors.Add("error: no source for '" + exeName + "'");
+            else if (sources.Length > 1)
+                errors.Add("error: more than one source for '" + exeName + "': " + string.Join(", ", sources));
             else if (source != null && new FileInfo(source).Length == 0)
                 errors.Add(source + "(1): error: the source is empty");
 

@@ -175,5 +175,22 @@ namespace Syritia.Tests.Compiler
             Assert.False(compiler.GenerateImage(source, log, "bad option"));
             Assert.Contains(log.Errors, e => e.Contains("'bad option' is no option"));
         }
+
+        [Fact]
+        public void CilcWritesEachImageFromItsOwnSource()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "syritia-cilc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            CilCompiler compiler = new CilCompiler(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cilc.exe"));
+            foreach (string name in new[] { "Res.il", "Main.st" })
+            {
+                string source = Path.Combine(folder, name);
+                new CompileResultInfo().Write(Path.ChangeExtension(source, ".cri"));
+                File.WriteAllText(source, "(* " + name + " *)");
+
+                Assert.True(compiler.GenerateImage(source, null));
+                Assert.Equal("(* " + name + " *)", File.ReadAllText(Path.ChangeExtension(source, ".img")));
+            }
+        }
     }
 }
