@@ -1371,6 +1371,9 @@ namespace Syritia.Fdt.Mediator {
         if (!Directory.Exists(filedir)) {
           Directory.CreateDirectory(filedir);
         }
+        // Access rights for every user are Windows' own; Unix (Mono) has none to set.
+        if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
+          return returnValue;
         
         string everyone0 = (new SecurityIdentifier(WellKnownSidType.WorldSid, null)
                                   .Translate(typeof(NTAccount)) as NTAccount).ToString();

@@ -6,6 +6,7 @@ namespace Las.FDT
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Security;
     using System.Text;
     using System.Threading;
@@ -140,11 +141,17 @@ namespace Las.FDT
 
         #region IDtmInformation
 
+        /// <summary>
+        /// The information names the bus's schema folder (FDTSchemas/&lt;bus category&gt; beside the
+        /// DTMs folder), whose files the container copies into its schema cache.
+        /// </summary>
         public string GetInformation()
         {
+            string schemaPath = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(GetType().Assembly.Location)), "FDTSchemas", BusCategoryId);
             return "<?xml version=\"1.0\"?>" +
                    "<FDT xmlns=\"x-schema:DTMInformationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
                    "<DtmInfo><fdt:VersionInformation name=\"" + DeviceName + " DTM\" vendor=\"Las\" version=\"1.0\" date=\"2022-09-09\"/></DtmInfo>" +
+                   "<DtmSchemaPath fdt:path=\"" + SecurityElement.Escape(schemaPath) + "\" fdt:busCategory=\"" + BusCategoryId + "\"/>" +
                    "<DtmDeviceTypes>" + DeviceTypeXml() + "</DtmDeviceTypes></FDT>";
         }
 

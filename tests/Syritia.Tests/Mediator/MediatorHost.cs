@@ -36,14 +36,6 @@ namespace Syritia.Tests.Mediator
             this.Folder = Path.Combine(Path.GetTempPath(), "fdtm" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(this.Folder);
 
-            // The catalog file exists, so that writing it sets no access rights (a Windows-only step).
-            Directory.CreateDirectory(ApplicationPaths.ApplicationDataPath);
-            string catalogFile = Path.Combine(ApplicationPaths.ApplicationDataPath, "DTMCatalog.dat");
-            if (!File.Exists(catalogFile))
-            {
-                File.WriteAllBytes(catalogFile, new byte[0]);
-            }
-
             string config = Path.Combine(this.Folder, "App.exe.config");
             File.WriteAllText(config, this.Configuration());
             string userConfig = Path.Combine(this.Folder, "User.config");
@@ -78,6 +70,12 @@ namespace Syritia.Tests.Mediator
         }
 
         private string Folder { get; set; }
+
+        /// <summary>The program's data shared by its users (the DTM catalog), a folder that does not exist at first.</summary>
+        private string ProgramData
+        {
+            get { return Path.Combine(this.Folder, "ProgramData"); }
+        }
 
         private SyritiaComponentFramework Framework { get; set; }
 
@@ -128,6 +126,28 @@ namespace Syritia.Tests.Mediator
             {
                 this.Mediator.SilentUpdateCatalog(true);
                 return this.Container.DtmCatalog.DtmTypes.Where(d => d.IsUserCatalogObject).Select(d => d.ProgId).ToArray();
+            });
+        }
+
+        /// <summary>
+        /// As the program's /DtmCatalogUpdate: with no catalog folder yet, the update is due and runs
+        /// without a window. True if it wrote the catalog file.
+        /// </summary>
+        public bool UpdateCatalogWithoutWindowIntoNewFolder()
+        {
+            if (Directory.Exists(this.ProgramData))
+            {
+                Directory.Delete(this.ProgramData, true);
+            }
+
+            return this.Ui(() =>
+            {
+                if (this.Mediator.IsNewDTMInstalled())
+                {
+                    this.Mediator.SilentUpdateCatalog(true);
+                }
+
+                return File.Exists(Path.Combine(this.ProgramData, "DTMCatalog.dat"));
             });
         }
 
@@ -498,7 +518,7 @@ namespace Syritia.Tests.Mediator
             const string Med = "Syritia.Fdt.MediatorImpl";
             string[] sections =
             {
-                "Syritia.SyritiaComponentFramework.Components", "Syritia.SyritiaComponentFramework.CommonResources", "Syritia.UIFramework",
+                "Syritia.SyritiaComponentFramework.Components", "Syritia.SyritiaComponentFramework.ApplicationPaths", "Syritia.SyritiaComponentFramework.CommonResources", "Syritia.UIFramework",
                 "Syritia.UIFramework.Commands", "Syritia.StandardUI.ControlBars", "Syritia.OutputWindow", "Syritia.OutputWindow.Tabs",
                 "Syritia.UserLogin", "Syritia.UserManagement", "Syritia.UserManagement.UserRoles", "Syritia.UserManagement.AccessRights",
                 "Syritia.Fdt.Mediator.Configuration", "Syritia.Fdt.Mediator.RecentFiles", "Syritia.Fdt.Mediator.DtmCatalogFilter",
@@ -522,6 +542,8 @@ namespace Syritia.Tests.Mediator
                     + "<Component Type=\"Syritia.UserManagement.RightsManager, Syritia.UserManagementImpl\"><Service>Syritia.Components.IAuthorizationService, Syritia.Components</Service></Component>"
                     + "<Component Type=\"Syritia.Fdt.Store.FdtStore, Syritia.Fdt.Store\"><Service>Syritia.Fdt.Container.IStorageHandler, Syritia.Fdt.Container</Service></Component>"
                     + "<Component Type=\"Syritia.Fdt.Mediator.FdtMediator, " + Med + "\"><Service>Syritia.Fdt.Mediator.IFdtMediator2, Syritia.Fdt.Mediator</Service><Service>Syritia.Fdt.Mediator.IFdtMediatorDeactivatedMenuEntry, Syritia.Fdt.Mediator</Service></Component>")
+                + Section("Syritia.SyritiaComponentFramework.ApplicationPaths", "Syritia.Components.Configuration.ApplicationPathConfiguration, Syritia.Components",
+                    "<Path Identifier=\"ApplicationDataPath\" Value=\"" + this.ProgramData + "\" />")
                 + Section("Syritia.SyritiaComponentFramework.CommonResources", "Syritia.Components.CommonResourceConfiguration, Syritia.Components",
                     "<Resource AssemblyName=\"FDTResources\" ResourceName=\"FDTResources.Strings\" SystemName=\"FDTResources\" />")
                 + Section("Syritia.UIFramework", "Syritia.UIFramework.UIFrameworkConfiguration, Syritia.UIFramework", "<UIFramework ApplicationName=\"FDT\" />")
@@ -555,7 +577,7 @@ namespace Syritia.Tests.Mediator
                     "<DeactivateFdtMenuEntry ProgId=\"" + DeactivatedProgId + "\" MenuId=\"Edit.Cut\" />")
                 + Section("Syritia.Fdt.Mediator.NegativeTopologyScanList", "Syritia.Fdt.Mediator.FdtNegativeTopologyScanConfiguration, Syritia.Fdt.Mediator", string.Empty)
                 + Section("Syritia.Fdt.Container.Configuration", "Syritia.Fdt.Mediator.Configuration.FdtContainerConfiguration, " + Med,
-                    "<FdtContainerConfiguration XmlSchemaCachePath=\"/" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FDTSchemas") + "\" />")
+                    "<FdtContainerConfiguration XmlSchemaCachePath=\"" + Path.Combine(this.Folder, "FDTSchemas") + "\" />")
                 + Section("Syritia.Fdt.Store.Configuration", "Syritia.Fdt.Container.FdtStoreConfiguration, Syritia.Fdt.Container",
                     "<FdtStoreConfiguration ProjectFileFilter=\"ProjectFileFilter@FDTResources\" />")
                 + Section("Syritia.Fdt.User.Configuration", "Syritia.Fdt.Mediator.Configuration.FdtUserConfiguration, " + Med, "<FdtUserConfiguration />")

@@ -30,6 +30,12 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
+        public void TheWindowlessCatalogUpdateCreatesTheCatalogFolderAndWritesTheCatalogWithoutAsking()
+        {
+            Assert.True(this.host.UpdateCatalogWithoutWindowIntoNewFolder());
+        }
+
+        [Fact]
         public void DevicesAddedToTheProjectShowInTheResourceViewAndGoOnlineThroughTheDeviceCommands()
         {
             this.host.NewProjectWithDevice();
