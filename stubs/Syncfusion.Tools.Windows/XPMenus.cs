@@ -628,11 +628,13 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
     }
 
     /// <summary>
-    /// A context menu of bar items. <see cref="Show"/> returns when the menu has closed, after a
-    /// chosen item has run.
+    /// A context menu of bar items. <see cref="Show"/> returns when the menu has closed for any
+    /// reason (an item chosen, Escape, a click elsewhere, the focus lost), after a chosen item has run.
     /// </summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, IMessageFilter
     {
+        private ContextMenuStrip strip;
+
         public ParentBarItem ParentBarItem { get; set; }
 
         public void Show(Control control, Point position)
@@ -642,16 +644,62 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             {
                 ParentBarItem.ShowItems(strip.Items, this.ParentBarItem.Items, true);
                 strip.Closed += delegate { closed = true; };
-                strip.Show(control, position);
-                while (!closed && !strip.IsDisposed)
+                this.strip = strip;
+                Application.AddMessageFilter(this);
+                try
                 {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
+                    strip.Show(control, position);
+                    while (!closed && !strip.IsDisposed)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                }
+                finally
+                {
+                    Application.RemoveMessageFilter(this);
                 }
 
                 Application.DoEvents();
                 ParentBarItem.ShowItems(strip.Items, new BarItems(), true);
             }
+        }
+
+        /// <summary>
+        /// Does for the menu what the application's message loop does for an open menu and what
+        /// Application.DoEvents leaves out on Mono: a key goes to the menu first (Escape closes it,
+        /// the arrows and Enter choose), and a mouse button pressed outside the menu and its
+        /// submenus closes it as Escape does, which also ends its hold on the keyboard (a menu that
+        /// another bar has taken the keyboard from is closed as it is); the click goes on to its
+        /// window.
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            if (m.Msg == 0x100)
+            {
+                Message key = Message.Create(this.strip.Handle, m.Msg, m.WParam, m.LParam);
+                return this.strip.PreProcessMessage(ref key);
+            }
+
+            if (m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0x207)
+            {
+                ToolStripDropDown dropDown = Control.FromHandle(m.HWnd) as ToolStripDropDown;
+                while (dropDown != null && dropDown != this.strip)
+                {
+                    dropDown = dropDown.OwnerItem == null ? null : dropDown.OwnerItem.Owner as ToolStripDropDown;
+                }
+
+                if (dropDown == null)
+                {
+                    Message escape = Message.Create(this.strip.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+                    if (!this.strip.PreProcessMessage(ref escape))
+                    {
+                        this.strip.Close(ToolStripDropDownCloseReason.AppClicked);
+                    }
+                }
+            }
+
+            return false;
         }
     }
 }

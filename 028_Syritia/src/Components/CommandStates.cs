@@ -4,7 +4,8 @@ namespace Syritia.Components
 
     /// <summary>
     /// The state of a command as menus, toolbars and context menus show it. The user interfaces test
-    /// the <see cref="Enabled"/> and <see cref="Checked"/> bits.
+    /// the <see cref="Enabled"/> bit (the context menus as <see cref="Available"/>) and the
+    /// <see cref="Checked"/> bit, so a command that returns Enabled is enabled in all of them.
     /// </summary>
     [Flags]
     public enum CommandStates
@@ -25,7 +26,7 @@ namespace Syritia.Components
         Toggle = Checked,
 
         /// <summary>The command is shown and can be executed.</summary>
-        Visible = 0x04 | Enabled,
+        Visible = Enabled,
 
         /// <summary>The command is shown and can be executed.</summary>
         Available = Visible,

@@ -4,6 +4,7 @@ namespace Syritia.Tests.UI
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Threading;
     using System.Windows.Forms;
     using Syritia.Components;
@@ -192,6 +193,95 @@ namespace Syritia.Tests.UI
             this.window.Ui(Clipboard.Clear);
             this.window.ClickMenu("Edit", "Copy All");
             Assert.Equal(string.Empty, this.window.Ui(() => Clipboard.GetText()));
+        }
+
+        [Fact]
+        public void TheOutputWindowsContextMenuOffersItsCommandsAsTheEditMenuDoes()
+        {
+            string[] enabled = null;
+            this.ShowContextMenuOnAMessage(menu =>
+            {
+                enabled = menu.Items.Cast<ToolStripItem>().Where(item => item.Enabled && !(item is ToolStripSeparator)).Select(item => item.Text.Replace("&", string.Empty)).ToArray();
+                menu.Items.Cast<ToolStripItem>().First(item => item.Text.Replace("&", string.Empty) == "Copy All").PerformClick();
+            });
+            Assert.Equal(new[] { "Copy", "Copy All", "Clear", "Clear All Pages", "Export to CSV..." }, enabled);
+            Assert.Contains("A message to right-click", this.window.Ui(() => Clipboard.GetText()));
+        }
+
+        [Fact]
+        public void AContextMenuEndsWhenTheUserClicksElsewhere()
+        {
+            bool open = true;
+            this.ShowContextMenuOnAMessage(menu =>
+            {
+                // The click on the menu bar as the message loop passes it on.
+                Message click = Message.Create(this.window.Form.MainMenuStrip.Handle, 0x201, IntPtr.Zero, (IntPtr)0x00080008);
+                Application.FilterMessage(ref click);
+                open = menu.Visible;
+            });
+            Assert.False(open);
+        }
+
+        /// <summary>
+        /// Opens the output window's context menu on a new message, as the menu key does; inspect
+        /// runs while it is open, and the menu is closed after it if still open.
+        /// </summary>
+        private void ShowContextMenuOnAMessage(Action<ContextMenuStrip> inspect)
+        {
+            this.window.Ui(() =>
+            {
+                this.window.Service<IMessageLogs2>().GetMessageLog("General").Message("A message to right-click", MessageSeverity.Info);
+                this.window.ControlBar("OutputWindow").Activate();
+            });
+            Thread.Sleep(500); // the page shows new messages at most five times a second
+            var finder = new MenuFinder();
+            Exception error = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                if (finder.Menu != null)
+                {
+                    timer.Stop();
+                    try
+                    {
+                        inspect(finder.Menu);
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+
+                    finder.Menu.Close();
+                }
+            };
+            this.window.Ui(() =>
+            {
+                var output = (Syritia.Views.OutputWindow2)this.window.ControlBar("OutputWindow").Control;
+                output.BringToFront("General");
+                var page = (ListView)output.GetTopMostMessageView();
+                page.Items.Cast<ListViewItem>().Last(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(text => text.Text.Contains("A message to right-click"))).Selected = true;
+                Application.AddMessageFilter(finder);
+                timer.Start();
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { new KeyEventArgs(Keys.Apps) });
+                Application.RemoveMessageFilter(finder);
+                timer.Dispose();
+            });
+            if (error != null)
+            {
+                throw error;
+            }
+        }
+
+        /// <summary>Finds the context menu that is open by the messages to its window.</summary>
+        private sealed class MenuFinder : IMessageFilter
+        {
+            public ContextMenuStrip Menu { get; private set; }
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                this.Menu = this.Menu ?? Control.FromHandle(m.HWnd) as ContextMenuStrip;
+                return false;
+            }
         }
     }
 }
