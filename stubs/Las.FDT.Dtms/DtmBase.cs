@@ -1,7 +1,7 @@
 // Stand-in DTM (device drivers come from device makers and can't be had): the part that both
 // stand-in DTMs share. A DTM keeps its parameters in its own data set, which the container saves
 // with the project through the property bag, and moves them between that data set and its
-// simulated device on upload and download.
+// simulated device on upload and download. Given its communication, it goes online with its device.
 namespace Las.FDT
 {
     using System;
@@ -23,11 +23,13 @@ namespace Las.FDT
 
         private readonly object lockObject = new object();
         private readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> transferred = new Dictionary<string, string>();
         private string systemTag;
         private IFdtContainer container;
         private object communication;
         private string tag;
         private int busAddress;
+        private bool online;
 
         protected abstract string DeviceTypeId { get; }
         protected abstract string DeviceName { get; }
@@ -70,9 +72,21 @@ namespace Las.FDT
             return true;
         }
 
+        /// <summary>
+        /// Takes the communication and goes online once the device answers at the DTM's bus address
+        /// (the interface needs no device); the online state is reported to the container after
+        /// returning.
+        /// </summary>
         public bool SetCommunication(object communication)
         {
             this.communication = communication;
+            this.online = !RequiresDevice || Device() != null;
+            if (this.online)
+            {
+                IDtmEvents events = Events;
+                string tagOfThis = this.systemTag;
+                ThreadPool.QueueUserWorkItem(state => events.OnOnlineStateChanged(tagOfThis, true));
+            }
             return true;
         }
 
@@ -83,13 +97,23 @@ namespace Las.FDT
         }
 
         /// <summary>
-        /// Agrees and tells the container, after returning, that the communication may go.
+        /// Agrees, goes offline and tells the container, after returning, that the communication
+        /// may go.
         /// </summary>
         public bool PrepareToReleaseCommunication()
         {
             string tagOfThis = this.systemTag;
             IDtmEvents events = Events;
-            ThreadPool.QueueUserWorkItem(state => events.OnPreparedToReleaseCommunication(tagOfThis));
+            bool wasOnline = this.online;
+            this.online = false;
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                if (wasOnline)
+                {
+                    events.OnOnlineStateChanged(tagOfThis, false);
+                }
+                events.OnPreparedToReleaseCommunication(tagOfThis);
+            });
             return true;
         }
 
@@ -118,13 +142,7 @@ namespace Las.FDT
             return true;
         }
 
-        /// <summary>
-        /// The device DTM offers no functions of its own.
-        /// </summary>
-        public virtual string GetFunctions(string operationPhase)
-        {
-            return "<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMFunctionsSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" xmlns:appId=\"x-schema:FDTApplicationIdSchema.xml\"><Functions/></FDT>";
-        }
+        public abstract string GetFunctions(string operationPhase);
 
         public bool Environment2(string systemTag, IFdtContainer container, string frameInfo)
         {
@@ -264,6 +282,7 @@ namespace Las.FDT
                     foreach (KeyValuePair<string, string> parameter in device.Parameters)
                     {
                         this.parameters[parameter.Key] = parameter.Value;
+                        this.transferred[parameter.Key] = parameter.Value;
                     }
                 }
             }
@@ -294,6 +313,7 @@ namespace Las.FDT
                     foreach (KeyValuePair<string, string> parameter in this.parameters)
                     {
                         device.Parameters[parameter.Key] = parameter.Value;
+                        this.transferred[parameter.Key] = parameter.Value;
                     }
                 }
             }
@@ -313,24 +333,89 @@ namespace Las.FDT
         /// </summary>
         public string Compare()
         {
-            SimulatedDevice device = Device();
-            bool equal = device != null || !RequiresDevice;
-            if (device != null)
-            {
-                lock (this.lockObject)
-                {
-                    foreach (KeyValuePair<string, string> parameter in this.parameters)
-                    {
-                        string deviceValue;
-                        if (!device.Parameters.TryGetValue(parameter.Key, out deviceValue) || deviceValue != parameter.Value)
-                        {
-                            equal = false;
-                        }
-                    }
-                }
-            }
+            IDictionary<string, string> device = DeviceParameters();
+            bool equal = device == null ? !RequiresDevice : AreEqual(DataSet(), device);
             return "<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMOnlineCompareSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
                    "<CompareResult statusFlag=\"" + (equal ? "equal" : "notEqual") + "\"/></FDT>";
+        }
+
+        /// <summary>
+        /// Equal when every parameter of the data set has the other's value.
+        /// </summary>
+        internal static bool AreEqual(IDictionary<string, string> dataSet, IDictionary<string, string> other)
+        {
+            foreach (KeyValuePair<string, string> parameter in dataSet)
+            {
+                string otherValue;
+                if (!other.TryGetValue(parameter.Key, out otherValue) || otherValue != parameter.Value)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A copy of the data set's parameters.
+        /// </summary>
+        internal IDictionary<string, string> DataSet()
+        {
+            lock (this.lockObject)
+            {
+                return new Dictionary<string, string>(this.parameters);
+            }
+        }
+
+        /// <summary>
+        /// A copy of the device's parameters; null while the DTM has no device.
+        /// </summary>
+        internal IDictionary<string, string> DeviceParameters()
+        {
+            SimulatedDevice device = Device();
+            if (device == null)
+            {
+                return null;
+            }
+            lock (this.lockObject)
+            {
+                return new Dictionary<string, string>(device.Parameters);
+            }
+        }
+
+        /// <summary>
+        /// The device's parameters as the last upload read or the last download wrote them; null
+        /// before the first.
+        /// </summary>
+        internal IDictionary<string, string> TransferredParameters()
+        {
+            lock (this.lockObject)
+            {
+                return this.transferred.Count == 0 ? null : new Dictionary<string, string>(this.transferred);
+            }
+        }
+
+        /// <summary>
+        /// Sets a parameter in the device (false without a device) or in the data set, which the
+        /// container is told of after returning.
+        /// </summary>
+        internal bool SetParameter(string name, string value, bool inDevice)
+        {
+            SimulatedDevice device = inDevice ? Device() : null;
+            if (inDevice && device == null)
+            {
+                return false;
+            }
+            lock (this.lockObject)
+            {
+                (inDevice ? device.Parameters : this.parameters)[name] = value;
+            }
+            if (!inDevice)
+            {
+                IDtmEvents events = Events;
+                string tagOfThis = this.systemTag;
+                ThreadPool.QueueUserWorkItem(state => events.OnParameterChanged(tagOfThis, string.Empty));
+            }
+            return true;
         }
 
         /// <summary>
