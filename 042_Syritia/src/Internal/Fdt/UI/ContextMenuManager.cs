@@ -136,54 +136,54 @@ namespace Syritia.Internal.Fdt.UI
                         if (treeCtrl is Syritia.Fdt.UI.Controls.FdtStructTreeCtrl)
                         {
                             Menu virtMenuItemCollection = CreateBaseVirtualMenu(projectNode, treeCtrl.CurrentSelectedTreeNode, authorizationService);
-                            if (virtMenuItemCollection != null) ctxMenu.MergeMenu(virtMenuItemCollection);
+                            AddSection(ctxMenu, virtMenuItemCollection);
                         }
                         // The merge order fixes the order of the sections in the menu: edit
                         // entries, then standard FDT functions, then the DTM's own functions, then
                         // the reload section.
                         Menu baseMenuItemCollection = CreateBaseContextMenu(projectNode, authorizationService);
-                        if (baseMenuItemCollection != null) ctxMenu.MergeMenu(baseMenuItemCollection);
+                        AddSection(ctxMenu, baseMenuItemCollection);
                         // CreateFdtStdFunctionMenu fills standardFunctionTable, which
                         // CreateDynamicFdtFunctionContextMenu then reads to attach DTM standard
                         // functions to existing entries, so these two calls must stay in this
                         // order.
                         Menu baseStdFnMenu = CreateFdtStdFunctionMenu(projectNode, authorizationService);
-                        if (baseStdFnMenu != null) ctxMenu.MergeMenu(baseStdFnMenu);
+                        AddSection(ctxMenu, baseStdFnMenu);
 
                         Menu dynMenuItemCollection = CreateDynamicFdtFunctionContextMenu(currentDtmProxy);
-                        if (dynMenuItemCollection != null) ctxMenu.MergeMenu(dynMenuItemCollection);
+                        AddSection(ctxMenu, dynMenuItemCollection);
 
                         // CreateDtmFunctionContextMenu clears standardFunctionTable, so it has to
                         // come after the dynamic function menu has used the table.
                         Menu dtmCtxMenu = CreateDtmFunctionContextMenu(currentDtmProxy);
-                        if (dtmCtxMenu != null) ctxMenu.MergeMenu(dtmCtxMenu);
+                        AddSection(ctxMenu, dtmCtxMenu);
                         break;
 
                     case NodeType.CHANNEL_PROXY:
                         if (treeCtrl is Syritia.Fdt.UI.Controls.FdtStructTreeCtrl)
                         {
                             Menu virtMenuItemCollection = CreateBaseVirtualMenu(projectNode, treeCtrl.CurrentSelectedTreeNode, authorizationService);
-                            if (virtMenuItemCollection != null) ctxMenu.MergeMenu(virtMenuItemCollection);
+                            AddSection(ctxMenu, virtMenuItemCollection);
                         }
-                        ctxMenu.MergeMenu(CreateChannelContextMenu(projectNode, authorizationService));
+                        AddSection(ctxMenu, CreateChannelContextMenu(projectNode, authorizationService));
                         break;
 
                     case NodeType.PROJECT:
                         if (treeCtrl is Syritia.Fdt.UI.Controls.FdtStructTreeCtrl)
                         {
                             Menu virtMenuItemCollection = CreateBaseVirtualMenu(projectNode, treeCtrl.CurrentSelectedTreeNode, authorizationService);
-                            if (virtMenuItemCollection != null) ctxMenu.MergeMenu(virtMenuItemCollection);
+                            AddSection(ctxMenu, virtMenuItemCollection);
                         }
-                        ctxMenu.MergeMenu(CreateProjectContextMenu(projectNode, authorizationService));
+                        AddSection(ctxMenu, CreateProjectContextMenu(projectNode, authorizationService));
                         break;
 
                     case NodeType.ABSTRACT_VIRTUAL:
                         if (treeCtrl is Syritia.Fdt.UI.Controls.FdtStructTreeCtrl)
                         {
                             Menu virtMenuItemCollection = CreateBaseVirtualMenu(projectNode, treeCtrl.CurrentSelectedTreeNode, authorizationService);
-                            if (virtMenuItemCollection != null) ctxMenu.MergeMenu(virtMenuItemCollection);
+                            AddSection(ctxMenu, virtMenuItemCollection);
                         }
-                        ctxMenu.MergeMenu(CreateVirtualContextMenu(projectNode));
+                        AddSection(ctxMenu, CreateVirtualContextMenu(projectNode));
                         break;
                     // Any other node type produces an empty menu, which is still returned as a
                     // non-null object.
@@ -192,6 +192,22 @@ namespace Syritia.Internal.Fdt.UI
                 }
             }
             return ctxMenu;
+        }
+
+        /// <summary>
+        /// Appends the items of a section to the menu. They are moved, not merged: Mono's MergeMenu
+        /// appends plain copies, which lose the FdtMenuItem's tag and the states that the DTM's
+        /// functions set on the standard entries afterwards, and send their clicks from the copy.
+        /// </summary>
+        private static void AddSection(Menu menu, Menu section)
+        {
+            if (section != null)
+            {
+                MenuItem[] items = new MenuItem[section.MenuItems.Count];
+                section.MenuItems.CopyTo(items, 0);
+                section.MenuItems.Clear();
+                menu.MenuItems.AddRange(items);
+            }
         }
 
         /// <summary>
@@ -1730,8 +1746,9 @@ namespace Syritia.Internal.Fdt.UI
                 UIApplicationID.OFFLINE_COMPARE);
             if (deactivatedMenuEntryList.Contains("Device.OfflineCompare"))
             {
-                offlineCompareFdtMenuItem.Enabled = false;
+                offlineCompareFdtMenuItem.ForceDeactivate = true;
             }
+            standardFunctionTable.Add(offlineCompareFdtMenuItem.AppId, offlineCompareFdtMenuItem);
 
             FdtMenuItem onlineCompareFdtMenuItem = new FdtMenuItem(
                 resourceManager.GetString("ONLINE_COMPARE"),
