@@ -183,8 +183,7 @@ namespace Syritia.Tests.Fdt
             Assert.True(container.SetParameters(device, WithParameter(device.GetParametersAsString(), "MeasuringRange", value)));
 
             Assert.True(device.Connect());
-            Assert.Equal(DtmState.Connected, device.DtmState);
-            Assert.Equal(DtmState.Connected, comm.DtmState);
+            Assert.True(SpinWait.SpinUntil(() => device.DtmState == DtmState.Online && comm.DtmState == DtmState.Online, 30000));
             Assert.False(device.GetOnlineCompare().IsEqual);
 
             RunToEnd(container, () => container.StartDownloadParameters(device));

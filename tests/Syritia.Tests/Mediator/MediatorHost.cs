@@ -278,7 +278,43 @@ namespace Syritia.Tests.Mediator
             });
         }
 
-        private static void Raise(FdtCommonTreeCtrl control, string handler, DragEventArgs e)
+        /// <summary>
+        /// Clicks "Online compare" in the device's context menu in the resource view, as a right click
+        /// opens it; returns the text of the result window, or null while the entry is disabled.
+        /// </summary>
+        public string OnlineCompareInTheTree()
+        {
+            MenuItem item = this.Ui(() =>
+            {
+                FdtCommonTreeCtrl tree = this.Tree("FdtTree");
+                System.Drawing.Rectangle bounds = Nodes(tree.FdtTree.Root).First(n => n.Tag == this.Device).Bounds;
+                System.Drawing.Point point = tree.FdtTree.PointToScreen(new System.Drawing.Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2)));
+                Raise(tree, "fdtTree_ShowContextMenu", new Syncfusion.Windows.Forms.ShowContextMenuEventArgs(point));
+                return tree.FdtTree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Online compare");
+            });
+            if (!this.Ui(() => item.Enabled))
+            {
+                return null;
+            }
+
+            this.Form.BeginInvoke((Action)(() => item.PerformClick()));
+            Form result = this.WaitForForm(typeof(OnlineCompareAllResult));
+            return this.Ui(() =>
+            {
+                string text = Controls(result).OfType<TextBox>().Single().Text;
+                result.Close();
+                return text;
+            });
+        }
+
+        /// <summary>Sets a parameter in the device's data set (not in the device) through the container.</summary>
+        public bool SetParameterOffline(string name, string value)
+        {
+            return this.Ui(() => this.Container.SetParameters(this.Device, System.Text.RegularExpressions.Regex.Replace(
+                this.Device.GetParametersAsString(), "(name=\"" + name + "\" value=\")[^\"]*", "${1}" + value)));
+        }
+
+        private static void Raise(FdtCommonTreeCtrl control, string handler, EventArgs e)
         {
             typeof(FdtCommonTreeCtrl).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(control, new object[] { control.FdtTree, e });

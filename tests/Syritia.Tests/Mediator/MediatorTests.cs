@@ -40,13 +40,13 @@ namespace Syritia.Tests.Mediator
             this.host.Select(true);
             Assert.Equal(CommandStates.Enabled, this.host.State("Device.Connect"));
             this.host.Execute("Device.Connect");
-            this.host.WaitForDevice(DtmState.Connected);
+            this.host.WaitForDevice(DtmState.Online);
             Assert.Equal(CommandStates.None, this.host.State("Device.Connect") & CommandStates.Enabled);
 
             this.host.Execute("Device.Upload");
-            this.host.WaitForDevice(DtmState.Connected);
+            this.host.WaitForDevice(DtmState.Online);
             this.host.Execute("Device.Download");
-            this.host.WaitForDevice(DtmState.Connected);
+            this.host.WaitForDevice(DtmState.Online);
 
             Assert.Equal(CommandStates.Enabled, this.host.State("Device.Disconnect"));
             this.host.Execute("Device.Disconnect");

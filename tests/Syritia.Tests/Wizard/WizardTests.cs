@@ -118,7 +118,7 @@ namespace Syritia.Tests.Wizard
             });
 
             IDtmProxy device = this.ProjectDtms().Last();
-            WaitFor(() => this.window.Ui(() => device.DtmState) == DtmState.Connected);
+            WaitFor(() => this.window.Ui(() => device.DtmState) == DtmState.Online);
             Assert.Equal("__DeviceMode", this.ActiveWorkspace());
             this.window.Ui(() => device.Disconnect());
             WaitFor(() => this.window.Ui(() => device.DtmState) == DtmState.Offline);
