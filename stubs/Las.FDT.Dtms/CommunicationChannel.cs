@@ -138,8 +138,9 @@ namespace Las.FDT
 
         /// <summary>
         /// The scan result of the bus: one identification (address, maker, type and protocol
-        /// version) for each device, in the bus's identification document, which the container
-        /// transforms with the bus's transformation (FDTSchemas/&lt;bus category&gt;).
+        /// version, each with its name on the bus) for each device, in the bus's identification
+        /// document, which the container transforms with the bus's transformation
+        /// (FDTSchemas/&lt;bus category&gt;).
         /// </summary>
         internal static string ScanResponse()
         {
@@ -149,7 +150,7 @@ namespace Las.FDT
             foreach (SimulatedDevice device in SimulatedBus.Devices)
             {
                 text.Append("<ident:ScanIdentification>");
-                text.Append("<ident:IdAddress ident:value=\"" + device.Address + "\"/>");
+                text.Append(DtmBase.IdElement("IdAddress", device.Address.ToString(), "SlaveAddress"));
                 text.Append(DtmBase.IdentificationElements(device.DeviceTypeId));
                 text.Append("</ident:ScanIdentification>");
             }

@@ -197,8 +197,16 @@ namespace Las.FDT
 
         internal static string IdentificationElements(string deviceTypeId)
         {
-            return "<ident:IdBusProtocol ident:value=\"LasBus\"/><ident:IdBusProtocolVersion ident:value=\"1.0\"/>" +
-                   "<ident:IdManufacturer ident:value=\"Las\"/><ident:IdTypeID ident:value=\"" + deviceTypeId + "\"/>";
+            return IdElement("IdBusProtocol", "LasBus", "Protocol") + IdElement("IdBusProtocolVersion", "1.0", "ProtocolVersion") +
+                   IdElement("IdManufacturer", "Las", "Manufacturer") + IdElement("IdTypeID", deviceTypeId, "DeviceTypeId");
+        }
+
+        /// <summary>
+        /// One identification element: its value and the name that the sensor bus gives it.
+        /// </summary>
+        internal static string IdElement(string element, string value, string protocolSpecificName)
+        {
+            return "<ident:" + element + " ident:value=\"" + value + "\" ident:protocolSpecificName=\"" + protocolSpecificName + "\"/>";
         }
 
         #endregion
