@@ -42,14 +42,14 @@ namespace Las.FDT
             return "<StandardFunction functionId=\"" + functionId + "\" fdt:name=\"" + name + "\" help=\"" + help + "\">" + Status + "<appId:ApplicationId applicationId=\"" + applicationId + "\"/></StandardFunction>";
         }
 
+        /// <summary>
+        /// Every standard function opens the DTM's parameter view (its class id and ProgID).
+        /// </summary>
         public string GetActiveXGuid(string functionCall)
         {
-            return string.Empty;
+            return typeof(ParameterControl).GUID.ToString();
         }
 
-        /// <summary>
-        /// Every standard function opens the DTM's parameter view.
-        /// </summary>
         public string GetActiveXProgId(string functionCall)
         {
             return ParameterControl.ProgIdValue;

@@ -32,9 +32,12 @@ namespace Las.FDT
                    "<Function functionId=\"" + WizardViewFunctionId + "\" fdt:name=\"WizardView\" help=\"\" label=\"" + WizardViewLabel + "\" hasGUI=\"1\">" + status + "</Function></Functions></FDT>";
         }
 
+        /// <summary>
+        /// Every function opens the set-up view (its class id and ProgID).
+        /// </summary>
         public string GetActiveXGuid(string functionCall)
         {
-            return string.Empty;
+            return typeof(CommSetupControl).GUID.ToString();
         }
 
         public string GetActiveXProgId(string functionCall)
