@@ -72,18 +72,6 @@ namespace Syritia.Fdt.Container
         /// <summary>
         /// no ApplicationID has set – maintenance mode is not available, e.g. as during runtime of a device
         /// </summary>
-        notSet,
-        // Names that callers use for the same identifiers.
-        NONE = notSet,
-        Device_Undefined = notSet,
-        EnumApplicationUnknown = notSet,
-        EnumApplicationFDT_CONFIGURATION = fdtConfiguration,
-        EnumApplicationFDT_DIAGNOSIS = fdtDiagnosis,
-        EnumApplicationFDT_OBSERVE = fdtObserve,
-        EnumApplicationFDT_OFFLINE_COMPARE = fdtOfflineCompare,
-        EnumApplicationFDT_OFFLINE_PARAMETER = fdtOfflineParameterize,
-        EnumApplicationFDT_ONLINE_COMPARE = fdtOnlineCompare,
-        EnumApplicationFDT_ONLINE_PARAMETER = fdtOnlineParameterize,
-        EnumApplicationFdtIdentification = fdtIdentify
+        notSet
     }
 }

@@ -169,9 +169,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // Only the first application ID is written; any further IDs in the list are
                 // dropped from the request.
                 ApplicationId firstId = this.fdtApplicationIds.ApplicationIds[0] as ApplicationId;
-                // NONE is treated as no application, so no ApplicationId element is written for
+                // notSet is treated as no application, so no ApplicationId element is written for
                 // it.
-                if (firstId != null && firstId.ApplicationIdValue != ApplicationID.NONE)
+                if (firstId != null && firstId.ApplicationIdValue != ApplicationID.notSet)
                 {
                     documentTextWriter.WriteStartElement("appId:ApplicationId");
                     documentTextWriter.WriteAttributeString("appId:ApplicationId", firstId.ApplicationIdValue.ToString());

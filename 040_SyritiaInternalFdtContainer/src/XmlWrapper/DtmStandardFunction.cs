@@ -189,9 +189,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             xmlTextWriter.WriteAttributeString("ops:operationPhase", operationPhase.OperationState.ToString());
 
             xmlTextWriter.WriteAttributeString("func:functionId", this.functionId.ToString());
-            // Device_Undefined suppresses the ApplicationId child, so the function call then
+            // notSet suppresses the ApplicationId child, so the function call then
             // carries no application id at all.
-            if (this.applicationId.ApplicationIdValue != ApplicationID.Device_Undefined)
+            if (this.applicationId.ApplicationIdValue != ApplicationID.notSet)
             {
                 xmlTextWriter.WriteStartElement("appId:ApplicationId");
                 xmlTextWriter.WriteAttributeString("applicationId", this.applicationId.ApplicationIdValue.ToString());

@@ -22,7 +22,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.Configuration";
             // The base class uses this id to find and invoke the matching device function.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_CONFIGURATION;
+            stdFunctionID = ApplicationID.fdtConfiguration;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.Diagnosis";
             // Selects the device function that the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_DIAGNOSIS;
+            stdFunctionID = ApplicationID.fdtDiagnosis;
         }
         #endregion
     }

@@ -22,7 +22,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.Identify";
             // Selects the identification function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFdtIdentification;
+            stdFunctionID = ApplicationID.fdtIdentify;
         }
         #endregion
     }

@@ -22,7 +22,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.Observe";
             // Selects the observe function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_OBSERVE;
+            stdFunctionID = ApplicationID.fdtObserve;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.OfflineCompare";
             // Selects the offline compare function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_OFFLINE_COMPARE;
+            stdFunctionID = ApplicationID.fdtOfflineCompare;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.OfflineParameter";
             // Selects the offline parameter function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_OFFLINE_PARAMETER;
+            stdFunctionID = ApplicationID.fdtOfflineParameterize;
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.OnlineCompare";
             // Selects the online compare function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_ONLINE_COMPARE;
+            stdFunctionID = ApplicationID.fdtOnlineCompare;
         }
         #endregion
     }

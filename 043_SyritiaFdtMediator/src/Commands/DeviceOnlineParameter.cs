@@ -23,7 +23,7 @@ namespace Syritia.Fdt.Mediator.Commands
             // Must match the deactivated-menu entry name for this command.
             OriginalName = "Device.OnlineParameter";
             // Selects the online parameter function the base class invokes.
-            stdFunctionID = ApplicationID.EnumApplicationFDT_ONLINE_PARAMETER;
+            stdFunctionID = ApplicationID.fdtOnlineParameterize;
         }
         #endregion
     }

@@ -41,7 +41,7 @@ namespace Syritia.Fdt.Mediator.Commands
         {
             // A base instance keeps this default, which only finds a function if the device
             // exposes one for it.
-            stdFunctionID = ApplicationID.EnumApplicationUnknown;
+            stdFunctionID = ApplicationID.notSet;
         }
         #endregion
         #region operations
