@@ -20,8 +20,8 @@ namespace Syritia.Tests.Mediator
     /// output window, the user management, the project store and the mediator with its two tree
     /// control bars, from a configuration of the test's own (the DTM catalog filter and the
     /// deactivated menu entries filled), on a UI thread, in an application domain of its own (the
-    /// standard UI has one main form per domain). The user "admin" (engineer and administrator)
-    /// logs in, which makes the mediator open its start project.
+    /// standard UI has one main form per domain). At start-up the user "admin" (engineer and
+    /// administrator) is made and logs in, which makes the mediator open its start project.
     /// </summary>
     public sealed class MediatorHost : MarshalByRefObject, IDisposable
     {
@@ -55,14 +55,6 @@ namespace Syritia.Tests.Mediator
             {
                 throw new InvalidOperationException("The framework did not start: " + this.startError);
             }
-
-            this.Ui(() =>
-            {
-                var users = this.Service<IUserAdministration>();
-                System.Security.Principal.IIdentity admin = users.CreateUser("admin");
-                users.SetUserRoles(admin, users.Roles.ToList());
-                this.Service<IUserLogin>().Authenticate("admin", string.Empty);
-            });
         }
 
         /// <summary>The host in a new application domain of the output folder.</summary>
@@ -454,7 +446,12 @@ namespace Syritia.Tests.Mediator
         {
             if (this.thread.IsAlive)
             {
-                this.Ui(() => this.Form.Close());
+                // The project that the last test changed is dropped unsaved, without asking.
+                this.Ui(() =>
+                {
+                    this.Mediator.InteractiveMode = false;
+                    this.Form.Close();
+                });
                 this.thread.Join(30000);
             }
 
@@ -475,6 +472,16 @@ namespace Syritia.Tests.Mediator
                 this.Form.Shown += delegate { this.shown.Set(); };
                 this.Framework = new SyritiaComponentFramework(config, userConfig);
                 this.Framework.UnexpectedException += (s, e) => { this.startError = this.startError ?? e.Exception; };
+
+                // As the program's first start does, before the main window shows (else the user
+                // management asks for a first administrator in a modal dialog).
+                this.Framework.StartupCompleted += delegate
+                {
+                    var users = this.Service<IUserAdministration>();
+                    System.Security.Principal.IIdentity admin = users.CreateUser("admin");
+                    users.SetUserRoles(admin, users.Roles.ToList());
+                    this.Service<IUserLogin>().Authenticate("admin", string.Empty);
+                };
                 this.Framework.Init();
             }
             catch (Exception ex)
