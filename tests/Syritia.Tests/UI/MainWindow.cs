@@ -22,6 +22,12 @@ namespace Syritia.Tests.UI
     /// </summary>
     public sealed class MainWindow : IDisposable
     {
+        // Windows Forms on Mono runs all that background work posts back (its synchronization context)
+        // on the thread that made the process's first control: in the program, its UI thread. While
+        // this window runs, its own thread, so that nothing it posted runs later on another test's
+        // thread and calls into the closed window.
+        private static readonly FieldInfo PostControl = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+        private readonly object otherPostControl = PostControl.GetValue(null);
         private readonly ManualResetEvent shown = new ManualResetEvent(false);
         private readonly Thread thread;
         private Exception startError;
@@ -168,6 +174,9 @@ namespace Syritia.Tests.UI
 
         private void Run()
         {
+            var posts = new Control();
+            posts.CreateControl();
+            PostControl.SetValue(null, posts);
             try
             {
                 this.Framework = new SyritiaComponentFramework(AppConfig, this.UserConfig);
@@ -195,10 +204,12 @@ namespace Syritia.Tests.UI
             {
                 this.startError = ex;
                 this.shown.Set();
+                PostControl.SetValue(null, this.otherPostControl);
                 return;
             }
 
             Application.Run(this.Form);
+            PostControl.SetValue(null, this.otherPostControl);
 
             // Forms of this thread still open, such as the fading pictures of a workspace change
             // that the last tests left, would stay among the open forms that other tests look at.
