@@ -189,15 +189,7 @@ namespace Syritia.Tests.UI
                 this.Framework.StartupCompleted += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), startup.GetMethod("componentFramework_StartupCompleted", BindingFlags.NonPublic | BindingFlags.Static));
                 this.Framework.Init();
 
-                // What the program's /DtmCatalogUpdate start leaves on a machine where it has run: the DTM
-                // catalog, written into an existing file (a new one would get Windows-only access rights).
-                string catalog = Path.Combine(ApplicationPaths.ApplicationDataPath, "DTMCatalog.dat");
-                if (!File.Exists(catalog))
-                {
-                    Directory.CreateDirectory(ApplicationPaths.ApplicationDataPath);
-                    File.WriteAllBytes(catalog, new byte[0]);
-                }
-
+                // What the program's /DtmCatalogUpdate start leaves on a machine where it has run: the DTM catalog.
                 this.Service<Syritia.Fdt.Mediator.IFdtMediator2>().SilentUpdateCatalog(true);
             }
             catch (Exception ex)
