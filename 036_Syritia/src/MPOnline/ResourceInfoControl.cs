@@ -127,6 +127,7 @@ namespace Syritia.MPOnline
 
                     //Start autoamtic online updates
                     this.updateThread = new System.Threading.Thread(new ThreadStart(this.updateThreadMethod));
+                    this.updateThread.IsBackground = true;
                     // The thread starts before the static values are read, so dynamic and static
                     // updates can overlap. Static updates set Text directly, which works here
                     // because Init runs on the UI thread.
@@ -715,14 +716,21 @@ namespace Syritia.MPOnline
         }
 
         /// <summary>
-        /// Labels may be updated from the update thread, so writes are marshalled to the UI thread
-        /// with Invoke. Invoke blocks the calling thread until the UI thread has run the update.
+        /// Labels may be updated from the update thread, so writes are posted to the UI thread with
+        /// BeginInvoke: the update thread never waits for the UI thread, so Dispose can wait for it.
+        /// Once the closing screen's handles are gone, the write is dropped.
         /// </summary>
         private void SetText(Control control, string text)
         {
             if (control.InvokeRequired)
             {
-                control.Invoke(new SetTextDelegate(this.SetText), new object[] { control, text });
+                try
+                {
+                    control.BeginInvoke(new SetTextDelegate(this.SetText), new object[] { control, text });
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
             else
             {
@@ -747,8 +755,7 @@ namespace Syritia.MPOnline
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // Only signals the update thread to stop. The thread is not joined, so it can still
-            // run one more update after disposal.
+            // Stops the update thread and waits for it, so no update runs after disposal.
             if (disposing)
             {
                 if (this.updateThread != null)
@@ -757,6 +764,7 @@ namespace Syritia.MPOnline
                     {
                         this.stopUpdateThread = true;
                     }
+                    this.updateThread.Join();
                 }
 
                 if (components != null)

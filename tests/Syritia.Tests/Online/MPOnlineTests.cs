@@ -124,18 +124,41 @@ namespace Syritia.Tests.Online
         }
 
         [Fact]
-        public void InfoScreenShowsStateMemoryLoadAndForcedVariables()
+        public void InfoScreenShowsStateMemoryLoadAndForcedVariablesAndEndsItsUpdatesOnClose()
         {
             IForceService force = (IForceService)this.adapter.Channel.GetService(typeof(IForceService));
             force.EndForceVariable(force.BeginForceVariable("ProConOS_solvaDor.ResGlobalVars.Counter", 3, null, null));
             Dictionary<string, string> texts = new Dictionary<string, string>();
-            using (DialogAnswerer answerer = new DialogAnswerer(null))
+            List<object> unhandled = new List<object>();
+            UnhandledExceptionEventHandler record = (sender, e) => unhandled.Add(e.ExceptionObject);
+            AppDomain.CurrentDomain.UnhandledException += record;
+            try
             {
-                answerer.Inspect = form => Collect(form, texts);
-                bool resetBreakpoints;
-                this.adapter.ShowInfoDialog(out resetBreakpoints);
-                Assert.True(resetBreakpoints);
+                using (DialogAnswerer answerer = new DialogAnswerer(null))
+                {
+                    // Busy long enough that the update thread has an update waiting when the screen closes.
+                    answerer.Inspect = form =>
+                    {
+                        Thread.Sleep(500);
+                        Collect(form, texts);
+                    };
+                    bool resetBreakpoints;
+                    this.adapter.ShowInfoDialog(out resetBreakpoints);
+                    Assert.True(resetBreakpoints);
+                }
+
+                // The program's message loop goes on; no update of the closed screen may run and fail.
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
             }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= record;
+            }
+            Assert.Empty(unhandled);
             Assert.Equal("Running", texts["labelPlcState"]);
             Assert.Equal("Yes", texts["labelErrors"]);
             Assert.Equal("Demo", texts["labelProjectName"]);
