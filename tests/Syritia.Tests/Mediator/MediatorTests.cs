@@ -36,7 +36,7 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
-        public void DevicesAddedToTheProjectShowInTheResourceViewAndGoOnlineThroughTheDeviceCommands()
+        public void DevicesAddedToTheProjectShowInTheResourceViewGoOnlineAndCompareThroughTheDeviceCommands()
         {
             this.host.NewProjectWithDevice();
             Assert.Contains("RS6045", this.host.TreeTexts("FdtTree", "RS6045"));
@@ -51,8 +51,14 @@ namespace Syritia.Tests.Mediator
 
             this.host.Execute("Device.Upload");
             this.host.WaitForDevice(DtmState.Online);
+            Assert.Contains("are equal", this.host.OnlineCompareInTheTree());
+
+            // The resource view's online compare: a parameter changed offline differs until the download.
+            Assert.True(this.host.SetParameterOffline("MeasuringRange", System.DateTime.Now.Ticks.ToString()));
+            Assert.Contains("differ", this.host.OnlineCompareInTheTree());
             this.host.Execute("Device.Download");
             this.host.WaitForDevice(DtmState.Online);
+            Assert.Contains("are equal", this.host.OnlineCompareInTheTree());
 
             Assert.Equal(CommandStates.Enabled, this.host.State("Device.Disconnect"));
             this.host.Execute("Device.Disconnect");
