@@ -216,6 +216,7 @@ namespace Jigfdt.Fdt100
         void OnDownloadFinished(string invokeId, bool success);
         void OnScanResponse(string invokeId, string response);
         void OnProgress(string systemTag, string title, short percent, bool show);
+        void OnApplicationClosed(string invokeId);
     }
 
     public interface IDtmEvents2

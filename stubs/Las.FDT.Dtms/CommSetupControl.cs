@@ -20,6 +20,7 @@ namespace Las.FDT
         private readonly TextBox baudRate = new TextBox { Name = "BaudRate" };
         private readonly CheckBox connect = new CheckBox { Name = "Connect", Text = "Connect to the device when done", Checked = true, AutoSize = true };
         private StdCommDtm dtm;
+        private string invokeId;
 
         public CommSetupControl()
         {
@@ -38,6 +39,7 @@ namespace Las.FDT
             {
                 return false;
             }
+            this.invokeId = invokeId;
             XmlDocument parameters = new XmlDocument { XmlResolver = null };
             parameters.LoadXml(this.dtm.GetParameters(string.Empty));
             foreach (XmlElement parameter in parameters.GetElementsByTagName("Parameter"))
@@ -58,7 +60,8 @@ namespace Las.FDT
         }
 
         /// <summary>
-        /// Takes the entered values into the DTM's data set.
+        /// Takes the entered values into the DTM's data set and tells the container that the view
+        /// has closed.
         /// </summary>
         public bool PrepareToRelease()
         {
@@ -66,6 +69,7 @@ namespace Las.FDT
             {
                 this.dtm.SetParameters(string.Empty, "<FDT><Parameter name=\"Port\" value=\"" + System.Security.SecurityElement.Escape(this.port.Text) +
                                                      "\"/><Parameter name=\"BaudRate\" value=\"" + System.Security.SecurityElement.Escape(this.baudRate.Text) + "\"/></FDT>");
+                this.dtm.ReportApplicationClosed(this.invokeId);
             }
             return true;
         }

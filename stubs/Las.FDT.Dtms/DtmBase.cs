@@ -86,7 +86,7 @@ namespace Las.FDT
             {
                 IDtmEvents events = Events;
                 string tagOfThis = this.systemTag;
-                ThreadPool.QueueUserWorkItem(state => events.OnOnlineStateChanged(tagOfThis, true));
+                ThreadPool.QueueUserWorkItem(state => ReportOnlineState(events, tagOfThis, true));
             }
             return true;
         }
@@ -111,11 +111,36 @@ namespace Las.FDT
             {
                 if (wasOnline)
                 {
-                    events.OnOnlineStateChanged(tagOfThis, false);
+                    ReportOnlineState(events, tagOfThis, false);
                 }
                 events.OnPreparedToReleaseCommunication(tagOfThis);
             });
             return true;
+        }
+
+        /// <summary>
+        /// Raised with the DTM's new online state once the container is told of it; the online
+        /// views follow it.
+        /// </summary>
+        internal event Action<bool> OnlineStateChanged;
+
+        private void ReportOnlineState(IDtmEvents events, string tagOfThis, bool state)
+        {
+            events.OnOnlineStateChanged(tagOfThis, state);
+            Action<bool> views = OnlineStateChanged;
+            if (views != null)
+            {
+                views(state);
+            }
+        }
+
+        /// <summary>
+        /// Tells the container that the DTM's view of the invoke id has closed; a view does so when
+        /// the container releases it, before returning (the container takes it either way).
+        /// </summary>
+        internal void ReportApplicationClosed(string invokeId)
+        {
+            Events.OnApplicationClosed(invokeId);
         }
 
         public bool PrepareToDelete()

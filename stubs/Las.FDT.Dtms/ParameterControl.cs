@@ -26,28 +26,62 @@ namespace Las.FDT
 
         private readonly Label result = new Label { Name = "Result", Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
 
+        private DtmBase device;
+        private string invokeId;
+        private bool online;
+        private bool compare;
+
         public ParameterControl()
         {
             Controls.Add(this.grid);
             Controls.Add(this.result);
         }
 
+        /// <summary>
+        /// Shows the values of the function; an online view follows the DTM's online state.
+        /// </summary>
         public bool Init(string invokeId, string functionCall, IDtm dtm)
         {
-            DtmBase device = dtm as DtmBase;
-            if (device == null)
+            this.device = dtm as DtmBase;
+            if (this.device == null)
             {
                 return false;
             }
-            bool online = Calls(functionCall, RS6045Dtm.OnlineParameterId) || Calls(functionCall, RS6045Dtm.OnlineCompareId);
-            IDictionary<string, string> dataSet = device.DataSet();
-            IDictionary<string, string> other = online ? device.DeviceParameters() : device.TransferredParameters();
-            if (Calls(functionCall, RS6045Dtm.OnlineCompareId) || Calls(functionCall, RS6045Dtm.OfflineCompareId))
+            this.invokeId = invokeId;
+            this.online = Calls(functionCall, RS6045Dtm.OnlineParameterId) || Calls(functionCall, RS6045Dtm.OnlineCompareId);
+            this.compare = Calls(functionCall, RS6045Dtm.OnlineCompareId) || Calls(functionCall, RS6045Dtm.OfflineCompareId);
+            if (this.compare)
             {
                 this.grid.ReadOnly = true;
                 this.grid.Columns.Add("Parameter", "Parameter");
                 this.grid.Columns.Add("DataSet", "Data set");
-                this.grid.Columns.Add("Device", online ? "Device" : "Last upload or download");
+                this.grid.Columns.Add("Device", this.online ? "Device" : "Last upload or download");
+            }
+            else
+            {
+                this.grid.Columns.Add("Parameter", "Parameter");
+                this.grid.Columns.Add("Value", "Value");
+                this.grid.Columns[0].ReadOnly = true;
+            }
+            if (this.online)
+            {
+                this.device.OnlineStateChanged += OnOnlineStateChanged;
+            }
+            Show(this.online ? this.device.DeviceParameters() : this.device.TransferredParameters());
+            return true;
+        }
+
+        /// <summary>
+        /// Fills the view with the data set and the other values (the device's or the last
+        /// transferred; null while there are none).
+        /// </summary>
+        private void Show(IDictionary<string, string> other)
+        {
+            IDictionary<string, string> dataSet = this.device.DataSet();
+            this.grid.CellValueChanged -= OnCellValueChanged;
+            this.grid.Rows.Clear();
+            if (this.compare)
+            {
                 foreach (KeyValuePair<string, string> parameter in dataSet)
                 {
                     string value = null;
@@ -57,31 +91,49 @@ namespace Las.FDT
                     }
                     this.grid.Rows.Add(parameter.Key, parameter.Value, value);
                 }
-                this.result.Text = other == null ? (online ? "No connection to the device." : "No upload or download yet.")
+                this.result.Text = other == null ? (this.online ? "No connection to the device." : "No upload or download yet.")
                                  : DtmBase.AreEqual(dataSet, other) ? "The data set and the device are equal." : "The data set and the device differ.";
-                return true;
+                return;
             }
 
-            IDictionary<string, string> values = online ? other : dataSet;
-            this.result.Text = values == null ? "No connection to the device." : online ? "The parameters in the device" : "The parameters in the data set";
-            this.grid.Columns.Add("Parameter", "Parameter");
-            this.grid.Columns.Add("Value", "Value");
-            this.grid.Columns[0].ReadOnly = true;
+            IDictionary<string, string> values = this.online ? other : dataSet;
+            this.result.Text = values == null ? "No connection to the device." : this.online ? "The parameters in the device" : "The parameters in the data set";
             foreach (KeyValuePair<string, string> parameter in values ?? new Dictionary<string, string>())
             {
                 this.grid.Rows.Add(parameter.Key, parameter.Value);
             }
-            this.grid.CellValueChanged += (sender, e) =>
-            {
-                DataGridViewCellCollection cells = this.grid.Rows[e.RowIndex].Cells;
-                device.SetParameter((string)cells[0].Value, (string)cells[1].Value ?? string.Empty, online);
-            };
-            return true;
+            this.grid.CellValueChanged += OnCellValueChanged;
         }
 
+        private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridViewCellCollection cells = this.grid.Rows[e.RowIndex].Cells;
+            this.device.SetParameter((string)cells[0].Value, (string)cells[1].Value ?? string.Empty, this.online);
+        }
+
+        /// <summary>
+        /// Shows the device's values once the DTM is online, and no connection once it is offline
+        /// (told on another thread, shown on the view's own).
+        /// </summary>
+        private void OnOnlineStateChanged(bool isOnline)
+        {
+            if (IsHandleCreated)
+            {
+                BeginInvoke(new MethodInvoker(() => Show(isOnline ? this.device.DeviceParameters() : null)));
+            }
+        }
+
+        /// <summary>
+        /// Ends an edit, stops following the DTM and tells the container that the view has closed.
+        /// </summary>
         public bool PrepareToRelease()
         {
             this.grid.EndEdit();
+            if (this.device != null)
+            {
+                this.device.OnlineStateChanged -= OnOnlineStateChanged;
+                this.device.ReportApplicationClosed(this.invokeId);
+            }
             return true;
         }
 
