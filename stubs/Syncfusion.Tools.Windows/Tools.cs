@@ -141,8 +141,8 @@ namespace Syncfusion.Windows.Forms.Tools
                 if (child.Visible)
                 {
                     this.tabs.TabPages.Add(new TabPage(child.Text) { Tag = child });
-                    child.FormClosed -= this.Child_FormClosed;
-                    child.FormClosed += this.Child_FormClosed;
+                    child.Disposed -= this.Child_Disposed;
+                    child.Disposed += this.Child_Disposed;
                 }
             }
 
@@ -160,7 +160,8 @@ namespace Syncfusion.Windows.Forms.Tools
             this.filling = false;
         }
 
-        private void Child_FormClosed(object sender, FormClosedEventArgs e)
+        /// <summary>A child's tab goes once the child is disposed: every close ends so, and the program also disposes a child without one.</summary>
+        private void Child_Disposed(object sender, EventArgs e)
         {
             if (this.form != null && this.form.IsHandleCreated)
             {

@@ -370,7 +370,9 @@ namespace Syritia.StandardUI {
 
         bool IEditorFrame2.Close() {
             //before closing the window editorForm_Closing must be called on the sub-classed EditorFrame
-            if( Visible == false ) {
+            // So too while a modal dialog is shown: Mono's ShowDialog disables every other form, and
+            // Mono's Form raises no Closing or Closed for the Close of a disabled form.
+            if( Visible == false || mdiChildForm.Enabled == false ) {
                 CancelEventArgs eventArgs = new CancelEventArgs();
                 base.editorForm_Closing( StandardUIFramework.MainForm, eventArgs );
                 if( eventArgs.Cancel == true ) {

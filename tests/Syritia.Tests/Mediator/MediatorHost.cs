@@ -143,8 +143,8 @@ namespace Syritia.Tests.Mediator
             });
         }
 
-        /// <summary>A new project with the communication DTM and (unless not wanted) the RS6045 below its channel.</summary>
-        public void NewProjectWithDevice(bool withDevice = true)
+        /// <summary>A new project with the communication DTM and the RS6045 below its channel.</summary>
+        public void NewProjectWithDevice()
         {
             this.Ui(() =>
             {
@@ -159,11 +159,8 @@ namespace Syritia.Tests.Mediator
                 ISyritiaFdtContainer container = this.Container;
                 var comm = (IDtmProxy)container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.StdCommDTM").Clone();
                 container.AddChild(container.Project, comm);
-                if (withDevice)
-                {
-                    this.Device = (IDtmProxy)container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.RS6045DTM").Clone();
-                    container.AddChild((IFdtChannelProxy)comm.Children[0], this.Device);
-                }
+                this.Device = (IDtmProxy)container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.RS6045DTM").Clone();
+                container.AddChild((IFdtChannelProxy)comm.Children[0], this.Device);
             });
         }
 
@@ -358,6 +355,12 @@ namespace Syritia.Tests.Mediator
                 this.Device = (IDtmProxy)this.Container.Project.Children[0].Children[0].Children[0];
                 this.Tree("FdtTree").SelectedNode = this.Device;
             });
+        }
+
+        /// <summary>The number of the windows open in the main window (a DTM's view is one).</summary>
+        public int OpenWindows
+        {
+            get { return this.Ui(() => this.Form.MdiChildren.Length); }
         }
 
         /// <summary>The state of one of the mediator's commands, asked as a menu asks it.</summary>
@@ -571,7 +574,7 @@ namespace Syritia.Tests.Mediator
             string[] commands =
             {
                 "File.New", "File.Open", "File.Save", "File.SaveAs", "File.Close", "File.Verify", "Edit.Add", "Edit.Cut", "Edit.Copy",
-                "Edit.Paste", "Edit.Delete", "Device.Connect", "Device.Disconnect", "Device.Upload", "Device.Download", "Device.Info", "Device.TopologyScan",
+                "Edit.Paste", "Edit.Delete", "Device.Connect", "Device.Disconnect", "Device.Upload", "Device.Download", "Device.Info", "Device.OfflineParameter", "Device.TopologyScan",
                 "Print.Tree", "Print.Catalog", "Extras.CatalogManagement",
             };
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"

@@ -75,14 +75,18 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
-        public void TheTopologyScanWizardScansTheBusAndPutsTheDeviceFoundBelowTheChannel()
+        public void TheTopologyScanWizardScansTheBusAndPutsTheDeviceFoundBelowTheChannelInPlaceOfTheOneThere()
         {
-            this.host.NewProjectWithDevice(false);
-            Assert.DoesNotContain("RS6045", this.host.TreeTexts("FdtTree", "Channel1"));
+            // The device there has its view open: the scan removes the device with its view.
+            this.host.NewProjectWithDevice();
+            this.host.Select(true);
+            this.host.Execute("Device.OfflineParameter");
+            Assert.Equal(1, this.host.OpenWindows);
             string[] wizard = this.host.TopologyScan();
             Assert.DoesNotContain("scan error", wizard);
             Assert.Contains("The topology scan has finished.", wizard);
-            Assert.Contains("RS6045", this.host.TreeTexts("FdtTree", "RS6045"));
+            Assert.Single(this.host.TreeTexts("FdtTree", "RS6045"), "RS6045");
+            Assert.Equal(0, this.host.OpenWindows);
         }
 
         [Fact]

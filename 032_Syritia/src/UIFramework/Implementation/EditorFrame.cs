@@ -136,7 +136,12 @@ namespace Syritia.UIFramework.Implementation
 		{
 			if (this.editorForm != null)
 			{
-				this.editorForm.Close();			
+				// Mono ignores the Close of a disabled form (its ShowDialog disables every other
+				// form): such a form is disposed, once the caller has run its Closing and Closed.
+				if (this.editorForm.Enabled)
+					this.editorForm.Close();
+				else
+					this.editorForm.Dispose();
 			}
 		}
 
