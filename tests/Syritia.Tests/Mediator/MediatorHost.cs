@@ -363,6 +363,12 @@ namespace Syritia.Tests.Mediator
             get { return this.Ui(() => this.Form.MdiChildren.Length); }
         }
 
+        /// <summary>Closes the windows open in the main window, as their close buttons do.</summary>
+        public void CloseWindows()
+        {
+            this.Ui(() => Array.ForEach(this.Form.MdiChildren, child => child.Close()));
+        }
+
         /// <summary>The state of one of the mediator's commands, asked as a menu asks it.</summary>
         public CommandStates State(string command)
         {

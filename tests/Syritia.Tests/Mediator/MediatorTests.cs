@@ -77,9 +77,11 @@ namespace Syritia.Tests.Mediator
         [Fact]
         public void TheTopologyScanWizardScansTheBusAndPutsTheDeviceFoundBelowTheChannelInPlaceOfTheOneThere()
         {
-            // The device there has its view open: the scan removes the device with its view.
+            // The device there has its view open, and had one closed before: the scan removes the device with its view.
             this.host.NewProjectWithDevice();
             this.host.Select(true);
+            this.host.Execute("Device.OfflineParameter");
+            this.host.CloseWindows();
             this.host.Execute("Device.OfflineParameter");
             Assert.Equal(1, this.host.OpenWindows);
             string[] wizard = this.host.TopologyScan();
