@@ -363,6 +363,12 @@ namespace Syritia.Tests.Mediator
             get { return this.Ui(() => this.Form.MdiChildren.Length); }
         }
 
+        /// <summary>The caption of the UI framework's current editor, or null.</summary>
+        public string CurrentEditor
+        {
+            get { return this.Ui(() => this.Service<IUIFramework2>().CurrentEditor == null ? null : this.Service<IUIFramework2>().CurrentEditor.Caption); }
+        }
+
         /// <summary>Closes the windows open in the main window, as their close buttons do.</summary>
         public void CloseWindows()
         {

@@ -84,6 +84,7 @@ namespace Syritia.Tests.Mediator
             this.host.CloseWindows();
             this.host.Execute("Device.OfflineParameter");
             Assert.Equal(1, this.host.OpenWindows);
+            Assert.StartsWith("RS6045", this.host.CurrentEditor);
             string[] wizard = this.host.TopologyScan();
             Assert.DoesNotContain("scan error", wizard);
             Assert.Contains("The topology scan has finished.", wizard);

@@ -69,6 +69,8 @@ namespace Syritia.UIFramework.Implementation
 			this.editorForm = editorControl.Parent as Form;
 
 			this.editorForm.Enter += new EventHandler(editorForm_Enter);
+			// Mono raises no Enter for an MDI child form; its activation stands for it there.
+			this.editorForm.Activated += new EventHandler(editorForm_Enter);
 			this.editorForm.Leave += new EventHandler(editorForm_Leave);
 			this.editorForm.Closing += new CancelEventHandler(editorForm_Closing);
 			this.editorForm.Closed += new EventHandler(editorForm_Closed);
@@ -308,6 +310,7 @@ namespace Syritia.UIFramework.Implementation
 			if (this.editorForm != null)
 			{
 				this.editorForm.Enter -= new EventHandler(editorForm_Enter);
+				this.editorForm.Activated -= new EventHandler(editorForm_Enter);
 				this.editorForm.Leave -= new EventHandler(editorForm_Leave);
 				this.editorForm.Closing -= new CancelEventHandler(editorForm_Closing);
 				this.editorForm.Closed -= new EventHandler(editorForm_Closed);
