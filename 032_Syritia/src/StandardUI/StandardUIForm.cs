@@ -387,7 +387,7 @@ namespace Syritia.StandardUI
 					DynamicUICommand command = commandInfo.Command as DynamicUICommand;
 					if (command != null)
 					{
-						barItem.Text = command.DisplayName;
+						barItem.Text = this.GetString(command.DisplayName);
 					}
 				};
 			}

@@ -55,6 +55,15 @@ namespace Syritia.Tests.UI
                 "Info...");
             Assert.Equal(new[] { "LoadedAssembliesInfoPage", "LogFileInfoPage", "LimitsInfoPage" }, pages);
         }
+
+        [Fact]
+        public void TheDynamicUITestCommandCountsItsRunsInItsShownName()
+        {
+            Func<string, ToolStripItem> button = text => this.window.Form.Controls.OfType<ToolStripPanel>().Single().Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == text);
+            this.window.Ui(() => button("Dynamic UI Test").PerformClick());
+            this.window.Ui(() => button("Dynamic UI Test (1)").PerformClick());
+            Assert.NotNull(this.window.Ui(() => button("Dynamic UI Test (2)")));
+        }
    
         [Fact]
         public void ToolsOptionsKeepsTheUILanguageForTheNextStart()
