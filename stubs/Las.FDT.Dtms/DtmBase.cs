@@ -15,7 +15,7 @@ namespace Las.FDT
     using Jigfdt.COMInterop;
     using Jigfdt.Fdt100;
 
-    public abstract class DtmBase : IDtm, IDtm2, IDtmInformation, IDtmInformation2, IDtmParameter, IDtmOnlineParameter, IDtmOnlineDiagnosis, UCOMIPersistPropertyBag, IDisposable
+    public abstract class DtmBase : IDtm, IDtm2, IDtmInformation, IDtmInformation2, IDtmParameter, IDtmDocumentation, IDtmOnlineParameter, IDtmOnlineDiagnosis, UCOMIPersistPropertyBag, IDisposable
     {
         /// <summary>
         /// The bus category (protocol) of the simulated sensor bus.
@@ -298,6 +298,19 @@ namespace Las.FDT
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// The data set's parameters, each with its current value, as one group of document variables.
+        /// </summary>
+        public string GetDocumentation(string functionCall)
+        {
+            StringBuilder text = new StringBuilder("<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMDocumentationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DocumentVariables fdt:name=\"Parameters\">");
+            foreach (KeyValuePair<string, string> parameter in DataSet())
+            {
+                text.Append("<DocumentVariable fdt:name=\"" + SecurityElement.Escape(parameter.Key) + "\" fdt:display=\"" + SecurityElement.Escape(parameter.Value) + "\"/>");
+            }
+            return text.Append("</DocumentVariables></FDT>").ToString();
         }
 
         #endregion

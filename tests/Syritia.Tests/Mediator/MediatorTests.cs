@@ -146,9 +146,11 @@ namespace Syritia.Tests.Mediator
         public void PrintingFillsTheTemplatesWithTheProjectsDevicesAndWithTheCatalog()
         {
             this.host.NewProjectWithDevice();
+            Assert.True(this.host.SetParameterOffline("MeasuringRange", "2500"));
             string documentation = this.host.Print(false);
             Assert.Contains("Name: RS6045", documentation);
             Assert.Contains("Parent: ", documentation);
+            Assert.Contains("Name: MeasuringRange, ID: , Description: , Value: 2500", documentation);
 
             string catalog = this.host.Print(true);
             Assert.Contains("Las", catalog);
