@@ -308,7 +308,7 @@ namespace Las.FDT
             StringBuilder text = new StringBuilder("<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMDocumentationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DocumentVariables fdt:name=\"Parameters\">");
             foreach (KeyValuePair<string, string> parameter in DataSet())
             {
-                text.Append("<DocumentVariable fdt:name=\"" + SecurityElement.Escape(parameter.Key) + "\" fdt:display=\"" + SecurityElement.Escape(parameter.Value) + "\"/>");
+                text.Append("<DocumentVariable fdt:nodeId=\"" + parameter.Key + "\" fdt:name=\"" + SecurityElement.Escape(parameter.Key) + "\" fdt:display=\"" + SecurityElement.Escape(parameter.Value) + "\"/>");
             }
             return text.Append("</DocumentVariables></FDT>").ToString();
         }

@@ -110,7 +110,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // All attributes are read before the subtree is walked, while the reader still
                 // sits on the DocumentVariable element.
                 this.name = xmlReader.GetAttribute("fdt:name");
-                this.nodeId = xmlReader.GetAttribute("fdt:nodeId");
+                this.nodeid = xmlReader.GetAttribute("fdt:nodeId");
                 this.descriptor = xmlReader.GetAttribute("fdt:descriptor");
                 this.display = xmlReader.GetAttribute("fdt:display");
                 this.statusFlag = xmlReader.GetAttribute("fdt:statusFlag");

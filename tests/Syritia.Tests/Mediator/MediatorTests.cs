@@ -150,7 +150,7 @@ namespace Syritia.Tests.Mediator
             string documentation = this.host.Print(false);
             Assert.Contains("Name: RS6045", documentation);
             Assert.Contains("Parent: ", documentation);
-            Assert.Contains("Name: MeasuringRange, ID: , Description: , Value: 2500", documentation);
+            Assert.Contains("Name: MeasuringRange, ID: MeasuringRange, Description: , Value: 2500", documentation);
 
             string catalog = this.host.Print(true);
             Assert.Contains("Las", catalog);
