@@ -41,6 +41,9 @@ namespace Syncfusion.Windows.Forms.Tools
             this.form = mdiContainer;
             this.tabs = new TabControl { Dock = DockStyle.Top, Height = 24 };
             this.tabs.SelectedIndexChanged += this.Tabs_SelectedIndexChanged;
+            // The focus goes on to the active child: Mono's TabControl takes it on every change of its
+            // tab, and Mono raises no Deactivate, and then no Activated, for children while it is there.
+            this.tabs.GotFocus += delegate { this.form.ActiveControl = this.form.ActiveMdiChild; };
             this.form.Controls.Add(this.tabs);
             this.tabs.BringToFront();
             foreach (Control control in this.form.Controls)

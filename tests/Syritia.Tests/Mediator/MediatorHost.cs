@@ -347,6 +347,12 @@ namespace Syritia.Tests.Mediator
             this.Ui(() => this.Tree("FdtTree").SelectedNode = device ? (IProjectNode)this.Device : this.Container.Project);
         }
 
+        /// <summary>Selects the communication DTM in the resource view, as a click does.</summary>
+        public void SelectCommunication()
+        {
+            this.Ui(() => this.Tree("FdtTree").SelectedNode = this.Container.Project.Children[0]);
+        }
+
         /// <summary>Selects the first device of the opened project in the resource view.</summary>
         public void SelectFirstDevice()
         {
@@ -367,6 +373,22 @@ namespace Syritia.Tests.Mediator
         public string CurrentEditor
         {
             get { return this.Ui(() => this.Service<IUIFramework2>().CurrentEditor == null ? null : this.Service<IUIFramework2>().CurrentEditor.Caption); }
+        }
+
+        public string Title
+        {
+            get { return this.Ui(() => this.Form.Text); }
+        }
+
+        /// <summary>Brings the window whose caption starts so to the front by its tab, as a click on the tab does; returns the current editor's caption then.</summary>
+        public string SelectTab(string caption)
+        {
+            this.Ui(() =>
+            {
+                TabControl tabs = this.Form.Controls.OfType<TabControl>().Single();
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text.StartsWith(caption));
+            });
+            return this.CurrentEditor;
         }
 
         /// <summary>Closes the windows open in the main window, as their close buttons do.</summary>
@@ -586,7 +608,7 @@ namespace Syritia.Tests.Mediator
             string[] commands =
             {
                 "File.New", "File.Open", "File.Save", "File.SaveAs", "File.Close", "File.Verify", "Edit.Add", "Edit.Cut", "Edit.Copy",
-                "Edit.Paste", "Edit.Delete", "Device.Connect", "Device.Disconnect", "Device.Upload", "Device.Download", "Device.Info", "Device.OfflineParameter", "Device.TopologyScan",
+                "Edit.Paste", "Edit.Delete", "Device.Connect", "Device.Disconnect", "Device.Upload", "Device.Download", "Device.Info", "Device.OfflineParameter", "Device.Configuration", "Device.TopologyScan",
                 "Print.Tree", "Print.Catalog", "Extras.CatalogManagement",
             };
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><configSections>"

@@ -82,6 +82,7 @@ namespace Syritia.Tests.Mediator
             this.host.Select(true);
             this.host.Execute("Device.OfflineParameter");
             this.host.CloseWindows();
+            Assert.DoesNotContain("RS6045", this.host.Title);
             this.host.Execute("Device.OfflineParameter");
             Assert.Equal(1, this.host.OpenWindows);
             Assert.StartsWith("RS6045", this.host.CurrentEditor);
@@ -90,6 +91,20 @@ namespace Syritia.Tests.Mediator
             Assert.Contains("The topology scan has finished.", wizard);
             Assert.Single(this.host.TreeTexts("FdtTree", "RS6045"), "RS6045");
             Assert.Equal(0, this.host.OpenWindows);
+            Assert.DoesNotContain("RS6045", this.host.Title);
+        }
+
+        [Fact]
+        public void AViewBroughtToTheFrontByItsTabMakesItsDtmTheCurrentOne()
+        {
+            this.host.NewProjectWithDevice();
+            this.host.Select(true);
+            this.host.Execute("Device.OfflineParameter");
+            this.host.SelectCommunication();
+            this.host.Execute("Device.Configuration");
+            Assert.Equal(2, this.host.OpenWindows);
+            Assert.StartsWith("RS6045", this.host.SelectTab("RS6045"));
+            Assert.StartsWith("Las Std Comm", this.host.SelectTab("Las Std Comm"));
         }
 
         [Fact]

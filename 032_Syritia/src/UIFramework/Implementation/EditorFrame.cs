@@ -38,6 +38,7 @@ namespace Syritia.UIFramework.Implementation
 		IDocument document;
 
 		bool isModified;
+		bool closing;
 
 		
 		/// <summary>
@@ -136,14 +137,22 @@ namespace Syritia.UIFramework.Implementation
 
 		public virtual void Close()
 		{
-			if (this.editorForm != null)
+			// A close asked for while the form's Closing runs is left to the close under way: Mono
+			// disposes such a form at once, without the main window's handling of a closed child
+			// (its caption in the title, the next child).
+			if (this.editorForm != null && !this.closing)
 			{
 				// Mono ignores the Close of a disabled form (its ShowDialog disables every other
-				// form): such a form is disposed, once the caller has run its Closing and Closed.
+				// form): such a form is disposed, once the caller has run its Closing and Closed. It is
+				// restored first: Mono's main window drops a maximized child's caption from its title
+				// on the child's close or restore only.
 				if (this.editorForm.Enabled)
 					this.editorForm.Close();
 				else
+				{
+					this.editorForm.WindowState = FormWindowState.Normal;
 					this.editorForm.Dispose();
+				}
 			}
 		}
 
@@ -264,7 +273,9 @@ namespace Syritia.UIFramework.Implementation
 		#region protected editorForm_Closing
 		protected virtual void editorForm_Closing(object sender, CancelEventArgs e)
 		{
+			this.closing = true;
 			OnEditorClosing(e);
+			this.closing = false;
 		}
         #endregion
 
