@@ -180,8 +180,9 @@ namespace Syncfusion.Windows.Forms.Tools
             }
 
             Form child = (Form)this.tabs.SelectedTab.Tag;
-            child.WindowState = FormWindowState.Maximized;
+            // Activated first: Mono draws a child maximized while another one is active at its normal size.
             child.Activate();
+            child.WindowState = FormWindowState.Maximized;
         }
     }
 

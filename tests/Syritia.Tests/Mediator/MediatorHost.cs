@@ -391,6 +391,12 @@ namespace Syritia.Tests.Mediator
             return this.CurrentEditor;
         }
 
+        /// <summary>Gets whether the active window fills the main window's window area, as a maximized one does.</summary>
+        public bool ActiveWindowFills
+        {
+            get { return this.Ui(() => this.Form.ActiveMdiChild.Width >= this.Form.Controls.OfType<MdiClient>().Single().ClientSize.Width); }
+        }
+
         /// <summary>Closes the windows open in the main window, as their close buttons do.</summary>
         public void CloseWindows()
         {

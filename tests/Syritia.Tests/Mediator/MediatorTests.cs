@@ -95,7 +95,7 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
-        public void AViewBroughtToTheFrontByItsTabMakesItsDtmTheCurrentOne()
+        public void AViewBroughtToTheFrontByItsTabFillsTheWindowAreaAndMakesItsDtmTheCurrentOne()
         {
             this.host.NewProjectWithDevice();
             this.host.Select(true);
@@ -105,6 +105,7 @@ namespace Syritia.Tests.Mediator
             Assert.Equal(2, this.host.OpenWindows);
             Assert.StartsWith("RS6045", this.host.SelectTab("RS6045"));
             Assert.StartsWith("Las Std Comm", this.host.SelectTab("Las Std Comm"));
+            Assert.True(this.host.ActiveWindowFills);
         }
 
         [Fact]
