@@ -375,6 +375,7 @@ namespace Syritia.Tests.Mediator
             get { return this.Ui(() => this.Service<IUIFramework2>().CurrentEditor == null ? null : this.Service<IUIFramework2>().CurrentEditor.Caption); }
         }
 
+        /// <summary>The main window's title.</summary>
         public string Title
         {
             get { return this.Ui(() => this.Form.Text); }
