@@ -216,7 +216,7 @@ namespace ProConOS_solvaDor {
 		[AT(LocationPrefix.M,"INT",4+0)]
 		public static unsafe Int16* PLC_TASK_DEFINED;
 		/// <summary>
-		/// Area base 2000 + 16 gives M 2016. PLC_SYSTASK_AVAILABLE maps to the same byte.
+		/// Area base 2000 + 16 gives M 2016. PLC_SYSTASK_AVAILABLE sits just before it at M 2014.
 		/// </summary>
 		[AT(LocationPrefix.M,"BOOL",2016+0,0)]
 		[ReadOnly]
@@ -245,7 +245,7 @@ namespace ProConOS_solvaDor {
 		[ReadOnly]
 		[AT(LocationPrefix.M,"INT",2012+0)]
 		public static unsafe Int16* PLC_TASK_AVAILABLE;
-		[AT(LocationPrefix.M,"INT",2016+0)]
+		[AT(LocationPrefix.M,"INT",2014+0)]
 		[ReadOnly]
 		public static unsafe Int16* PLC_SYSTASK_AVAILABLE;
 		[ReadOnly]
@@ -278,7 +278,7 @@ namespace ProConOS_solvaDor {
 			PLC_MAX_ERRORS = (Int32*)((byte*)__DataAreas.M1_000007d0_00000040+4);
 			PLC_ERRORS = (Int32*)((byte*)__DataAreas.M1_000007d0_00000040+8);
 			PLC_TASK_AVAILABLE = (Int16*)((byte*)__DataAreas.M1_000007d0_00000040+12);
-			PLC_SYSTASK_AVAILABLE = (Int16*)((byte*)__DataAreas.M1_000007d0_00000040+16);
+			PLC_SYSTASK_AVAILABLE = (Int16*)((byte*)__DataAreas.M1_000007d0_00000040+14);
 			PLCDEBUG_FORCE = (Boolean*)((byte*)__DataAreas.M1_000007d0_00000040+18);
 			PLCDEBUG_BPSET = (Boolean*)((byte*)__DataAreas.M1_000007d0_00000040+19);
 			PLCDEBUG_POWERFLOW = (Boolean*)((byte*)__DataAreas.M1_000007d0_00000040+20);
