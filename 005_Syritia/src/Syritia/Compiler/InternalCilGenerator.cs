@@ -138,6 +138,8 @@ namespace Syritia.Compiler
                 global::Module1.delete((void*)allocated);
                 throw;
             }
+            if (m_pMSILv2ResManagerEx != null)
+                global::Module1.delete((void*)m_pMSILv2ResManagerEx);
             m_pMSILv2ResManagerEx = resManager;
             return Module1.fdj(resManager, sConfigurationName, sResourceProcType, sResourceName, sPathOfResFiles);
         }
@@ -195,10 +197,18 @@ namespace Syritia.Compiler
             }
         }
         /// <summary>
-        /// Only suppresses finalization; no native memory is released here.
+        /// Frees the native manager block, if any, and suppresses finalization.
         /// </summary>
         public void ReleaseGeneratorResources()
         {
+            unsafe
+            {
+                if (m_pMSILv2ResManagerEx != null)
+                {
+                    global::Module1.delete((void*)m_pMSILv2ResManagerEx);
+                    m_pMSILv2ResManagerEx = null;
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
