@@ -230,11 +230,15 @@ namespace Syritia.Solvador.VersionHandling
         [XmlAttribute()]
         public string Name
         {
-            // Name has no setter, so XmlSerializer cannot fill it from XML and it stays empty
-            // after reading.
+            // Name has a setter, so XmlSerializer fills it from XML when reading.
             get
             {
                 return m_sName;
+            }
+            
+            set
+            {
+                m_sName = value;
             }
         }
         
