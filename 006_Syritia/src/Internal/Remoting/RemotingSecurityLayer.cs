@@ -91,6 +91,11 @@ namespace Syritia.Internal.Remoting
 
 			lock (SyncRoot)
 			{
+				if (isSecure && CanWrite)
+				{
+					Flush();
+				}
+
 				_ClearProtection();
 
 				#region check and set security algorithm info
@@ -280,6 +285,11 @@ namespace Syritia.Internal.Remoting
 				isSecure = false;
 				inBuf = null;
 				outBuf = null;
+				outBacklog = 0;
+				inAvailSecured = 0;
+				inPosSecured = 0;
+				inAvailInsecure = 0;
+				inReadPosInsecure = 0;
 				netBufferSize = 0;
 				icvBytes = 0;
 				blockSize = 0;
