@@ -42,6 +42,19 @@ namespace Syritia.Internal.Remoting
 			MethodBase methodBase = methodCall.MethodBase;
 			ParameterInfo[] pi = methodBase.GetParameters();
 
+			// Keep only the types of in-arguments, in their order, with by-ref types unwrapped.
+			Type[] inArgTypes = new Type[inArgs.Length];
+			int inIndex = 0;
+			for (int i = 0; i < argTypes.Length && inIndex < inArgTypes.Length; i++)
+			{
+				if (argTypes[i].IsByRef && pi[i].IsOut)
+				{
+					continue;
+				}
+				inArgTypes[inIndex++] = argTypes[i].IsByRef ? argTypes[i].GetElementType() : argTypes[i];
+			}
+			argTypes = inArgTypes;
+
 			// Serialize the method parameters.
 			MemoryStream ms = SerializeParameters(argTypes, inArgs, (SyritiaMarshalType[])message.Properties["SyritiaInMarshalling"]);
 
