@@ -86,11 +86,12 @@ namespace Syritia.Internal.Remoting
                 #pragma warning disable 219
 						// The callback only raises flags. The loop below polls them every 100 ms
 						// for a fixed 2000 ms, independent of the timeout argument.
-						client.BeginConnect(ipEP.Address, port, new AsyncCallback((ar) =>
+						SyritiaTcpClient connectingClient = client;
+						connectingClient.BeginConnect(ipEP.Address, port, new AsyncCallback((ar) =>
 						{
 							try
 							{
-								client.EndConnect(ar);
+								connectingClient.EndConnect(ar);
 								isConnected = true;
 							}
 							catch (SocketException ex)
@@ -98,6 +99,11 @@ namespace Syritia.Internal.Remoting
 								// Only the first SocketException is kept and rethrown.
 								if (cnnException == null)   // save the first exception
 									cnnException = ex;
+							}
+							catch (Exception)
+							{
+								// Any other failure (e.g. the client was closed meanwhile) must not
+								// go unhandled on the pool thread; the wait below then times out.
 							}
 						}), null);
                 #pragma warning restore 219
