@@ -82,9 +82,9 @@ namespace BootstrapperApplication
             }
             catch (Exception ex)
             {
-                // If composition failed before Logger was set, Logger is null here and this call
-                // throws out of the catch block.
-                Logger.LogError(@"Failed to run managed boot strapper UI: {0}.", ex);
+                // If composition failed before Logger was set, Logger is null here and the error
+                // is not logged.
+                Logger?.LogError(@"Failed to run managed boot strapper UI: {0}.", ex);
                 Engine.Quit(Failure);
             }
         }
