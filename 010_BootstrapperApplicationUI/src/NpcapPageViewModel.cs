@@ -52,8 +52,8 @@ namespace BootstrapperApplication.UI
 
 
         /// <summary>
-        /// These versions come from engine variables and may be null; CurrentlyInstalledText and
-        /// OptionsInstallText do not check for null and would throw.
+        /// These versions come from engine variables and may be null; OptionsInstallText does
+        /// not check for null and would throw.
         /// </summary>
         public Version CurrentlyInstalledVersion => this.Engine.GetVersionVariableValue("NPFinstalledExeVersion");
 
@@ -61,7 +61,7 @@ namespace BootstrapperApplication.UI
 
         public Version InstalledPacketVersion => this.Engine.GetVersionVariableValue("WinPcapCompatibilityVersion");
 
-        public string CurrentlyInstalledText => CurrentlyInstalledVersion.ToString();
+        public string CurrentlyInstalledText => CurrentlyInstalledVersion?.ToString() ?? string.Empty;
 
         public string OptionsInstallText => $"Install Npcap {InstallVersion.ToString()}";
 
