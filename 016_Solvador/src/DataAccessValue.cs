@@ -13,9 +13,9 @@ namespace Solvador
 		public unsafe DataAccessValue(string accessPath, DataAccessValue parent = null)
 		{
 			m_parent = parent;
-			// Encoding.UTF8.GetBytes adds no terminator, while the getters below read up to a zero
-			// byte.
-			m_utf8Path = Encoding.UTF8.GetBytes(accessPath);
+			// Encoding.UTF8.GetBytes adds no terminator, so one is appended for the getters below,
+			// which read up to a zero byte.
+			m_utf8Path = Encoding.UTF8.GetBytes(accessPath + "\0");
 			Init(Environment.AppDomainHandle);
 		}
 
