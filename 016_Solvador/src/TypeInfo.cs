@@ -53,9 +53,10 @@ namespace Solvador {
 
     [Managed]
     public static unsafe nuint GetField(nuint rtthndl, string name) {
-      // Converts to UTF-8 and pins it; no zero terminator is appended, so the native lookup gets
-      // just the raw bytes.
+      // Converts to UTF-8 and pins it; a zero terminator is appended, so the native lookup gets
+      // a terminated string.
       byte[] utf8str = System.Text.Encoding.UTF8.GetBytes(name);
+      Array.Resize(ref utf8str, utf8str.Length + 1);
       fixed(byte* pStr = utf8str) {
         return GetField(rtthndl, pStr);
       }
