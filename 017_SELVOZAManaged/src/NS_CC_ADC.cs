@@ -22,10 +22,10 @@ namespace SELVOZA.Managed
         public bool Valid;
 
         /// <summary>
-        /// DINT output held in a float field, so the IEC side sees it as an integer.
+        /// DINT output held in an int field, so the IEC side sees it as an integer.
         /// </summary>
         [VAR_OUTPUT("DINT")]
-        public float ADC_Value;
+        public int ADC_Value;
 
         [VAR_OUTPUT("BOOL")]
         public bool Error;
