@@ -377,13 +377,18 @@ namespace Syritia.Internal.Archive
         }
 
         /// <summary>
-        /// A plain prefix test with case ignored. A sibling whose name begins with the same text,
-        /// such as "Docs2" next to "Docs", also counts as a child, and so does the wrapped folder
-        /// itself.
+        /// Walks up the parent chain, comparing full names with case ignored. A sibling whose name
+        /// begins with the same text, such as "Docs2" next to "Docs", does not count as a child;
+        /// the wrapped folder itself does.
         /// </summary>
         bool IsChild(IArchiveObject archiveObject)
         {
-            return archiveObject.FullName.StartsWith(innerFolder.FullName, StringComparison.InvariantCultureIgnoreCase);
+            for (IArchiveObject current = archiveObject; current != null; current = current.Parent)
+            {
+                if (string.Equals(current.FullName, innerFolder.FullName, StringComparison.InvariantCultureIgnoreCase))
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
