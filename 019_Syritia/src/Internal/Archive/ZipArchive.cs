@@ -186,6 +186,7 @@ namespace Syritia.Internal.Archive
       // CreateNew throws if the file already exists. FileShare.Read lets others read while this
       // instance writes.
       this.zipFile = new Syritia.Internal.ObjectStore.Zip.ZipFile(dataSource, File.Open(dataSource, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.Read));
+      this.disposed = false;
       this.zipFile.Changed += this.ZipFileChanged;
     }
 
@@ -195,6 +196,7 @@ namespace Syritia.Internal.Archive
       // cannot hold the file at once.
       FileShare share = (access == FileAccess.Read) ? FileShare.ReadWrite : FileShare.Read;
       this.zipFile = new Syritia.Internal.ObjectStore.Zip.ZipFile(dataSource, File.Open(dataSource, FileMode.Open, access, share));
+      this.disposed = false;
       this.zipFile.Changed += this.ZipFileChanged;
     }
 
