@@ -125,10 +125,17 @@ namespace Syritia.Internal.Archive
     {
       OnStartTransaction();
       ((ObjectStore.Zip.ZipStream)sender).Closed -= this.stream_Closed;
-      ChangingFile(this);
-      ChangedFile(this);
-      OnCommitTransaction();
-      OnAbortTransaction();
+      try
+      {
+        ChangingFile(this);
+        ChangedFile(this);
+        OnCommitTransaction();
+      }
+      catch
+      {
+        OnAbortTransaction();
+        throw;
+      }
     }
 
     private void CreateItem(byte[] data)
