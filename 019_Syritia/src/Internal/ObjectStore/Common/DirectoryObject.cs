@@ -347,7 +347,7 @@ namespace Syritia.Internal.ObjectStore.Common
 
 						Uri relUri = baseUri.MakeRelativeUri(fileUri);
 
-						ZipEntry ze = new ZipEntry(relUri.LocalPath);
+						ZipEntry ze = new ZipEntry(Uri.UnescapeDataString(relUri.ToString()));
 						zipOutput.PutNextEntry(ze);
 
 						int read;
@@ -381,17 +381,25 @@ namespace Syritia.Internal.ObjectStore.Common
 			try
 			{
 				ZipEntry entry = zipInput.NextEntry();
+				if (entry == null)
+				{
+					return;
+				}
 
-				directoryInfo = new DirectoryInfo(GetEntryPath(path, entry.Name));
+				directoryInfo = new DirectoryInfo(GetEntryPath(path, entry.Name.Split('/', '\\')[0]));
 
 				if (directoryInfo.Exists)
 				{
 					Delete(directoryInfo.FullName, true);
 				}
 
-				while ((entry = zipInput.NextEntry()) != null)
+				do
 				{
 					string name = entry.Name;
+					if (name.EndsWith("/"))
+					{
+						continue;
+					}
 
 					FileInfo file = new FileInfo(GetEntryPath(path, name));
 			
@@ -416,6 +424,7 @@ namespace Syritia.Internal.ObjectStore.Common
 						fs.Close();
 					}
 				}
+				while ((entry = zipInput.NextEntry()) != null);
 			}
 			finally
 			{
@@ -480,7 +489,7 @@ namespace Syritia.Internal.ObjectStore.Common
 					Delete(new DirectoryInfo(prevDir));
 				}
 
-				source.MoveTo(destination.FullName);
+				source.MoveTo(prevDir);
 			}
 			else
 			{
