@@ -162,7 +162,9 @@ namespace Syritia.Internal.ObjectStore.Common
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equals ignores order and multiplicity, so only the element count is stable across
+            // collections that compare equal.
+            return this.Count;
         }
 
         /// <summary>
