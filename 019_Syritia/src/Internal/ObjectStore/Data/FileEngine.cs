@@ -956,14 +956,15 @@ namespace Syritia.Internal.ObjectStore.Data
 			// after "<newName>.".
 			bool rootRenamed = false;
 			ArrayList renamedEngines = new ArrayList();
+			IArchiveFolder folder = archive.GetFolder(oldName);
 
 			try
 			{
-				rootFolder.Name = newName;
+				folder.Name = newName;
 				rootRenamed = true;
 
 				// Find any culture engine and rename them.
-				IArchiveFolder[] folders = rootFolder.GetFolders(oldName + ".*");
+				IArchiveFolder[] folders = archive.GetFolders(oldName + ".*");
 
 				for (int i = 0; i < folders.Length; i++)
 				{
@@ -982,7 +983,7 @@ namespace Syritia.Internal.ObjectStore.Data
 				// Restore all changed names.
 				if (rootRenamed)
 				{
-					rootFolder.Name = oldName;
+					folder.Name = oldName;
 
 					foreach (string name in renamedEngines)
 					{
@@ -1470,12 +1471,12 @@ namespace Syritia.Internal.ObjectStore.Data
 				// Find all other loaded images in other language.
 				foreach (CultureEngine engine in CultureEngines.Values)
 				{
-					engine.GetImage(imageId);
+					object cultureImage = engine.GetImage(imageId) ?? image;
 
 					if (engine.Culture.Equals(destination.Culture))
-						newImageId = destination.AddImage(imageName, image);
+						newImageId = destination.AddImage(imageName, cultureImage);
 					else
-						images.Add(engine.Culture, new KeyValuePair<string, object>(imageName, image));
+						images.Add(engine.Culture, new KeyValuePair<string, object>(imageName, cultureImage));
 				}
 
 				// Update all loaded images at once.
