@@ -48,7 +48,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 		{
 			add
 			{
-				if (listChanged == null)
+				if (!IsBound)
 				{
 					originalList.ListChanged += originalList_ListChanged;
 					IsBound = true;
@@ -359,9 +359,9 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 
 			originalList.Associate(listIndex, assocObject);
 
-			// When a handler is attached, originalList_ListChanged mirrors the change into the
+			// When the list is bound, originalList_ListChanged mirrors the change into the
 			// inner list. Only an unbound list updates itself here.
-			if (listChanged == null)
+			if (!IsBound)
 			{
 				BaseInsertItem(index, value);
 			}
@@ -384,9 +384,9 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 
 			originalList.Disassociate(assocObject);
 
-			// With a subscriber, the handler already removes the item, so removing it here as well
+			// When bound, the handler already removes the item, so removing it here as well
 			// would drop a second one.
-			if (listChanged == null)
+			if (!IsBound)
 			{
 				BaseRemoveItem(index);
 			}
@@ -613,7 +613,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 		{
 			if (disposing)
 			{
-				if (listChanged != null)
+				if (IsBound)
 				{
 					originalList.ListChanged -= originalList_ListChanged;
 				}
