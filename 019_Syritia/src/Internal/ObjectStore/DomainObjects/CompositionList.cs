@@ -244,10 +244,9 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 
 		public override bool CanReplace(T obj, T newObj)
 		{
-			// A null argument, a missing object or editing not being allowed all return true here,
-			// not false.
+			// A null argument, a missing object or editing not being allowed all return false.
 			if (!AllowEdit || obj == null || newObj == null || !Contains(obj))
-				return true;
+				return false;
 
 			if (!context.CanReplace(obj as AutomationObject, newObj as AutomationObject))
 				return false;
@@ -375,15 +374,15 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 				int index = IndexOf(current);
 
                 // copy object if parented
-                AutomationObject ao = current as AutomationObject;
+                AutomationObject ao = value as AutomationObject;
                 if (ao.Parent != null)
                     ao = ao.Copy(context.Root);
                 ao.Name = Naming.Complete(name);
-                context.Add(ao);
+                context.Replace(current as AutomationObject, ao);
                 current = ao as T;
 
 				if (!IsBound)
-					BaseInsertItem(index, current);
+					BaseSetItem(index, current);
 			}
 			else
 			{
@@ -592,9 +591,8 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 		{
 			if (disposing)
 			{
-				// Unsubscribes only when handlers exist, because the parent is subscribed only
-				// while someone listens.
-				if (listChanged != null)
+				// Unsubscribes only while bound, because the parent is subscribed only while bound.
+				if (IsBound)
                     context.ListChanged -= context_ListChanged;
 				ClearItems();
 				listChanged = null;
