@@ -774,7 +774,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 }
                 else
                 {
-                    return (T)(value as ICloneable).Clone();
+                    return (value is ICloneable) ? (T)((ICloneable)value).Clone() : value;
                 }
             }
         }
@@ -803,7 +803,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 }
                 else
                 {
-                    return (value as ICloneable).Clone();
+                    return (value is ICloneable) ? ((ICloneable)value).Clone() : value;
                 }
             }
         }
