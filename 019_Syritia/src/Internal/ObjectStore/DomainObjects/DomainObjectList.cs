@@ -426,6 +426,15 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 throw new ArgumentNullException("property");
 
             PropertyInfo pd = typeof(T).GetProperty(property.Name);
+            if (pd == null)
+            {
+                foreach (Type subType in typeof(T).GetInterfaces())
+                {
+                    pd = subType.GetProperty(property.Name);
+                    if (pd != null)
+                        break;
+                }
+            }
             foreach (IDomainObject item in this)
             {
                 if (Match(pd.GetValue(item, null), key))
