@@ -435,7 +435,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				return false;
 			}
 			// Refuses a move into the child's own subtree, which would create a cycle.
-			if((child == this) || child.IsDescendant(newParent))
+			if((child == newParent) || child.IsDescendant(newParent))
 			{
 				CanResult.SetReason(reason, ModelResources.ReasonCanMoveUnderItself, child.Name);
 				return false;
@@ -507,7 +507,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				return false;
 			}
 			//---------------------------------------------------------------------------------
-			return OnCanOverride(target, source, reason);
+			return OnCanOverride(source, target, reason);
 		}
 
 		public virtual bool CanRemove(AutomationObject obj, CanResult reason = null)
@@ -952,7 +952,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 			//------------------------------------------------------------------------------
 			AutomationComposite newComp = newObj as AutomationComposite;
-			newObj.Replacing(oldComp, newComp, newObj);
+			newObj.Replacing(oldComp, newComp, oldObj);
 			// Each existing descendant of the old composite is matched to the node at the same
 			// relative path in the new one.
 			if(oldComp != null && newComp != null)
