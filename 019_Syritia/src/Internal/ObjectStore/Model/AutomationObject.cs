@@ -1755,7 +1755,7 @@ namespace Syritia.Internal.ObjectStore.Model
         consumers = new ObjectReferenceList(this);
         foreach (AutomationObject cons in original.consumers)
         {
-          if (cons != null && originalRoot.IsDescendant(cons))
+          if (cons != null && (cons == originalRoot || originalRoot.IsDescendant(cons)))
           {
             AutomationObject clCons = copyRoot.Select(originalRoot.GetRelativePath(cons));
             if (!consumers.Contains(clCons))
@@ -2449,7 +2449,8 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         if (this.ObjectStore.IsTransactionActive)
         {
-          this.Validate(name, value);
+          if (!this.Validate(name, value))
+            throw new ArgumentException("Invalid value for property " + name + ".", "value");
           this.CreateMemento();
           this.Fields.SetValue(this, name, value);
           this.OnPropertyChanged(name);
@@ -2536,7 +2537,8 @@ namespace Syritia.Internal.ObjectStore.Model
         // exemplar.
         if (Subject != null && (ModuleHead == null || ModuleHead.IsExemplar))
           throw new InvalidOperationException("Not callable from this instance.");
-        this.Validate(name, value);
+        if (!this.Validate(name, value))
+          throw new ArgumentException("Invalid value for property " + name + ".", "value");
         this.CreateMemento();
         this.Fields.SetValue(this, name, value);
         this.OnPropertyChanged(name);
