@@ -81,7 +81,7 @@ namespace Syritia.Internal.ObjectStore.Model
             }
 
             // With a version given, the full key is tried by name first. The SimpleName and
-            // version scan runs only when that lookup misses, and a direct hit still returns null.
+            // version scan runs only when that lookup misses, and a direct hit is returned.
             ModuleType mt = this[name] as ModuleType;
 
             if (mt == null)
@@ -95,7 +95,7 @@ namespace Syritia.Internal.ObjectStore.Model
                 }
             }
 
-            return null;
+            return mt;
         }
 
         public string CreateName(string template, Version version)
@@ -269,11 +269,12 @@ namespace Syritia.Internal.ObjectStore.Model
                         }
                     }
                 }
+
+                return true;
             }
 
-            // This also returns true when the base check fails, so a base refusal does not block
-            // removal here.
-            return true;
+            // Removal is refused when the base check fails.
+            return false;
         }
 
         internal void OnCatalogNameChanged(string oldName, string newName)
