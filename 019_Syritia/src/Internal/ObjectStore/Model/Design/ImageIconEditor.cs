@@ -51,13 +51,13 @@ namespace Syritia.Internal.ObjectStore.Model.Design {
 				if (icon != null) {
 					Rectangle rect = e.Bounds;
 					// An icon smaller than the cell is centred. For example, cell width 20 and
-					// icon width 16 give X = (20 - 16) / 2 = 2 and width 16.
+					// icon width 16 move X right by (20 - 16) / 2 = 2 and give width 16.
 					if (icon.Width < rect.Width) {
-						rect.X = (rect.Width - icon.Width) / 2;
+						rect.X += (rect.Width - icon.Width) / 2;
 						rect.Width = icon.Width;
 					}
 					if (icon.Height < rect.Height) {
-						rect.Y = (rect.Height - icon.Height) / 2;
+						rect.Y += (rect.Height - icon.Height) / 2;
 						rect.Height = icon.Height;
 					}
 					e.Graphics.DrawIcon(icon, rect);
