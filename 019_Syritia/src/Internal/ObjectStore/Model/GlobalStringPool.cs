@@ -108,7 +108,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
 				PropertyInfo property = DomainObjectsHelper.GetProperty(obj, propertyName);
 				if (propertyName == null) throw new ArgumentException("Domain object has no property with the specified name.", "propertyName");
-				if (DomainObjectsHelper.IsLocalizable(property)) throw new ArgumentException("Property is not localizable.", "propertyName");
+				if (!DomainObjectsHelper.IsLocalizable(property)) throw new ArgumentException("Property is not localizable.", "propertyName");
 
 				GlobalString globalString = GetGlobalString((AutomationObject)(object)obj, propertyName);
 
@@ -264,7 +264,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				// Removal only updates the view's codes through the pool's delete events. That
 				// works only because each code is looked up by its value here, not by its
 				// position.
-				foreach (int code in codes)
+				foreach (int code in new List<int>(codes))
 				{
 					thePool.Remove(code);
 				}
@@ -277,7 +277,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				if (cultureString == null) throw new ArgumentException("Invalid value.", "value");
 				if (cultureString.Id != 0) throw new ArgumentException("Value not new.", "value");
 				int code = thePool.SetString(cultureString);
-				return IndexOf(code);
+				return codes.IndexOf(code);
 			}
 
 			public bool Contains(object value)
@@ -694,6 +694,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				if (value == null) throw new ArgumentNullException("value");
 				if (!Contains(value)) throw new ArgumentException("Invalid default culture.", "value");
 				defaultCulture = value;
+				_defaultPool = null;
 			}
 		}
 
@@ -1297,24 +1298,24 @@ namespace Syritia.Internal.ObjectStore.Model
 						else
 						{
 							// For an external container without the culture, the method warns and
-							// stops. Containers after this one are not processed.
+							// moves on to the next container.
 							Catalog catalog = ObjectStore.Solution.Catalogs[dac.Name];
 							if (catalog != null)
 							{ 
 								ObjectStore.WriteWarning(ModelResources.MissingCatalogCultureSpecificDac, catalog, culture);
-								return;
+								continue;
 							}
 							Project project = ObjectStore.Solution.Projects[dac.Name];
 							if (project != null)
 							{
 								ObjectStore.WriteWarning(ModelResources.MissingProjectCultureSpecificDac, project, culture);
-								return;
+								continue;
 							}
 							Lexicon lexicon = ObjectStore.Solution.Lexicons[dac.Name];
 							if (lexicon != null)
 							{
 								ObjectStore.WriteWarning(ModelResources.MissingLexiconCultureSpecificDac, lexicon, culture);
-								return;
+								continue;
 							}
 						}
 					}
