@@ -129,7 +129,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
             // Closes only when some open word list has the same name, which need not be this
             // instance.
-            if (Contains(lexicon.Name))
+            if (lexicon.Container != null && Contains(lexicon.Name))
             {
                 lexicon.Close();
             }
