@@ -574,6 +574,8 @@ namespace Syritia.Internal.ObjectStore.Model
                     }
                 }
 
+                module = obj.ModuleHead;
+
                 // No change history is recorded for catalogs below major version 1. Propagation to
                 // the exemplars has already happened above.
                 if (module.Root.Version.Major < 1)
