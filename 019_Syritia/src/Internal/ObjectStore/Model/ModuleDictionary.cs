@@ -230,7 +230,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			{
 				ObjectPath[] paths = new ObjectPath[Count];
 				CopyTo(paths, 0);
-				return paths.GetEnumerator();
+				return TrimPaths(paths).GetEnumerator();
 			}
 
 			#endregion
@@ -515,7 +515,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			{
 				ObjectPath[] paths = new ObjectPath[exemplares.Count];
 				exemplares.CopyTo (paths, 0);
-				return paths;
+				return TrimPaths(paths);
 			}
 			return new ObjectPath[0];
 		}
@@ -551,6 +551,17 @@ namespace Syritia.Internal.ObjectStore.Model
 				obj = obj.Subject;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Cuts the array at its first unwritten entry.
+		/// </summary>
+		private static ObjectPath[] TrimPaths (ObjectPath[] paths)
+		{
+			int n = Array.IndexOf(paths, null);
+			if (n >= 0)
+				Array.Resize(ref paths, n);
+			return paths;
 		}
 
 		#endregion
