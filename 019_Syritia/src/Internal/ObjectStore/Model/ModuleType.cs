@@ -480,6 +480,8 @@ namespace Syritia.Internal.ObjectStore.Model
             if (original == null)
                 throw new ArgumentNullException("original");
 
+            baseType = ObjectReference.Clone(original.baseType, this);
+            member = ObjectReference.Clone(original.member, this);
             creationTime = original.creationTime;
             lastModifyTime = original.lastModifyTime;
 
@@ -600,7 +602,7 @@ namespace Syritia.Internal.ObjectStore.Model
             {
                 CreateMemento();
                 lastModifyTime = DateTime.Now;
-                version = new Version(version.Major, version.Minor, version.Build, version.Revision + 1);
+                version = new Version(version.Major, version.Minor, Math.Max(version.Build, 0), version.Revision + 1);
                 OnPropertyChanged("Version");
 
                 string simpleName;
@@ -1048,6 +1050,9 @@ namespace Syritia.Internal.ObjectStore.Model
         /// <param name="original">Original module type we get the properties from.</param>
         private void SetState(ModuleType original)
         {
+            baseType = ObjectReference.Clone(original.baseType, this);
+            member = ObjectReference.Clone(original.member, this);
+
             if (creationTime != original.creationTime)
             {
                 creationTime = original.creationTime;
