@@ -322,16 +322,9 @@ namespace Syritia.Internal.ObjectStore.Model
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Validated by parameter assignment")]
         public override int GetHashCode()
         {
-            // The hash mixes in the raw field and not the resolved object, so it changes once the
-            // reference is resolved. An unresolved and a resolved reference to the same object can
-            // hash differently.
+            // The hash uses only the owner, so it stays the same whether or not the reference has
+            // been resolved, and equal references hash alike.
             int hc = this.Parent.GetHashCode();
-
-            // this.obj can be null if broken
-            if (this.theObject != null)
-            {
-                hc ^= this.theObject.GetHashCode();
-            }
 
             return hc;
         }
@@ -640,7 +633,7 @@ namespace Syritia.Internal.ObjectStore.Model
                     // not use the module path.
                     result = this.ResolveReference(loi.Root, loi.ModulePath, loi.Id);
                 }
-                else
+                else if (this.theObject is StringId)
                 {
                     StringId srbo = (StringId)this.theObject;
 
