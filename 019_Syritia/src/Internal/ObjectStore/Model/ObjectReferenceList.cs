@@ -379,8 +379,8 @@ namespace Syritia.Internal.ObjectStore.Model
 
       for (int i = 0; i < this.innerList.Count; i++)
       {
-        AutomationObject obj = null;
         object identifier = this.innerList[i];
+        AutomationObject obj = identifier as AutomationObject;
 
         if (identifier is Int32Id)
         {
@@ -983,10 +983,12 @@ namespace Syritia.Internal.ObjectStore.Model
       if (array == null)
         throw new ArgumentNullException("array");
 
-      // Copies by matching positions: list item i goes to array slot i, starting at index. The
-      // array length bounds the loop, not the list.
-      for (int i = index; i < array.Length; i++)
-        array.SetValue(this.innerList[i], i);
+      ResolveReference();
+
+      // Copies by position: list item i goes to array slot index + i. The list length bounds the
+      // loop.
+      for (int i = 0; i < this.innerList.Count; i++)
+        array.SetValue(this.innerList[i], index + i);
     }
 
     bool ICollection.IsSynchronized
