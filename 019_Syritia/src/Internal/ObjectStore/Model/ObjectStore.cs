@@ -2594,12 +2594,12 @@ namespace Syritia.Internal.ObjectStore.Model
 		}
 
 		/// <summary>
-		///  Copies the specified object to the clipboard.
+		///  Removes the specified object from its parent and put it on the clipboard.
 		/// </summary>
 		/// <param name="obj">IDomainObject</param>
 		public void Cut(IDomainObject obj)
 		{
-			Copy((AutomationObject)obj);
+			Cut((AutomationObject)obj);
 		}
 
 		/// <summary>
