@@ -549,13 +549,16 @@ namespace Syritia.Internal.ObjectStore.Model
 					CreateMemento();
 					paramValue = new GlobalString(this, culture, value as string);
 				}
-				else if (value is ImageItem)
+				else if (value is ImageItem || value is Image || value is Icon)
 				{
 					CreateMemento();
 					// paramValue is null here, so imageId is always 0.
 					GlobalImage global = paramValue as GlobalImage;
 					int imageId = global != null ? global.ImageId : 0;
-					paramValue = new GlobalImage(this, imageId, culture, value as ImageItem);
+					ImageItem item = value as ImageItem;
+					if (item == null)
+						item = new ImageItem(value, (args != null && args.Length != 0 && args[0] is string) ? args[0] as string : Name, culture);
+					paramValue = new GlobalImage(this, imageId, culture, item);
 				}
 				else
 				{
