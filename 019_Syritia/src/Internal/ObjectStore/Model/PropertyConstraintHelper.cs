@@ -11,7 +11,7 @@ namespace Syritia.Internal.ObjectStore.Model
   {
     /// <summary>
     /// Filters keystrokes: backspace (8) always passes, and a MinMax constraint allows only digits,
-    /// '.', ',' and '-'. Any other constraint type except the three skipped ones throws.
+    /// '.', ',' and '-'. Any other constraint type except the four skipped ones throws.
     /// </summary>
     public static bool IsValidChar(Syritia.Internal.ObjectStore.Model.AutomationObject obj, string propertyName, char value)
     {
@@ -27,7 +27,8 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         if (condition.Type == PropertyConstraintType.RegularExpression ||
           condition.Type == PropertyConstraintType.UniqueInContext ||
-          condition.Type == PropertyConstraintType.ByteCharacter)
+          condition.Type == PropertyConstraintType.ByteCharacter ||
+          condition.Type == PropertyConstraintType.ValueList)
         { /* nothing to do for this property */ }
         else
         if (condition.Type == PropertyConstraintType.MinMax)
