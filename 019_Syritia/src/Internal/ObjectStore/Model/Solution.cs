@@ -875,10 +875,10 @@ namespace Syritia.Internal.ObjectStore.Model
 				throw new InvalidOperationException("Solution is not closed.");
 			if (string.Compare(Path.GetExtension(path), FileTypes.Catalog, StringComparison.OrdinalIgnoreCase) != 0)
 				throw new ArgumentException("Invalid path.");
+			path = GetRootedPath(path);
+
 			if (File.Exists(path))
 				throw new ArgumentException("Solution already exists.");
-
-			path = GetRootedPath(path);
 
 			// Reset the current solution state to closed
 			// This is necessary if the current solution is opened but not yet closed
@@ -1093,6 +1093,8 @@ namespace Syritia.Internal.ObjectStore.Model
 			catch
 			{
 				arc.AbortUpdate();
+				arc.Close();
+				throw;
 			}
 
 			arc.Close();
@@ -1852,6 +1854,8 @@ namespace Syritia.Internal.ObjectStore.Model
 
 			IArchive archive = this.OpenArchive(fileName, FileAccess.Read);
 
+			try
+			{
 			using (Stream xmlStream = GetSolutionFile(archive).OpenRead())
 			{
 				XmlDocument xmlDocument = new XmlDocument();
@@ -1934,6 +1938,11 @@ namespace Syritia.Internal.ObjectStore.Model
 				}
 
 				return new CatalogLabel(Path.GetFileNameWithoutExtension(fileName), version, displayName, description, contentType);
+			}
+			}
+			finally
+			{
+				archive.Close();
 			}
 		}
 
