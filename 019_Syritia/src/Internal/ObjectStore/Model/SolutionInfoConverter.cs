@@ -18,7 +18,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, System.Attribute[] attributes)
 		{
-			return TypeDescriptor.GetProperties(typeof(SolutionInfo));
+			return TypeDescriptor.GetProperties(typeof(SolutionInfo), attributes);
 		}
 
 		public override bool GetCreateInstanceSupported(ITypeDescriptorContext context)
