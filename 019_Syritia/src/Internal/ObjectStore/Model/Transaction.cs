@@ -142,7 +142,7 @@ namespace Syritia.Internal.ObjectStore.Model {
             List<T> list = new List<T>();
             foreach (KeyValuePair<AutomationObject, List<string>> pair in this.originators) {
                 T item = pair.Key as T;
-                if (item != null && pair.Value.Contains(propertyName)) {
+                if (item != null && pair.Value != null && pair.Value.Contains(propertyName)) {
                     list.Add(item);                   
                 }
             }            
