@@ -209,6 +209,8 @@ namespace Syritia.Internal.ObjectStore.Model
       if (state != State.idle)
         throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture, "Undo: {0} in progress.", state));
       state = State.Undo;
+      try
+      {
       // Undoes hidden transactions in turn until one visible transaction has been undone, so a
       // single call also reverses the hidden steps committed after it.
       while (position >= 0)
@@ -244,9 +246,12 @@ namespace Syritia.Internal.ObjectStore.Model
           break;
         }
       }
-      // Reset only when the loop ends normally; if a handler or memento throws, the state stays
-      // Undo and every later operation is refused.
-      state = State.idle;
+      }
+      finally
+      {
+        // Reset also when a handler or memento throws, so later operations are still accepted.
+        state = State.idle;
+      }
 
       Solution solution = this.ObjectManager.ObjectStore.Solution;
 
@@ -289,14 +294,11 @@ namespace Syritia.Internal.ObjectStore.Model
         throw new ArgumentException("Invalid transaction.", "transaction");
 
       // Solve till transaction
-      i = position;
-      // Each Undo call may step across several hidden entries, so i does not track position
-      // exactly; the loop stops once the entry at index i equals the target.
-      for (; i >= 0; i--)
+      // Each Undo call may step across several hidden entries, so the loop runs until position
+      // has moved below the index i of the target.
+      while (position >= i)
       {
         Undo();
-        if (transaction == transactions[i])
-          break;
       }
     }
 
@@ -307,8 +309,9 @@ namespace Syritia.Internal.ObjectStore.Model
       if (state != State.idle)
         throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture, "Redo: {0} in progress.", state));
       state = State.Redo;
-      // Redoes hidden transactions until one visible transaction has been redone, and also stops
-      // before any hidden transactions that directly follow it.
+      bool visibleRedone = false;
+      // Redoes hidden transactions until one visible transaction has been redone, and also redoes
+      // the hidden transactions that directly follow it, as Undo undid them with it.
       while (position < transactions.Count - 1)
       {
         position++;
@@ -340,11 +343,11 @@ namespace Syritia.Internal.ObjectStore.Model
         {
           Helper.RaiseEvent(UndoRedoChanged, this, new UndoRedoChangedEventArgs(position, transactions.Count, transactions.Capacity, GetHistory()));
           Helper.RaiseEvent(RedoneTransaction, this, new UndoRedoEventArgs(t));
-          // Leaves trailing hidden transactions on the redo side so that the next visible redo
-          // replays them; at the end of the list it stops.
-          if ((position + 1) >= transactions.Count || !transactions[position + 1].Hidden)
-            break;
+          visibleRedone = true;
         }
+        // Stops before the next visible transaction or at the end of the list.
+        if (visibleRedone && ((position + 1) >= transactions.Count || !transactions[position + 1].Hidden))
+          break;
       }
       state = State.idle;
 
