@@ -207,7 +207,7 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
             return condition;
         }
         /// <summary>
-        /// systemName is only checked for null and is never assigned to the new pattern.
+        /// systemName is checked for null and is assigned as the new pattern's name.
         /// </summary>
         public Pattern CreatePattern(string systemName)
         {
@@ -223,6 +223,7 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
             }
             // The owner, not the condition, becomes the pattern's parent.
             Pattern ptrn = new Pattern(this);
+            ptrn.Name = systemName;
             this.Condition.Add(ptrn);
             return ptrn;
         }
