@@ -28,6 +28,8 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 		// mapping from property to remotable object.
 		private static Dictionary<Property, RProperty> propertyMapping 
 			= new Dictionary<Property, RProperty>();
+		// guards the static dictionaries above.
+		private static readonly object syncRoot = new object();
 		#endregion
 		#region Constructor
 		/// <summary>
@@ -314,6 +316,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 			RProperty remotableProperty;
 			// One RProperty per Property, reused on later calls the same way as the object
 			// wrappers.
+			lock(syncRoot)
 			if(!propertyMapping.TryGetValue(property, out remotableProperty))
 			{
 				remotableProperty = new RProperty(property);
@@ -326,9 +329,9 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 		{
 			RDomainObject remotableObject;
 			// Each domain object gets at most one wrapper for as long as the mapping holds it, so
-			// callers receive the same remote reference for repeated reads. The static
-			// dictionaries have no locking, so concurrent first calls for the same object can make
-			// Add throw.
+			// callers receive the same remote reference for repeated reads. Access to the static
+			// dictionaries is serialized on syncRoot.
+			lock(syncRoot)
 			if(!objectMapping.TryGetValue(obj, out remotableObject))
 			{
 				// The order of the type tests decides the wrapper class when an object implements
@@ -374,8 +377,11 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 		/// </summary>
 		internal static void Clear()
 		{
-			objectMapping.Clear();
-			propertyMapping.Clear();
+			lock(syncRoot)
+			{
+				objectMapping.Clear();
+				propertyMapping.Clear();
+			}
 		}
 
 		#endregion
@@ -611,11 +617,11 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         /// <overridden>Performs an "Identity" check.</overridden>
         public override bool Equals(object obj)
         {
-			// Compares the wrapped object with the argument, not this wrapper with another
-			// wrapper, so a wrapper equals its own domain object. Two wrappers of the same domain
-			// object are not equal to each other here. Hashing on the same inner object keeps this
-			// consistent with GetHashCode.
-			return object.ReferenceEquals(this.obj, obj);
+			// Compares the wrapped object with the argument, so a wrapper equals its own domain
+			// object, and two wrappers are equal when they wrap the same domain object. Hashing on
+			// the same inner object keeps this consistent with GetHashCode.
+			RDomainObject other = obj as RDomainObject;
+			return object.ReferenceEquals(this.obj, other != null ? other.obj : obj);
         }
 
 		#endregion
@@ -640,6 +646,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 			Dictionary<string, PropertyInfo> dict;
             // The cache is built once per interface type and never cleared, not even by Clear. A
             // duplicate property name from the helper would make Add throw.
+            lock (syncRoot)
             if (!propertyDictionary.TryGetValue(interfaceType, out dict))
 			{
 				dict = new Dictionary<string, PropertyInfo>();
