@@ -589,6 +589,12 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
             if (dstModule == null)
             {
                 IDomainObject dstFolder = GetDestinationFolder(srcModule.Parent);
+                RDomainCatalog srcParentCatalog = srcModule.Parent as RDomainCatalog;
+                if (dstFolder == null && srcParentCatalog != null)
+                {
+                    dstFolder = (IDomainObject)GetCorrespondingRoot(srcParentCatalog);
+                }
+
                 IList<IDomainObject> dstContents = GetContents(dstFolder);
 
                 var srcModuleType = srcModule.ModuleType.BaseType;
