@@ -18,11 +18,11 @@ namespace Syritia.ObjectStore {
 		}
 
 		/// <summary>
-		/// Uses Switch.Level rather than ShouldTrace; the exception text is appended after the
+		/// Uses ShouldTrace like the other methods; the exception text is appended after the
 		/// message.
 		/// </summary>
 		internal static void TraceError(Exception exc, String message) {
-			if (source.Switch.Level >= SourceLevels.Error)
+			if (source.Switch.ShouldTrace(TraceEventType.Error))
 				source.TraceEvent(TraceEventType.Error, 0, String.Format(CultureInfo.InvariantCulture, "{0} Exception: {1}", message, exc));
 		}
 
