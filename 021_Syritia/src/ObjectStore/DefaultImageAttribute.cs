@@ -21,8 +21,8 @@ namespace Syritia.ObjectStore
     {
       if (type == null) throw new ArgumentNullException(nameof(type));
       object image;
-      // Reads outside the lock on a plain Dictionary, so a concurrent Add can race with this read.
-      if (!typeImageMapping.TryGetValue(type, out image))
+      // Every read is done under the lock, since a concurrent Add on a plain Dictionary is unsafe.
+      lock (((ICollection)typeImageMapping).SyncRoot)
       {
         lock (((ICollection)typeImageMapping).SyncRoot)
         {
@@ -185,7 +185,7 @@ namespace Syritia.ObjectStore
     private static PropertyInfo GetProperty(object obj)
     {
       PropertyInfo propertyInfo;
-      if (!typePropertyMapping.TryGetValue(obj.GetType(), out propertyInfo))
+      lock (((ICollection)typePropertyMapping).SyncRoot)
       {
         lock (((ICollection)typePropertyMapping).SyncRoot)
         {
