@@ -13,7 +13,7 @@ namespace Syritia.ObjectStore.Model
 
 		public bool InProcess
 		{
-			get { return (version.Revision > 0); }
+			get { return (version != null && version.Revision > 0); }
 		}
 
 		public Version Version
