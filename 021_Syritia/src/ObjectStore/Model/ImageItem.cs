@@ -418,7 +418,7 @@ namespace Syritia.ObjectStore.Model
 			// Equality is the name, ignoring case, plus the id; culture and image content are
 			// ignored. Two file-based items named "a.png" and "A.PNG" are equal, since both have
 			// id 0.
-			return String.Equals(this.name, other.name, StringComparison.OrdinalIgnoreCase) &&
+			return String.Equals(this.Name, other.Name, StringComparison.OrdinalIgnoreCase) &&
 				(this.id == other.id);
 		}
 
@@ -448,8 +448,8 @@ namespace Syritia.ObjectStore.Model
 			{
 				// This matches Equals by hashing the name case-insensitively. The unchecked block
 				// lets the multiplication by 397 wrap instead of throwing.
-				return ((this.name != null)
-					? StringComparer.OrdinalIgnoreCase.GetHashCode(this.name) : 0) * 397 ^
+				return ((this.Name != null)
+					? StringComparer.OrdinalIgnoreCase.GetHashCode(this.Name) : 0) * 397 ^
 					this.id;
 			}
 		}
