@@ -95,7 +95,7 @@ namespace Syritia.ObjectStore.Model
 						Rectangle rect = e.Bounds;
 						if (icon.Width < rect.Width)
 						{
-							rect.X = (rect.Width - icon.Width) / 2;
+							rect.X += (rect.Width - icon.Width) / 2;
 							rect.Width = icon.Width;
 						}
 						// For example, with a bound height of 16 and an icon height of 12, Y moves
