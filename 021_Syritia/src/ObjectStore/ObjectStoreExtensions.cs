@@ -90,10 +90,10 @@ namespace Syritia.ObjectStore
 
 			StringBuilder path = new StringBuilder();
 			IDomainObject top = source;
-			// This climbs from the source until the destination lies below it, adding one ".." per
-			// step. Example: from /A/B/C to /A/D it climbs to A, giving "../..", and then appends
-			// "D" to give "../../D".
-			while (!top.IsDescendant(destination))
+			// This climbs from the source until it reaches the destination or the destination lies
+			// below it, adding one ".." per step. Example: from /A/B/C to /A/D it climbs to A,
+			// giving "../..", and then appends "D" to give "../../D".
+			while (top != destination && !top.IsDescendant(destination))
 			{
 				if (path.Length > 0)
 				{
@@ -222,9 +222,9 @@ namespace Syritia.ObjectStore
 			}
 
 			bool isDomainObject;
-			// The unlocked read is followed by a second read under the lock, so only one thread
+			// The first read is followed by a second read under the lock, so only one thread
 			// adds an entry and Add never meets a duplicate key.
-			if (!domainObjectTypes.TryGetValue(type, out isDomainObject))
+			if (!TryGetCached(domainObjectTypes, type, out isDomainObject))
 			{
 				lock (((ICollection)domainObjectTypes).SyncRoot)
 				{
@@ -277,7 +277,7 @@ namespace Syritia.ObjectStore
 			}
 
 			Type baseType;
-			if (!baseTypes.TryGetValue(interfaceType, out baseType))
+			if (!TryGetCached(baseTypes, interfaceType, out baseType))
 			{
 				// The interface check runs only on a cache miss, so a cached type is returned
 				// without it.
@@ -327,7 +327,7 @@ namespace Syritia.ObjectStore
 			}
 
 			IDictionary<string, PropertyInfo> propertyInfos;
-			if (!typeProperties.TryGetValue(interfaceType, out propertyInfos))
+			if (!TryGetCached(typeProperties, interfaceType, out propertyInfos))
 			{
 				// The validation runs only when the type is not yet cached, so it costs nothing on
 				// later calls.
@@ -893,6 +893,16 @@ namespace Syritia.ObjectStore
 
 		#region Local Utility Methods
 		/// <summary>
+		/// Reads a cache entry while holding the cache's SyncRoot lock.
+		/// </summary>
+		private static bool TryGetCached<TValue>(Dictionary<Type, TValue> cache, Type key, out TValue value)
+		{
+			lock (((ICollection)cache).SyncRoot)
+			{
+				return cache.TryGetValue(key, out value);
+			}
+		}
+		/// <summary>
 		/// Encode URI path.
 		/// </summary>
 		/// <param name="path">Path to encode.</param>
@@ -928,7 +938,7 @@ namespace Syritia.ObjectStore
 		private static PropertyInfo GetDefaultNameProperty(IDomainObject item)
 		{
 			PropertyInfo propInfo;
-			if (!typeDefaultNameProperties.TryGetValue(item.InterfaceType, out propInfo))
+			if (!TryGetCached(typeDefaultNameProperties, item.InterfaceType, out propInfo))
 			{
 				lock (((ICollection)typeDefaultNameProperties).SyncRoot)
 				{
@@ -983,7 +993,7 @@ namespace Syritia.ObjectStore
 		private static IDictionary<string, PropertyInfo> GetMultipleCompositions(Type interfaceType)
 		{
 			IDictionary<string, PropertyInfo> propInfos;
-			if (!typeMultipleCompositions.TryGetValue(interfaceType, out propInfos))
+			if (!TryGetCached(typeMultipleCompositions, interfaceType, out propInfos))
 			{
 				if (!interfaceType.IsInterface)
 				{
@@ -1026,7 +1036,7 @@ namespace Syritia.ObjectStore
 		private static IDictionary<string, PropertyInfo> GetSingleCompositions(Type interfaceType)
 		{
 			IDictionary<string, PropertyInfo> propInfos;
-			if (!typeSingleCompositions.TryGetValue(interfaceType, out propInfos))
+			if (!TryGetCached(typeSingleCompositions, interfaceType, out propInfos))
 			{
 				if (!interfaceType.IsInterface)
 				{
@@ -1070,7 +1080,7 @@ namespace Syritia.ObjectStore
 		private static IDictionary<string, PropertyInfo> GetMultipleAssociations(Type interfaceType)
 		{
 			IDictionary<string, PropertyInfo> propInfos;
-			if (!typeMultipleAssociations.TryGetValue(interfaceType, out propInfos))
+			if (!TryGetCached(typeMultipleAssociations, interfaceType, out propInfos))
 			{
 				if (!interfaceType.IsInterface)
 				{
@@ -1114,7 +1124,7 @@ namespace Syritia.ObjectStore
 		private static IDictionary<string, PropertyInfo> GetSingleAssociations(Type interfaceType)
 		{
 			IDictionary<string, PropertyInfo> propInfos;
-			if (!typeSingleAssociations.TryGetValue(interfaceType, out propInfos))
+			if (!TryGetCached(typeSingleAssociations, interfaceType, out propInfos))
 			{
 				if (!interfaceType.IsInterface)
 				{
@@ -1157,7 +1167,7 @@ namespace Syritia.ObjectStore
 		private static IDictionary<string, PropertyInfo> AllProperties(this Type interfaceType)
 		{
 			IDictionary<string, PropertyInfo> propInfos;
-			if (!typeAllProperties.TryGetValue(interfaceType, out propInfos))
+			if (!TryGetCached(typeAllProperties, interfaceType, out propInfos))
 			{
 				if (!interfaceType.IsInterface)
 				{
