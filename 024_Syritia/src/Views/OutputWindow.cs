@@ -158,7 +158,7 @@ namespace Syritia.Views
                 foreach (OutputWindowTabConfiguration tabConfig in config)
 				{
 					CreatePage(
-						resourceService.GetString(tabConfig.Name, System.Globalization.CultureInfo.CurrentUICulture), 
+						resourceService != null ? resourceService.GetString(tabConfig.Name, System.Globalization.CultureInfo.CurrentUICulture) : tabConfig.Name, 
 						tabConfig.SystemName, 
 						tabConfig.ContextMenuSystemName);
 				}
@@ -317,10 +317,13 @@ namespace Syritia.Views
 			set
 			{
 				base.Site = value;
-				// Init runs on every assignment of Site, because GetService resolves the resource,
-				// configuration and UI services through the site, and they are not available
-				// before it is set.
-				this.Init();
+				// Init runs on the first assignment of a non-null Site, because GetService resolves
+				// the resource, configuration and UI services through the site, and they are not
+				// available before it is set.
+				if (value != null && this.severityImageList == null)
+				{
+					this.Init();
+				}
 			}
 		}
 		#endregion
