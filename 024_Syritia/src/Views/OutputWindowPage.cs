@@ -156,7 +156,10 @@ namespace Syritia.Views
             errorCount = 0;
             warningCount = 0;
             messageCount = 0;
-            messageItemBuffer.Clear();
+            lock (messageItemBuffer.SyncRoot)
+            {
+                messageItemBuffer.Clear();
+            }
             if (ItemCountChangedEvent != null)
             {
                 ItemCountChangedEvent(this, new EventArgs());
