@@ -531,9 +531,12 @@ namespace Syritia.Views
 			this.selectedObjectContext.ValueChanged +=
 				new ContextValueChangedEventHandler( this.selectedObjectContext_ValueChanged );
 
-			// The current context value goes straight to the grid. Later changes arrive through
-			// selectedObjectContext_ValueChanged.
-			this.propertyGrid.SelectedObject = this.selectedObjectContext.Value;
+			// The current context value is taken as the selection unless one was assigned earlier.
+			// Later changes arrive through selectedObjectContext_ValueChanged.
+			if ( this.wrapper == null )
+			{
+				this.SelectedObject = this.selectedObjectContext.Value;
+			}
 
 			ISyritiaConfigurationService configService =
 				(ISyritiaConfigurationService) GetService( typeof( ISyritiaConfigurationService ) );
