@@ -173,7 +173,7 @@ namespace Syritia.Views {
 			if (providerChanged) {
 				categoryIndex = categoryProvider.InitialCategoryIndex;
 			}
-			if (categoryIndex >= 0) {
+			if (categoryIndex >= 0 && categoryIndex < currentCategories.Count) {
 				// disable the animation while selecting the category
 				bool animatedSelection = this.groupBar.AnimatedSelection;
 				this.groupBar.AnimatedSelection = false;
@@ -307,7 +307,7 @@ namespace Syritia.Views {
 					}
 					editorWindow.Closed += new EventHandler(editor_Closed);
 					currentEditor = editorWindow;
-				} else {
+				} else if (editorWindow == null) {
 					this.lastControlBarWithProvider = frameworkWindow;
 				}
 			} else {
@@ -315,7 +315,7 @@ namespace Syritia.Views {
 				IControlBarFrame2 boss = frameworkWindow as IControlBarFrame2;
 				if (boss != null) {
 					IUIFramework2 uiFramework = (IUIFramework2)GetService(typeof(IUIFramework2));
-					if (uiFramework.CurrentEditor != null) {
+					if (uiFramework.CurrentEditor != null && (object)uiFramework.CurrentEditor != (object)frameworkWindow) {
 						SetToolboxProvider(uiFramework.CurrentEditor);
 					}
 				} else {
