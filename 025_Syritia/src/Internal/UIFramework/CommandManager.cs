@@ -205,6 +205,7 @@ namespace Syritia.Internal.UIFramework
             catch(ArgumentException e)
             {
                 command.AccessRight = "";
+                hasAccess = false;
                 SyritiaUIFramework.TraceEvent(TraceEventType.Error, 0, e.Message);
             }
 
