@@ -157,9 +157,10 @@ namespace Syritia.UIFramework.Implementation {
 		public virtual object Clone() {
 			// The clone's array is sized to the current count, but its elements are the same item
 			// references as in this list.
-			ContextMenuItemCollectionConfiguration newColl = new ContextMenuItemCollectionConfiguration(mCount);
-			Array.Copy(mArray, 0, newColl.mArray, 0, mCount);
-			newColl.mCount = mCount;
+			int count = this.Count;
+			ContextMenuItemCollectionConfiguration newColl = new ContextMenuItemCollectionConfiguration(count);
+			this.CopyTo(newColl.mArray, 0);
+			newColl.mCount = count;
 			newColl.mVersion = mVersion;
 			return newColl;
 		}
@@ -294,10 +295,9 @@ namespace Syritia.UIFramework.Implementation {
 			if(mCount + x.Count >= mArray.Length) {
 				EnsureCapacity(mCount + x.Count);
 			}
-			// Reads the other list's private array directly, so passing a synchronized or
-			// read-only wrapper copies from that wrapper's unset array rather than the list it
-			// wraps.
-			Array.Copy(x.mArray, 0, mArray, mCount, x.Count);
+			// Copies through the other list's CopyTo, so a synchronized or read-only wrapper
+			// supplies the items of the list it wraps.
+			x.CopyTo(mArray, mCount);
 			mCount += x.Count;
 			mVersion++;
 			return mCount;
