@@ -295,9 +295,9 @@ namespace Syritia.UIFramework.Implementation
         {
             // The clone is shallow: a new array holds the same item references. Its capacity
             // equals the current count, and it carries over the version.
-            SyritiaMenuItemCollection newColl = new SyritiaMenuItemCollection(mCount);
-            Array.Copy(mArray, 0, newColl.mArray, 0, mCount);
-            newColl.mCount = mCount;
+            SyritiaMenuItemCollection newColl = new SyritiaMenuItemCollection(Count);
+            CopyTo(newColl.mArray, 0);
+            newColl.mCount = newColl.mArray.Length;
             newColl.mVersion = mVersion;
 
             return newColl;
@@ -563,10 +563,10 @@ namespace Syritia.UIFramework.Implementation
             private class SyncSyritiaMenuItemCollection : SyritiaMenuItemCollection, System.Runtime.Serialization.IDeserializationCallback
         {
             /// <summary>
-            /// ReaderWriterLock treats a zero timeout as "do not wait". If the lock is held
-            /// elsewhere, the acquire throws ApplicationException instead of blocking.
+            /// ReaderWriterLock treats an infinite timeout as "wait until available". If the lock
+            /// is held elsewhere, the acquire blocks until it is released.
             /// </summary>
-            private const int timeout = 0;
+            private const int timeout = Timeout.Infinite;
 
             internal SyncSyritiaMenuItemCollection(SyritiaMenuItemCollection list) : base(SyritiaMenuItemCollection.Tag.Default)
             {
@@ -881,7 +881,7 @@ namespace Syritia.UIFramework.Implementation
                 this.EnsureCapacity(mCount + x.Count);
             }
 
-            Array.Copy(x.mArray, 0, mArray, mCount, x.Count);
+            x.CopyTo(mArray, mCount);
             mCount += x.Count;
             mVersion++;
 
