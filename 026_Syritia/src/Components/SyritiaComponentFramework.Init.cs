@@ -597,7 +597,7 @@ namespace Syritia.Components
 		{
 			// Components are asked in reverse startup-completing order. The first one that objects
 			// ends the check, and the Terminating handlers are then never raised.
-			for (int i = this.syritiaComponentsInStartupCompletingOrder.Count - 1; i > 0; i--)
+			for (int i = this.syritiaComponentsInStartupCompletingOrder.Count - 1; i >= 0; i--)
 			{
 				ComponentSite componentSite = (ComponentSite)syritiaComponentsInStartupCompletingOrder[i];
 				if (componentSite.OnTerminating())
