@@ -169,7 +169,7 @@ namespace Syritia.Internal.Components
 
         private static IEnumerable<ApplicationPathConfiguration> GetEnvironmentPaths()
         {
-            string environmentConfigPath = GetEnvironmentConfigFilePathFromCommandLine(Environment.GetCommandLineArgs());
+            string environmentConfigPath = GetEnvironmentConfigFilePathFromCommandLine(Environment.GetCommandLineArgs().Skip(1));
 
             // Falls back to Environment.config next to the application when no path is given on
             // the command line.
@@ -326,10 +326,19 @@ namespace Syritia.Internal.Components
                 else
                 {
                     pathInfo.Path = pathInfo.OriginalPath;
+                    pathInfo.AliasPath = pathInfo.OriginalPath;
+                    // The alias %Identifier% is defined again, so dependants resolve to the original.
+                    resolver.ResolveSingle(pathIdentifier, pathInfo.OriginalPath);
                 }
                 // Persisting happens before the event, so listeners already see the saved state.
                 PersistUserdefinedPath();
                 RaisePathChanged(pathIdentifier, newValue, oldValue);
+                if (newValue != null)
+                {
+                    NotifyDependantPaths(pathInfo);
+                    // Saved again, so dependants back at their original are no longer user paths.
+                    PersistUserdefinedPath();
+                }
             }
         }
 
