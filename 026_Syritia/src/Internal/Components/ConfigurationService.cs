@@ -57,7 +57,7 @@ namespace Syritia.Internal.Components
                 {
                     SyritiaComponentFramework.TraceInformation(
                         "Reading configuration file '{0}'.", this.appSettingsFileName);
-                    this.appConfigFile = new ConfigFile(this.appSettingsFileName);
+                    ConfigFile file = new ConfigFile(this.appSettingsFileName);
 
                     // Try and read the main settingsfile first
                     string aPath = Path.GetDirectoryName(this.appSettingsFileName);
@@ -69,7 +69,7 @@ namespace Syritia.Internal.Components
                     reader = new XmlTextReader(this.appSettingsFileName) { XmlResolver = null };
                     // The main file is read first so the extra files read afterwards come after it
                     // in the same ConfigFile.
-                    this.appConfigFile.Read(reader);
+                    file.Read(reader);
 
                     // then walk over other files in the directory
                     string[] configFiles = Directory.GetFiles(aPath, aAppFileName + ".*.config");
@@ -83,9 +83,11 @@ namespace Syritia.Internal.Components
                             SyritiaComponentFramework.TraceInformation(
                                 "Reading configuration file '{0}'.", configFile);
                             reader = new XmlTextReader(configFile) { XmlResolver = null };
-                            this.appConfigFile.Read(reader);
+                            file.Read(reader);
                         }
                     }
+
+                    this.appConfigFile = file;
                 }
             }
             finally
