@@ -28,6 +28,7 @@ namespace Syritia.Internal.Components
       private string configAppFileName = string.Empty;  
       private string configMergeFileName = string.Empty;  
       private string configUserFileName = string.Empty;  
+      private IEnumerable configExtensionFolders;  
 
       private ISyritiaConfigSectionList sections = new SyritiaConfigSectionList(); 
 
@@ -53,6 +54,7 @@ namespace Syritia.Internal.Components
          // folder.
          configMergeFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "merge.config"); 
          configUserFileName = userFileName; 
+         configExtensionFolders = extensionFolders; 
 
          configuration = GetMergedConfiguration(configAppFileName, configMergeFileName, configUserFileName, extensionFolders); 
       }
@@ -73,6 +75,7 @@ namespace Syritia.Internal.Components
          string appFolder = ApplicationPaths.UserAppDataPath; 
          configMergeFileName = Path.Combine(appFolder, "Application.config"); 
          configUserFileName = Path.Combine(appFolder, "User.config"); 
+         configExtensionFolders = extensionFolders; 
 
          configuration = GetMergedConfiguration(configAppFileName, configMergeFileName, configUserFileName, extensionFolders); 
       } 
@@ -275,8 +278,8 @@ namespace Syritia.Internal.Components
 
                   //do the merge 
                   string tempMergeName = Path.GetTempFileName(); 
-                  // Errors inside this merge are only traced, so a failed step can leave
-                  // tempMergeName empty and the loop goes on with it.
+                  // Errors inside this merge are traced and raised as IOException, so a failed
+                  // step ends the whole merge.
                   Merge(fileToProcess, fileToMergeName, tempMergeName); 
                   if (fileToMergeName != sourceFileNames[index]) //delete temporary if one was created 
                   { 
@@ -375,6 +378,7 @@ namespace Syritia.Internal.Components
          catch (ConfigurationException ex) 
          { 
             SyritiaComponentFramework.TraceEvent(TraceEventType.Error, 0, ex.ToString()); 
+            throw new IOException(ex.Message, ex); 
          } 
       } 
       /// <summary>
@@ -506,9 +510,9 @@ namespace Syritia.Internal.Components
       /// </summary>
       public void ReloadUserConfiguration()
       {
-         // Extension folders are not passed again, so their files drop out of the merge list and a
-         // new merge is triggered.
-         configuration = GetMergedConfiguration(configAppFileName, configMergeFileName, configUserFileName, null);
+         // Extension folders given at construction are passed again, so the merge list stays the
+         // same.
+         configuration = GetMergedConfiguration(configAppFileName, configMergeFileName, configUserFileName, configExtensionFolders);
       }
 
       /// <summary>
