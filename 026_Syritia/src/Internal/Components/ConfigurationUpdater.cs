@@ -112,9 +112,10 @@ namespace Syritia.Internal.Components
             {
                 if (MessageBox.Show("Old style configuration file. \r\nThe *.config files will be updated automatically. \r\nPlease use the converted config files in future.", "Configuration Error", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                 {
-                    // Update rewrites files on disk but does not reload the configuration, so the
-                    // already cached ConfigurationManager state is unchanged for this run.
+                    // Update rewrites files on disk; the probed section is then refreshed so it is
+                    // read again from the converted files in this run.
                     Update();
+                    System.Configuration.ConfigurationManager.RefreshSection("Syritia.SyritiaComponentFramework.Components");
                 }
                 else
                 {
