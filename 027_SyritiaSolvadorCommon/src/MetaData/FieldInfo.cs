@@ -158,12 +158,17 @@ namespace Syritia.Solvador.Common.MetaData
     }
 
     /// <summary>
-    /// Uses the reference hash, so fields that compare equal can still hash differently in
-    /// dictionaries.
+    /// Hashes the name and type name, so fields that compare equal hash alike in dictionaries.
     /// </summary>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      unchecked
+      {
+        int hash = 17;
+        hash = hash * 31 + (name == null ? 0 : name.GetHashCode());
+        hash = hash * 31 + (type == null ? 0 : type.GetHashCode());
+        return hash;
+      }
     }
     #endregion
   }
