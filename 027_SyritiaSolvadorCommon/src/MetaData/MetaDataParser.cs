@@ -60,7 +60,10 @@ namespace Syritia.Solvador.Common.MetaData
       }
       finally
       {
-        metaDataTextReader.Close();
+        if (metaDataTextReader != null)
+        {
+          metaDataTextReader.Close();
+        }
         metaDataTextReader = null;
       }
       return retValue;
