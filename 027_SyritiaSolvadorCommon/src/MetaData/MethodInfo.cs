@@ -112,12 +112,20 @@ namespace Syritia.Solvador.Common.MetaData
 
     #region Equality operators
     /// <summary>
-    /// Compares fields straight away with no null check, so comparing a null MethodInfo throws
-    /// NullReferenceException; the raw attribute text must match exactly, and internal attributes
-    /// are ignored.
+    /// A null MethodInfo equals only null; otherwise the raw attribute text must match exactly,
+    /// and internal attributes are ignored.
     /// </summary>
     public static bool operator ==(MethodInfo left, MethodInfo right)
     {
+      if (object.ReferenceEquals(left, right))
+      {
+        return true;
+      }
+      if (object.ReferenceEquals(left, null) || object.ReferenceEquals(right, null))
+      {
+        return false;
+      }
+
       if ((left.returnType == right.returnType) &&
           (left.nameAndParameters == right.nameAndParameters) &&
           (left.RawAttributeList == right.RawAttributeList))
