@@ -264,6 +264,7 @@ namespace Syritia.Solvador.Common.PouInfo
         private StringBuilder metaDumpStringBuilder;
         private GlobalVariablesInfo globalVariablesInfo;
         private TotalInfo totalInfo;
+        private List<string> fieldTypeChain = new List<string>();
 
         public override object InitializeLifetimeService()
         {
@@ -317,6 +318,7 @@ namespace Syritia.Solvador.Common.PouInfo
         public bool ParseMetaData(string metaDumpPath, string imageFileName)
         {
             bool result = false;
+            fieldTypeChain.Clear();
 
             Syritia.Solvador.Reflection.MetaData vm = null;
 
@@ -489,6 +491,7 @@ namespace Syritia.Solvador.Common.PouInfo
             else if (!fieldInfo.IsRetain && fieldType != null && fieldType.IsClass)
             {
                 blockSize = fieldType.Size;
+                fieldTypeChain.Add(fieldTypeName);
 
                 SolvadorFieldInfo[] fieldInfos = fieldType.GetSolvadorFields();
                 foreach (SolvadorFieldInfo fieldInfoPouInstance in fieldInfos)
@@ -503,9 +506,9 @@ namespace Syritia.Solvador.Common.PouInfo
                         fieldInfoType = fieldInfoType.TrimEnd('[', ']');
                     }
                     SolvadorType fieldInfoPouInstanceType = metaData.GetType(fieldInfoType);
-                    // Skipping self-typed fields stops direct self-recursion. Longer type cycles
-                    // are not guarded against.
-                    if (fieldInfoPouInstanceType != null && fieldInfoPouInstanceType != fieldType)
+                    // Skipping self-typed fields and types already being expanded stops recursion
+                    // through type cycles.
+                    if (fieldInfoPouInstanceType != null && fieldInfoPouInstanceType != fieldType && !fieldTypeChain.Contains(fieldInfoType))
                     {
                         int fieldInfoRetainSize = 0;
                         int fieldInfoNonretainSize = 0;
@@ -515,6 +518,7 @@ namespace Syritia.Solvador.Common.PouInfo
                         retainSize += fieldInfoRetainSize;
                     }
                 }
+                fieldTypeChain.RemoveAt(fieldTypeChain.Count - 1);
             }
 
             // For a retain field, the retain block goes to retain. Otherwise both blocks count as
