@@ -284,7 +284,7 @@ namespace Syritia.Solvador.Common
                 }
 
                 // Track back to branches with multiple leafs
-                while (nameTokens[nameTokens.Count - 1] == "}")
+                while (nameTokens.Count > 0 && nameTokens[nameTokens.Count - 1] == "}")
                 {
                     nameTokens.RemoveAt(nameTokens.Count - 1);
                 }
