@@ -380,10 +380,9 @@ namespace Syritia.Solvador.Common.VersionHandling
 					{
 						if ( !(String.IsNullOrEmpty ( fileName ) ) && File.Exists ( fileName ) )
 						{
-							// The file is read with the system ANSI code page, which is
-							// Encoding.Default on .NET Framework. An encoding named in the XML
-							// declaration may still be applied by the reader.
-							reader = new StreamReader ( fileName, System.Text.Encoding.Default );										
+							// The file is read as UTF-8, the encoding WriteToFile uses. A
+							// byte-order mark, if present, still selects the encoding.
+							reader = new StreamReader ( fileName, System.Text.Encoding.UTF8 );										
 							XmlSerializer s = new XmlSerializer (typeof(ResourceProfile));
 							XmlReaderSettings settings = new XmlReaderSettings ();
 							// Prohibiting DTDs and using no resolver stop the file from pulling in
