@@ -78,6 +78,8 @@ namespace Syritia.UserManagementUI
         /// </summary>
         protected override void Dispose (bool disposing)
         {
+            if (disposing)
+                Application.Idle -= new EventHandler(Application_Idle);
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -374,8 +376,9 @@ namespace Syritia.UserManagementUI
                 ((IProtectedComponent)control).Enabled = false;
             else if (control is ListBox)
             {
-                // Saved on every disable so EnableControl can restore the last mode.
-                this.EnsurePropertiesExists (control).OriginalValue = ((ListBox)control).SelectionMode;
+                // Saved on each disable of a selectable list box so EnableControl can restore the last mode.
+                if (((ListBox)control).SelectionMode != SelectionMode.None)
+                    this.EnsurePropertiesExists (control).OriginalValue = ((ListBox)control).SelectionMode;
                 ((ListBox)control).SelectionMode = SelectionMode.None;
             }
             else if (control is DataGrid)
@@ -402,7 +405,10 @@ namespace Syritia.UserManagementUI
 			if (control is IProtectedComponent)
                 ((IProtectedComponent)control).Enabled = true;
             else if (control is ListBox)
-                ((ListBox)control).SelectionMode = (SelectionMode)prop.OriginalValue;
+            {
+                if (prop.OriginalValue != null)
+                    ((ListBox)control).SelectionMode = (SelectionMode)prop.OriginalValue;
+            }
             else if (control is DataGrid)
                 ((DataGrid)control).ReadOnly = false;
             else if (control is TextBoxBase)
