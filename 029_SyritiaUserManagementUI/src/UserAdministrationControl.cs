@@ -175,7 +175,10 @@ namespace Syritia.UserManagementUI
     {
       if ( e.KeyCode == Keys.Delete )
       {
-        Remove();
+        if ( buttonRemove.Enabled )
+        {
+          Remove();
+        }
       }
       else if ( e.KeyCode == Keys.Return )
       {
@@ -328,9 +331,16 @@ namespace Syritia.UserManagementUI
     {
       bool singleSelection = ( listViewUsers.SelectedItems.Count == 1 );
       bool anySelection = ( listViewUsers.SelectedItems.Count > 0 );
-      // Compares the first selected item's identity with CurrentUser. Remove is disabled while
-      // that item is the signed-in user.
-      bool currentUserSelected = anySelection && listViewUsers.SelectedItems[0].Tag.Equals( current );
+      // Compares each selected item's identity with CurrentUser. Remove is disabled while
+      // any of them is the signed-in user.
+      bool currentUserSelected = false;
+      foreach ( ListViewItem item in listViewUsers.SelectedItems )
+      {
+        if ( item.Tag.Equals( current ) )
+        {
+          currentUserSelected = true;
+        }
+      }
       buttonEdit.Enabled = singleSelection;
       buttonRemove.Enabled = anySelection && !currentUserSelected;
     }
