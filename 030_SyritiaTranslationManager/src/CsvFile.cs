@@ -279,7 +279,7 @@ namespace Syritia.TranslationManager
                             if(false == string.IsNullOrEmpty(columns[i]) )
                             {
                                 // Insert with or without value, depending.
-                                if (null != row[i])
+                                if (indexList[i] < row.Count && null != row[indexList[i]])
                                 {
                                     // StringDictionary.Add throws on a duplicate key, and it
                                     // stores keys in lower case, so names that differ only by case
