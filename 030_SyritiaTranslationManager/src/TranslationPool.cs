@@ -411,6 +411,11 @@ namespace Syritia.TranslationManager
                         {
                             tr.Text = itemText;
                         }
+                        this.doc.Items[itemId].ReadOnly = isReadOnly;
+                        if (this.savingState)
+                        {
+                            this.doc.Items[itemId].SaveFlag = true;
+                        }
                         result = true;
                     }
                 }
