@@ -593,6 +593,10 @@ namespace Syritia.StandardUI
 
         private void removeButton_Click(object sender, System.EventArgs e)
         {
+            if (this.commandsListBox.SelectedItems.Count == 0)
+            {
+                return;
+            }
             ((CommandListItem)this.commandsListBox.SelectedItems[0]).Shortcut = Shortcut.None;
             this.currentShortcutControl.Shortcut = Shortcut.None;
             this.shortcutListChanged = true;
