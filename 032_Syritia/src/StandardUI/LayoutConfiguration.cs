@@ -14,7 +14,7 @@ namespace Syritia.StandardUI
 	public class LayoutConfiguration : SyritiaComponentConfiguration
 	{
 		private bool showControlBarCaptions = true;
-		private bool fixedToolbars;
+		private bool fixedToolbars = true;
 		private const string defaultSelectedVisualStyle = "Default";
 		private string selectedVisualStyle = defaultSelectedVisualStyle;
 		private string backgroundImageFileName;
