@@ -14,6 +14,8 @@ namespace Syritia.StandardUI
         private static Thread s_thread;
         private static SplashScreen s_splashScreenForm;
         private static Image backgroundImage;
+        private static readonly object s_lock = new object();
+        private static bool s_closeRequested;
         /// <summary>
         /// At 50 ms per tick, a 0.1 step fades in over about 10 ticks (0.5 s). A 0.15 step fades
         /// out in about 7 ticks (0.35 s).
@@ -78,15 +80,23 @@ namespace Syritia.StandardUI
 
         internal static void CloseForm()
         {
-            if ((s_splashScreenForm != null) && (!s_splashScreenForm.IsDisposed))
+            lock (s_lock)
             {
-                // Does not close the form directly. It turns the step negative, so the form's own
-                // timer fades it out and closes it on the splash thread.
-                s_splashScreenForm.opacityIncrement = -s_splashScreenForm.opacityDecrement;
+                if ((s_splashScreenForm != null) && (!s_splashScreenForm.IsDisposed))
+                {
+                    // Does not close the form directly. It turns the step negative, so the form's own
+                    // timer fades it out and closes it on the splash thread.
+                    s_splashScreenForm.opacityIncrement = -s_splashScreenForm.opacityDecrement;
+                }
+                else if (s_thread != null)
+                {
+                    // The splash thread has not created the form yet; it fades out once created.
+                    s_closeRequested = true;
+                }
+                // The statics are cleared at once, while the old form may still be fading out.
+                s_thread = null;
+                s_splashScreenForm = null;
             }
-            // The statics are cleared at once, while the old form may still be fading out.
-            s_thread = null;
-            s_splashScreenForm = null;
         }
 
 
@@ -140,19 +150,31 @@ namespace Syritia.StandardUI
         private static void ShowForm()
         {
             // The static is assigned here, on the splash thread, not in ShowSplashScreen.
-            s_splashScreenForm = new SplashScreen();
+            SplashScreen form = new SplashScreen();
+            lock (s_lock)
+            {
+                if (s_closeRequested)
+                {
+                    s_closeRequested = false;
+                    form.opacityIncrement = -form.opacityDecrement;
+                }
+                else
+                {
+                    s_splashScreenForm = form;
+                }
+            }
             // Set it to the size of the image.
-            s_splashScreenForm.BackgroundImage = backgroundImage;
-            s_splashScreenForm.ClientSize = backgroundImage.Size;
+            form.BackgroundImage = backgroundImage;
+            form.ClientSize = backgroundImage.Size;
             // No autoscaling, so the client area stays exactly the image size.
-            s_splashScreenForm.AutoScaleMode = AutoScaleMode.None;
+            form.AutoScaleMode = AutoScaleMode.None;
             // Show it on the primary screen.
             Screen screen = getApplicationScreen();
             //...we need to position it on the center.
-            s_splashScreenForm.Location = new Point(screen.WorkingArea.Left + ((screen.WorkingArea.Width - backgroundImage.Size.Width) / 2),
+            form.Location = new Point(screen.WorkingArea.Left + ((screen.WorkingArea.Width - backgroundImage.Size.Width) / 2),
                                                            screen.WorkingArea.Top + ((screen.WorkingArea.Height - backgroundImage.Size.Height) / 2));
             // Runs a message loop on this thread until the form closes.
-            System.Windows.Forms.Application.Run(s_splashScreenForm);
+            System.Windows.Forms.Application.Run(form);
         }
 
         /// <summary>
