@@ -144,6 +144,10 @@ namespace Syritia.StandardUI
 		{
 			// The copy fixes which items receive handlers, so the detach step removes them from
 			// exactly the same set.
+			if (this.dropDownItems!=null)
+			{
+				this.DestroyDropDownBarItemList();
+			}
 			this.dropDownItems = new BarItems((BarItem[])((ArrayList)this.Items).ToArray(typeof(BarItem)));
 			foreach (BarItem item in (ArrayList)dropDownItems)
 			{
