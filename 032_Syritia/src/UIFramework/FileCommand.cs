@@ -50,13 +50,13 @@ namespace Syritia.UIFramework
 
             // A document saves itself. Without one, the frame's persistence service does the
             // saving if it offers one.
-            if (editorFrame.Document != null)
+            if (editorFrame != null && editorFrame.Document != null)
             {
                 editorFrame.Document.Save();
             }
             else
             {
-                IEditorControlPersistence persistence = ((IServiceProvider)editorFrame).GetService(typeof(IEditorControlPersistence)) as IEditorControlPersistence;
+                IEditorControlPersistence persistence = frame.GetService(typeof(IEditorControlPersistence)) as IEditorControlPersistence;
                 if (persistence != null)
                 {
                     persistence.Save();
