@@ -79,6 +79,7 @@ namespace Syritia.UIFramework.Implementation {
 							// Included items are added to the current collection, not wrapped in a
 							// submenu.
 							this.createItems(contextMenuDescription.MenuItems, menuItems, contextMenu, usedMenus, tag);
+							usedMenus.Remove(menuItemConfiguration.IncludeContextMenu);
 						} else {
 							//Cyclic context menu!
 							throw new GeneralSyritiaException(string.Format("Cyclic usages of context menu '{0}'!", menuItemConfiguration.IncludeContextMenu));
