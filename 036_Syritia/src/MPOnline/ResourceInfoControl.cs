@@ -114,9 +114,10 @@ namespace Syritia.MPOnline
                     this.onlDeviceInfoService = this.serviceProvider.GetService(typeof(IDeviceInfoService)) as IDeviceInfoService;
                     if (this.onlDeviceInfoService == null)
                     {
-                        // The control keeps initializing after this message. Later device-info
-                        // reads then fail on the null service.
+                        // The control stops initializing after this message, so no device-info
+                        // reads are made on the null service.
                         MessageBox.Show(String.Format(Resources.ServiceNotAvailableError, "IDeviceInfoService"), Resources.InvalidDevice);
+                        return;
                     }
 
                     //DataAccess Service: Interface to get any online variables from the solvaDor target
@@ -203,9 +204,8 @@ namespace Syritia.MPOnline
         private void StaticDeviceInfoUpdate()
         {
             // The value stored for each id is its default when the device returns null. The casts
-            // below expect these exact boxed types. An int default cast to uint, as with
-            // SYSTEM_TICK, TIME_STAMP and PLC_STATE, throws InvalidCastException unless the device
-            // supplies a uint.
+            // below expect these exact boxed types, so attributes read as uint, such as
+            // SYSTEM_TICK, TIME_STAMP and PLC_STATE, use uint defaults.
             Dictionary<short, object> dict = new Dictionary<short, object>();
             dict.Add(DeviceInfoServiceAttributeIds.VENDOR_ID, "");
             dict.Add(DeviceInfoServiceAttributeIds.VENDOR_IDENTIFIER, "");
@@ -221,10 +221,10 @@ namespace Syritia.MPOnline
             dict.Add(DeviceInfoServiceAttributeIds.CODE_SPACE_SIZE, (uint)0);
             dict.Add(DeviceInfoServiceAttributeIds.FLASH_SPACE_SIZE, (uint)0);
             dict.Add(DeviceInfoServiceAttributeIds.TEMPERATURE, "-");
-            dict.Add(DeviceInfoServiceAttributeIds.SYSTEM_TICK, 0);
-            dict.Add(DeviceInfoServiceAttributeIds.TIME_STAMP, 0);
+            dict.Add(DeviceInfoServiceAttributeIds.SYSTEM_TICK, (uint)0);
+            dict.Add(DeviceInfoServiceAttributeIds.TIME_STAMP, (uint)0);
             dict.Add(DeviceInfoServiceAttributeIds.BOOT_PROJECT_NAME, 0);
-            dict.Add(DeviceInfoServiceAttributeIds.PLC_STATE, 0);
+            dict.Add(DeviceInfoServiceAttributeIds.PLC_STATE, (uint)0);
 
             this.GetValuesFromDevice(dict);
 
