@@ -202,7 +202,7 @@ namespace Syritia.MPOnline
                 initRetainVariableNeeded = true;
                 restoreRetainVariableNeeded = false;
 
-                MessageBox.Show(
+                DialogResult answer = MessageBox.Show(
                 onlineAdapter,
                 Resources.RetainBackupError,
                 Resources.DownloadError,
@@ -211,6 +211,12 @@ namespace Syritia.MPOnline
                 MessageBoxDefaultButton.Button2);
 
                 Tracing.MPOnline.TraceEvent(TraceEventType.Error, 0, "RetainManager - Exception while parsing meta data.");
+                if (answer != DialogResult.Yes)
+                {
+                    initRetainVariableNeeded = false;
+                    Tracing.MPOnline.TraceInformation("RetainManager --> Init retain: no;  Restore retain: no");
+                    return false;
+                }
                 Tracing.MPOnline.TraceInformation("RetainManager --> Init retain: yes;  Restore retain: no");
  				return true;
             }
@@ -365,7 +371,7 @@ namespace Syritia.MPOnline
             {
                 FieldInfo localField = localType.GetField(plcField.Name);
 
-                if (localField == null || localField.GetType() != plcField.GetType())
+                if (localField == null || localField.FieldType.FullName != plcField.FieldType.FullName)
                     continue;
 
                 SolvadorType plcFieldType = plcMetaData.GetType(plcField.FieldType.FullName);
