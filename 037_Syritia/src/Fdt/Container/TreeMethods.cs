@@ -179,9 +179,9 @@ namespace Syritia.Fdt.Container
                 }
             }
 
-            // The loop body runs at least once, so the start node is examined even when its parent
-            // is root or an Application node.
-            do
+            // The start node is examined even when its parent is root or an Application node, but
+            // not when it is root itself.
+            while (currentNode != null && (!currentNode.Equals(root)) && currentNode.GetNodeType() != NodeType.Application)
             {
                 var dtmProxy = currentNode as IDtmProxy;
                 // Only proxies typed Device are collected; other nodes on the path are passed over
@@ -193,7 +193,7 @@ namespace Syritia.Fdt.Container
 
                 currentNode = currentNode.Parent;
 
-            } while (currentNode != null && (!currentNode.Equals(root)) && currentNode.GetNodeType() != NodeType.Application);
+            }
 
             // The nodes were gathered bottom-up; reversing gives top-to-bottom, for example Device
             // A / Device B / child.
