@@ -73,7 +73,7 @@ namespace Syritia.Fdt.Container
         /// <returns>An instance of DateTime</returns>
         public static DateTime ToDateTime(string date)
         {
-            return ToDateTime(date, "yyyy-MM-dd");
+            return DateTime.ParseExact(date, "yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Syritia.Fdt.Container
         /// <returns>Returns the created string</returns>
         public static string ToString(DateTime date)
         {
-            return ToString(date, "yyyy-MM-dd");
+            return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
