@@ -297,19 +297,19 @@ namespace Syritia.Fdt.Container
         throw new ArgumentNullException(nameof (prefix6));
       }
       namespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
-      // A pair is registered only when both uri and prefix are at least two characters long; an
-      // empty pair is skipped.
-      if (uri1 != null && uri1.Length > 1 && prefix1 != null && prefix1.Length > 1)
+      // A pair is registered only when the uri is at least two characters long and the prefix is
+      // not empty; an empty pair is skipped.
+      if (uri1 != null && uri1.Length > 1 && prefix1 != null && prefix1.Length > 0)
         namespaceManager.AddNamespace(prefix1, uri1);
-      if (uri2 != null && uri2.Length > 1 && prefix2 != null && prefix2.Length > 1)
+      if (uri2 != null && uri2.Length > 1 && prefix2 != null && prefix2.Length > 0)
         namespaceManager.AddNamespace(prefix2, uri2);
-      if (uri3 != null && uri3.Length > 1 && prefix3 != null && prefix3.Length > 1)
+      if (uri3 != null && uri3.Length > 1 && prefix3 != null && prefix3.Length > 0)
         namespaceManager.AddNamespace(prefix3, uri3);
-      if (uri4 != null && uri4.Length > 1 && prefix4 != null && prefix4.Length > 1)
+      if (uri4 != null && uri4.Length > 1 && prefix4 != null && prefix4.Length > 0)
         namespaceManager.AddNamespace(prefix4, uri4);
-      if (uri5 != null && uri5.Length > 1 && prefix5 != null && prefix5.Length > 1)
+      if (uri5 != null && uri5.Length > 1 && prefix5 != null && prefix5.Length > 0)
         namespaceManager.AddNamespace(prefix5, uri5);
-      if (uri6 != null && uri6.Length > 1 && prefix6 != null && prefix6.Length > 1)
+      if (uri6 != null && uri6.Length > 1 && prefix6 != null && prefix6.Length > 0)
         namespaceManager.AddNamespace(prefix6, uri6);
       // Steps without a prefix get "def:". Single-character steps such as "." or "*" are kept
       // unchanged. Example: "Item/fdt:Data" becomes "def:Item/fdt:Data", and
@@ -330,12 +330,14 @@ namespace Syritia.Fdt.Container
           stringBuilder.Append("def");
           stringBuilder.Append(":");
           stringBuilder.Append(str);
+          num1 = 0;
         }
         else
         {
           if (stringBuilder.Length > 0 && index > 0 && num1 < 2)
             stringBuilder.Append("/");
           stringBuilder.Append(str);
+          num1 = 0;
         }
       }
       xmlDocument.LoadXml(documentContent);
