@@ -49,7 +49,7 @@ namespace Syritia.Internal.Fdt.Container
                 {
                     dtmProxy.busCategories.Add(new BusCategory(dtmProxy.ResourceManager, null, GlobalVariables.ProfibusDPV1Id, "Profibus DP/V1", communicationTypeEntryList, null));
                 }
-                if (implementedCategories.SupportsProfibusDPV1)
+                else if (implementedCategories.SupportsProfibusDPV1)
                 {
                     dtmProxy.busCategories.Add(new BusCategory(dtmProxy.ResourceManager, null, GlobalVariables.ProfibusDPV1Id, "Profibus DP/V1", communicationTypeEntryList, null));
                 }
