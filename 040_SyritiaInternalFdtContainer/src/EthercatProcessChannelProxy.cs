@@ -136,8 +136,8 @@ namespace Syritia.Internal.Fdt.Container
             : base(ethercatProcessChannelProxy, idTag, systemTag, duplicateChildren)
         {
             // The parameters are cloned so the copy does not share channel data with its template;
-            // a template whose parameters are null throws NullReferenceException here.
-            this.fdtEthercatChannelParameters = ethercatProcessChannelProxy.fdtEthercatChannelParameters.Clone() as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannelParameters;
+            // a template whose parameters are null yields a copy with null parameters.
+            this.fdtEthercatChannelParameters = ethercatProcessChannelProxy.fdtEthercatChannelParameters?.Clone() as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannelParameters;
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Syritia.Internal.Fdt.Container
         public EthercatProcessChannelProxy(EthercatProcessChannelProxy ethercatProcessChannelProxy, object idTag, bool duplicateChildren)
             : base(ethercatProcessChannelProxy, idTag, duplicateChildren)
         {
-            this.fdtEthercatChannelParameters = ethercatProcessChannelProxy.fdtEthercatChannelParameters.Clone() as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannelParameters;
+            this.fdtEthercatChannelParameters = ethercatProcessChannelProxy.fdtEthercatChannelParameters?.Clone() as Syritia.Internal.Fdt.Container.XmlWrapper.FdtEthercatChannelParameters;
         }
 
         /// <summary>
