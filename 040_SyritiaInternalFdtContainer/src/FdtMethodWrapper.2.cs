@@ -215,7 +215,7 @@ namespace Syritia.Internal.Fdt.Container
 						//otherwise call once
 						if (currentDtmProxy.EncapsulatedObject == null)
 						{
-							dtmProxy.InitializeDTM(false);
+							currentDtmProxy.InitializeDTM(false);
 						}
 						result = true;
 						// The state is checked again because the initialization just above may
@@ -310,7 +310,7 @@ namespace Syritia.Internal.Fdt.Container
 						//otherwise call once, we don't need the returned value.
 						if (currentDtmProxy.EncapsulatedObject == null)
 						{
-							dtmProxy.InitializeDTM(false);
+							currentDtmProxy.InitializeDTM(false);
 						}
 						
 						result = true;
