@@ -688,10 +688,14 @@ namespace Syritia.Internal.Fdt.Container
                     if (result || forceRemoveOfChild)
                     {
                         // The node is detached from its parent only if the driver agrees to
-                        // delete. The tag tables and the unique name are cleaned up either way.
+                        // delete. Otherwise it stays registered and the removal reports false.
                         if (FdtMethodWrapper.DtmPrepareToDelete(dtmProxy))
                         {
                             ((ProjectNode)dtmProxy.Parent).children.Remove(dtmProxy);
+                        }
+                        else
+                        {
+                            return false;
                         }
 
                         if (dtmProxy.idTag != null)
@@ -826,9 +830,8 @@ namespace Syritia.Internal.Fdt.Container
         /// </summary>
         public static bool InitializeDtmChildren(DtmProxy dtmProxy)
         {
-            // Returns true for no children. Otherwise it returns true only if at least one usable,
-            // uninstantiated child was found, whatever InitializeDTM returned.
-            bool result = false;
+            // Returns true unless a usable, uninstantiated child fails to initialize.
+            bool result = true;
 
             if (dtmProxy.DtmChildren != null && dtmProxy.DtmChildren.Count > 0)
             {
@@ -838,10 +841,11 @@ namespace Syritia.Internal.Fdt.Container
                     {
                         if (node.IsUsable)
                         {
-                            // The return value is ignored, so a child that fails here still counts
-                            // as success.
-                            node.InitializeDTM(false);
-                            result = true;
+                            // A child that fails here makes the whole result false.
+                            if (!node.InitializeDTM(false))
+                            {
+                                result = false;
+                            }
                         }
                     }
                 }
