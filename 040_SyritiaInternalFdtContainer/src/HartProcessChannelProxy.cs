@@ -95,15 +95,15 @@ namespace Syritia.Internal.Fdt.Container
 		public HartProcessChannelProxy(HartProcessChannelProxy hartProcessChannelProxy, object idTag, string systemTag, bool duplicateChildren)
 			: base(hartProcessChannelProxy, idTag, systemTag, duplicateChildren)
 		{
-			// Unlike the getters, this does not check for null, so copying a proxy whose
-			// parameters failed to build throws NullReferenceException.
-			this.fdtHartChannelParameters = hartProcessChannelProxy.fdtHartChannelParameters.Clone() as FdtHartChannelParameters;
+			// Like the getters, this tolerates a proxy whose parameters failed to build;
+			// the copy then has no HART parameters either.
+			this.fdtHartChannelParameters = hartProcessChannelProxy.fdtHartChannelParameters != null ? hartProcessChannelProxy.fdtHartChannelParameters.Clone() as FdtHartChannelParameters : null;
 		}
 		
 		public HartProcessChannelProxy(HartProcessChannelProxy hartProcessChannelProxy, object idTag, bool duplicateChildren)
 			: base(hartProcessChannelProxy, idTag, duplicateChildren)
 		{
-			this.fdtHartChannelParameters = hartProcessChannelProxy.fdtHartChannelParameters.Clone() as FdtHartChannelParameters;
+			this.fdtHartChannelParameters = hartProcessChannelProxy.fdtHartChannelParameters != null ? hartProcessChannelProxy.fdtHartChannelParameters.Clone() as FdtHartChannelParameters : null;
 		}
 		
 		/// <summary>
