@@ -1036,12 +1036,16 @@ namespace Syritia.Internal.Fdt.Container.Manager
             if (newParent != null && child != null)
             {
                 IList<IProjectNode> children = null;
-                DtmProxy oldDtmParent;
+                ProjectNode oldDtmParent;
                 bool currentDtmParentIsFdtChannel = false;
 
-                // Only a node whose current parent is a DTM can be reordered in place. For any
-                // other parent, children stays null and the full path below is taken.
-                oldDtmParent = ((IProjectNode)child).Parent as DtmProxy;
+                // The old parent is the parent DTM, or the plain parent when there is no parent
+                // DTM. Without either, children stays null and the full path below is taken.
+                oldDtmParent = child.ParentDtm as DtmProxy;
+                if (oldDtmParent == null)
+                {
+                    oldDtmParent = ((IProjectNode)child).Parent as ProjectNode;
+                }
                 if (oldDtmParent != null)
                 {
                     children = oldDtmParent.children;
@@ -1227,17 +1231,18 @@ namespace Syritia.Internal.Fdt.Container.Manager
                                     && list.Count == idTags.Count
                                     && newChild.IdTag == idTags[0])
                                 {
+                                    int idTagIndex = 0;
                                     foreach (IProjectNode node in list)
                                     {
-                                        ((DtmProxy)node).IdTag = list[0];
-                                        list.RemoveAt(0);
+                                        ((DtmProxy)node).IdTag = idTags[idTagIndex];
+                                        idTagIndex++;
                                     }
                                 }
                                 newParent.Add(newChild,
                                                 position,
                                                 idTags, false);
                                 success = FdtMethodWrapper.SetupTopology((ProjectNode)newParent,
-                                                                          (DtmProxy)child);
+                                                                          newChild);
                             }
                             if (newChild.DtmState == DtmState.ComInstance)
                             {
