@@ -289,8 +289,8 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 this.autoResetEvent2 = new AutoResetEvent(false);
                 this.manualrevExit2 = new ManualResetEvent(false);
 
-                // Thread 2 is created here but not started in this method, while AddMethodQuery2
-                // waits on it being alive.
+                // Thread 2 is created here but started by the first AddMethodQuery2, since its
+                // loop pumps messages for as long as it runs.
                 this.executionThread2 = new Thread(this.ManageMethodQueries2);
                 this.executionThread2.Name = "FDT-Container_Online_Thread";
                 this.executionThread2.IsBackground = true;
@@ -310,15 +310,18 @@ namespace Syritia.Internal.Fdt.Container.Manager
         {
             TraceWrapper.WriteMessageToLogDebug(traceSource, this.resourceManager, "MethodExecutionManager.AddMethodQuery", TraceEventType.Verbose);
             var item = new MethodExecutionQueryEntry(methodExecutionCall, parameters);
-            // The queues are plain Queue objects with no lock of their own; the caller enqueues
-            // and worker 1 peeks and dequeues.
-            this.methodExecutionQueue1.Enqueue(item);
+            // Queue 1 is guarded by a lock on itself; the caller enqueues and worker 1 peeks and
+            // dequeues.
 
             // The event is set while this thread holds the lock on the item. Worker 1 must take
             // the same lock before it runs the call, so it cannot pulse before this thread waits.
             // Monitor.Wait releases the lock and blocks the caller until the worker pulses.
             lock (item)
             {
+                lock (this.methodExecutionQueue1)
+                {
+                    this.methodExecutionQueue1.Enqueue(item);
+                }
                 this.autoResetEvent1.Set();
                 Monitor.Wait(item);
             }
@@ -338,6 +341,13 @@ namespace Syritia.Internal.Fdt.Container.Manager
             TraceWrapper.WriteMessageToLogDebug(traceSource, this.resourceManager, "MethodExecutionManager.AddMethodQuery2", TraceEventType.Verbose);
             var item = new MethodExecutionQueryEntry(methodExecutionCall, parameters);
             this.methodExecutionQueue2.Enqueue(item);
+            lock (this.methodExecutionQueue2)
+            {
+                if ((this.executionThread2.ThreadState & System.Threading.ThreadState.Unstarted) != 0)
+                {
+                    this.executionThread2.Start();
+                }
+            }
 
             this.autoResetEvent2.Set();
             // Keeps pumping the caller's messages while it waits, and gives up once worker thread
@@ -366,7 +376,20 @@ namespace Syritia.Internal.Fdt.Container.Manager
             TraceWrapper.WriteMessageToLogDebug(
                 traceSource, this.resourceManager, "MethodExecutionManager.AbortAllOperations", TraceEventType.Verbose);
 
-            this.methodExecutionQueue1.Clear();
+            MethodExecutionQueryEntry[] entries;
+            lock (this.methodExecutionQueue1)
+            {
+                entries = this.methodExecutionQueue1.ToArray();
+                this.methodExecutionQueue1.Clear();
+            }
+
+            foreach (MethodExecutionQueryEntry entry in entries)
+            {
+                lock (entry)
+                {
+                    Monitor.Pulse(entry);
+                }
+            }
         }
 
         public void AbortAllOperations2()
@@ -393,6 +416,16 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 traceSource, this.resourceManager, "MethodExecutionManager.ResetStatus2", TraceEventType.Verbose);
 
             this.abort2 = false;
+
+            if (this.executionThread2 != null && !this.executionThread2.IsAlive
+                && (this.executionThread2.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
+            {
+                this.executionThread2 = new Thread(this.ManageMethodQueries2);
+                this.executionThread2.Name = "FDT-Container_Online_Thread";
+                this.executionThread2.IsBackground = true;
+                this.executionThread2.SetApartmentState(this.syritiaFdtContainer.ThreadApartmentState);
+                this.executionThread2.Start();
+            }
         }
 
         /// <summary>
@@ -418,16 +451,44 @@ namespace Syritia.Internal.Fdt.Container.Manager
 
                 if (eventIndex == NativeMethods.WAIT_OBJECT_0 + 0)
                 {
-                    // invoke method immediately within this thread context
-                    MethodExecutionQueryEntry queueEntry = this.methodExecutionQueue1.Peek();
-                    // This lock waits until the caller is inside Monitor.Wait. The entry is
-                    // removed from the queue only after it has run, so Peek keeps pointing at the
-                    // current call.
-                    lock (queueEntry)
+                    while (true)
                     {
-                        queueEntry.Invoke();
-                        Monitor.Pulse(queueEntry);
-                        this.methodExecutionQueue1.Dequeue();
+                        // invoke method immediately within this thread context
+                        MethodExecutionQueryEntry queueEntry;
+                        lock (this.methodExecutionQueue1)
+                        {
+                            if (this.methodExecutionQueue1.Count == 0)
+                            {
+                                break;
+                            }
+                            queueEntry = this.methodExecutionQueue1.Peek();
+                        }
+                        // This lock waits until the caller is inside Monitor.Wait. The entry is
+                        // removed from the queue only after it has run, so Peek keeps pointing at the
+                        // current call.
+                        lock (queueEntry)
+                        {
+                            try
+                            {
+                                queueEntry.Invoke();
+                            }
+                            catch (Exception ex)
+                            {
+                                TraceWrapper.WriteMessageToLog(
+                                    traceSource, this.resourceManager, "MethodExecutionManager.ManageMethodQueries1", ex.Message, TraceEventType.Error);
+                            }
+                            finally
+                            {
+                                Monitor.Pulse(queueEntry);
+                                lock (this.methodExecutionQueue1)
+                                {
+                                    if (this.methodExecutionQueue1.Count > 0 && object.ReferenceEquals(this.methodExecutionQueue1.Peek(), queueEntry))
+                                    {
+                                        this.methodExecutionQueue1.Dequeue();
+                                    }
+                                }
+                            }
+                        }
                     }
                 }
 
@@ -448,11 +509,12 @@ namespace Syritia.Internal.Fdt.Container.Manager
                         //
                         // we're in the context of the thread that created the window, so doing this is safe
                         NativeMethods.MSG msg = new NativeMethods.MSG();
-                        // Only one message is handled per wake-up; if more are queued, the next
-                        // wait returns at once.
-                        NativeMethods.PeekMessage(ref msg, IntPtr.Zero, 0, 0, NativeMethods.PM_REMOVE);
-                        NativeMethods.TranslateMessage(ref msg);
-                        NativeMethods.DispatchMessage(ref msg);
+                        // All queued messages are handled per wake-up.
+                        while (NativeMethods.PeekMessage(ref msg, IntPtr.Zero, 0, 0, NativeMethods.PM_REMOVE))
+                        {
+                            NativeMethods.TranslateMessage(ref msg);
+                            NativeMethods.DispatchMessage(ref msg);
+                        }
 
                     }
                 }
