@@ -650,10 +650,9 @@ namespace Syritia.Internal.Fdt.Container.Manager
                                                    "Error.Activator.CreateInstance", ex.Message,
                                                    TraceEventType.Critical);
 
-                    // A failed creation leaves a boxed false here. IsComObject is false for it, so
-                    // it becomes the control, the IDtmActiveXControl cast below yields null, and
-                    // the resulting ArgumentNullException makes the method return false.
-                    createdControl = false;
+                    // A failed creation stops here with an ArgumentNullException, so no invoke id
+                    // is created, no Opened event fires, and the method returns false.
+                    throw new ArgumentNullException("createdControl");
                 }
 
                 bool isControlComObject = Marshal.IsComObject(createdControl);
