@@ -295,18 +295,22 @@ namespace Syritia.Internal.Fdt.Container.Manager
             // item.
             cachedStdFunctionMenu.Clear();
 
-            if (AsyncInternalGetFdtStdFunctionMenu(currentProxy))
+            try
             {
-                // cachedProxy and cachedDtmState are set only after all items were added, so if a
-                // Can* call throws, the cache stays invalid and the next request queries again.
-                cachedProxy = currentProxy;
-                cachedDtmState = currentProxy.DtmState;
+                if (AsyncInternalGetFdtStdFunctionMenu(currentProxy))
+                {
+                    // cachedProxy and cachedDtmState are set only after all items were added, so if a
+                    // Can* call throws, the cache stays invalid and the next request queries again.
+                    cachedProxy = currentProxy;
+                    cachedDtmState = currentProxy.DtmState;
+                }
             }
-
-            // Reset so the next refresh is not blocked; it is not reached if
-            // AsyncInternalGetFdtStdFunctionMenu throws, and then later refreshes return early
-            // until it is cleared.
-            syncObject = null;
+            finally
+            {
+                // Reset so the next refresh is not blocked, also when
+                // AsyncInternalGetFdtStdFunctionMenu throws.
+                syncObject = null;
+            }
         }//InternalGetFdtStdFunctionMenu()
 
 
