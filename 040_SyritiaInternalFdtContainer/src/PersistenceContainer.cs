@@ -149,7 +149,7 @@ namespace Syritia.Internal.Fdt.Container
 			// Every public entry follows this pattern. On a foreign thread the arguments are
 			// packed into an object array and queued to the owning thread. The object[] overload
 			// unpacks them by index, so the array order must match what that overload reads.
-			if(this.methodExecutionManager.InvokeRequired)
+			if(this.methodExecutionManager != null && this.methodExecutionManager.InvokeRequired)
 			{
 				object[] methodParameters = {resourceManager, methodExecutionManager};
 				this.methodExecutionManager.AddMethodQuery(new MethodExecutionCall(InternalInitialize), methodParameters);						
@@ -171,7 +171,7 @@ namespace Syritia.Internal.Fdt.Container
 		{			
 		    if (this.methodExecutionManager.InvokeRequired) 
 		    {
-                object[] methodParameters = { pszPropName, pErrorLog };
+                object[] methodParameters = { pszPropName, null, pErrorLog };
                 pVar = this.methodExecutionManager.AddMethodQuery(
 		            new MethodExecutionCall(InternalReadPropertyBag),
 		            methodParameters);
@@ -302,9 +302,11 @@ namespace Syritia.Internal.Fdt.Container
              // cb of 8, nbRead is 4 and 4 bytes are written to pstm.
              byte[] pv = new byte[cb]; 
              int nbRead = this.memStream.Read(pv, 0, (int)cb);
-             // pcbRead is written here without a zero check, so callers of CopyTo must pass a
-             // valid pointer.
-             Marshal.WriteInt32(pcbRead, nbRead);
+             // pcbRead is written only when a pointer is given.
+             if (pcbRead != IntPtr.Zero)
+             {
+                 Marshal.WriteInt32(pcbRead, nbRead);
+             }
              pstm.Write(pv, nbRead, pcbWritten);
         }
 
