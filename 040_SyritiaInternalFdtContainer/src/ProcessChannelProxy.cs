@@ -470,9 +470,8 @@ namespace Syritia.Internal.Fdt.Container
         /// <returns>Object.</returns>
         public override object Clone(object idTag, bool duplicateChild)
         {
-            // The idTag argument is ignored; this node itself is passed as the id tag with a null
-            // system tag.
-            return Clone(this, null, duplicateChild);
+            // The given id tag is passed on with a null system tag.
+            return Clone(idTag, null, duplicateChild);
         }
 
         /// <summary>
