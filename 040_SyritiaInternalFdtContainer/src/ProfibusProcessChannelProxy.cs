@@ -116,9 +116,9 @@ namespace Syritia.Internal.Fdt.Container
         public ProfibusProcessChannelProxy(ProfibusProcessChannelProxy profibusProcessChannelProxy, object idTag, string systemTag, bool duplicateChildren)
             : base(profibusProcessChannelProxy, idTag, systemTag, duplicateChildren)
         {
-            // Copies the source parameters so the clone does not share them; this throws
-            // NullReferenceException when the source never got its parameters object.
-            fdtProfibusChannelParameters = profibusProcessChannelProxy.fdtProfibusChannelParameters.Clone() as FdtProfibusChannelParameters;
+            // Copies the source parameters so the clone does not share them; stays null
+            // when the source never got its parameters object.
+            fdtProfibusChannelParameters = profibusProcessChannelProxy.fdtProfibusChannelParameters == null ? null : profibusProcessChannelProxy.fdtProfibusChannelParameters.Clone() as FdtProfibusChannelParameters;
         }
 
         /// <summary>
@@ -130,9 +130,9 @@ namespace Syritia.Internal.Fdt.Container
         public ProfibusProcessChannelProxy(ProfibusProcessChannelProxy profibusProcessChannelProxy, object idTag, bool duplicateChildren)
             : base(profibusProcessChannelProxy, idTag, duplicateChildren)
         {
-            // Same copy as the constructor above, which also throws when the source parameters are
+            // Same copy as the constructor above, which also stays null when the source parameters are
             // null.
-            fdtProfibusChannelParameters = profibusProcessChannelProxy.fdtProfibusChannelParameters.Clone() as FdtProfibusChannelParameters;
+            fdtProfibusChannelParameters = profibusProcessChannelProxy.fdtProfibusChannelParameters == null ? null : profibusProcessChannelProxy.fdtProfibusChannelParameters.Clone() as FdtProfibusChannelParameters;
         }
 
         /// <summary>
