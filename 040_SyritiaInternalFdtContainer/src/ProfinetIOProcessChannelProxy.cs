@@ -116,9 +116,11 @@ namespace Syritia.Internal.Fdt.Container
         public ProfinetIOProcessChannelProxy(ProfinetIOProcessChannelProxy profinetIOProcessChannelProxy, object idTag, string systemTag, bool duplicateChildren)
             : base(profinetIOProcessChannelProxy, idTag, systemTag, duplicateChildren)
         {
-            // Copies the source parameters so the clone does not share them; this throws
-            // NullReferenceException when the source never got its parameters object.
-            fdtProfinetIOChannelParameters = profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters.Clone() as FdtProfinetIOChannelParameters;
+            // Copies the source parameters so the clone does not share them; the clone keeps
+            // null when the source never got its parameters object.
+            fdtProfinetIOChannelParameters = profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters == null
+                ? null
+                : profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters.Clone() as FdtProfinetIOChannelParameters;
         }
 
         /// <summary>
@@ -130,8 +132,10 @@ namespace Syritia.Internal.Fdt.Container
         public ProfinetIOProcessChannelProxy(ProfinetIOProcessChannelProxy profinetIOProcessChannelProxy, object idTag, bool duplicateChildren)
             : base(profinetIOProcessChannelProxy, idTag, duplicateChildren)
         {
-            // Same copy as above, which also throws when the source parameters are null.
-            fdtProfinetIOChannelParameters = profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters.Clone() as FdtProfinetIOChannelParameters;
+            // Same copy as above, which also keeps null when the source parameters are null.
+            fdtProfinetIOChannelParameters = profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters == null
+                ? null
+                : profinetIOProcessChannelProxy.fdtProfinetIOChannelParameters.Clone() as FdtProfinetIOChannelParameters;
         }
 
         /// <summary>
