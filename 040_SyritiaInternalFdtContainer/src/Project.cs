@@ -514,7 +514,7 @@ namespace Syritia.Internal.Fdt.Container
             // "Valve_1_1". The index restarts at 1 for every node.
             while (namesDictionary.ContainsKey(name) && namesDictionary[name] != node)
             {
-                name = string.Format(uniqueNamesPattern, node.Name, i);
+                name = string.Format(uniqueNamesPattern ?? "{0}_{1}", node.Name, i);
                 ++i;
             }
             return name;
