@@ -114,9 +114,10 @@ namespace Syritia.Internal.Fdt.Container
             }
             else
             {
-                // With no channels the state only logs and stays put. It does not change to
-                // MatchState here, unlike the case where the last channel has been handled.
+                // With no channels the state logs and changes to MatchState, as in the case where
+                // the last channel has been handled.
                 TraceWrapper.WriteMessageToLog(traceSource, null, "There are no channels to scan.", TraceEventType.Warning);
+                ChangeState(new MatchState(this.Manager));
             }
         }
 
