@@ -499,6 +499,10 @@ namespace Syritia.Fdt.Container
 			{
 				object[] param = new object[] { fdtProject };
 				retObject = ( bool? )methodExecutionManager.AddMethodQuery( InternalSaveFdtProject, param );
+				if ( !retObject.HasValue )
+				{
+					retObject = false;
+				}
 			}
 			else
 			{
@@ -620,6 +624,10 @@ namespace Syritia.Fdt.Container
 				verifyProjectBackgroundWorker.WorkerReportsProgress = true;
 				verifyProjectBackgroundWorker.WorkerSupportsCancellation = true;
 			}
+			else if ( verifyProjectBackgroundWorker.IsBusy )
+			{
+				return;
+			}
 			// Handlers are attached on every start, not only when the worker is first created.
 			AttachVerifyProjectBackgroundWorkerEvents();
 			canCancelVerifyProject = true;
@@ -657,6 +665,10 @@ namespace Syritia.Fdt.Container
 				connectProjectBackgroundWorker = new BackgroundWorker();
 				connectProjectBackgroundWorker.WorkerReportsProgress = true;
 				connectProjectBackgroundWorker.WorkerSupportsCancellation = true;
+			}
+			else if ( connectProjectBackgroundWorker.IsBusy )
+			{
+				return;
 			}
 			AttachConnectProjectBackgroundWorkerEvents();
 			canCancelConnectProject = true;
@@ -1028,9 +1040,8 @@ namespace Syritia.Fdt.Container
 			IList<IDtmProxy> retObject;
 			if ( methodExecutionManager.InvokeRequired )
 			{
-				// With no child, the queued path passes string.Empty as the child while the direct
-				// path passes null.
-				object[] param = new object[] { string.Empty, true };
+				// With no child, the queued path passes null as the child, like the direct path.
+				object[] param = new object[] { null, true };
 				retObject = methodExecutionManager.AddMethodQuery( InternalGetListOfDtmProxyRequiringIdTagForOperation, param )
 				            as IList<IDtmProxy>;
 			}
