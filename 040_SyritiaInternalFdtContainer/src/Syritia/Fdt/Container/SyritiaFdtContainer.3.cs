@@ -384,7 +384,7 @@ namespace Syritia.Fdt.Container
             if (methodExecutionManager.InvokeRequired)
             {
                 object[] methodParams = { newParent, child, -1, idTags };
-                retVal = (bool)methodExecutionManager.AddMethodQuery(InternalMoveChild, methodParams);
+                retVal = (bool?)methodExecutionManager.AddMethodQuery(InternalMoveChild, methodParams) ?? false;
             }
             else
             {
@@ -624,7 +624,7 @@ namespace Syritia.Fdt.Container
             if (methodExecutionManager.InvokeRequired)
             {
                 object[] methodParams = { newParent, child, position, idTags };
-                retVal = (bool?)methodExecutionManager.AddMethodQuery(InternalMoveChild, methodParams);
+                retVal = (bool?)methodExecutionManager.AddMethodQuery(InternalMoveChild, methodParams) ?? false;
             }
             else
             {
