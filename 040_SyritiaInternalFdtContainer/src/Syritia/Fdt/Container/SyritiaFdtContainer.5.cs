@@ -278,9 +278,10 @@ namespace Syritia.Fdt.Container {
 
 		private void uploadParametersBackgroundWorker_RunWorkerCompleted(object sender,
 			RunWorkerCompletedEventArgs e) {
-			// Errors are not distinguished here. A failed upload is reported with the completed
-			// text.
-			if (e.Cancelled) {
+			// On error, no progress message is raised. OnProgressEnded is still always raised.
+			if (e.Error != null) {
+				// A failed upload is not reported with the completed text.
+			} else if (e.Cancelled) {
 				TraceWrapper.WriteMessageToLogDebug(traceSource, null, "UploadParametersBackgroundWorker.RunWorkerCompleted.Aborted", TraceEventType.Verbose);
 				OnProgressChanged(new ProgressChangedEventArgs("",
 					resourceManager.GetString("UploadParameters.Aborted.Text"), "", 100, false));
@@ -316,7 +317,9 @@ namespace Syritia.Fdt.Container {
 			RunWorkerCompletedEventArgs e) {
 			// The download worker reuses the upload trace keys and resource texts, so both
 			// transfers read the same in logs and UI.
-			if (e.Cancelled) {
+			if (e.Error != null) {
+				// A failed download is not reported with the completed text.
+			} else if (e.Cancelled) {
 				TraceWrapper.WriteMessageToLogDebug(traceSource, null, "UploadParametersBackgroundWorker.RunWorkerCompleted.Aborted", TraceEventType.Verbose);
 				OnProgressChanged(new ProgressChangedEventArgs("",
 					resourceManager.GetString("UploadParameters.Aborted.Text"), "", 100, false));
