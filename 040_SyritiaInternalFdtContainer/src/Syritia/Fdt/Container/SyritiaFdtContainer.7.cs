@@ -771,8 +771,7 @@ namespace Syritia.Fdt.Container
                     }
                 }
                 // When no device matches, only an error is logged. The path below still runs with
-                // a null proxy: at the project root AddChild receives null, and under a channel
-                // nothing is added.
+                // a null proxy: nothing is added, at the project root or under a channel.
                 if (newDtmProxy == null)
                 {
                     TraceWrapper.WriteMessageToLog(
@@ -782,8 +781,11 @@ namespace Syritia.Fdt.Container
                 // An empty channel path adds the device directly under the project root.
                 if (String.IsNullOrEmpty(channelPath))
                 {
-                    AddChild(Project, newDtmProxy);
-                    systemTag = ((IProjectNode)newDtmProxy).SystemTag;
+                    if (newDtmProxy != null)
+                    {
+                        AddChild(Project, newDtmProxy);
+                        systemTag = ((IProjectNode)newDtmProxy).SystemTag;
+                    }
                 }
                 else
                 {
