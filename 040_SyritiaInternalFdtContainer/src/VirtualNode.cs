@@ -116,6 +116,10 @@ namespace Syritia.Internal.Fdt.Container
         protected VirtualNode(VirtualNode virtualNode, object idTag, bool duplicateChildren)
             : base(virtualNode, idTag, duplicateChildren, false)
         {
+            this.virtualNodes = (duplicateChildren && virtualNode.virtualNodes != null) ? new List<IVirtualNode>(virtualNode.virtualNodes) : new List<IVirtualNode>(1);
+            this.systemTagNode = virtualNode.systemTagNode;
+            this.nodeReferenceDeleted = virtualNode.nodeReferenceDeleted;
+            this.isNodeExpanded = virtualNode.isNodeExpanded;
         }
         #endregion " Konstruktor "
 
@@ -316,8 +320,8 @@ namespace Syritia.Internal.Fdt.Container
         }
 
         /// <summary>
-        /// Resets the parent and the child list. Running it again through InternalInitialize drops
-        /// all virtual children and marks the link as not resolved.
+        /// Resets the parent and the child list. InternalInitialize runs it only while no child
+        /// list exists, so existing virtual children and the link state are kept.
         /// </summary>
         private void Initialize(string ProjectName)
         {
@@ -335,7 +339,7 @@ namespace Syritia.Internal.Fdt.Container
 
             base.InternalInitialize(syritiaFdtContainer, disableIsDirty, false);
 
-            if (this.Name != null)
+            if (this.Name != null && this.virtualNodes == null)
             {
                 this.Initialize(this.Name);
             }
