@@ -57,9 +57,8 @@ namespace Syritia.Internal.Fdt.Container {
 
     [Obsolete("This method should be removed and replaced by using default XmlReader and Writer operations as used in all ohter XmlWrapper classes")]
     public static void SetBusCategoryEntries(ResourceManager resourceManager, XmlNode xmlNodeRoot, string xPath, XmlNamespaceManager namespaceManager, IProjectNode projectNode, ImplementedCategories implementedCategories) {
-      // This list is declared outside the loop and replaced only when a category has PhysicalLayer
-      // children. A category without them gets the list of the last category that had them, or
-      // null if none has had them yet.
+      // This list is declared outside the loop and reset for each category. It is replaced only
+      // when a category has PhysicalLayer children, so a category without them gets null.
       IList<IPhysicalLayer> physicalLayers = null;
       // Counts the categories processed so far that had PhysicalLayer children. It rises only
       // after a category's communication entries are built, so a category never influences its own
@@ -67,6 +66,7 @@ namespace Syritia.Internal.Fdt.Container {
       int physicalLayerCount = 0;
 
       foreach (XmlNode nodeBusCategory in xmlNodeRoot.SelectNodes(xPath, namespaceManager)) {
+        physicalLayers = null;
         var nodeId = XmlSupport.GetAttribute(nodeBusCategory, "nodeId", resourceManager);
         var busCategoryIdString = XmlSupport.GetAttribute(nodeBusCategory, "busCategory", resourceManager);
         var busCategoryName = XmlSupport.GetAttribute(nodeBusCategory, "busCategoryName", resourceManager);
