@@ -117,9 +117,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			{
 				try
 				{
-					// Expects "True" or "False" in any case; "1" or "0" throws FormatException,
-					// which is not caught here.
-					boolValue = Convert.ToBoolean(help);
+					// Accepts "True" or "False" in any case, and the schema forms "1" or "0".
+					boolValue = (help.Trim() == "1" || help.Trim() == "0") ? XmlConvert.ToBoolean(help) : Convert.ToBoolean(help);
 				}
 				catch (InvalidCastException ice)
 				{
