@@ -81,14 +81,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             : base(baseIdentification)
         {
             // Each identification element is cloned, so the copy does not share them with the
-            // source. This throws if any of them is still null, for example when the element was
-            // never read from XML.
-            idBusProtocol = (IIdElement)((ICloneable)baseIdentification.IdBusProtocol).Clone();
-            idBusProtocolVersion = (IIdElement)((ICloneable)baseIdentification.IdBusProtocolVersion).Clone();
-            idManufacturer = (IIdElement)((ICloneable)baseIdentification.IdManufacturer).Clone();
-            idTypeID = (IIdElement)((ICloneable)baseIdentification.IdTypeID).Clone();
-            idSoftwareRevision = (IIdElement)((ICloneable)baseIdentification.IdSoftwareRevision).Clone();
-            idHardwareRevision = (IIdElement)((ICloneable)baseIdentification.IdHardwareRevision).Clone();
+            // source. An element that is still null, for example when the element was never read
+            // from XML, stays null in the copy.
+            idBusProtocol = baseIdentification.IdBusProtocol == null ? null : (IIdElement)((ICloneable)baseIdentification.IdBusProtocol).Clone();
+            idBusProtocolVersion = baseIdentification.IdBusProtocolVersion == null ? null : (IIdElement)((ICloneable)baseIdentification.IdBusProtocolVersion).Clone();
+            idManufacturer = baseIdentification.IdManufacturer == null ? null : (IIdElement)((ICloneable)baseIdentification.IdManufacturer).Clone();
+            idTypeID = baseIdentification.IdTypeID == null ? null : (IIdElement)((ICloneable)baseIdentification.IdTypeID).Clone();
+            idSoftwareRevision = baseIdentification.IdSoftwareRevision == null ? null : (IIdElement)((ICloneable)baseIdentification.IdSoftwareRevision).Clone();
+            idHardwareRevision = baseIdentification.IdHardwareRevision == null ? null : (IIdElement)((ICloneable)baseIdentification.IdHardwareRevision).Clone();
             // Makes a new list but keeps the same IIdValue objects, so the entries themselves are
             // shared with the source.
             idValueList = new List<IIdValue>(baseIdentification.IdValueList);
