@@ -111,11 +111,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 			xmlWriter.WriteStartElement("fdt", "BitVariable", "x-schema:FDTDataTypesSchema.xml");
 			this.WriteBaseAttributes(xmlWriter, true);
-			// The list is enumerated without a null check, so writing an instance built with a
-			// null list throws.
-			foreach (IEnumeratorEntry entry in this.enumeratorEntries)
+			// An instance built with a null list writes no entry tags.
+			if (this.enumeratorEntries != null)
 			{
-				entry.WriteInstanceToXml(xmlWriter);
+				foreach (IEnumeratorEntry entry in this.enumeratorEntries)
+				{
+					entry.WriteInstanceToXml(xmlWriter);
+				}
 			}
 			xmlWriter.WriteEndElement();
 		}
