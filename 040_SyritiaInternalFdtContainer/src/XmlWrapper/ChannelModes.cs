@@ -88,9 +88,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          XmlReader searchReader = xmlReader.ReadSubtree();
          while (searchReader.Read())
          {
-            // A ChannelMode is created for each element named fdt:ChannelModes inside this
-            // subtree, and not for fdt:ChannelMode.
-            if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "fdt:ChannelModes")
+            // A ChannelMode is created for each element named fdt:ChannelMode inside this
+            // subtree.
+            if (searchReader.NodeType == XmlNodeType.Element && searchReader.Name == "fdt:ChannelMode")
             {
                this.channelModeList.Add(new ChannelMode(this.resourceManager, xmlReader));
             }
