@@ -104,8 +104,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       public ChannelReference(ResourceManager resourceManager, XmlReader xmlReader) : 
          base(resourceManager, xmlReader)
       {
-         // Any ArgumentNullException raised during parsing is caught and only logged, so an object
-         // can come out of this constructor with a null idref.
+         // Any ArgumentNullException raised during parsing is logged and then rethrown, so no object
+         // comes out of this constructor with a null idref.
          try
          {
             // Check for its children
@@ -140,6 +140,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          catch (ArgumentNullException argumentNullException)
          {
             TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "ArgumentNullException", argumentNullException.Message, System.Diagnostics.TraceEventType.Error);
+            throw;
          }   
       }
 
