@@ -50,10 +50,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       public ClassificationId(ResourceManager resourceManager, XmlReader xmlReader) : base(resourceManager, xmlReader)
       {
          this.nodeId = xmlReader.GetAttribute("nodeId");         
-         // The attribute name carries the fdt: prefix here, but the writer emits it without a
-         // prefix, so XML written by this class does not read back the same way. If the helper
+         // The attribute name is read without a prefix, as the writer emits it. If the helper
          // returns null for a missing attribute, the unboxing cast throws NullReferenceException.
-         this.classificationIdValue = (Syritia.Fdt.Container.ClassificationId)XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "fdt:classificationId", typeof(Syritia.Fdt.Container.ClassificationId), false);
+         this.classificationIdValue = (Syritia.Fdt.Container.ClassificationId)XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "classificationId", typeof(Syritia.Fdt.Container.ClassificationId), false);
       }
 
       /// <summary>
