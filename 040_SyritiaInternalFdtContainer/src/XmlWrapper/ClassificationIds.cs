@@ -101,9 +101,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          this.classificationIdList = new List<IClassificationId>(3);
          
          this.nodeId = xmlReader.GetAttribute("nodeId");
-         // The attribute is read with the fdt: prefix, while the writer emits it unprefixed. A
+         // The attribute is read unprefixed, as the writer emits it. A
          // missing attribute leaves the domain null.
-         object value = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "fdt:classificationDomainId", typeof(ClassificationDomainId), false);
+         object value = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "classificationDomainId", typeof(ClassificationDomainId), false);
          if (value != null)
          {
             classificationDomainId = (ClassificationDomainId)(value);
