@@ -204,9 +204,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			base.WriteBaseAttributes(xmlWriter);
 			xmlWriter.WriteAttributeString("odIndex", XmlConvert.ToString(this.odIndex));
 			xmlWriter.WriteAttributeString("odSubIndex", XmlConvert.ToString(this.odSubIndex));
-            // The name is written with its prefix inside a single string and no namespace
-            // argument, so it matches the reading constructor's lookup of "fdt:bitPosition".
-            xmlWriter.WriteAttributeString("fdt:bitPosition", XmlConvert.ToString(this.bitPosition));
+            // The prefix and local name are written separately, with the namespace taken from the
+            // "fdt" prefix in scope, so it matches the reading constructor's lookup of "fdt:bitPosition".
+            xmlWriter.WriteAttributeString("fdt", "bitPosition", null, XmlConvert.ToString(this.bitPosition));
 			xmlWriter.WriteEndElement();
 		}
         #endregion IXmlWritable implementation
