@@ -162,7 +162,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                     this.communicationErrorValue = (Syritia.Fdt.Container.CommunicationError)tempObj;
                 }
 
-				this.tag = xmlReader.GetAttribute("tag");
+				this.tag = xmlReader.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml") ?? xmlReader.GetAttribute("tag");
 				if (this.tag == null)
 				{
 					throw new ArgumentNullException("tag");
@@ -179,6 +179,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 {
 					this.errorCode = new byte[0];
                 }
+				this.descriptor = xmlReader.GetAttribute("descriptor");
             }
             catch (ArgumentNullException ae)
             {
