@@ -91,8 +91,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         public Device(ResourceManager resourceManager, XmlReader xmlReader)
             : base(resourceManager, xmlReader)
         {
-            // Only ArgumentNullException is caught, so a missing system tag is logged and the
-            // object is still built, with the fields set so far.
+            // Only ArgumentNullException is caught, so a missing system tag is logged and then
+            // passed on to the caller.
             try
             {
                 // The lookup uses the qualified name, so the attribute must carry the fdt prefix
@@ -136,8 +136,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             }
             catch (ArgumentNullException ex)
             {
-                // The error is only logged, so callers get an object whose systemTag may be null.
+                // The error is logged and rethrown, so callers never get an object whose systemTag is null.
                 TraceWrapper.WriteMessageToLog(AbstractBaseElement.traceSource, this.resourceManager, "ArgumentNullException", ex.Message, TraceEventType.Error);
+                throw;
             }
         }
         #endregion Constructor
