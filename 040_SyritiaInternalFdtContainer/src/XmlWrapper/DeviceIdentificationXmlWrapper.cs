@@ -464,9 +464,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // the root's name, not the root itself.
                 if (deviceTypeInfoReader.ReadToDescendant(doc.DocumentElement.Name))
                 {
-                    // Moves off the found element before the constructor runs, so the constructor
-                    // starts at the next node.
-                    deviceTypeInfoReader.Read();
+                    // Stays on the found element, so the constructor's subtree covers all its
+                    // children.
+                    deviceTypeInfoReader.MoveToContent();
                     // A null resource manager is passed, so tracing from this object runs without
                     // one.
                     deviceIdentifications = new DeviceIdentifications(null, deviceTypeInfoReader, doc.DocumentElement.Prefix);
