@@ -275,8 +275,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             try
             {
                 StringBuilder dtmDeviceListSchemaPath = new StringBuilder();
-                // Gets a schema only when the local file exists; the validate argument is not
-                // used, and ValidationType is not set on the reader.
+                // Gets a schema only when the local file exists; the validate argument decides
+                // whether the reader validates against it.
                 XmlSchemaSet schemaSet = new XmlSchemaSet();
 
                 // Empty content is handled through the ArgumentNullException catch, so it returns
@@ -308,6 +308,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 settings.IgnoreComments = true;
                 settings.IgnoreProcessingInstructions = true;
                 settings.Schemas = schemaSet;
+                if (validate)
+                {
+                    settings.ValidationType = ValidationType.Schema;
+                }
 
                 XmlReader reader = XmlReader.Create(new StringReader(dtmDeviceListXmlContent), settings);
                 // ReadToDescendant searches below the current node, so it moves into the document
