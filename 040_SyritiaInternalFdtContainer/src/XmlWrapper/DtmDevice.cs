@@ -305,6 +305,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 TraceWrapper.WriteMessageToLog
                     (traceSource, this.resourceManager, "ArgumentNullException", argumentNullException.Message);
+                throw;
             }
         }
 
