@@ -499,7 +499,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 {
                     dtmDevTypeId = new Guid(attributeValue);
                 }
-                attributeValue = xmlReader.GetAttribute("dtmDevTypeIdVersion");
+                attributeValue = xmlReader.GetAttribute("dtmDevTypeIDVersion");
+                if (string.IsNullOrEmpty(attributeValue))
+                    attributeValue = xmlReader.GetAttribute("dtmDevTypeIdVersion");
                 if (attributeValue != null && attributeValue.Length > 0)
                     dtmDevTypeIdVersion = Convert.ToUInt32(attributeValue);
 
@@ -653,8 +655,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 dataSetFormats = dtmDeviceType.DataSetFormats.Clone() as IDataSetFormats;
             if (dtmDeviceType.DeviceTypeVariants != null)
                 deviceTypeVariants = dtmDeviceType.DeviceTypeVariants.Clone() as IDeviceTypeVariants;
+            if (dtmDeviceType.DeviceTypeVariant != null)
+                deviceTypeVariant = dtmDeviceType.DeviceTypeVariant.Clone() as IDeviceTypeVariant;
             if (dtmDeviceType.DeviceTypeInformationPath != null)
-                deviceTypeInformationPath = new Uri(dtmDeviceType.DeviceTypeInformationPath.AbsoluteUri);
+                deviceTypeInformationPath = new Uri(dtmDeviceType.DeviceTypeInformationPath.OriginalString, UriKind.RelativeOrAbsolute);
             if (dtmDeviceType.SubDeviceType != null)
                 subDeviceType = dtmDeviceType.SubDeviceType.Clone() as string;
             if (dtmDeviceType.DeviceTypeInformation != null)
