@@ -28,9 +28,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         private IDocumentUrl documentUrl;
         private IDocumentExe documentExe;
         /// <summary>
-        /// Set by the value constructors to match the entry they receive. The XML constructor never
-        /// sets it, so a parsed instance keeps the enum default and writes whichever entry that
-        /// default names.
+        /// Set by the value constructors to match the entry they receive, and by the XML constructor
+        /// to match the entry element it reads.
         /// </summary>
         private DocumentEntry documentEntry;
         /// <summary>
@@ -430,7 +429,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // Take the document type
             object documentClassificationAsObject = XmlSupport.GetAttributeAsEnum(resourceManager,
                                                                             xmlReader,
-                                                                            "fdt:documentClassification",
+                                                                            "documentClassification",
                                                                             typeof(DocumentClassification),
                                                                             false);
 
@@ -468,8 +467,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             while (auxXmlReader.Read())
             {
                 // The sub-tree reader moves the outer reader, so xmlReader is tested to see the
-                // current node. All three entry kinds are read if present, but documentEntry is
-                // not updated to match.
+                // current node. All three entry kinds are read if present, and documentEntry is
+                // set to the last one read.
                 if (xmlReader.NodeType == XmlNodeType.Element)
                 {
                     switch (xmlReader.Name)
@@ -478,14 +477,17 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                             // The child constructors get the shared reader positioned on their own
                             // element.
                             documentFile = new DocumentFile(this.resourceManager, xmlReader);
+                            documentEntry = DocumentEntry.DOCUMENT_FILE;
                             break;
 
                         case "fdt:DocumentUrl":
                             documentUrl = new DocumentUrl(this.resourceManager, xmlReader);
+                            documentEntry = DocumentEntry.DOCUMENT_URL;
                             break;
 
                         case "fdt:DocumentExe":
                             documentExe = new DocumentExe(this.resourceManager, xmlReader);
+                            documentEntry = DocumentEntry.DOCUMENT_EXE;
                             break;
                     }
                 }
@@ -501,9 +503,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         public DtmDocument(DtmDocument dtmDocument)
             : base(dtmDocument)
         {
-            // Help and documentLanguageId are not copied, so a clone loses them and writes neither
-            // attribute. Label must not be null here, or Clone throws.
+            // Help and documentLanguageId are copied as well. Label must not be null here, or
+            // Clone throws.
             label = dtmDocument.Label.Clone() as string;
+            help = dtmDocument.help;
+            documentLanguageId = dtmDocument.documentLanguageId;
             // The backing fields are tested and then the properties are read; the getters only add
             // a trace call.
             if (dtmDocument.documentFile != null)
@@ -565,8 +569,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 case DocumentEntry.DOCUMENT_FILE:
                     // This throws NullReferenceException when documentEntry names an entry that
-                    // was never set, for example after parsing XML whose entry differs from the
-                    // enum default.
+                    // was never set.
                     documentFile.WriteInstanceToXml(xmlWriter);
                     break;
 
