@@ -95,7 +95,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // GetAttribute returns null for a missing attribute, so Title and Descriptor can
                 // be null when the FDT element lacks them.
                 this.title = xmlReader.GetAttribute("title");
-                this.nodeId = xmlReader.GetAttribute("fdt:nodeId");
+                this.nodeid = xmlReader.GetAttribute("fdt:nodeId");
                 this.descriptor = xmlReader.GetAttribute("fdt:descriptor");
                 // ReadSubtree limits the loop to the current FDT element and its descendants.
                 // Closing it leaves the outer reader at the end of that element.
@@ -151,6 +151,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             this.title = dtmDocumentation.title;
             this.nodeid = dtmDocumentation.nodeid;
             this.descriptor = dtmDocumentation.descriptor;
+            this.xmlstream = dtmDocumentation.xmlstream;
+            this.dtmDocumentationGraphic = dtmDocumentation.dtmDocumentationGraphic;
+            this.dtmDocumentationVersionInfo = dtmDocumentation.dtmDocumentationVersionInfo;
             // The list itself is new, but its entries are the same objects as in the source.
             this.documentVariablesList = new List<IDtmDocumentationVariables>(dtmDocumentation.documentVariablesList);
         }
