@@ -87,7 +87,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 // All four attributes use the fdt: prefix, and each is null when absent.
                 this.title = xmlReader.GetAttribute("fdt:title");
-                this.nodeId = xmlReader.GetAttribute("fdt:nodeId");
+                this.nodeid = xmlReader.GetAttribute("fdt:nodeId");
                 this.descriptor = xmlReader.GetAttribute("fdt:descriptor");
                 this.path = xmlReader.GetAttribute("fdt:path");
             }
