@@ -105,18 +105,24 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             try
             {
                 this.name = xmlReader.GetAttribute("fdt:name");
-                this.nodeId = xmlReader.GetAttribute("fdt:nodeId");
+                this.nodeid = xmlReader.GetAttribute("fdt:nodeId");
                 this.descriptor = xmlReader.GetAttribute("fdt:descriptor");
                 // The capacity of 5 is only an initial size; the lists grow as needed. Both lists
                 // are never null after this point.
                 this.documentVariablesList = new List<IDtmDocumentationVariables>(5);
                 this.documentVariableList = new List<IDtmDocumentationVariable>(5);
                 
-                // This reads the shared reader directly until Read returns false. Nested
+                // This reads the shared reader directly until this element's end tag. Nested
                 // DocumentVariables elements recurse through the same reader and advance it for
                 // this loop too.
-                while (xmlReader.Read())
+                int startDepth = xmlReader.Depth;
+                bool isEmptyElement = xmlReader.IsEmptyElement;
+                while (!isEmptyElement && xmlReader.Read())
                 {
+                    if (xmlReader.NodeType == XmlNodeType.EndElement && xmlReader.Depth == startDepth)
+                    {
+                        break;
+                    }
                     // Only detect start elements.
                     if (xmlReader.NodeType == XmlNodeType.Element)
                     {
