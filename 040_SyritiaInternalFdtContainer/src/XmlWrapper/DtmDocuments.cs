@@ -135,6 +135,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.ModifiedInDevice.Set", TraceEventType.Verbose);
                 this.modifiedInDevice = value;
+                this.modifiedInDeviceSet = true;
             }
         }
 
@@ -186,7 +187,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             : this(resourceManager, nodeId, dtmDevice, dtmDeviceType, storageState, dataSetState, false)
         {
             // The chained constructor sets the flag to true, so it is cleared again here. The
-            // modifiedInDevice attribute is then omitted on write until StorageState is set.
+            // modifiedInDevice attribute is then omitted on write until StorageState or ModifiedInDevice is set.
             this.modifiedInDeviceSet = false;
         }
 
@@ -326,8 +327,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // The device and device type are cloned rather than shared, so changes to the copy do
             // not reach the source. An object that does not implement ICloneable makes this cast
             // throw InvalidCastException.
-            this.dtmDevice = ((ICloneable)(dtmParameters.DtmDevice)).Clone() as IDtmDevice;
-            this.dtmDeviceType = ((ICloneable)(dtmParameters.DtmDeviceType)).Clone() as IDtmDeviceType;
+            this.dtmDevice = dtmParameters.DtmDevice == null ? null : ((ICloneable)(dtmParameters.DtmDevice)).Clone() as IDtmDevice;
+            this.dtmDeviceType = dtmParameters.DtmDeviceType == null ? null : ((ICloneable)(dtmParameters.DtmDeviceType)).Clone() as IDtmDeviceType;
             this.storageState = dtmParameters.StorageState;
             this.dataSetState = dtmParameters.DataSetState;
             this.modifiedInDevice = dtmParameters.ModifiedInDevice;
@@ -426,8 +427,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             xmlWriter.WriteAttributeString(FdtXmlNames.prefixDataTypes, "dataSetState", FdtXmlNames.namespaceDataTypes, dataSetStateAdaptedString);
 
             // The attribute is written only when it was given to a constructor, read from XML, or
-            // set through StorageState. Setting ModifiedInDevice alone does not cause it to be
-            // written.
+            // set through StorageState or ModifiedInDevice.
             if (this.modifiedInDeviceSet)
             {
                 // The value is written as "0" or "1" with the invariant culture, which matches the
