@@ -103,7 +103,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             base.WriteBaseAttributes(xmlWriter);
 
             // Write the toogle
-            xmlWriter.WriteAttributeString("toogle", XmlConvert.ToString(toggle));
+            xmlWriter.WriteAttributeString("toggle", XmlConvert.ToString(toggle));
 
             // Write the checked
             xmlWriter.WriteAttributeString("checked", XmlConvert.ToString(isChecked));
