@@ -227,8 +227,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 					if (File.Exists(xmlSchemaFilenameStringBuilder.ToString()))
 					{
-						// A schema is only loaded when the file exists. The settings never turn on
-						// schema validation, so it has no effect on reading.
+						// A schema is only loaded when the file exists. The settings turn on
+						// schema validation only when validate is set.
 						xmlSchemaSet.Add(xmlTypeRequestSchemaFilename, xmlSchemaFilenameStringBuilder.ToString());
 					}
 				}
@@ -238,6 +238,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 				readerSettings.IgnoreComments = true;
 				readerSettings.IgnoreProcessingInstructions = true;
 				readerSettings.Schemas = xmlSchemaSet;
+				if (validate)
+				{
+					readerSettings.ValidationType = ValidationType.Schema;
+				}
 
 				XmlReader xmlReader = XmlReader.Create(new StringReader(fdtXmlContent), readerSettings);
 				
