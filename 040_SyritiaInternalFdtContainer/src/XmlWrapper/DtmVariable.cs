@@ -341,6 +341,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			catch (ArgumentNullException argNullEx)
 			{
 				TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", argNullEx.Message, TraceEventType.Error);
+				throw;
 			}
 		}
 
@@ -418,8 +419,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 					semanticInformation.WriteInstanceToXml(xmlWriter);
 				}
 			}
-			// Writing needs a non-null value. An object left incomplete by the reader constructor
-			// will throw at this point.
+			// Writing needs a non-null value. The reader constructor throws rather than leave
+			// the value null.
 			value.WriteInstanceToXml(xmlWriter);
 			if (unit != null)
 			{
