@@ -126,7 +126,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 				index = Convert.ToUInt32(attrVal);
 					
 				name = xmlReader.GetAttribute("name");
-				// A missing name is logged and swallowed, leaving the index set and the name null.
+				// A missing name is logged and the exception is passed on to the caller.
 				// An empty name is accepted.
 				if (name == null)
 				{
@@ -140,6 +140,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 				// Only ArgumentNullException is caught, and it is logged without the resource
 				// manager.
 				TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", argNullEx.Message, TraceEventType.Error);
+				throw;
 			}
 		}
 
