@@ -163,9 +163,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 }
 
                 subTree.Close();
-                // Without a VersionInformation child the instance still gets built, because the
-                // catch below only logs; such an object throws NullReferenceException in
-                // WriteInstanceToXml and in the copy constructor.
+                // Without a VersionInformation child the catch below logs and rethrows, so no
+                // instance is built that would fail in WriteInstanceToXml or the copy constructor.
                 if (this.versionInformation == null)
                 {
                     throw new ArgumentNullException("versionInformation");
@@ -174,6 +173,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             catch (ArgumentNullException argumentNullException)
             {
                 TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", argumentNullException.Message, TraceEventType.Error);
+                throw;
             }
         }
 
@@ -184,8 +184,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         public FdtChannelType(FdtChannelType fdtChannelType)
             : base(fdtChannelType)
         {
-            // The copy constructor relies on VersionInformation being set; a source read from XML
-            // that had no VersionInformation element fails here.
+            // The copy constructor relies on VersionInformation being set.
             this.versionInformation = fdtChannelType.VersionInformation.Clone() as IVersionInformation;
 
             this.gatewayBusCategory = fdtChannelType.GatewayBusCategory;
