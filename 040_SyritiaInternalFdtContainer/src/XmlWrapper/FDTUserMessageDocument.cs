@@ -212,6 +212,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 xmlReaderSettings.IgnoreComments = true;
                 xmlReaderSettings.IgnoreProcessingInstructions = true;
                 xmlReaderSettings.Schemas = schemaSet;
+                xmlReaderSettings.ValidationType = validate ? ValidationType.Schema : ValidationType.None;
 
                 xmlReader = XmlReader.Create(new StringReader(xmlString), xmlReaderSettings);
 
