@@ -102,9 +102,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
             while (xmlSubtreeReader.Read())
             {
-                // The FDTApplicationIds name is matched without a prefix; if it appears more than
-                // once only the last one is kept.
-                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "FDTApplicationIds")
+                // The FDTApplicationIds name is matched by its local name, ignoring any prefix; if it
+                // appears more than once only the last one is kept.
+                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.LocalName == "FDTApplicationIds")
                 {
                     // No error is raised when no FDTApplicationIds element is found, so the field
                     // can stay null after reading, and Clone and WriteInstanceToXml would then
