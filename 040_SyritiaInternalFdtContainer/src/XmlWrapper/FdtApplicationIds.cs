@@ -75,10 +75,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // the current node through xmlReader while subtreeReader advances it.
             while (subtreeReader.Read())
             {
-                // The start node is itself the FDTApplicationIds element, so this match fires on
-                // it as well; each matching element is handed to ApplicationId to read.
+                // The start node is the FDTApplicationIds element itself, so only its direct child
+                // elements match; each matching element is handed to ApplicationId to read.
                 if (xmlReader.NodeType == XmlNodeType.Element
-                    && xmlReader.Name.Equals("FDTApplicationIds"))
+                    && subtreeReader.Depth == 1)
                 {
                     this.applicationIds.Add(new ApplicationId(this.resourceManager, xmlReader));
                 }
