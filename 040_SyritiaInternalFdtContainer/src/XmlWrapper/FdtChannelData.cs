@@ -193,6 +193,8 @@ using IRanges = Syritia.Fdt.Container.XmlWrapper.IRanges;
                throw new ArgumentNullException("id");
             }
 
+            this.descriptor = xmlReader.GetAttribute("descriptor", "x-schema:FDTDataTypesSchema.xml");
+
             string temp = xmlReader.GetAttribute("protectedByChannelAssignment");
             // An empty or missing protectedByChannelAssignment is treated as absent. The exception
             // is caught below, so the object is left with the defaults of the remaining fields.
@@ -318,6 +320,7 @@ using IRanges = Syritia.Fdt.Container.XmlWrapper.IRanges;
          this.protectedByChannelAssignment = fdtChannelData.ProtectedByChannelAssignment;
          this.dataType = fdtChannelData.DataType;
          this.signalType = fdtChannelData.SignalType;
+         this.applicationID = fdtChannelData.ApplicationID;
 
          foreach (ISemanticInformation semanticInformation in fdtChannelData.SemanticInformations)
          {
