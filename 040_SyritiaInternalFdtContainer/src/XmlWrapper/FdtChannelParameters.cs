@@ -285,15 +285,15 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 string schemaString = xmlReader.GetAttribute("schemaVersion");
 
                 // Without a schemaVersion attribute the version defaults to 1.21; when the
-                // attribute is present it must parse as an unsigned integer, so "2" gives 2.0 and
-                // "1.21" throws a FormatException that is not caught here.
+                // attribute is present it is parsed as a double, so "2" gives 2.0 and
+                // "1.21" gives 1.21.
                 if (string.IsNullOrEmpty(schemaString))
                 {
                     schemaVersion = 1.21;
                 }
                 else
                 {
-                    schemaVersion = XmlConvert.ToUInt32(schemaString);
+                    schemaVersion = XmlConvert.ToDouble(schemaString);
                 }
             }
             catch (ArgumentNullException e)
@@ -363,9 +363,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 xmlReaderSettings.IgnoreWhitespace = true;
                 xmlReaderSettings.IgnoreComments = true;
                 xmlReaderSettings.IgnoreProcessingInstructions = true;
-                // The schema set is attached, but ValidationType is not set, so the reader
-                // settings alone do not turn validation on; the validate parameter is not used.
+                // The schema set is attached; schema validation is turned on only when the
+                // validate parameter is set.
                 xmlReaderSettings.Schemas = xmlSchemaSet;
+                if (validate)
+                {
+                    xmlReaderSettings.ValidationType = ValidationType.Schema;
+                }
 
                 xmlReader = XmlReader.Create(new StringReader(xmlString), xmlReaderSettings);
 
