@@ -174,9 +174,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                 xmlWriter.WriteAttributeString(XmlDeviceNetworkAddressAttribute, this.DeviceNetworkAddress.ToString());
 
             xmlWriter.WriteAttributeString("fdt", XmlFdtReferenceAttribute, null, this.Reference);
-            // bool.ToString gives "True" or "False", and this is what gets written back for
+            // XmlConvert gives "true" or "false", and this is what gets written back for
             // isModule.
-            xmlWriter.WriteAttributeString(XmlIsModuleAttribute, this.IsModule.ToString());
+            xmlWriter.WriteAttributeString(XmlIsModuleAttribute, XmlConvert.ToString(this.IsModule));
 
             if (this.Devices != null) this.Devices.WriteInstanceToXml(xmlWriter);
             if (this.IOs != null) this.IOs.WriteInstanceToXml(xmlWriter);
