@@ -104,6 +104,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                     IgnoreWhitespace = true,
                     IgnoreComments = true,
                     IgnoreProcessingInstructions = true,
+                    ValidationType = validate ? ValidationType.Schema : ValidationType.None,
                     Schemas = schemas
                 };
 
