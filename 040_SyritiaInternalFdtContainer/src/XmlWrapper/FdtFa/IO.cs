@@ -141,7 +141,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
             if (!string.IsNullOrEmpty(this.Descriptor))
                 xmlWriter.WriteAttributeString("fdt", XmlFdtDescriptorAttribute, null, this.Descriptor);
 
-            xmlWriter.WriteAttributeString(XmlProtectedByChannelAssignmentAttribute, this.ProtectedByChannelAssignment.ToString());
+            xmlWriter.WriteAttributeString(XmlProtectedByChannelAssignmentAttribute, XmlConvert.ToString(this.ProtectedByChannelAssignment));
 
             // FrameApplicationTag is public and settable; when it is null, the attribute is left
             // out.
