@@ -165,6 +165,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                 // byl optionalni, musel byt i tak zadan
                 xmlWriter.WriteAttributeString(XmlFrameApplicationTagAttribute, FrameApplicationTag);
 
+                xmlWriter.WriteAttributeString(XmlStartAddressAttribute, StartAddress.ToString());
+
                 // optional
                 if(AddressOffset != null) xmlWriter.WriteAttributeString(XmlAddressOffsetAttribute, AddressOffset.ToString());
 
