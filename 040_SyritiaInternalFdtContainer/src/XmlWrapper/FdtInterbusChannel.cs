@@ -132,9 +132,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 throw new ArgumentNullException("StatusInformation");
             }
             
-            // The element name is Address, in the interbus prefix and inline schema namespace,
-            // even though the reader looks for a StatusInformation element.
-            xmlWriter.WriteStartElement("interbus", "Address", "x-schema:#inlineSchema");
+            // The element name is StatusInformation, in the document's default namespace like
+            // its sibling address elements, matching the name the reader looks for.
+            xmlWriter.WriteStartElement("StatusInformation");
             this.WriteBaseAttributes(xmlWriter);
             xmlWriter.WriteAttributeString("logic", this.logic.ToString());
             if (this.invalidBit != null)
@@ -573,6 +573,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 xmlReaderSettings.IgnoreComments = true;
                 xmlReaderSettings.IgnoreProcessingInstructions = true;
                 xmlReaderSettings.Schemas = schemaSet;
+                if (validate)
+                {
+                    xmlReaderSettings.ValidationType = ValidationType.Schema;
+                }
                 baseInterbusChannelParametersReader = XmlReader.Create(new System.IO.StringReader(fdtChannelTypeInformation.ChannelParameters), xmlReaderSettings);
                 // Reading starts at the first FDT descendant. If there is none, no instance is
                 // built and null is returned.
@@ -599,8 +603,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         /// <returns></returns>
         public static new FdtInterbusChannelParameters CreateInstance(ProcessChannelProxy processChannelProxy, String xmlSchemaDirectoryPath, FdtChannelTypeInformation fdtChannelTypeInformation)
         {
-            // This overload is the same call with validate set to false. The validate flag is not
-            // read in the body above.
+            // This overload is the same call with validate set to false, so no schema validation
+            // is done.
             return CreateInstance(processChannelProxy, xmlSchemaDirectoryPath, fdtChannelTypeInformation, false);
         }
     }
