@@ -478,12 +478,13 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                     textLine.WriteInstanceToXml(xmlWriter);
                 }
 
-                // No end element is written for FDTUserMessage, so the caller's writer is left
-                // inside this element.
+                // The FDTUserMessage element is closed after the DTM variables are written.
                 foreach (IDtmVariable dtmVariable in this.dtmVariables)
                 {
                     dtmVariable.WriteInstanceToXml(xmlWriter);
                 }
+
+                xmlWriter.WriteEndElement();
             }
             catch (ArgumentNullException argumentNullException)
             {
