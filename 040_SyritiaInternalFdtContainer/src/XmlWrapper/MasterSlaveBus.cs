@@ -141,10 +141,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public MasterSlaveBus(MasterSlaveBus masterSlaveBus): base(masterSlaveBus)
 		{
 			this.busAddress = masterSlaveBus.BusAddress;
-			// The array is cloned so the copy does not share bytes with the source; this throws
-			// NullReferenceException if the source has a null configuration part, for example one
-			// read from XML without a busAddress.
-			this.busMasterConfigurationPart = masterSlaveBus.BusMasterConfigurationPart.Clone() as byte[];
+			// The array is cloned so the copy does not share bytes with the source; a null
+			// configuration part, for example one read from XML without a busAddress, stays
+			// null.
+			this.busMasterConfigurationPart = masterSlaveBus.BusMasterConfigurationPart == null ? null : masterSlaveBus.BusMasterConfigurationPart.Clone() as byte[];
 		}
 		#endregion
 
