@@ -231,7 +231,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         {
             // Reads a module element: attributes first, then the child elements inside its
             // subtree. Only ArgumentNullException is caught, so a missing moduleId or
-            // VersionInformation is logged and the object keeps whatever was read so far; a
+            // VersionInformation is logged and then rethrown; a
             // malformed number still propagates as a FormatException or OverflowException from
             // Convert.
             try
@@ -331,6 +331,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             catch (System.ArgumentNullException exception)
             {   
                 TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", exception.Message, System.Diagnostics.TraceEventType.Error);
+                throw;
             }
         }
 
