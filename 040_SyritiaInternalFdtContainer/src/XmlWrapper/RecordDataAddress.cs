@@ -97,8 +97,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
     public RecordDataAddress(ResourceManager resourceManager, string nodeId, uint index, uint bitOffset, uint byteOffset)
       : base(resourceManager, nodeId)
     {
-      // An ArgumentNullException raised here is caught and traced, so the constructor returns an
-      // instance and the caller sees no exception.
+      // An ArgumentNullException raised here is caught and traced, and then passed on to the
+      // caller.
       try
       {
         this.index = index;
@@ -114,6 +114,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       catch (ArgumentNullException ane)
       {
         TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "ArgumentException.OutOfRange", ane.Message, TraceEventType.Error);
+        throw;
       }
     }
 
@@ -126,7 +127,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       : base(resourceManager, xmlReader)
     {
       // The attributes are read in the order index, bitOffset, byteOffset. A missing or empty one
-      // stops reading there, so the later fields stay at zero and the failure is only traced.
+      // stops reading there; the failure is traced and then passed on to the caller.
       try
       {
         // index
@@ -166,6 +167,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       catch (ArgumentNullException ane)
       {
         TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", ane.Message, TraceEventType.Error);
+        throw;
       }
     }
 
