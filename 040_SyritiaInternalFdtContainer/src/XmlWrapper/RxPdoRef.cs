@@ -97,6 +97,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 // A null resource manager is passed here, unlike the other logs in this class.
                 TraceWrapper.WriteMessageToLog(traceSource, null, "ArgumentNullException", exception.Message, System.Diagnostics.TraceEventType.Error);
+                throw;
             }
         }
 
