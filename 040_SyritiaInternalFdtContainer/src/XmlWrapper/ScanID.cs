@@ -408,6 +408,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 				xmlReaderSettings.IgnoreComments = true;
 				xmlReaderSettings.IgnoreProcessingInstructions = true;
 				xmlReaderSettings.Schemas = xmlSchemaSet;
+				if (validate)
+				{
+					xmlReaderSettings.ValidationType = ValidationType.Schema;
+				}
 				xmlReader = XmlReader.Create(new StringReader(fdtXmlContent), xmlReaderSettings);
 
 				// If the text contains no FDT element, no instance is built and the method returns
