@@ -62,7 +62,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			{
 				string strGuidFromFile = xmlReader.GetAttribute("fdt:busCategory");
 				// A missing or empty busCategory stops the parse here; the catch below logs it and
-				// leaves the list null.
+				// leaves the list empty.
 				if (string.IsNullOrEmpty(strGuidFromFile))
 				{
 					throw new ArgumentNullException("busCategoryValue");
@@ -103,6 +103,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			catch (ArgumentNullException argumentNullException)
 			{
 				TraceWrapper.WriteMessageToLog(AbstractBaseElement.traceSource, this.resourceManager, "ArgumentNullException", argumentNullException.Message, TraceEventType.Error);
+				this.scanIdentificationList = new List<IScanIdentification>();
 			}
 		}
 		#endregion
@@ -180,7 +181,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 					//Def: xmlSchemaDirectoryPath is the DTM Directory.  
 					int signo = xmlSchemaDirectoryPath.LastIndexOf("\\");
 					//The namespace names a stylesheet file directly inside the FDT Container Directory.
-					if (namespac != null && namespac != System.IO.Path.GetFileName(namespac))
+					if (namespac == null || namespac != System.IO.Path.GetFileName(namespac))
 					{
 						TraceWrapper.WriteMessageToLog(AbstractBaseElement.traceSource, resourceManager, "Error.UnknownSchema", TraceEventType.Error);
 						return null;
