@@ -18,8 +18,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
     {
         #region PrivateFields
         /// <summary>
-        /// Set only by the constructors. It may be null from the value constructor, but the copy
-        /// constructor then fails.
+        /// Set only by the constructors. It may be null from the value constructor, and the copy
+        /// constructor then keeps it null.
         /// </summary>
         private IApplicationId applicationId;
         #endregion
@@ -55,7 +55,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         public StandardFunctions(StandardFunctions standardFunctions)
             : base(standardFunctions)
         {
-            this.applicationId = standardFunctions.ApplicationId.Clone() as ApplicationId;
+            this.applicationId = standardFunctions.ApplicationId == null
+                ? null
+                : standardFunctions.ApplicationId.Clone() as ApplicationId;
         }
         #endregion
 
