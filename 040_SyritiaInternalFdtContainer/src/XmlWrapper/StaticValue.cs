@@ -68,10 +68,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       try
       {
         // A missing or empty attribute leaves the value at 0 and is only traced.
-        string temp = xmlReader.GetAttribute("staticValueValue");
+        string temp = xmlReader.GetAttribute("staticValue");
         if (string.IsNullOrEmpty(temp))
         {
-          throw new ArgumentNullException("staticValueValue");
+          throw new ArgumentNullException("staticValue");
         }
 
         // The invariant culture makes "1.5" parse as one and a half on every machine, and "1e3"
