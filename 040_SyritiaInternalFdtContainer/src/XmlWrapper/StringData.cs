@@ -79,8 +79,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         public StringData(StringData stringData)
             : base(stringData)
         {
-            // The source's StringValue must be non-null, or this throws NullReferenceException.
-            this.stringValue = stringData.StringValue.Clone() as string;
+            // A null StringValue in the source is copied as null.
+            this.stringValue = stringData.StringValue == null ? null : stringData.StringValue.Clone() as string;
         }
         #endregion
 
