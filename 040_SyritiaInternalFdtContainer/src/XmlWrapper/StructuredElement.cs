@@ -190,14 +190,12 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       {
         // bitlength
         string temp = xmlReader.GetAttribute("bitLength");
-        if (string.IsNullOrEmpty(temp))
+        if (!string.IsNullOrEmpty(temp))
         {
-          throw new ArgumentNullException("temp");
+          // Convert.ToUInt32 parses with the current culture. Its FormatException and
+          // OverflowException are not caught here.
+          this.bitLength = Convert.ToUInt32(temp);
         }
-
-        // Convert.ToUInt32 parses with the current culture. Its FormatException and
-        // OverflowException are not caught here.
-        this.bitLength = Convert.ToUInt32(temp);
 
         int count = 0;
 
