@@ -25,10 +25,10 @@ namespace SELVOZA.Managed
         public bool Valid;
 
         /// <summary>
-        /// DINT output held in a float field.
+        /// DINT output held in an int field.
         /// </summary>
         [VAR_OUTPUT("DINT")]
-        public float ADC_Value;
+        public int ADC_Value;
 
         [VAR_OUTPUT("BOOL")]
         public bool Error;
