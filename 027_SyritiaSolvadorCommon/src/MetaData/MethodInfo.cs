@@ -147,11 +147,17 @@ namespace Syritia.Solvador.Common.MetaData
     }
 
     /// <summary>
-    /// Uses the reference hash, so methods that compare equal can still hash differently.
+    /// Hashes the return type and the name with parameters, so methods that compare equal hash alike.
     /// </summary>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      unchecked
+      {
+        int hash = 17;
+        hash = hash * 31 + (returnType == null ? 0 : returnType.GetHashCode());
+        hash = hash * 31 + (nameAndParameters == null ? 0 : nameAndParameters.GetHashCode());
+        return hash;
+      }
     }
     #endregion
   }
