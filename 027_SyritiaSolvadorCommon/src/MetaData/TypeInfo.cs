@@ -396,8 +396,6 @@ namespace Syritia.Solvador.Common.MetaData
         /// <returns><see langword="true">true</see> if obj is a TypeInfo instance and is equal to this instance; otherwise, <see langword="false">false</see>.</returns>
         public override bool Equals(object obj)
         {
-            // Equality is structural, but GetHashCode is not overridden to match, so two TypeInfos
-            // that compare equal may still hash differently in hashed collections.
             return (obj is TypeInfo) && (this == (TypeInfo)obj);
         }
         /// <summary>
@@ -406,7 +404,8 @@ namespace Syritia.Solvador.Common.MetaData
         /// <returns>A hash code for the current <see cref="Syritia.Solvador.Common.MetaData.TypeInfo">TypeInfo</see>.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equal TypeInfos have the same full name, so they hash alike.
+            return FullName == null ? 0 : FullName.GetHashCode();
         }
         #endregion   
     }
