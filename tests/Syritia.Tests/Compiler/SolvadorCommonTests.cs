@@ -84,6 +84,14 @@ namespace Syritia.Tests.Compiler
         }
 
         [Fact]
+        public void MetaDataParserReportsAMissingFile()
+        {
+            string file = Path.Combine(TempFolder(), "missing.txt");
+
+            Assert.Throws<FileNotFoundException>(() => new Syritia.Solvador.Common.MetaData.MetaDataParser().LoadMetaData(file));
+        }
+
+        [Fact]
         public void MetaDataReadsTypesFieldsAndMethodsOfAnImage()
         {
             MetaData metaData = MetaData.Create(Path.Combine(Bin, "Syritia.Solvador.Common.dll"));

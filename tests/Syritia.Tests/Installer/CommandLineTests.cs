@@ -61,5 +61,13 @@ namespace Syritia.Tests.Installer
 
             Assert.Equal("false", engine.Strings["INSTALL_NPCAP"]);
         }
+
+        [Fact]
+        public void Npcap_page_without_an_installed_driver_shows_no_installed_version()
+        {
+            var page = new NpcapPageViewModel { Engine = engine };
+
+            Assert.Equal(string.Empty, page.CurrentlyInstalledText);
+        }
     }
 }

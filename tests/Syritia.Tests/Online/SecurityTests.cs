@@ -75,5 +75,26 @@ namespace Syritia.Tests.Online
             receiver.Read(buffer, 0, buffer.Length);
             Assert.Throws<SyritiaRemotingSecurityException>(() => receiver.Read(buffer, 0, buffer.Length));
         }
+
+        [Fact]
+        public void OutputPendingWhenTheProtectionIsRenewedIsSentFirst()
+        {
+            MemoryStream wire = new MemoryStream();
+            RemotingSecurityLayer sender = new RemotingSecurityLayer(wire);
+            sender.InitializeProtection(1024, Keys(true));
+            sender.Write(Plain, 0, Plain.Length);
+            sender.InitializeProtection(1024, Keys(true));
+            sender.Write(Plain, 0, Plain.Length);
+            sender.Flush();
+
+            RemotingSecurityLayer receiver = new RemotingSecurityLayer(new MemoryStream(wire.ToArray()));
+            byte[] buffer = new byte[Plain.Length];
+            receiver.InitializeProtection(1024, Keys(true));
+            Assert.Equal(Plain.Length, receiver.Read(buffer, 0, buffer.Length));
+            Assert.Equal(Plain, buffer);
+            receiver.InitializeProtection(1024, Keys(true));
+            Assert.Equal(Plain.Length, receiver.Read(buffer, 0, buffer.Length));
+            Assert.Equal(Plain, buffer);
+        }
     }
 }
