@@ -415,7 +415,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 			item.DetachConsumer(context);
 			obj.AttachConsumer(context);
 
-			if (listChanged == null)
+			if (!IsBound)
 			{
 				BaseSetItem(index, value);
 			}
@@ -495,7 +495,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 				// Change index.
 				originalList.Move(item, listIndex);
 
-				if (listChanged == null)
+				if (!IsBound)
 				{
 					BaseRemoveItem(idx);
 					// Removing idx first shifts later items down by one, so a forward move inserts
