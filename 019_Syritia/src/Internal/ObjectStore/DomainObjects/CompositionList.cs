@@ -85,9 +85,9 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 		{
 			add
 			{
-				// The parent is subscribed only when the first handler arrives, and unsubscribed
-				// when the last one leaves.
-				if (listChanged == null)
+				// The parent is subscribed when the first handler arrives, unless already bound, and
+				// unsubscribed when the last one leaves.
+				if (!IsBound)
 				{
                     context.ListChanged += context_ListChanged;
 					IsBound = true;
