@@ -243,6 +243,7 @@ namespace Syritia.Internal.Archive
             string cs = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, string.Empty);
             connection = new OleDbConnection(cs);
             connection.Open();
+            disposed = false;
 
             updateDepth = 0;
             // Calling functions mark the state as changed and thus force a backup
@@ -280,6 +281,7 @@ namespace Syritia.Internal.Archive
             string cs = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, access == FileAccess.Read ? ";Mode=1" : string.Empty);
             connection = new OleDbConnection(cs);
             connection.Open();
+            disposed = false;
 
             updateDepth = 0;
             backup = false;
