@@ -1,6 +1,7 @@
 namespace Syritia.Tests.ObjectStore
 {
     using System;
+    using System.ComponentModel;
     using System.IO;
     using System.Linq;
     using System.Xml.XPath;
@@ -325,6 +326,59 @@ namespace Syritia.Tests.ObjectStore
             Assert.Equal(new[] { "Renamed" }, archive.Folders.Select(f => f.Name).ToArray());
             archive.Close();
             Assert.True(File.Exists(first) || Directory.Exists(first));
+        }
+
+        [Fact]
+        public void ListsFindByAnInheritedPropertyAndRefuseToReplaceAForeignObject()
+        {
+            this.NewSolution("Plant");
+            IIOSignal sensor = this.NewCell();
+            var signals = (IDomainObjectList)((IIOElement)sensor.Domain).Signals;
+            ISignalPort input = sensor.FromConnections[0].To;
+
+            Assert.Equal(0, signals.Find(TypeDescriptor.GetProperties(typeof(IDomainObject))["Name"], "Signals#Sensor"));
+            Assert.False(signals.CanReplace(input, sensor));
+        }
+
+        [Fact]
+        public void ARelativePathToAnAncestorOnlyClimbs()
+        {
+            this.NewSolution("Plant");
+            IIOSignal sensor = this.NewCell();
+            IDomainObject cell = this.Objects.GetDomainObject("/Plant/Cell");
+
+            Assert.Equal("../..", sensor.RelativePath(cell));
+        }
+
+        [Fact]
+        public void ASubArchiveIgnoresASiblingFolderWithTheSamePrefix()
+        {
+            var archive = (IArchive)Activator.CreateInstance(Type.GetType(Db, true));
+            archive.Create(Path.Combine(this.folder, "a.arc"));
+            archive.BeginUpdate();
+            IArchiveFolder docs = archive.CreateFolder("Docs");
+            IArchiveFolder docs2 = archive.CreateFolder("Docs2");
+            archive.EndUpdate();
+            int created = 0;
+            ((IArchiveNotifications)archive.CreateSubArchive(docs)).ArchiveObjectCreated += (s, e) => created++;
+            archive.BeginUpdate();
+            docs2.CreateFile("other.txt");
+            docs.CreateFile("own.txt");
+            archive.EndUpdate();
+            archive.Close();
+            Assert.Equal(1, created);
+        }
+
+        [Fact]
+        public void AReopenedZipArchiveClosesAgain()
+        {
+            string file = Path.Combine(this.folder, "a.arc");
+            var archive = (IArchive)Activator.CreateInstance(Type.GetType(Zip, true));
+            archive.Create(file);
+            archive.Close();
+            archive.Open(file, FileAccess.ReadWrite);
+            archive.Close();
+            Assert.False(archive.IsOpen);
         }
     }
 }
