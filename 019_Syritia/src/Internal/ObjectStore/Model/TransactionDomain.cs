@@ -309,6 +309,8 @@ namespace Syritia.Internal.ObjectStore.Model
       if (state != State.idle)
         throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture, "Redo: {0} in progress.", state));
       state = State.Redo;
+      try
+      {
       bool visibleRedone = false;
       // Redoes hidden transactions until one visible transaction has been redone, and also redoes
       // the hidden transactions that directly follow it, as Undo undid them with it.
@@ -349,7 +351,12 @@ namespace Syritia.Internal.ObjectStore.Model
         if (visibleRedone && ((position + 1) >= transactions.Count || !transactions[position + 1].Hidden))
           break;
       }
-      state = State.idle;
+      }
+      finally
+      {
+        // Reset also when a handler or memento throws, so later operations are still accepted.
+        state = State.idle;
+      }
 
       Solution solution = this.ObjectManager.ObjectStore.Solution;
 
@@ -392,13 +399,11 @@ namespace Syritia.Internal.ObjectStore.Model
         throw new ArgumentException("Invalid transaction.", "transaction");
 
       // Solve till transaction
-      i = position;
-      while (i < transactions.Count - 1)
+      // Each Redo call may step across several hidden entries, so the loop runs until position
+      // has reached the index i of the target.
+      while (position < i)
       {
         Redo();
-        i++;
-        if (transactions[i] == transaction)
-          break;
       }
     }
 
