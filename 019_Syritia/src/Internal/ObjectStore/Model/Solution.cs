@@ -958,10 +958,10 @@ namespace Syritia.Internal.ObjectStore.Model
 
 			if (string.Compare(Path.GetExtension(connectionString), FileTypes.Lexicon, StringComparison.OrdinalIgnoreCase) != 0)
 				throw new ArgumentException("Invalid path.");
+			connectionString = GetRootedPath(connectionString);
+
 			if (File.Exists(connectionString))
 				throw new ArgumentException("Solution already exists.");
-
-			connectionString = GetRootedPath(connectionString);
 
 			// Reset the current solution state to closed
 			// This is necessary if the current solution is opened but not yet closed
