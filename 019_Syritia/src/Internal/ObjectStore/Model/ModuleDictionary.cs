@@ -531,6 +531,10 @@ namespace Syritia.Internal.ObjectStore.Model
 			{
 				AutomationModule[] mods = new AutomationModule[exemplares.Count];
 				exemplares.CopyTo (mods, 0);
+				// Pending paths that did not resolve leave trailing null entries.
+				int n = Array.IndexOf(mods, null);
+				if (n >= 0)
+					Array.Resize(ref mods, n);
 				return mods;
 			}
 			return new AutomationModule[0];
