@@ -380,5 +380,53 @@ namespace Syritia.Tests.ObjectStore
             archive.Close();
             Assert.False(archive.IsOpen);
         }
+
+        [Fact]
+        public void AnUndoWhoseHandlerFailsLeavesUndoAndRedoUsable()
+        {
+            this.NewSolution("Plant");
+            IIOSignal sensor = this.NewCell();
+            sensor.FullName = "A";
+            EventHandler<UndoRedoEventArgs> fail = (s, e) => { throw new NotSupportedException(); };
+            this.Transactions.UndoingTransaction += fail;
+            Assert.Throws<NotSupportedException>(() => this.Transactions.Undo());
+            this.Transactions.UndoingTransaction -= fail;
+
+            this.Transactions.Undo();
+            Assert.Equal(" Cell.Inputs.Sensor ", sensor.FullName);
+            this.Transactions.Redo();
+            Assert.Equal("A", sensor.FullName);
+        }
+
+        [Fact]
+        public void UndoAndRedoTakeTheHiddenClipboardCopyWithTheCommandBeforeItButNoOtherCommand()
+        {
+            this.NewSolution("Plant");
+            IIOSignal sensor = this.NewCell();
+            ITransaction cell = this.Transactions.NextUndo;
+            sensor.FullName = "A";
+            ITransaction first = this.Transactions.NextUndo;
+            ((IClipboardManager)this.store).Copy(sensor);
+            sensor.FullName = "B";
+
+            this.Transactions.Undo(first);
+            Assert.Equal(" Cell.Inputs.Sensor ", sensor.FullName);
+            Assert.Same(cell, this.Transactions.NextUndo);
+
+            this.Transactions.Redo();
+            Assert.Equal("A", sensor.FullName);
+            Assert.Single(((IComposite)this.store.Solution.Catalogs["Clipboard"]).Children);
+            Assert.Same(first, this.Transactions.NextUndo);
+        }
+
+        [Fact]
+        public void AnObjectCannotBeMovedUnderItself()
+        {
+            this.NewSolution("Plant");
+            this.NewCell();
+            var cell = (IComposite)this.Objects.GetDomainObject("/Plant/Cell");
+
+            Assert.False(((IObject)cell).Parent.CanMove((IObject)cell, cell, -1, null));
+        }
     }
 }
