@@ -905,8 +905,9 @@ namespace Syritia.UIFramework
 			catch (ArgumentException ex)
 			{
 				// An ArgumentException from the access check clears AccessRight, so later queries
-				// fall back to SystemName. Access stays granted for this query.
+				// fall back to SystemName. Access is not granted for this query.
 				commandInfo.AccessRight = "";
+				hasAccess = false;
 				Tracing.SyritiaUIFramework.TraceEvent(TraceEventType.Error, 0, ex.Message);
 			}
 
