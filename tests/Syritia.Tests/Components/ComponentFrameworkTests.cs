@@ -149,6 +149,30 @@ namespace Syritia.Tests.Components
         }
 
         [Fact]
+        public void APathResetAlsoResetsThePathsBuiltOnIt()
+        {
+            string a = Path.Combine(this.folder, "a"), b = Path.Combine(a, "b");
+            string main = this.Write(
+                "App.exe.config",
+                "<section name=\"Syritia.SyritiaComponentFramework.Components\" " + Section + " /><section name=\"Syritia.SyritiaComponentFramework.ApplicationPaths\" " + Section + " />",
+                Components() + "<Syritia.SyritiaComponentFramework.ApplicationPaths type=\"Syritia.Components.Configuration.ApplicationPathConfiguration, Syritia.Components\">"
+                + "<Path Identifier=\"Base\" Value=\"" + a + "\" /><Path Identifier=\"Child\" Value=\"%Base%" + Path.DirectorySeparatorChar + "b\" />"
+                + "<Path Identifier=\"Grand\" Value=\"%Child%" + Path.DirectorySeparatorChar + "c\" /></Syritia.SyritiaComponentFramework.ApplicationPaths>");
+            var framework = this.Start(main);
+            var paths = (ISyritiaApplicationPathService)framework.GetService(typeof(ISyritiaApplicationPathService));
+            paths.SetPath("Child", Path.Combine(this.folder, "x"));
+            Assert.Equal(Path.Combine(this.folder, "x", "c"), paths.GetPath("Grand"));
+
+            paths.ResetPath("Child");
+            Assert.Equal(b, paths.GetPath("Child"));
+            Assert.Equal(Path.Combine(b, "c"), paths.GetPath("Grand"));
+            framework.Terminate();
+
+            var again = (ISyritiaApplicationPathService)this.Start(main).GetService(typeof(ISyritiaApplicationPathService));
+            Assert.Equal(Path.Combine(b, "c"), again.GetPath("Grand"));
+        }
+
+        [Fact]
         public void SectionsAreReadThroughTheSectionHandler()
         {
             string main = this.MainConfig("<Component Type=\"T, A\" LoadOnDemand=\"true\" />");

@@ -43,6 +43,7 @@ namespace Syritia.Tests.UI
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Toggle\" />"
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Guarded\" AccessRight=\"Right.Denied\" />"
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.InOutput\" WindowContexts=\"OutputWindow\" />"
+                + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Unchecked\" AccessRight=\"Right.Unchecked\" />"
                 + "</Syritia.UIFramework.Commands>"
                 + Menu("<MenuItem DisplayName=\"#&amp;File\" MergeOrder=\"1000\"><MenuItem CommandName=\"File.Open\" MergeOrder=\"100\" /><MenuItem CommandName=\"File.Exit\" MergeOrder=\"700\" /></MenuItem>"
                     + "<MenuItem DisplayName=\"#&amp;Help\" MergeOrder=\"20000\"><MenuItem CommandName=\"Help.Info\" MergeOrder=\"100\" /></MenuItem>")
@@ -90,6 +91,28 @@ namespace Syritia.Tests.UI
             Assert.Equal(state, commands.GetCommandState("Test.InOutput", "OutputWindow", null));
             Assert.Throws<SyritiaCommandNotInstalledException>(() => commands.GetCommandState("Test.InOutput", "PropertyView", null));
             Assert.Throws<SyritiaCommandNotInstalledException>(() => commands.GetCommandState("No.Such", null, null));
+        }
+
+        [Fact]
+        public void ACommandWhoseRightCannotBeCheckedIsNotEnabled()
+        {
+            var commands = new CommandManager(this.framework);
+            Assert.Equal(CommandStates.Checked, commands.GetCommandState("Test.Unchecked", null, null));
+        }
+
+        [Fact]
+        public void MenuListsAreCopiedAndClonedFromTheirReadOnlyWrappers()
+        {
+            var menu = new SyritiaMenuItemCollection(new[] { new SyritiaMenuItem { CommandName = "File.Open" } });
+            SyritiaMenuItemCollection wrapper = SyritiaMenuItemCollection.ReadOnly(menu);
+            Assert.Equal("File.Open", new SyritiaMenuItemCollection(wrapper)[0].CommandName);
+            Assert.Equal("File.Open", ((SyritiaMenuItemCollection)wrapper.Clone())[0].CommandName);
+
+            var items = new ContextMenuItemCollectionConfiguration();
+            items.Add(new ContextMenuItemConfiguration());
+            ContextMenuItemCollectionConfiguration items2 = ContextMenuItemCollectionConfiguration.Synchronized(items);
+            Assert.Equal(1, new ContextMenuItemCollectionConfiguration(items2).Count);
+            Assert.Same(items[0], ((ContextMenuItemCollectionConfiguration)items2.Clone())[0]);
         }
 
         [Fact]
@@ -143,7 +166,7 @@ namespace Syritia.Tests.UI
         }
     }
 
-    /// <summary>The UI framework's merging, without a window, and three commands whose state is Enabled and Checked.</summary>
+    /// <summary>The UI framework's merging, without a window, and four commands whose state is Enabled and Checked.</summary>
     public sealed class RulesUIFramework : Framework
     {
         public MenuConfiguration MergedMenu
@@ -158,7 +181,7 @@ namespace Syritia.Tests.UI
 
         public override IEnumerable Commands
         {
-            get { return new[] { "Test.Toggle", "Test.Guarded", "Test.InOutput" }.Select(name => new CheckedCommand { OriginalName = name }).ToArray(); }
+            get { return new[] { "Test.Toggle", "Test.Guarded", "Test.InOutput", "Test.Unchecked" }.Select(name => new CheckedCommand { OriginalName = name }).ToArray(); }
         }
 
         protected override Syritia.UIFramework.Implementation.EditorFrame InternalOpenEditor(string systemName, Control editorControl)
@@ -179,7 +202,7 @@ namespace Syritia.Tests.UI
         }
     }
 
-    /// <summary>A user who holds every right but Right.Denied.</summary>
+    /// <summary>A user who holds every right but Right.Denied; Right.Unchecked cannot be checked.</summary>
     public sealed class RulesRights : SyritiaComponent, IAuthorizationService
     {
         public event EventHandler<EventArgs> RightsChanged
@@ -190,6 +213,11 @@ namespace Syritia.Tests.UI
 
         public bool HasRight(string accessRight, object context)
         {
+            if (accessRight == "Right.Unchecked")
+            {
+                throw new ArgumentException("A right that cannot be checked.", "accessRight");
+            }
+
             return accessRight != "Right.Denied";
         }
 
