@@ -173,10 +173,9 @@ namespace Syritia.MPOnline
         /// </summary>
         private void DynamicDeviceInfoUpdate()
         {
-            // The PLC_STATE default is a boxed int. The uint cast below only succeeds when the
-            // device returns a uint for this attribute.
+            // The PLC_STATE default is a boxed uint, matching the uint cast below.
             Dictionary<short, object> dict = new Dictionary<short, object>();
-            dict.Add(DeviceInfoServiceAttributeIds.PLC_STATE, 0);
+            dict.Add(DeviceInfoServiceAttributeIds.PLC_STATE, (uint)0);
             dict.Add(DeviceInfoServiceAttributeIds.LOGIC_ANALYZER_STATE, 0);
 
             this.GetValuesFromDevice(dict);
