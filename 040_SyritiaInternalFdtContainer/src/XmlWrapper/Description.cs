@@ -74,7 +74,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             base.WriteBaseAttributes(xmlWriter);
 
             // Write Description attributes
-            xmlWriter.WriteAttributeString("date", this.dateTime.ToString("yyyy-MM-dd"));
+            xmlWriter.WriteAttributeString("date", this.dateTime.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
             // Uses 24-hour time, for example 14:05:09, written separately from the yyyy-MM-dd date
             // such as 2024-03-01.
             xmlWriter.WriteAttributeString("time", this.dateTime.ToString("HH:mm:ss"));
