@@ -101,5 +101,14 @@ namespace Syritia.Tests.Fdt
         {
             Assert.Null(new FdtStore().LoadProject(Path.Combine(Path.GetTempPath(), "missing.fdt")));
         }
+
+        [Fact]
+        public void XPathWithADescendantStepAndAOneLetterPrefixFindsTheNodes()
+        {
+            const string xml = "<Root xmlns=\"urn:a\"><Item><Data>1</Data></Item></Root>";
+            System.Xml.XmlNamespaceManager namespaces;
+            Assert.Equal(1, XmlSupport.GetXmlNodeList(xml, "//Item/Data", "def", "urn:a", "p", "urn:a", out namespaces, null).Count);
+            Assert.Equal(1, XmlSupport.GetXmlNodeList(xml, "p:Item", "def", "urn:a", "p", "urn:a", out namespaces, null).Count);
+        }
     }
 }

@@ -50,5 +50,17 @@ namespace Syritia.Tests.Translation
 
             Assert.Equal("\"a;b\";c" + Environment.NewLine, File.ReadAllText(this.csv));
         }
+
+        [Fact]
+        public void AColumnPastTheEndOfAShortRowReadsEmpty()
+        {
+            File.WriteAllText(this.csv, "A;B;C\r\n7;8\r\n");
+            using (var file = new CsvFile())
+            {
+                Assert.True(file.Open(this.csv));
+                StringDictionary row = file.ReadRow(new StringCollection { "C" });
+                Assert.Equal(string.Empty, row["C"]);
+            }
+        }
     }
 }

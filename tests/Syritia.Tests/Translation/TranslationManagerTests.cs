@@ -170,5 +170,20 @@ namespace Syritia.Tests.Translation
             Assert.False(pool.GetItemText(empty, out text, 1031));
             Assert.Equal("Hallo", Text(pool, id, 1031));
         }
+
+        [Fact]
+        public void PlainTextSetForAllLanguagesWhileSavingIsKept()
+        {
+            ITranslationManager manager = this.Open();
+            uint id = CreateProject(manager, "Hello", "Hallo");
+            ITranslationPool pool;
+            Assert.True(manager.GetTranslationPool("Main", out pool));
+            Assert.True(pool.BeginSave());
+            Assert.True(pool.SetAllItemTexts(id, "OK", false));
+            Assert.True(pool.EndSave());
+            Assert.True(manager.CloseTranslationPool("Main"));
+            Assert.True(manager.GetTranslationPool("Main", out pool));
+            Assert.Equal("OK", Text(pool, id, 1031));
+        }
     }
 }
