@@ -921,9 +921,11 @@ namespace Syritia.Fdt.Container
             AttachUploadParametersBackgroundWorkerEvents();
 
             canCancelUploadParameters = true;
-            // Unlike the catalog workers there is no busy check, so starting an upload while one
-            // is running makes BackgroundWorker throw InvalidOperationException.
-            uploadParametersBackgroundWorker.RunWorkerAsync(node);
+            // As for the catalog workers, a start while an upload is running is ignored.
+            if (!uploadParametersBackgroundWorker.IsBusy)
+            {
+                uploadParametersBackgroundWorker.RunWorkerAsync(node);
+            }
         }
 
         internal object InternalStartUploadParameters(object[] methodParameters)
@@ -963,8 +965,11 @@ namespace Syritia.Fdt.Container
             AttachDownloadParametersBackgroundWorkerEvents();
 
             canCancelDownloadParameters = true;
-            // Same rule as the upload: a second start while the worker is busy throws.
-            downloadParametersBackgroundWorker.RunWorkerAsync(node);
+            // Same rule as the upload: a second start while the worker is busy is ignored.
+            if (!downloadParametersBackgroundWorker.IsBusy)
+            {
+                downloadParametersBackgroundWorker.RunWorkerAsync(node);
+            }
         }
 
         internal object InternalStartDownloadParameters(object[] methodParameters)
