@@ -7,6 +7,7 @@ namespace Syritia.Tests.Fdt
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
+    using System.Xml;
     using Syritia.Fdt.Container;
     using Syritia.Fdt.Store;
     using Xunit;
@@ -199,6 +200,29 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(DtmState.Offline, device.DtmState);
             Assert.Equal(DtmState.Offline, comm.DtmState);
             fixture.CloseProject();
+        }
+
+        [Fact]
+        public void ABusCategoryWithoutPhysicalLayersDoesNotGetThoseOfTheCategoryBeforeIt()
+        {
+            var dtm = (Syritia.Internal.Fdt.Container.ProjectNode)fixture.CatalogEntry("Las.FDT.StdCommDTM").Clone();
+            int before = dtm.BusCategories.Count;
+            var document = new XmlDocument();
+            document.LoadXml("<fdt:DtmDeviceType xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><fdt:BusCategories>"
+                + "<fdt:BusCategory nodeId=\"a\" busCategory=\"036D1497-387B-11D4-86E1-00E0987270B9\" busCategoryName=\"Profibus DP/V0\">"
+                + "<fdt:PhysicalLayer nodeId=\"p\" physicalLayer=\"9C2D5F40-1B3A-4E6C-8F71-2A5B6C7D8E9F\" physicalLayerName=\"RS485\"/></fdt:BusCategory>"
+                + "<fdt:BusCategory nodeId=\"b\" busCategory=\"036D1498-387B-11D4-86E1-00E0987270B9\" busCategoryName=\"Hart\"/>"
+                + "</fdt:BusCategories></fdt:DtmDeviceType>");
+            var namespaces = new XmlNamespaceManager(document.NameTable);
+            namespaces.AddNamespace("fdt", "x-schema:FDTDataTypesSchema.xml");
+#pragma warning disable 618
+            Syritia.Internal.Fdt.Container.XmlQuickAccess.SetBusCategoryEntries(dtm.ResourceManager, document.DocumentElement, "./fdt:BusCategories/fdt:BusCategory", namespaces, dtm, new Syritia.Internal.Fdt.Container.ImplementedCategories(Syritia.Internal.Fdt.Container.DtmCategories.Communication));
+#pragma warning restore 618
+
+            var added = dtm.BusCategories.Skip(before).Cast<Syritia.Internal.Fdt.Container.XmlWrapper.BusCategory>().ToArray();
+            Assert.Equal(2, added.Length);
+            Assert.Equal("RS485", added[0].PhysicalLayers.Single().PhysicalLayerName);
+            Assert.Null(added[1].PhysicalLayers);
         }
 
         [Fact]
