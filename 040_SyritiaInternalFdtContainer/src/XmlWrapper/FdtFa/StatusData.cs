@@ -160,7 +160,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                     xmlWriter.WriteAttributeString("fdt", XmlFdtDescriptorAttribute, null, Descriptor);
                 
                 // byl optionalni, ale je pouzivan i jako zadany
-                xmlWriter.WriteAttributeString(XmlProtectedByChannelAssignmentAttribute, ProtectedByChannelAssignment.ToString());
+                xmlWriter.WriteAttributeString(XmlProtectedByChannelAssignmentAttribute, XmlConvert.ToString(ProtectedByChannelAssignment));
 
                 // byl optionalni, musel byt i tak zadan
                 xmlWriter.WriteAttributeString(XmlFrameApplicationTagAttribute, FrameApplicationTag);
