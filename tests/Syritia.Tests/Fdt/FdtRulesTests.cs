@@ -2,7 +2,10 @@ namespace Syritia.Tests.Fdt
 {
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using System.Runtime.Serialization.Formatters.Binary;
+    using System.Text;
+    using System.Xml;
     using Syritia.Fdt.Container;
     using Syritia.Fdt.Store;
     using Syritia.Internal.Fdt.Container;
@@ -78,6 +81,58 @@ namespace Syritia.Tests.Fdt
 
             Assert.Equal("TT-101", read.DtmDevice.Tag);
             Assert.Equal(12u, read.DtmDevice.BusInformations[0].SlaveAddresses[0].SlaveAddressValue);
+        }
+
+        [Fact]
+        public void FunctionStatusIsWrittenAndReadBackWithItsToggle()
+        {
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                new DtmFunctionStatus(null, null, true, true, true, false, false).WriteInstanceToXml(writer);
+            }
+
+            var read = new DtmFunctionStatus(null, Reader(written.ToString()));
+
+            Assert.True(read.Toggle);
+            Assert.True(read.Checked);
+        }
+
+        [Fact]
+        public void AlarmStaticValueIsReadUnderTheAttributeItIsWrittenWith()
+        {
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                new StaticValue(null, null, 12.5).WriteInstanceToXml(writer);
+            }
+
+            Assert.Equal(12.5, new StaticValue(null, Reader(written.ToString())).StaticValueValue);
+            Assert.Equal(7.5, new StaticValue(null, Reader("<fdt:StaticValue xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" staticValue=\"7.5\"/>")).StaticValueValue);
+        }
+
+        [Fact]
+        public void StructuredElementOfAGroupNeedsNoBitLengthToReadItsDisplay()
+        {
+            var read = new StructuredElement(null, Reader("<fdt:StructuredElement xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><fdt:Display string=\"Pressure\"/></fdt:StructuredElement>"));
+
+            Assert.Equal("Pressure", read.Display.StringValue);
+        }
+
+        [Fact]
+        public void FunctionApplicationIdsAreReadUnderTheirAppIdPrefix()
+        {
+            var read = new FdtApplicationId(null, Reader("<FDT xmlns:appId=\"x-schema:FDTApplicationIdSchema.xml\"><appId:FDTApplicationIds>" +
+                "<appId:ApplicationId applicationId=\"fdtAdjustSetValue\"/><appId:ApplicationId applicationId=\"fdtAssetManagement\"/></appId:FDTApplicationIds></FDT>"));
+
+            Assert.Equal(new[] { ApplicationID.fdtAdjustSetValue, ApplicationID.fdtAssetManagement }, read.FdtApplicationIds.ApplicationIds.Select(a => a.ApplicationIdValue).ToArray());
+        }
+
+        private static XmlReader Reader(string xml)
+        {
+            XmlReader reader = XmlReader.Create(new StringReader(xml));
+            reader.MoveToContent();
+            return reader;
         }
 
         [Fact]
