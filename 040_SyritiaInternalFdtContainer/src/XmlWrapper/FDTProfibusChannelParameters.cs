@@ -214,9 +214,12 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 xmlReaderSettings.IgnoreWhitespace = true;
                 xmlReaderSettings.IgnoreComments = true;
                 xmlReaderSettings.IgnoreProcessingInstructions = true;
-                // ValidationType is never set, so the schemas are attached but not enforced, and
-                // the validate argument is not used.
+                // The schemas are enforced only when the validate argument is set.
                 xmlReaderSettings.Schemas = schemaSet;
+                if (validate)
+                {
+                    xmlReaderSettings.ValidationType = ValidationType.Schema;
+                }
 
                 xmlReader = XmlReader.Create(new StringReader(fdtChannelTypeInformation.ChannelParameters), xmlReaderSettings);
                 if (xmlReader.ReadToDescendant("FDT"))
