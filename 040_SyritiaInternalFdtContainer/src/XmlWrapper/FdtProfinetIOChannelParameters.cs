@@ -249,6 +249,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 xmlReaderSettings.IgnoreComments = true;                                
                 xmlReaderSettings.IgnoreProcessingInstructions = true;
                 xmlReaderSettings.Schemas = xmlSchemaSet;
+                if (validate)
+                {
+                    xmlReaderSettings.ValidationType = ValidationType.Schema;
+                }
   
                 XmlReader xmlReader = XmlReader.Create(new StringReader(fdtChannelTypeInformation.ChannelParameters), xmlReaderSettings);
 
