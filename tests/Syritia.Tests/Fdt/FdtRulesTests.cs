@@ -136,6 +136,47 @@ namespace Syritia.Tests.Fdt
         }
 
         [Fact]
+        public void DtmDocumentationKeepsSiblingGroupsOfVariablesApart()
+        {
+            const string documentation = "<FDT xmlns=\"x-schema:DTMDocumentationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
+                "<DocumentVariables fdt:name=\"Setup\"><DocumentVariable fdt:nodeId=\"Mode\" fdt:name=\"Mode\" fdt:display=\"Auto\"/></DocumentVariables>" +
+                "<DocumentVariables fdt:name=\"Limits\"><DocumentVariable fdt:nodeId=\"Max\" fdt:name=\"Max\" fdt:display=\"10\"/></DocumentVariables></FDT>";
+
+            Syritia.Fdt.Container.XmlWrapper.IDtmDocumentation read = DtmDocumentation.CreateInstance(null, documentation);
+
+            Assert.Equal(new[] { "Setup", "Limits" }, read.DtmDocumentationVariablesList.Select(group => group.Name).ToArray());
+            Assert.Empty(read.DtmDocumentationVariablesList[0].DtmDocumentationVariablesList);
+        }
+
+        [Fact]
+        public void DtmDocumentReadWithAnUrlIsWrittenBackWithItsUrlAndClassification()
+        {
+            const string document = "<fdt:DtmDocument xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" label=\"Manual\" documentClassification=\"technicalDocumentation\">" +
+                "<fdt:DocumentUrl url=\"http://example.com/manual.pdf\"/></fdt:DtmDocument>";
+            XmlReader reader = XmlReader.Create(new StringReader(document));
+            reader.MoveToContent();
+            var read = new DtmDocument(null, reader);
+
+            var text = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(text))
+            {
+                read.WriteInstanceToXml(writer);
+            }
+
+            Assert.Contains("url=\"http://example.com/manual.pdf\"", text.ToString());
+            Assert.Contains("documentClassification=\"technicalDocumentation\"", text.ToString());
+        }
+
+        [Fact]
+        public void AlarmEnumerationEntryReadsTheSchemaBooleanOne()
+        {
+            XmlReader reader = XmlReader.Create(new StringReader("<fdt:AlarmEnumerationEntry xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" bitPosition=\"2\" name=\"Overload\" boolValue=\"1\"/>"));
+            reader.MoveToContent();
+
+            Assert.True(new AlarmEnumerationEntry(null, reader).BoolValue);
+        }
+
+        [Fact]
         public void StoreLoadsAStreamWithOrWithoutTheFormatVersionInFront()
         {
             var store = new FdtStore();
