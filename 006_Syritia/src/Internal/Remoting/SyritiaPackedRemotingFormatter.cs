@@ -42,18 +42,7 @@ namespace Syritia.Internal.Remoting
 			MethodBase methodBase = methodCall.MethodBase;
 			ParameterInfo[] pi = methodBase.GetParameters();
 
-			// Keep only the types of in-arguments, in their order, with by-ref types unwrapped.
-			Type[] inArgTypes = new Type[inArgs.Length];
-			int inIndex = 0;
-			for (int i = 0; i < argTypes.Length && inIndex < inArgTypes.Length; i++)
-			{
-				if (argTypes[i].IsByRef && pi[i].IsOut)
-				{
-					continue;
-				}
-				inArgTypes[inIndex++] = argTypes[i].IsByRef ? argTypes[i].GetElementType() : argTypes[i];
-			}
-			argTypes = inArgTypes;
+			argTypes = InArgTypes(argTypes, pi, inArgs.Length);
 
 			// Serialize the method parameters.
 			MemoryStream ms = SerializeParameters(argTypes, inArgs, (SyritiaMarshalType[])message.Properties["SyritiaInMarshalling"]);
@@ -74,6 +63,24 @@ namespace Syritia.Internal.Remoting
 			WriteHeader(header, bw);
 			bw.Write(ms.GetBuffer(), 0, (int)ms.Position);
 			bw.Flush();
+		}
+
+		/// <summary>
+		/// Keeps only the types of the in-arguments, in their order, with by-ref types unwrapped.
+		/// </summary>
+		internal static Type[] InArgTypes(Type[] argTypes, ParameterInfo[] pi, int inArgCount)
+		{
+			Type[] inArgTypes = new Type[inArgCount];
+			int inIndex = 0;
+			for (int i = 0; i < argTypes.Length && inIndex < inArgTypes.Length; i++)
+			{
+				if (argTypes[i].IsByRef && pi[i].IsOut)
+				{
+					continue;
+				}
+				inArgTypes[inIndex++] = argTypes[i].IsByRef ? argTypes[i].GetElementType() : argTypes[i];
+			}
+			return inArgTypes;
 		}
 
 		private static MemoryStream SerializeParameters(Type[] types, object[] inArgs, SyritiaMarshalType[] marshalTypes)

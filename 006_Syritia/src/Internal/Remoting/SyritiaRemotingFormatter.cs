@@ -34,18 +34,7 @@ namespace Syritia.Internal.Remoting
             MethodBase method = callMessage.MethodBase;
             ParameterInfo[] parameters = method.GetParameters();
 
-            // Keep only the types of in-arguments, in their order, with by-ref types unwrapped.
-            Type[] inArgTypes = new Type[inArgs.Length];
-            int inIndex = 0;
-            for (int i = 0; i < types.Length && inIndex < inArgTypes.Length; i++)
-            {
-                if (types[i].IsByRef && parameters[i].IsOut)
-                {
-                    continue;
-                }
-                inArgTypes[inIndex++] = types[i].IsByRef ? types[i].GetElementType() : types[i];
-            }
-            types = inArgTypes;
+            types = SyritiaPackedRemotingFormatter.InArgTypes(types, parameters, inArgs.Length);
 
             MemoryStream parametersStream = SerializeParameters(types, inArgs, (SyritiaMarshalType[])message.Properties["SyritiaInMarshalling"]);
 
