@@ -291,10 +291,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
 
                 // Thread 2 is created here but started by the first AddMethodQuery2, since its
                 // loop pumps messages for as long as it runs.
-                this.executionThread2 = new Thread(this.ManageMethodQueries2);
-                this.executionThread2.Name = "FDT-Container_Online_Thread";
-                this.executionThread2.IsBackground = true;
-                this.executionThread2.SetApartmentState(this.syritiaFdtContainer.ThreadApartmentState);
+                this.executionThread2 = this.NewExecutionThread2();
                 // Recorded on the thread that sets up the workers.
                 this.uiThreadId = Thread.CurrentThread.ManagedThreadId;
             }
@@ -420,12 +417,18 @@ namespace Syritia.Internal.Fdt.Container.Manager
             if (this.executionThread2 != null && !this.executionThread2.IsAlive
                 && (this.executionThread2.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
             {
-                this.executionThread2 = new Thread(this.ManageMethodQueries2);
-                this.executionThread2.Name = "FDT-Container_Online_Thread";
-                this.executionThread2.IsBackground = true;
-                this.executionThread2.SetApartmentState(this.syritiaFdtContainer.ThreadApartmentState);
+                this.executionThread2 = this.NewExecutionThread2();
                 this.executionThread2.Start();
             }
+        }
+
+        private Thread NewExecutionThread2()
+        {
+            Thread thread = new Thread(this.ManageMethodQueries2);
+            thread.Name = "FDT-Container_Online_Thread";
+            thread.IsBackground = true;
+            thread.SetApartmentState(this.syritiaFdtContainer.ThreadApartmentState);
+            return thread;
         }
 
         /// <summary>
