@@ -532,10 +532,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				AutomationModule[] mods = new AutomationModule[exemplares.Count];
 				exemplares.CopyTo (mods, 0);
 				// Pending paths that did not resolve leave trailing null entries.
-				int n = Array.IndexOf(mods, null);
-				if (n >= 0)
-					Array.Resize(ref mods, n);
-				return mods;
+				return TrimPaths(mods);
 			}
 			return new AutomationModule[0];
 		}
@@ -560,7 +557,7 @@ namespace Syritia.Internal.ObjectStore.Model
 		/// <summary>
 		/// Cuts the array at its first unwritten entry.
 		/// </summary>
-		private static ObjectPath[] TrimPaths (ObjectPath[] paths)
+		private static T[] TrimPaths<T> (T[] paths) where T : class
 		{
 			int n = Array.IndexOf(paths, null);
 			if (n >= 0)
