@@ -114,8 +114,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 			// Writes out under the same "fdt:" names the reader expects, so a written instance can
 			// be read back.
-			xmlWriter.WriteAttributeString("fdt:bitPosition", XmlConvert.ToString(this.bitPosition));
-			xmlWriter.WriteAttributeString("fdt:index", XmlConvert.ToString(this.index));
+			xmlWriter.WriteAttributeString("fdt", "bitPosition", "x-schema:FDTDataTypesSchema.xml", XmlConvert.ToString(this.bitPosition));
+			xmlWriter.WriteAttributeString("fdt", "index", "x-schema:FDTDataTypesSchema.xml", XmlConvert.ToString(this.index));
 
 			xmlWriter.WriteEndElement();
 		}
