@@ -42,13 +42,16 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.Display.Set", TraceEventType.Verbose);
                 this.display = value;
 
-                // Assigning null leaves valueEntry unchanged, so it can still point at a member
-                // that is now null.
+                // Assigning null switches valueEntry to the variant when one is set.
                 if (this.display != null)
                 {
                     // Setting a display does not clear a variant that is already set; the object
                     // then holds both, but only the display is written.
                     this.valueEntry = Syritia.Fdt.Container.ValueEntry.eDisplay;
+                }
+                else if (this.variant != null)
+                {
+                    this.valueEntry = Syritia.Fdt.Container.ValueEntry.eVariant;
                 }
             }
         }
@@ -69,9 +72,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.Variant.Set", TraceEventType.Verbose);
                 this.variant = value;
 
+                // Assigning null switches valueEntry to the display when one is set.
                 if (this.variant != null)
                 {
                     this.valueEntry = Syritia.Fdt.Container.ValueEntry.eVariant;
+                }
+                else if (this.display != null)
+                {
+                    this.valueEntry = Syritia.Fdt.Container.ValueEntry.eDisplay;
                 }
             }
         }
@@ -265,13 +273,19 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             switch (this.valueEntry)
             {
                 case Syritia.Fdt.Container.ValueEntry.eDisplay:
-                    // This throws if the display was set to null after valueEntry was set to
-                    // eDisplay, because the setter does not reset valueEntry when given null.
-                    this.display.WriteInstanceToXml(xmlWriter);
+                    // A display set to null after valueEntry was set to eDisplay writes no child.
+                    if (this.display != null)
+                    {
+                        this.display.WriteInstanceToXml(xmlWriter);
+                    }
                     break;
 
                 case Syritia.Fdt.Container.ValueEntry.eVariant:
-                    this.variant.WriteInstanceToXml(xmlWriter);
+                    // Likewise a variant set to null writes no child.
+                    if (this.variant != null)
+                    {
+                        this.variant.WriteInstanceToXml(xmlWriter);
+                    }
                     break;
 
                 default:
