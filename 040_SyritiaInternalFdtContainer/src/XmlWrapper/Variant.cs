@@ -482,7 +482,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             if (variant.StructuredVariable != null)
                 this.structuredVariable = variant.StructuredVariable.Clone() as IStructuredVariable;
             this.variantEntry = variant.VariantEntry;
-            // byteLength is not copied here, so a clone has no byteLength and writes none.
+            this.byteLength = variant.ByteLength;
             this.displayFormat = AbstractBaseElement.GetClonedString(variant.DisplayFormat);
         }
 
