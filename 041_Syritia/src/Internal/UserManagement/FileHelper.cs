@@ -30,7 +30,7 @@ namespace Syritia.Internal.UserManagement
 			{
 				if ( write )
 				{
-					return new FileStream(file, FileMode.OpenOrCreate, FileAccess.Write);
+					return new FileStream(file, FileMode.Create, FileAccess.Write);
 				}
 				else
 				{
@@ -77,7 +77,7 @@ namespace Syritia.Internal.UserManagement
 
 					if ( writable )
 					{
-						return new FileStream(localFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read);
+						return new FileStream(localFile, FileMode.Create, FileAccess.Write, FileShare.Read);
 					}
 					else
 					{
@@ -90,7 +90,7 @@ namespace Syritia.Internal.UserManagement
 					{
 						if ( writable )
 						{
-							return new FileStream(localFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read);
+							return new FileStream(localFile, FileMode.Create, FileAccess.Write, FileShare.Read);
 						}
 						else
 						{
