@@ -73,7 +73,15 @@ namespace Syritia.Internal.UserManagement
 				if ( val == "(" )
 				{
 					int closingId = FindClosingBraceIndex(tokens, i + 1);
-					currexprs.Add(ParseExpression(GetSubList(tokens, i + 1, closingId - 1)));
+					IAccessExpression sub = ParseExpression(GetSubList(tokens, i + 1, closingId - 1));
+					if ( stack.Count == 0 )
+					{
+						currexprs.Add(sub);
+					}
+					else
+					{
+						stack.Peek().Expressions.Add(sub);
+					}
 					i = closingId;
 				}
 				else if ( val == "OR" )
@@ -83,10 +91,16 @@ namespace Syritia.Internal.UserManagement
 					{
 						ExpressionBuilder eb1 = new ExpressionBuilder();
 						eb1.Token = Token.Or;
+						if ( stack.Count > 0 )
+						{
+							eb1.Expressions.Add(CreateExpression(stack.Pop()));
+						}
 						foreach ( IAccessExpression ex in currexprs )
 						{
 							eb1.Expressions.Add(ex);
 						}
+						currexprs.Clear();
+						curToken = Token.Or;
 						stack.Push(eb1);
 					}
 					else
@@ -103,10 +117,16 @@ namespace Syritia.Internal.UserManagement
 					{
 						ExpressionBuilder eb2 = new ExpressionBuilder();
 						eb2.Token = Token.And;
+						if ( stack.Count > 0 )
+						{
+							eb2.Expressions.Add(CreateExpression(stack.Pop()));
+						}
 						foreach ( IAccessExpression ex in currexprs )
 						{
 							eb2.Expressions.Add(ex);
 						}
+						currexprs.Clear();
+						curToken = Token.And;
 						stack.Push(eb2);
 					}
 					else
@@ -377,13 +397,13 @@ namespace Syritia.Internal.UserManagement
 				return true;
 			}
 
-			if ( (index < (str.Length - 1)) && (str.Substring(index, 2) == "OR") )
+			if ( (index < (str.Length - 1)) && (str.Substring(index, 2) == "OR") && IsOperatorBoundary(str, index - 1) && IsOperatorBoundary(str, index + 2) )
 			{
 				delimiter = "OR";
 				index = index + 1;
 				return true;
 			}
-			if ( (index < (str.Length - 2)) && (str.Substring(index, 3) == "AND") )
+			if ( (index < (str.Length - 2)) && (str.Substring(index, 3) == "AND") && IsOperatorBoundary(str, index - 1) && IsOperatorBoundary(str, index + 3) )
 			{
 				delimiter = "AND";
 				index = index + 2;
@@ -391,6 +411,16 @@ namespace Syritia.Internal.UserManagement
 			}
 			delimiter = "";
 			return false;
+		}
+
+		static bool IsOperatorBoundary(string str, int index)
+		{
+			if ( (index < 0) || (index >= str.Length) )
+			{
+				return true;
+			}
+			char c = str[index];
+			return (c == ' ') || (c == '(') || (c == ')');
 		}
 
 		static bool IsComponentName(string compname)
