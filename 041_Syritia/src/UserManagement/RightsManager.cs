@@ -272,11 +272,10 @@ namespace Syritia.UserManagement
         public void SetRightExpression(string right, string expression)
         {
             string failedRole;
-            // Verify, that all role names (everything that is not an operator) is a valid role...
-            if (!RoleExpression.Verify(GetRoleNames(roleAccess.AllRoles), out failedRole))
-                throw new ArgumentException("Wrong rolename or component in Right expression: " + failedRole + " !");
             Internal.UserManagement.Right r;
             Internal.UserManagement.IAccessExpression ex;
+            // Only the role names of the new expression are to be verified below.
+            RoleExpression.Reset();
             try
             {
                 ex = RightExpressionParser.ParseExpression(expression);
@@ -285,6 +284,9 @@ namespace Syritia.UserManagement
             {
                 throw new ArgumentException("Wrong rolename or component in Right expression.");
             }
+            // Verify, that all role names (everything that is not an operator) is a valid role...
+            if (!RoleExpression.Verify(GetRoleNames(roleAccess.AllRoles), out failedRole))
+                throw new ArgumentException("Wrong rolename or component in Right expression: " + failedRole + " !");
             if (rights.ContainsKey(right))
             {
                 r = rights[right] as Internal.UserManagement.Right;
