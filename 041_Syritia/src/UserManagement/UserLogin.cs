@@ -664,7 +664,10 @@ namespace Syritia.UserManagement
                             {
                                 dict.Remove(userName);
                             }
-                            dict.Add(userName, pws[userName]);
+                            if (pws.ContainsKey(userName))
+                            {
+                                dict.Add(userName, pws[userName]);
+                            }
                             fs.Position = 0;
                             SaveToStream(fs, dict);
                             fs.Close();
@@ -689,7 +692,7 @@ namespace Syritia.UserManagement
                 }
 
                 // Save user-local file
-                if (authenticationFile != localAuthenticationFile)
+                if (authenticationFile != localAuthenticationFile || FileHelper.IsLocalFile(authenticationFile))
                 {
                     SaveToLocalFile();
                 }
@@ -743,7 +746,9 @@ namespace Syritia.UserManagement
             {
                 serialized = Decrypt(serialized);
                 string[] fields = serialized.Split('|');
-                dict.Add(fields[0], new PasswordSID(Encrypt(fields[1]), fields[2]));
+                int first = serialized.IndexOf('|');
+                int last = serialized.LastIndexOf('|');
+                dict.Add(fields[0], new PasswordSID(Encrypt(serialized.Substring(first + 1, last - first - 1)), fields[fields.Length - 1]));
             }
             return dict;
         }
