@@ -370,6 +370,7 @@ namespace Syritia.UserManagement
 
 			if (identity.Equals(this.ident) && IsRoleAccess)
 			{
+				currentRoles = this.userRoles[identity.Name];
 				OnCurrentRolesChanged(new RoleChangeEventArgs(this.userRoles[identity.Name]));
 			}
 
@@ -479,7 +480,7 @@ namespace Syritia.UserManagement
 					}
 				}
 
-				if (userFile != localUserFile)
+				if (userFile != localUserFile || FileHelper.IsLocalFile(userFile))
 					SaveToLocalFile();
 			}
 			catch (Exception ex)
