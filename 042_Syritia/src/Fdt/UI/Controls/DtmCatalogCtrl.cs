@@ -1131,6 +1131,7 @@ namespace Syritia.Fdt.UI.Controls
                 var call = new UpdateCatalogCallBack(this.UpdateCatalog);
 
                 this.Invoke(call);
+                return;
             }
             else
             {
@@ -1567,7 +1568,7 @@ namespace Syritia.Fdt.UI.Controls
         /// </param>
         private void listView_KeyDown(object sender, KeyEventArgs e)
         {
-            if ((e.KeyCode & Keys.Enter) == Keys.Enter)
+            if (e.KeyCode == Keys.Enter)
             {
                 // Pressing Enter activates the focused entry in the same way as a double click.
                 var node = this.GetSelectedNode();
