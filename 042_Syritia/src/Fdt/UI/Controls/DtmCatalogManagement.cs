@@ -113,6 +113,12 @@ namespace Syritia.Fdt.UI.Controls
             // restore default button text
             buttonUpdateCatalog.Text = defaultUpdateButtonText;
 
+            buttonScanForDTMs.Enabled   = true;
+            buttonAllFromCatalog.Enabled= true;
+            buttonAllToCatlog.Enabled   = true;
+            buttonFromCatalog.Enabled   = true;
+            buttonToCatlog.Enabled      = true;
+
             // catalog cannot be changed while a project with devices is loaded
             if (syritiaFdtContainer.Project != null && syritiaFdtContainer.Project.Children.Count > 0)
             {
@@ -752,6 +758,11 @@ namespace Syritia.Fdt.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                DetachFdtContainerEvents();
+            }
+
             // components owns smallIconList, including the driver icons appended to it.
             if (disposing && components != null)
             {
