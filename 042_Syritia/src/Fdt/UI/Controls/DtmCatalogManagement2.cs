@@ -89,6 +89,12 @@ namespace Syritia.Fdt.UI.Controls
             // text.
             this.buttonUpdateCatalog.Text = this.defaultUpdateButtonText;
 
+            this.buttonScanForDTMs.Enabled = true;
+            this.buttonAllFromCatalog.Enabled = true;
+            this.buttonAllToCatlog.Enabled = true;
+            this.buttonFromCatalog.Enabled = true;
+            this.buttonToCatlog.Enabled = true;
+
             //--- Inhibit some buttons to avoid changing the catalog while a project is opened
             if (this.syritiaFdtContainer.Project != null && this.syritiaFdtContainer.Project.Children.Count > 0)
             {
