@@ -742,7 +742,10 @@ namespace Syritia.Fdt.UI.Controls
                 }
                 this.InternalBuildContextMenu();
                 Point point = new Point(currentSelectedNode.TextBounds.X, currentSelectedNode.TextBounds.Bottom);
-                this.fdtTree.ContextMenu.Show(this.fdtTree, point);
+                if (this.fdtTree.ContextMenu != null)
+                {
+                    this.fdtTree.ContextMenu.Show(this.fdtTree, point);
+                }
                 this.ShowContextMenu = false;
             }
         }
@@ -980,7 +983,10 @@ namespace Syritia.Fdt.UI.Controls
                                 if (this.ShowContextMenu == true)
                                 {
                                     this.InternalBuildContextMenu();
-                                    this.fdtTree.ContextMenu.Show(this, mousePos);
+                                    if (this.fdtTree.ContextMenu != null)
+                                    {
+                                        this.fdtTree.ContextMenu.Show(this, mousePos);
+                                    }
                                     this.ShowContextMenu = false;
                                 }
 
@@ -1314,7 +1320,8 @@ namespace Syritia.Fdt.UI.Controls
                 FdtTreeDragDropItemArgs sourceNodeAsFdtTreeDragDropItemArgs = e.Data.GetData("Syritia.Fdt.UI.Controls.FdtTreeDragDropItemArgs", false) as FdtTreeDragDropItemArgs;
                 if (sourceNodeAsFdtTreeDragDropItemArgs == null)
                 {
-                    throw new ArgumentNullException("child");
+                    e.Effect = DragDropEffects.None;
+                    return;
                 }
                 IDtmProxy currentSourceProject = sourceNodeAsFdtTreeDragDropItemArgs.ProjectNode as IDtmProxy;
                 
