@@ -231,7 +231,7 @@ namespace Syritia.Fdt.UI.Controls
                         {
 							node.Background = new BrushInfo(Color.GreenYellow);
                         }
-                        else
+                        else if (dtmProxy.IsInstalled)
                         {
                             node.ResetBackground();
                         }
@@ -1122,6 +1122,13 @@ namespace Syritia.Fdt.UI.Controls
             if (destinationNode == null)
             {
                 throw new ArgumentException("destination");
+            }
+
+            // A position after the source in the same folder shifts down by one once it is removed.
+            int sourceIndex = destinationNode.VirtualChilds.IndexOf(sourceNode as IVirtualNode);
+            if (sourceIndex >= 0 && sourceIndex < position)
+            {
+                position--;
             }
 
             // First remove the node...
