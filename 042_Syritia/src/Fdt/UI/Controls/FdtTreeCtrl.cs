@@ -381,7 +381,7 @@ namespace Syritia.Fdt.UI.Controls
             }
 
             // The node is attached only once it is fully built and colored. The status refresh
-            // below throws unless the SystemTag is already in the table, which happened above.
+            // below finds the node only if the SystemTag is already in the table, which happened above.
             parent.Nodes.Add(newNode);
 
             //actualize status information
@@ -437,10 +437,9 @@ namespace Syritia.Fdt.UI.Controls
             if (e.ProjectNode == null)
                 throw new ArgumentNullException("e.ProjectNode");
 
-            // A project node missing from the current tree is reported as ArgumentNullException,
-            // not as a missing key.
+            // A project node missing from the current tree is not displayed, so it is ignored.
             if (systemTagToTreeNodeTable.ContainsKey(e.ProjectNode.SystemTag) == false)
-                throw new ArgumentNullException("e.ProjectNode.SystemTag");
+                return;
 
 			TreeNodeAdv dtmNode = systemTagToTreeNodeTable[e.ProjectNode.SystemTag];
 
