@@ -55,7 +55,8 @@ namespace Syritia.Fdt.UI.Controls
 			
 			//write the result into a file, because the xml-string needs too much time to process
 			StreamWriter sw = File.CreateText(fileName);
-			String scanResult = result.Insert(0, "<!-- XML File, was modified in order to allow the presentation! -->");
+			int commentIndex = result.StartsWith("<?xml", StringComparison.Ordinal) ? result.IndexOf("?>", StringComparison.Ordinal) + 2 : 0;
+			String scanResult = result.Insert(commentIndex, "<!-- XML File, was modified in order to allow the presentation! -->");
 			// File.CreateText writes UTF-8, so the XML declaration is changed to match the bytes
 			// on disk.
 			scanResult = scanResult.Replace("utf-16", "utf-8");
@@ -79,6 +80,7 @@ namespace Syritia.Fdt.UI.Controls
 			scanResult = scanResult.Replace("xmlns:fdtprofidevice = \"x-schema:DTMProfibusDeviceSchema.xml\"", "");
 			scanResult = scanResult.Replace("xmlns:fdtprofidevice=\"x-schema:DTMProfibusDeviceSchema.xml\"", "");
 			scanResult = scanResult.Replace("xmlns:dtminfo=\"x-schema:DTMInformationSchema.xml\"", "");
+			scanResult = scanResult.Replace("dtminfo:", "");
 			scanResult = scanResult.Replace("xmlns:fdt = \"x-schema:FDTDataTypesSchema.xml\"", "");
 			scanResult = scanResult.Replace("fdtprofidevice:", "");
 			sw.Write(scanResult);
