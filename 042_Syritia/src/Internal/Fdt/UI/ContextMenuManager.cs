@@ -1157,7 +1157,7 @@ namespace Syritia.Internal.Fdt.UI
             {
                 pasteFdtMenuItem.Enabled = false;
             }
-            else if (project.CanPaste(ref reason))
+            else if (project.CanPaste(ref reason) && isEditingPossible)
             {
                 pasteFdtMenuItem.Enabled = true;
             }
