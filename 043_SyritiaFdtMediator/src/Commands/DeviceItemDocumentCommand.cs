@@ -97,7 +97,7 @@ namespace Syritia.Fdt.Mediator.Commands
 
 				if(executable != null && executable.Length > 0)
 				{
-					process.StartInfo = new ProcessStartInfo ( executable, executableArguments);
+					process.StartInfo = new ProcessStartInfo ( executable, "\"" + executableArguments.Trim('"') + "\"");
 				}
 				else
 				{
@@ -120,6 +120,10 @@ namespace Syritia.Fdt.Mediator.Commands
 				catch (System.ComponentModel.Win32Exception e)
 				{
 					MessageBox.Show( this.FdtMediator.MainWinHandle, e.Message ,resourceManager.GetString("INFO"),MessageBoxButtons.OK,MessageBoxIcon.Information);
+				}
+				catch (InvalidOperationException)
+				{
+					// No process is associated, so there is nothing to end.
 				}
 			}
 		}
