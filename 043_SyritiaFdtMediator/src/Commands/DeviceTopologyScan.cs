@@ -74,7 +74,7 @@ namespace Syritia.Fdt.Mediator.Commands
                 else
                 {
                     // Check if the children exists and then check the digital link is selected and then enable the menu
-                    if ((dtmProxy.Children.Count > 0) && (menuItems[UIMenuItemID.EnumStructureChannelScanTopology].Enabled))
+                    if ((dtmProxy.Children.Count > 0) && menuItems.ContainsKey(UIMenuItemID.EnumStructureChannelScanTopology) && (menuItems[UIMenuItemID.EnumStructureChannelScanTopology].Enabled))
                     {
 						return CommandStates.Enabled;
                     }
@@ -122,12 +122,15 @@ namespace Syritia.Fdt.Mediator.Commands
                     }
                     else
                     {
-                        // Otherwise each child is scanned as a channel; every child is cast and
-                        // called as a channel.
+                        // Otherwise each child that is a channel is scanned as a channel; other
+                        // children are skipped.
                         foreach (IProjectNode projectNodeChannel in dtmProxy.Children)
                         {
                             IFdtChannelProxy fdtChannelProxy = projectNodeChannel as IFdtChannelProxy;
-                            fdtChannelProxy.ScanChannelTopology();
+                            if (fdtChannelProxy != null)
+                            {
+                                fdtChannelProxy.ScanChannelTopology();
+                            }
                         }
                     }
                 }
