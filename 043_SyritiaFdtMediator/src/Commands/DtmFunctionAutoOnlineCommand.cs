@@ -28,6 +28,8 @@ namespace Syritia.Fdt.Mediator.Commands
 
 		private IProjectNode selectedProjectNode;
 
+		private IProjectNode connectingProjectNode;
+
 		#region Progress
 		
 		private ProgressForm progressForm;
@@ -119,6 +121,7 @@ namespace Syritia.Fdt.Mediator.Commands
 				try
 				{
 					fdtMediator.SyritiaFdtContainer.IsWorkInProgress = true;
+					connectingProjectNode = selectedProjectNode;
 					Connect(selectedProjectNode);
 				}
 				catch (Exception)
@@ -137,8 +140,8 @@ namespace Syritia.Fdt.Mediator.Commands
 
 		#region Private Methods
 		/// <summary>
-		/// Any selection change clears the stored node first; the connect-ended handler reads the
-		/// selection current then, not the one at execute time.
+		/// Any selection change clears the stored node first; the connect-ended handler uses the
+		/// node captured at execute time, not the current selection.
 		/// </summary>
 		private void SelectedObjectChanged(object sender, System.EventArgs e)
 		{
@@ -200,7 +203,7 @@ namespace Syritia.Fdt.Mediator.Commands
 			syritiaFdtContainer.ProgressChanged -= SyritiaFdtContainerConnectionProgressChanged;
 			syritiaFdtContainer.ProgressEnded -= SyritiaFdtContainerConnectionProgressEnded;
 
-			DtmProxy dtmProxy = selectedProjectNode as DtmProxy;
+			DtmProxy dtmProxy = connectingProjectNode as DtmProxy;
 			// A DTM still not online after connecting is logged as an error and the function is
 			// not run.
 			bool connectionProblem = dtmProxy == null || (dtmProxy.DtmState != DtmState.Online);
@@ -213,11 +216,16 @@ namespace Syritia.Fdt.Mediator.Commands
 			else
 			{
 				// We are already online.
-				ExecuteCommand();
+				ExecuteCommand(connectingProjectNode);
 			}
 		}
 
 		private void ExecuteCommand()
+		{
+			ExecuteCommand(selectedProjectNode);
+		}
+
+		private void ExecuteCommand(IProjectNode projectNode)
 		{
 			System.Windows.Forms.Cursor oldCursor = System.Windows.Forms.Cursor.Current;
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -225,7 +233,7 @@ namespace Syritia.Fdt.Mediator.Commands
 			fdtMediator.SyritiaFdtContainer.IsWorkInProgress = true;
 			try
 			{
-				var dtmProxy = selectedProjectNode as DtmProxy;
+				var dtmProxy = projectNode as DtmProxy;
 				IDtmFunction function = GetCommandFunction(dtmProxy);
 
 				// State is rechecked because it may change between the enabled check and
