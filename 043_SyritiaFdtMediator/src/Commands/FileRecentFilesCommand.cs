@@ -51,8 +51,12 @@ namespace Syritia.Fdt.Mediator.Commands
                 this.subCommandInfos.Clear();
             }
 
-            // recentFiles stays null if the mediator had no list at construction, and then this
-            // loop throws.
+            // recentFiles stays null if the mediator had no list at construction; the submenu then
+            // stays empty.
+            if (this.recentFiles == null)
+            {
+                return;
+            }
             foreach (string path in this.recentFiles)
             {
                 System.Text.StringBuilder systemName = new System.Text.StringBuilder("File.RecentFiles.");
