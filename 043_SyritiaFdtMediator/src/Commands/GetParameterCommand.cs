@@ -382,6 +382,8 @@ namespace Syritia.Fdt.Mediator.Commands
              // Runs only if the sample file exists. The file is read, passed through the
              // container's deserialize/serialize round trip, and the result is written out for
              // manual comparison.
+             try
+             {
              if (File.Exists(@"C:\Program Files\LANDALIA Roboter GmbH\EtherNet-IP DTMs\PLCTool_Example.xml"))
              {
                  string faProcessImageXmlString = File.ReadAllText(@"C:\Program Files\LANDALIA Roboter GmbH\EtherNet-IP DTMs\PLCTool_Example.xml");
@@ -394,6 +396,11 @@ namespace Syritia.Fdt.Mediator.Commands
              else
              {
                  MessageBox.Show("TEST1: ProcessImage serialization deserialization test failed: Test xml file with process image is not found at: C:\\Program Files\\LANDALIA Roboter GmbH\\EtherNet-IP DTMs\\PLCTool_Example.xml");
+             }
+             }
+             catch (Exception x)
+             {
+                 MessageBox.Show("TEST1:" + x.ToString());
              }
         }
       
