@@ -165,10 +165,14 @@ namespace Syritia.Fdt.Mediator.Configuration
 			if ((path != null) && (path.Length > 0))
 			{
 				if ((false == path.Substring(1, 1).Equals(FilePart))
-					|| (false == path.StartsWith(UriFileInfo))
-					|| (false == path.StartsWith(UriInfo)))
+					&& (false == path.StartsWith(UriFileInfo))
+					&& (false == path.StartsWith(UriInfo)))
 				{
 					result = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), path);
+				}
+				else
+				{
+					result = path;
 				}
 			}
 
