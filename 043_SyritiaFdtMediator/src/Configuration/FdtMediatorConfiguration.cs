@@ -566,6 +566,9 @@ namespace Syritia.Fdt.Mediator.Configuration
 			// set the parameter
 			this.defaultProjectDirectory = defaultProjectDirectory;
 			this.recentFileListMaxListLength = recentFileListMaxListLength;
+			maxCountDtmInstance = DefaultMaxCountValue;
+			dtmNameDisplayPattern = DefaultNameDisplayPattern;
+			dtmNameDisplayBusAddress = DefaultNameDisplayBusAddress;
 			startUpOpenSelection = "LoadEmptyProject";
 		}
 
