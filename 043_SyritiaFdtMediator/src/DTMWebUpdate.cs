@@ -430,6 +430,13 @@ namespace Syritia.Fdt.Mediator {
 		/// <param name="e">The <see cref="System.ComponentModel.RunWorkerCompletedEventArgs"/> instance containing the event data.</param>
 		private void checkDTMWebUpdateServices_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				traceSource.TraceEvent(TraceEventType.Error, 0, e.Error.ToString());
+				OnProgressChanged(new Container.ProgressChangedEventArgs("", e.Error.Message, "", 100, false));
+				OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", (short)100, true));
+				return;
+			}
 			if (e.Cancelled)
 			{
 				OnProgressChanged(new Container.ProgressChangedEventArgs("", "", "", 100, false));
