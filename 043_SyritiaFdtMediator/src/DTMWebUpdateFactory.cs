@@ -62,6 +62,11 @@ namespace Syritia.Fdt.Mediator
 
 			var section = (DTMWebServiceSection)ConfigurationManager.GetSection(DTMWebServiceSection.SectionName);
 
+			if (section == null)
+			{
+				return listOfVendors;
+			}
+
 			foreach (DTMWebServiceSettings serviceSettings in section.TypeMappings)
 			{
 				listOfVendors.Add(serviceSettings.VendorKey);
