@@ -292,12 +292,12 @@ namespace Syritia.Fdt.Mediator {
       set {
         bool nodeEqualed = false;
 
-        if (selectedNode == null || selectedNode.Equals(value))
+        if (selectedNode != null && selectedNode.Equals(value))
           nodeEqualed = true;
 
         selectedNode = value;
 
-        if (nodeEqualed)
+        if (!nodeEqualed)
           uiFramework.SelectedObject = new SelectionObject(selectedNode);
       }
     }
