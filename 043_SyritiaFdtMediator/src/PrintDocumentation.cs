@@ -184,10 +184,9 @@ namespace Syritia.Fdt.Mediator
 						svalue += tagName;
 					}
 				}
-				// A null variable list stops the whole method, so later siblings are not printed
-				// and no End template is added for this group.
-				if (dtmDocumentationVariables.DtmDocumentationVariableList == null)
-					return;
+				// A null variable list prints no parameters for this group; its End template and
+				// later siblings are still printed.
+				if (dtmDocumentationVariables.DtmDocumentationVariableList != null)
 				foreach (var dtmDocumentationVariable in dtmDocumentationVariables.DtmDocumentationVariableList)
                 {
 					ParameterMain(dtmDocumentationVariable, ref svalue);
@@ -196,7 +195,8 @@ namespace Syritia.Fdt.Mediator
 				svalue += GetResourceString("Print.Tree.Parameter.End");
 				// Nested groups come after the End template of their parent group, so they are not
 				// printed inside it.
-				BuildDocument(dtmDocumentationVariables.DtmDocumentationVariablesList, ref svalue);
+				if (dtmDocumentationVariables.DtmDocumentationVariablesList != null)
+					BuildDocument(dtmDocumentationVariables.DtmDocumentationVariablesList, ref svalue);
 			}
 		}
 		
