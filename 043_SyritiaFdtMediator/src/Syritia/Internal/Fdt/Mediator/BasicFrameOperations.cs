@@ -717,7 +717,7 @@ namespace Syritia.Internal.Fdt.Mediator
 					break;
 				}
 			}
-			else
+			else if (result)
 			{
 				result = PrepareToExecuteClose(fdtMediator, syritiaFdtContainer, messageLogs2, messageLogCategoryName, resourceManager);
 			}
