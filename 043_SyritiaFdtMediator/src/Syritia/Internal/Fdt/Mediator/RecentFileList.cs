@@ -52,9 +52,8 @@ namespace Syritia.Internal.Fdt.Mediator
 		{
 			set 
 			{
-				maxListLength = value;
-				// The 0-to-uint.MaxValue mapping happens only inside this branch. With no entries
-				// to trim, 0 is stored as given.
+				maxListLength = (value == 0) ? uint.MaxValue : value;
+				// 0 is mapped to uint.MaxValue before trimming, so no limit means nothing is trimmed.
 				if (recentFiles.Count > maxListLength)
 				{
 					if(value == 0)
@@ -121,9 +120,8 @@ namespace Syritia.Internal.Fdt.Mediator
 			}
 			else
 			{
-				// With uint.MaxValue as the limit, the cast to int gives -1, and a negative
-				// capacity throws.
-				recentFiles = new List<string>((int)this.maxListLength);
+				// The initial capacity is capped at the default length.
+				recentFiles = new List<string>((int)Math.Min(this.maxListLength, (uint)DefaultListLength));
 			}
 		}
 		#endregion
