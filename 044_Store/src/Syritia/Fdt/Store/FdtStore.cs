@@ -249,26 +249,34 @@ namespace Syritia.Fdt.Store
             // Serialize Project using BinaryFormatter
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.AssemblyFormat = DefaultFormatterAssemblyStyle;
-            Stream stream = fileInfo.Open(FileMode.Create);
+            MemoryStream buffer = new MemoryStream();
 
             // write file format version to stream
             if (this.writeVersionToStream)
             {
                 byte[] formatVersion = { 1, 0, 0, 0 };
-                stream.Write(formatVersion, 0, 4);
+                buffer.Write(formatVersion, 0, 4);
             }
 
             try
             {
-                binaryFormatter.Serialize(stream, objGraph);
+                binaryFormatter.Serialize(buffer, objGraph);
             }
             catch (SerializationException ex)
             {
                 TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "Error.FdtStore.SaveProject", ex.Message, TraceEventType.Error);
+                return;
             }
             catch (SecurityException ex)
             {
                 TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "Error.FdtStore.SaveProject", ex.Message, TraceEventType.Error);
+                return;
+            }
+
+            Stream stream = fileInfo.Open(FileMode.Create);
+            try
+            {
+                buffer.WriteTo(stream);
             }
             finally
             {
