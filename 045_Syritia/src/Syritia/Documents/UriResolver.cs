@@ -109,6 +109,8 @@ namespace Syritia.Documents
         bool IUriProtocolResolver.IsWritable(Uri uri)
         {
             assertFileUri(uri);
+            if (!File.Exists(uri.LocalPath) && !Directory.Exists(uri.LocalPath))
+                return true;
             return ((File.GetAttributes(uri.LocalPath) & FileAttributes.ReadOnly) != FileAttributes.ReadOnly);
         }
 
