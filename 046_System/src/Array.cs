@@ -693,7 +693,7 @@ namespace System
                         throw new ArrayTypeMismatchException();
 
                     // Gets the size of the type within the array, it can differ from value size if the type is sign extended.
-                    int elementSize = TypeInternal.GetValueSize(pDstElement);
+                    int elementSize = TypeInternal.GetSize(pDstElement);
 
                     // Example: 3 elements of 4 bytes copy 12 bytes.
                     int byteLength = length * elementSize;
