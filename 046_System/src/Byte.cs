@@ -57,7 +57,9 @@ namespace System
             // Parses into a ulong first so the byte range can be checked afterwards.
             if (false == NumberParser.ParseULong(input, numberStyle, NumberFormatInfo.GetInstance(provider), false, out resultAsULong, out exc))
                 return false;
-            // A parsed value above 255 makes the conversion throw instead of returning false.
+            // A parsed value above 255 is out of range and returns false.
+            if (resultAsULong > MaxValue)
+                return false;
             result = Convert.ToByte(resultAsULong);
             return true;
         }
