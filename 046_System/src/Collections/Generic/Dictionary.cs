@@ -124,16 +124,14 @@ namespace System.Collections.Generic {
             // if a dictionary was passed, copy over the key-value pairs
             if (dictionary != null) {
 
-                // cache the Enumerator to avoid boxing
-                Enumerator enumerator = (Enumerator)dictionary.GetEnumerator();
+                // read the source through its dictionary enumerator
+                IDictionaryEnumerator enumerator = (IDictionaryEnumerator)dictionary.GetEnumerator();
 
-                // The unboxing cast only succeeds when the source enumerator is this Enumerator
-                // struct; any other boxed enumerator throws InvalidCastException. Each pair goes
+                // Any implementation's dictionary enumerator is accepted. Each pair goes
                 // through Add, so a null key or a duplicate under this dictionary's comparer
                 // throws.
                 while (enumerator.MoveNext()) {
-                    KeyValuePair<TKey, TValue> keyValue = enumerator.Current;
-                    Add(keyValue.Key, keyValue.Value);
+                    Add((TKey)enumerator.Key, (TValue)enumerator.Value);
                 }
             }
         }
@@ -193,7 +191,7 @@ namespace System.Collections.Generic {
             IDictionaryEnumerator enumerator = (IDictionaryEnumerator)GetEnumerator();
 
             while (enumerator.MoveNext()) {
-                if (enumerator.Value.Equals(value)) {
+                if (enumerator.Value != null && enumerator.Value.Equals(value)) {
                     return true;
                 }
             }
@@ -575,9 +573,9 @@ namespace System.Collections.Generic {
 
             // we want to always give out positive values
             if (hashCode < 0) {
-                // Negative codes are flipped before the modulo. For example, -23 with 11 buckets
-                // becomes 23 % 11 = 1.
-                hashCode *= -1;
+                // Negative codes are flipped after the modulo, which also covers the minimum int
+                // value. For example, -23 with 11 buckets becomes -(-23 % 11) = 1.
+                hashCode = -(hashCode % this.buckets.Length);
             }
 
             // key hashes to the bucket depending on the number of buckets
@@ -726,11 +724,16 @@ namespace System.Collections.Generic {
         }
 
         public bool Contains(KeyValuePair<TKey, TValue> item) {
-            return ContainsKey(item.Key);
+            Entry entry;
+            return GetEntry(item.Key, out entry) && object.Equals(entry.Value, item.Value);
         }
 
         public bool Remove(KeyValuePair<TKey, TValue> item) {
-            return Remove(item.Key);
+            Entry entry;
+            if (GetEntry(item.Key, out entry) && object.Equals(entry.Value, item.Value)) {
+                return Remove(item.Key);
+            }
+            return false;
         }
         #endregion
 
