@@ -17,7 +17,7 @@ namespace System
 		public const double NaN = 0.0 / 0.0;
 
 		/// <summary>
-		/// Bit pattern that IsNaN compares against, read as the raw 64 bits of the double.
+		/// Bit pattern of the default NaN, read as the raw 64 bits of the double.
 		/// </summary>
 		private const ulong NaNPattern = 0xFFF8000000000000;
 
@@ -27,7 +27,7 @@ namespace System
 		/// </summary>
 		public unsafe static bool IsNaN(double value)
 		{
-			return *(ulong *)&value == NaNPattern;
+			return (*(ulong *)&value & 0x7FFFFFFFFFFFFFFF) > 0x7FF0000000000000;
 		}
 
 		public static bool IsInfinity(double value)
