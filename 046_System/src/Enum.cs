@@ -165,7 +165,7 @@ namespace System
 		}
 
 		/// <summary>
-		/// Found when any literal field of the value's own enum type equals the value.
+		/// Found when any literal field of the given enum type equals the value.
 		/// </summary>
 		public static unsafe bool IsDefined(Type enumType, object value)
 		{
@@ -179,11 +179,32 @@ namespace System
 				throw new ArgumentException();
 			}
 
-			long literalValue;
+			void* typeInfoEnum = TypeInternal.GetTypeInfoFromType(enumType);
+			void* typeInfoValue = value.GetRttHandle();
 
-			if(null != GetEnumFieldInfo(value, out literalValue))
+			if(TypeInternal.GetTypeEnum(typeInfoEnum) != TypeInternal.GetTypeEnum(typeInfoValue))
 			{
-				return true;
+				throw new ArgumentException();
+			}
+
+			if((TypeInternal.GetTypeInfoFlags(typeInfoValue) & TypeInfoFlags.Enum) == TypeInfoFlags.Enum && typeInfoEnum != typeInfoValue)
+			{
+				throw new ArgumentException();
+			}
+
+			long literalValue = value.UnboxValue();
+
+			int fieldAmount = TypeInternal.GetFieldAmount(typeInfoEnum);
+
+			for(int i = 0; i < fieldAmount; i++)
+			{
+				void* field = TypeInternal.GetFieldInfo(typeInfoEnum, i);
+
+				long fieldValue = 0;
+				if(FieldInfoInternal.GetLiteral(field, ref fieldValue) && literalValue == fieldValue)
+				{
+					return true;
+				}
 			}
 
 			return false;
