@@ -20,8 +20,8 @@ namespace System.Globalization
             DateTimeFormat.m_strLongDatePattern = "dddd, MMMM dd, yyyy";
             DateTimeFormat.m_strFullDateTimePattern_l = "dddd, MMMM dd, yyyy h:mm:ss tt";
             DateTimeFormat.m_strFullDateTimePattern_s = "dddd, MMMM dd, yyyy h:mm tt";
-            DateTimeFormat.m_strGeneralLongTimePattern = "M/d/yyyy H:mm:ss tt";
-            DateTimeFormat.m_strGeneralShortTimePattern = "M/d/yyyy H:mm tt";
+            DateTimeFormat.m_strGeneralLongTimePattern = "M/d/yyyy h:mm:ss tt";
+            DateTimeFormat.m_strGeneralShortTimePattern = "M/d/yyyy h:mm tt";
             DateTimeFormat.m_strMonthDayPattern = "MMMM dd";
             DateTimeFormat.m_strYearMonthPattern = "MMMM, yyyy";
 
