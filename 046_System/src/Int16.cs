@@ -69,6 +69,8 @@ namespace System
 		   
 			if(NumberParser.ParseLong(input, numberStyle, NumberFormatInfo.GetInstance(provider), false, out int64_result, out exc))
 			{
+				if(int64_result < MinValue || int64_result > MaxValue)
+					return false;
 				result = Convert.ToInt16(int64_result);
 				return true;
 			}
