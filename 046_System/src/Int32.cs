@@ -67,7 +67,8 @@ namespace System
 			long int64_result = 0;
 			Exception exc = null;
 		   
-			if(NumberParser.ParseLong(input, numberStyle, NumberFormatInfo.GetInstance(provider), false, out int64_result, out exc))
+			if(NumberParser.ParseLong(input, numberStyle, NumberFormatInfo.GetInstance(provider), false, out int64_result, out exc)
+				&& int64_result >= MinValue && int64_result <= MaxValue)
 			{
 				result = Convert.ToInt32(int64_result);
 				return true;
