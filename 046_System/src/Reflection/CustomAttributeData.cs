@@ -55,7 +55,7 @@ namespace System.Reflection {
                     sb.Append(',');
                 
                 object argValue = args[i];
-                sb.Append(argValue.ToString());
+                sb.Append(argValue != null ? argValue.ToString() : "null");
             }
 
 
