@@ -390,7 +390,8 @@ namespace System
             int jointLength = (count - 1) * separator.Length;
             for (int i = startIndex; i < startIndex + count; i++)
             {
-                jointLength += values[i].m_len;
+                if (values[i] != null)
+                    jointLength += values[i].m_len;
             }
 
             if (jointLength > MaxLength)
@@ -402,7 +403,7 @@ namespace System
             int offset = 0;
             for (int i = startIndex; i < startIndex + count; i++)
             {
-                string value = values[i];
+                string value = values[i] ?? Empty;
                 char* src = value.begin();
                 GCInternal.memcpy((void*)(dest + offset), (void*)src, value.m_len * 2u);
                 offset += value.m_len;
@@ -435,7 +436,7 @@ namespace System
         {
             get
             {
-                if (charPos < m_len)
+                if ((uint)charPos < m_len)
                 {
                     fixed (ushort* lengthPtr = &m_len)
                     {
@@ -1082,7 +1083,7 @@ namespace System
 
         public int LastIndexOf(string str) => LastIndexOf(str, m_len - 1, (int)m_len);
 
-        public int LastIndexOf(string str, int startIndex) => LastIndexOf(str, startIndex, startIndex);
+        public int LastIndexOf(string str, int startIndex) => LastIndexOf(str, startIndex, Math.Min(startIndex + 1, (int)m_len));
 
         /// <summary>
         /// Searches backward for str ending no later than startIndex. An empty str returns
