@@ -61,6 +61,8 @@ namespace System.Text {
 			int charCount, byte [] bytes, int byteIndex, bool flush)
 		{
 			try {
+				if (charIndex < 0 || charCount < 0 || chars.Length - charIndex < charCount || byteIndex < 0)
+					throw new ArgumentOutOfRangeException ();
 				fixed (char* cp = chars) {
 					fixed (byte *bp = bytes) {
 						// The space given is everything from byteIndex to the end of the array,
@@ -140,7 +142,7 @@ namespace System.Text {
 
 			charsUsed = 0;
 			bytesUsed = 0;
-			completed = false;
+			completed = charCount == 0;
 
 			// Halves the chars tried until they fit. For example, 8 chars that need 12 bytes in a
 			// 10-byte buffer retry with 4, then 2, then 1.
@@ -163,9 +165,9 @@ namespace System.Text {
 				Reset ();
 			}
 
-			// Throws when nothing was written, including an empty input. The flush reset has
+			// Throws when nothing was written for a non-empty input. The flush reset has
 			// already happened by then.
-			if (bytesUsed == 0) {
+			if (bytesUsed == 0 && charCount > 0) {
 				throw new ArgumentException ();
 			}
 		}
