@@ -45,9 +45,12 @@ namespace System.Threading {
 				throw new ArgumentException();
 			}
 			
-			// Waits for completion and returns Data. An exception caught on the worker is not
+			// Waits for completion and returns Data. An exception caught on the worker is
 			// rethrown by this method.
 			asyncResult.AsyncWaitHandle.WaitOne();
+			if (this.asyncResult.Exception != null) {
+				throw this.asyncResult.Exception;
+			}
 			return this.asyncResult.Data;
 		}
 
