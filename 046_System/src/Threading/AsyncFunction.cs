@@ -45,9 +45,12 @@ namespace System.Threading {
 				throw new ArgumentException();
 			}
 			
-			// Blocks until SetComplete signals the handle. A thrown exception is recorded but not
+			// Blocks until SetComplete signals the handle. A thrown exception is recorded and
 			// rethrown here.
 			asyncResult.AsyncWaitHandle.WaitOne();
+			if (this.asyncResult.Exception != null) {
+				throw this.asyncResult.Exception;
+			}
 			return this.asyncResult.Data;
 		}
 
