@@ -271,9 +271,9 @@ namespace System.Threading
 			}
 			try
 			{
-				// A null argument is treated as a plain ThreadStart, so Start(null) on a
-				// parameterized delegate casts m_start to ThreadStart.
-				if (m_arg == null)
+				// The delegate type decides the call, so Start() or Start(null) on a
+				// parameterized delegate passes a null argument.
+				if (m_start is ThreadStart)
 				{
 				((ThreadStart)m_start)();
 				}
@@ -316,9 +316,8 @@ namespace System.Threading
 					m_start = null;
 					break;
 				}
-				// The walk stops after about a hundred nodes, so a thread further down the list
-				// stays linked.
-				if (count > 100)
+				// The walk stops only if the node count would overflow.
+				if (count == int.MaxValue)
 				{
 					break;
 				}
