@@ -47,7 +47,7 @@ namespace Syritia.Compiler
         /// <returns>The AssemblyInfo as string.</returns>
         public override string ToString()
         {
-            return String.Format(CultureInfo.InvariantCulture, "Name='{0}', IsNative='{1}', Version='{2}'", Name, IsNative, Version.ToString(3));
+            return String.Format(CultureInfo.InvariantCulture, "Name='{0}', IsNative='{1}', Version='{2}'", Name, IsNative, Version == null ? null : Version.ToString(Version.Build < 0 ? 2 : 3));
         }
     }
 }
