@@ -372,6 +372,14 @@ namespace Syritia.Compiler
                     config.Parent = this;
                 }
             }
+            if (pragmas != null)
+            {
+                pragmas.Parent = this;
+                foreach (PragmaDefinition pragma in pragmas)
+                {
+                    pragma.Parent = this;
+                }
+            }
         }
     }
 }
