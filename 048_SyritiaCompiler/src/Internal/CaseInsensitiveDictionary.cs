@@ -130,11 +130,10 @@ namespace Syritia.Compiler.Internal
 		{
 			var found = false;
 			var lowerKey = item.Key.ToUpperInvariant();
-			// The pair is removed only if its key matches the stored spelling; otherwise the value
-			// is already gone from the first dictionary while the key spelling stays in the
-			// second.
+			// The key is matched case-insensitively; when the value is removed from the first
+			// dictionary, the stored key spelling is removed from the second as well.
 			if (((ICollection<KeyValuePair<string, T>>) internalDictionary).Remove(new KeyValuePair<string, T>(lowerKey, item.Value)) &&
-			  ((ICollection<KeyValuePair<string, string>>) originalKeys).Remove(new KeyValuePair<string, string>(lowerKey, item.Key)))
+			  originalKeys.Remove(lowerKey))
 				found = true;
 			return found;
 		}
