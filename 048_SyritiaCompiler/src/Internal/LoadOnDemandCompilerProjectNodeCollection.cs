@@ -165,14 +165,17 @@ namespace Syritia.Compiler.Internal
                 foreach (KeyValuePair<int, string> onSeperateStream in oldValues)
                 {
                     this.streamNames.Remove(onSeperateStream.Key);
-                    // Only the removed item's name leaves indices; the other names are repointed
-                    // in the loop below.
-                    if (onSeperateStream.Key == index)
+                }
+                // The removed item's name leaves indices, and the names after it move down by one.
+                foreach (string key in new List<string>(this.indices.Keys))
+                {
+                    if (this.indices[key] == index)
                     {
-                        if (this.indices.ContainsKey(onSeperateStream.Value))
-                        {
-                            this.indices.Remove(onSeperateStream.Value);
-                        }
+                        this.indices.Remove(key);
+                    }
+                    else if (this.indices[key] > index)
+                    {
+                        this.indices[key] = this.indices[key] - 1;
                     }
                 }
                 // Re-adding happens only after every affected key has been removed, so a shifted
@@ -183,10 +186,6 @@ namespace Syritia.Compiler.Internal
                     if (onSeperateStream.Key != index)
                     {
                         this.streamNames.Add(onSeperateStream.Key-1, onSeperateStream.Value);
-                        if (this.indices.ContainsKey(onSeperateStream.Value))
-                        {
-                            this.indices[onSeperateStream.Value] = onSeperateStream.Key - 1;
-                        }
                     }
                 }
                 if (this.streamNames.Count == 0)
@@ -196,6 +195,20 @@ namespace Syritia.Compiler.Internal
                     this.helper = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Goes through RemoveAt, so the stream and name positions move as they do there.
+        /// </summary>
+        public override bool Remove(T item)
+        {
+            int index = this.IndexOf(item);
+            if (index < 0)
+            {
+                return false;
+            }
+            this.RemoveAt(index);
+            return true;
         }
 
         /// <summary>
@@ -222,9 +235,12 @@ namespace Syritia.Compiler.Internal
                 foreach (KeyValuePair<int, string> onSeperateStream in oldValues)
                 {
                     this.streamNames.Add(onSeperateStream.Key+1, onSeperateStream.Value);                        
-                    if (this.indices.ContainsKey(onSeperateStream.Value))
+                }
+                foreach (string key in new List<string>(this.indices.Keys))
+                {
+                    if (this.indices[key] >= index)
                     {
-                        this.indices[onSeperateStream.Value] = onSeperateStream.Key + 1;
+                        this.indices[key] = this.indices[key] + 1;
                     }
                 }
             }
@@ -275,6 +291,8 @@ namespace Syritia.Compiler.Internal
             ISerializationHelper helper = context.Context as ISerializationHelper;
             if (helper != null && !helper.OnlyEmptyCodeWorksheets)
             {
+                // Pending items are loaded first so their real content is written.
+                this.CopyTo(new T[this.Count], 0);
                 this.helper = helper;
                 this.indices = new Dictionary<string, int>();
                 this.streamNames = new Dictionary<int, string>();
@@ -340,6 +358,12 @@ namespace Syritia.Compiler.Internal
                 {
                     T temp = new T();
                     Add(temp);
+                }
+                if (this.streamNames.Count == 0)
+                {
+                    this.indices = null;
+                    this.streamNames = null;
+                    this.helper = null;
                 }
             }
         }
