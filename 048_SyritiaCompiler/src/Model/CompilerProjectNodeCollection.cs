@@ -96,7 +96,7 @@ namespace Syritia.Compiler.Model
 					}
 				}
 				// Replacing an existing match goes through SetItem with its ownership checks; a
-				// new name is appended through InsertItem, which does not make those checks.
+				// new name is appended through InsertItem, which makes the same checks.
 				if (index != -1)
 					internalCollection[index] = value;
 				else
@@ -297,12 +297,18 @@ namespace Syritia.Compiler.Model
 			{
 				if (item == null)
 					throw new ArgumentNullException("item");
+				// Verify that the node doesn't already have another parent.
+				if (item.Parent != null && item.Parent != parent)
+					throw new ArgumentException(
+						"The node cannot be added to the collection because another node or collection owns this node.");
+
+				if (parent == item)
+					throw new ArgumentException(
+						"The parent cannot be set because a circular reference would result.");
 				// An item already in the collection is not inserted a second time, but its parent
 				// is still reassigned.
 				if (!Contains(item))
 					base.InsertItem(index, item);
-				// Insert does not check an existing different parent, so the item is silently
-				// taken over from its previous owner.
 				item.Parent = parent;
 			}
 
