@@ -6,6 +6,7 @@ namespace Syritia.Compiler.Model.Statements
 	/// <summary>
 	/// A continue statement.
 	/// </summary>
+	[Serializable]
 	[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Generated code.")]
 	public class ContinueStatement : Statement
 	{
