@@ -150,7 +150,10 @@ namespace Syritia.Compiler
 						if ( iecTypeByName.ContainsKey( dependency ) )
 						{
 							IecType dependencyIecType = iecTypeByName[ dependency ];
-							dependencyEntryByIecType[ dependencyIecType ].Add( iecType );
+							if ( !dependencyEntryByIecType[ dependencyIecType ].Contains( iecType ) )
+							{
+								dependencyEntryByIecType[ dependencyIecType ].Add( iecType );
+							}
 						}
 						else
 						{
@@ -160,8 +163,8 @@ namespace Syritia.Compiler
 				}
 
 				// Each weight is increased once for every type that has this type among its
-				// dependents. Repeated names in one Dependencies list are counted repeatedly on
-				// both sides, so the counts stay balanced.
+				// dependents. Repeated names in one Dependencies list are recorded only once,
+				// so the counts stay balanced.
 				foreach( IecType iecType in iecTypeByName.Values )
 				{
 					foreach( KeyValuePair<IecType, List<IecType>> entry in dependencyEntryByIecType )
