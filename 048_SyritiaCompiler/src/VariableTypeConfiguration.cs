@@ -118,9 +118,9 @@ namespace Syritia.Compiler
 			get { return kind; }
 			set
 			{
-				// The check is applied to the current kind rather than the incoming value, so an
-				// undefined value passed in is stored without being rejected.
-				CheckVariableKind(kind);
+				// The incoming value is checked before it is stored, so an undefined value is
+				// rejected.
+				CheckVariableKind(value);
 				kind = value;
 			}
 		}
