@@ -103,6 +103,10 @@ namespace Syritia.Online
     {
       // Shallow copy: callers cannot replace the stored entries, but the element objects are
       // shared.
+      if (parameters == null)
+      {
+        return new object[] { };
+      }
       return (object[])parameters.Clone();
     }
 
