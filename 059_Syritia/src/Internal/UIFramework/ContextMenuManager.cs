@@ -103,15 +103,15 @@ namespace Syritia.Internal.UIFramework
                     if (contextMenuConfigurations != null &&
                         contextMenuConfigurations.ContainsKey(cmic.IncludeContextMenu))
                     {
-                        // usedMenus is never pruned after a branch returns, so including the same
-                        // menu twice, even side by side without a loop, also throws the cyclic
-                        // error.
+                        // usedMenus holds only the menus on the current include path, so only a
+                        // real loop throws the cyclic error.
                         if (!usedMenus.Contains(cmic.IncludeContextMenu))
                         {
                             ContextMenuConfiguration cmc = contextMenuConfigurations[cmic.IncludeContextMenu];
 
                             usedMenus.Add(cmic.IncludeContextMenu);
                             CreateItems(cmc.MenuItems, menuItems, contextMenu, usedMenus, tag);
+                            usedMenus.Remove(cmic.IncludeContextMenu);
                         }
                         else
                         {
