@@ -224,10 +224,9 @@ namespace Syritia.Internal.UIFramework
                 {
                     smallImageUri = value;
                     OnPropertyChanged("SmallImageUri");
-                    // The image is loaded immediately from the new URI; a malformed or relative
-                    // string makes the Uri constructor throw after the URI change was already
-                    // announced.
-                    SmallImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri(smallImageUri));
+                    // The image is loaded immediately from the new URI; a malformed string makes
+                    // the Uri constructor throw after the URI change was already announced.
+                    SmallImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri(smallImageUri, UriKind.RelativeOrAbsolute));
                 }
             }
         }
@@ -273,7 +272,7 @@ namespace Syritia.Internal.UIFramework
                     OnPropertyChanged("LargeImageUri");
                     // Same as the small image: the change is announced before the image is built,
                     // so a failing Uri leaves the new URI with the old image.
-                    LargeImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri(largeImageUri));
+                    LargeImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri(largeImageUri, UriKind.RelativeOrAbsolute));
                 }
             }
         }
