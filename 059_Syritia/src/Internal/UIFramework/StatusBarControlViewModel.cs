@@ -97,8 +97,16 @@ namespace Syritia.Internal.UIFramework
             return;
          }
 
-         // Disposing the wrapper host also covers a hosted Windows Forms control; a plain WPF
-         // element that is not IDisposable is left alone.
+         Model.PropertyChanged -= OnModelChanged;
+
+         // The hosted Windows Forms control is detached first so that it stays with its owner; a
+         // plain WPF element that is not IDisposable is left alone.
+         var host = Control as ExtendedWindowsFormsHost;
+         if (host != null)
+         {
+            host.Child = null;
+         }
+
          var disposable = Control as IDisposable;
 
          if(disposable == null)
