@@ -225,9 +225,14 @@ namespace Syritia.Internal.UIFramework
         protected override void Dispose(bool disposing)
         {
             // Skipped when already disposed so the command is not unregistered twice.
-            if (disposing && !IsDisposed && Command != null)
+            if (disposing && !IsDisposed)
             {
-                Logic.UnregisterRoutedCommand(Command);
+                UnregisterDynamicUICommands();
+
+                if (Command != null)
+                {
+                    Logic.UnregisterRoutedCommand(Command);
+                }
             }
 
             base.Dispose(disposing);
