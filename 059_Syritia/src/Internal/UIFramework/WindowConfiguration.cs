@@ -53,13 +53,13 @@ namespace Syritia.Internal.UIFramework
                 throw new ArgumentNullException("configuration");
             }
 
-            // Left and Top are compared with the virtual screen width and height, not with its
-            // right and bottom edges. Only an out-of-range origin triggers a reset, and Width and
+            // Left and Top are compared with the virtual screen's left, top, right and bottom
+            // edges. Only an out-of-range origin triggers a reset, and Width and
             // Height are left unchanged.
             if (configuration.Left < SystemParameters.VirtualScreenLeft ||
-                configuration.Left > SystemParameters.VirtualScreenWidth ||
+                configuration.Left > SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth ||
                 configuration.Top < SystemParameters.VirtualScreenTop ||
-                configuration.Top > SystemParameters.VirtualScreenHeight)
+                configuration.Top > SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight)
             {
                 // The window is moved to the virtual screen origin, which can be negative when a
                 // monitor lies left of or above the primary one.
