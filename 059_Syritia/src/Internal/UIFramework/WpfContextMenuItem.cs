@@ -90,7 +90,7 @@ namespace Syritia.Internal.UIFramework
                     case CommandType.CollectionProxy:
                         // A proxy adds its sub commands inline and returns no item, so it gets no
                         // automation id.
-                        CreateCollectionProxyMenuItem(menuItems);
+                        CreateCollectionProxyMenuItem(menuItems, commandInfo);
                         break;
                     case CommandType.CollectionParent:
                         menu = CreateCollectionParentMenuItem(menuItems, commandInfo);
@@ -156,15 +156,15 @@ namespace Syritia.Internal.UIFramework
             return menu;
         }
 
-        private void CreateCollectionProxyMenuItem(ItemCollection menuItems)
+        private void CreateCollectionProxyMenuItem(ItemCollection menuItems, CommandInfo commandInfo)
         {
-            CreateCollectionMenuItems(menuItems, GetCollectionCommandForCurrentContext());
+            CreateCollectionMenuItems(menuItems, GetCollectionCommandForCurrentContext(commandInfo));
         }
 
         private MenuItem CreateCollectionParentMenuItem(ItemCollection menuItems, CommandInfo commandInfo)
         {
             MenuItem menu = CreateStandardMenuItem(menuItems, commandInfo);
-            CreateCollectionMenuItems(menu.Items, GetCollectionCommandForCurrentContext());
+            CreateCollectionMenuItems(menu.Items, GetCollectionCommandForCurrentContext(commandInfo));
             return menu;
         }
 
@@ -261,7 +261,7 @@ namespace Syritia.Internal.UIFramework
             return commandInfo.GetCommandState(context, window, Tag);
         }
 
-        private CollectionCommand GetCollectionCommandForCurrentContext()
+        private CollectionCommand GetCollectionCommandForCurrentContext(CommandInfo commandInfo)
         {
             string context = "";
             object window = null;
@@ -269,7 +269,7 @@ namespace Syritia.Internal.UIFramework
 
             this.framework.GetFocusedWindowContext(out context, out window, out submenu);
 
-            return CommandInfo.GetCommandForContext(context) as CollectionCommand;
+            return commandInfo.GetCommandForContext(context) as CollectionCommand;
         }
 
         private static void TrimSeparators(ItemCollection items)
