@@ -235,7 +235,7 @@ namespace Syritia.Internal.UIFramework
 			{
 				// Subtracts 10 percentage points. At level 10 the log of 0 is -Infinity, which is
 				// raised to MinZoomStep.
-				this.actualZoomableComponent.ZoomStep = Math.Max(Math.Log((ZoomLevel - 10) / (double)100, actualZoomableComponent.ZoomFactor), MinZoomStep);
+				this.actualZoomableComponent.ZoomStep = Math.Max(Math.Log(Math.Max(ZoomLevel - 10, 0) / (double)100, actualZoomableComponent.ZoomFactor), MinZoomStep);
 				OnZoomStepChanged();
 			}
 		}
