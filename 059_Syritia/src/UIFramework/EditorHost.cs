@@ -270,6 +270,11 @@ namespace Syritia.UIFramework
 			{
 				if (disposing)
 				{
+					if (uiFramework != null)
+					{
+						uiFramework.EditorDataItems.CollectionChanged -= OnEditorDataItemsCollectionChanged;
+					}
+
 					componentFramework = null;
 					uiFramework = null;
 
