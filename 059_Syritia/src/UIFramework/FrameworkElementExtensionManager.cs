@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Linq;
 using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
@@ -212,9 +213,9 @@ namespace Syritia.UIFramework
                 // same window as the target.
                 target.ContextMenu.SetValue(FrameworkElementExtension.WindowContextProperty, target.GetValue(FrameworkElementExtension.WindowContextProperty));
 
-                // Every item must be a MenuItem; an item of another type, such as a Separator,
-                // throws an InvalidCastException here.
-                foreach (MenuItem menuItem in target.ContextMenu.Items)
+                // Only MenuItem entries are updated; items of another type, such as a Separator,
+                // are skipped here.
+                foreach (MenuItem menuItem in target.ContextMenu.Items.OfType<MenuItem>())
                 {
                     // Menu commands are routed to the main window rather than to the target
                     // element.
