@@ -48,7 +48,7 @@ namespace Syritia.UIFramework
             }
             else
             {
-                System.Uri resourceUri = new System.Uri(uri.AbsoluteUri.Replace("adepack:///", "pack://"));
+                System.Uri resourceUri = new System.Uri(uri.AbsoluteUri.Replace("adepack:///", "pack://application:,,,/"));
                 // For a missing resource, GetResourceStream throws an IOException, so the null
                 // check on its result is never reached.
                 return Application.GetResourceStream(resourceUri).Stream;
