@@ -104,7 +104,7 @@ namespace Syritia.UIFramework
         this.MinWidth = minWidth;
         this.FixSize = false;
       }
-      else
+      else if(Width.GridUnitType == GridUnitType.Pixel)
       {
         // Fixed columns pin MinWidth and MaxWidth to the configured value, for example 200 gives a
         // column locked at 200.
