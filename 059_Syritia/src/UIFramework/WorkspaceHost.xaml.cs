@@ -127,6 +127,7 @@ namespace Syritia.UIFramework
                     WorkspaceGridRowDefinition centerRowDefinition = new WorkspaceGridRowDefinition();
                     grid.RowDefinitions.Add(centerRowDefinition);
 
+                    centerWorkspaceItems.First().Orientation = FixLayoutOrientation.Left;
                     Grid childGrid = this.CreateGrid(grid, centerWorkspaceItems.ToList());
                     if (childGrid.RowDefinitions.Count == 2)
                     {
