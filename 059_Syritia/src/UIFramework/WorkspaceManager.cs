@@ -722,6 +722,11 @@ namespace Syritia.UIFramework
                 newSettings.LayoutItems = layoutItems.ToArray();
 
                 // Replace or add layout configuration
+                if (this.workspaceLayoutConfigurations == null)
+                {
+                    this.workspaceLayoutConfigurations = new List<WorkspaceLayoutConfiguration>();
+                }
+
                 WorkspaceLayoutConfiguration current = this.workspaceLayoutConfigurations.FirstOrDefault(w => w.WorkspaceSystemName == this.activeWorkspace.SystemName);
                 // Keeps at most one layout per workspace system name in the list, matching the
                 // one-layout-per-workspace rule applied when reading.
@@ -801,9 +806,10 @@ namespace Syritia.UIFramework
                 throw new InvalidOperationException("The workspace manager has not been initialized yet.");
             }
 
-            // Only the user section is cleared; the cached list still holds the captured layouts
-            // until SetActiveWorkspace replaces the active one.
+            // The user section is cleared and the cached list is reset to the default layouts;
+            // SetActiveWorkspace then replaces the active one.
             base.ConfigurationService.ResetUserSection(WorkspaceManager.userWorkspaceLayoutSectionName);
+            this.workspaceLayoutConfigurations = this.ReadDefaultWorkspaceLayoutConfigurations().ToList();
 
             foreach (Workspace ws in this.Workspaces)
             {
@@ -837,15 +843,17 @@ namespace Syritia.UIFramework
 
             foreach (Workspace ws in this.Workspaces)
             {
-                // Only the active workspace is rebuilt now; an inactive one keeps its items until
-                // reloaded.
-                if (ws.SystemName == workspace.SystemName && this.ActiveWorkspace == ws)
+                // The workspace is rebuilt now; only the active one is also reapplied.
+                if (ws.SystemName == workspace.SystemName)
                 {
                     WorkspaceLayoutConfiguration layoutConfiguration = this.ReadDefaultWorkspaceLayoutConfigurations().FirstOrDefault(l => l.WorkspaceSystemName == ws.SystemName);
 
                     ws.WorkspaceItems.Clear();
                     this.CreateWorkspaceItems(ws, ws.WorkspaceItems, layoutConfiguration);
-                    this.SetActiveWorkspace(ws);
+                    if (this.ActiveWorkspace == ws)
+                    {
+                        this.SetActiveWorkspace(ws);
+                    }
 
                     break;
                 }
