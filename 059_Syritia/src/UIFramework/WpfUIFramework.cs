@@ -2723,9 +2723,12 @@ namespace Syritia.UIFramework
 				throw new InvalidCastException();
 			}
 			// The wait loop ends on Completed or Aborted only. It polls every 50 ms instead of
-			// blocking on the operation. That way a call made from the UI thread itself does not
-			// deadlock on a nested wait, although it will spin until another thread lets the
-			// dispatcher run.
+			// blocking on the operation. A call made from the UI thread itself first waits on the
+			// operation, which keeps the dispatcher running until the operation is done.
+			if (adapter.Operation.Dispatcher.CheckAccess())
+			{
+				adapter.Operation.Wait();
+			}
 			while (adapter.Operation.Status != DispatcherOperationStatus.Completed &&
 				adapter.Operation.Status != DispatcherOperationStatus.Aborted)
 			{
