@@ -91,9 +91,13 @@ namespace Syritia.Construction {
         if (value != System) {
           if (document.ActiveCommandContext.CommandRequired)
             new DelegateObjectStoreCommand("Edit.Update.Value", () => {
-              // The command path casts the aspect to IApp without checking, unlike the direct path
-              // below.
-              var app = (IApp)AttributeBlock.Aspect;
+              // Like the direct path below, an aspect that is not an app sets the system on the
+              // block itself.
+              if (AttributeBlock.Aspect is not IApp app) {
+                SafetyBridgePlanner.SafetyBridgeSystem(AttributeBlock, value);
+                constructor.Update(AttributeBlock.Station());
+                return;
+              }
               SafetyBridgePlanner.SafetyBridgeSystem(app, value);
               // Stations are collected in a set so each one is updated once, even when several
               // scenarios share it.
