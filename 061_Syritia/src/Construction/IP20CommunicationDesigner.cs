@@ -348,7 +348,7 @@ namespace Syritia.Construction
 
         case InsertPosition.Head:
           siblingNode = this.EquipmentArea.
-            CommunicationNetwork(this.Specification).Nodes.LastOrDefault();
+            CommunicationNetwork(this.Specification).Nodes.FirstOrDefault();
           break;
 
         default:
