@@ -84,9 +84,9 @@ namespace Syritia.Construction
                 throw new ArgumentNullException("device");
             }
 
-            // Unlike the overload without a reason, this one does not fall back to the first
+            // Like the overload without a reason, this one falls back to the first
             // device when GetDevice returns nothing.
-            bool result = IsApprovedForBusCoupler(device.GetDevice());
+            bool result = IsApprovedForBusCoupler(device.GetDevice() ?? device.Devices().First());
             // The reason lists every station head, and is set only when approval fails.
             reason = (result ? null : string.Format(CultureInfo.CurrentUICulture, Messages.DeviceNotApprovedForBusCoupler, device, string.Join(", ", stationHeads)));
             return result;
@@ -149,7 +149,8 @@ namespace Syritia.Construction
             // starts.
             foreach (T item in source)
             {
-                if (IsApprovedForBusCoupler(selectMaterial(item).GetDevice()))
+                IMaterial material = selectMaterial(item);
+                if (IsApprovedForBusCoupler(material.GetDevice() ?? material.Devices().First()))
                 {
                     yield return item;
                 }
