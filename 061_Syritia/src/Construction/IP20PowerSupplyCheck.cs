@@ -85,10 +85,9 @@ namespace Syritia.Construction
 
                 // Tuple with device and it's total current consumption.
                 var tuples = GetDeviceConsumptionTuples(invalidSegment).ToList();
-                // Each group's share is scaled from the whole network's consumption, not only this
-                // segment's, so the split points depend on every group yielded by
-                // InitCurrentSupplies.
-                var supplies = DetermineBalancedSupplies(InitCurrentSupplies(invalidSegment, supplyScenarios, deviceSet, tuples).ToList(), invalidSegment.Network.CurrentConsumption);
+                // Each group's share is scaled from this segment's consumption, so the split points
+                // depend on every group yielded by InitCurrentSupplies.
+                var supplies = DetermineBalancedSupplies(InitCurrentSupplies(invalidSegment, supplyScenarios, deviceSet, tuples).ToList(), invalidSegment.TotalCurrentConsumption);
 
                 ValidateExistingScenarios(supplyScenarios, supplies, deviceSet);
 
@@ -211,7 +210,7 @@ namespace Syritia.Construction
             bool hasSpecialScenario;
             if (scenario != null)
             {
-                template = CreatePowerInDevice(selection.SelectDevice(scenario), out hasSpecialScenario);
+                template = CreatePowerInDevice(selection.SelectDevice(scenario) ?? selection.DefaultDevice, out hasSpecialScenario);
             }
             else
             {
@@ -272,7 +271,7 @@ namespace Syritia.Construction
                     {
                         // Coming back from a run of invalid positions, the split goes after the
                         // last valid device before that run. The count restarts from what the
-                        // invalid run consumed.
+                        // invalid run and this device consumed.
                         if (wasLastPositionValid)
                         {
                             if (lastValidPosition != null)
@@ -280,7 +279,7 @@ namespace Syritia.Construction
                                 yield return lastValidPosition;
 
                                 lastValidPosition = null;
-                                consumption = Math.Round(currentConsumptionFromLastValidPosition, 3);
+                                consumption = Math.Round(currentConsumptionFromLastValidPosition + currentConsumption, 3);
                                 // Once the balanced points are used up, the last point stays the
                                 // limit for the rest of the segment.
                                 if (++balancedSuppliesIndex < balancedSupplies.Count)
@@ -419,7 +418,7 @@ namespace Syritia.Construction
         /// Distributes the supplies evenly among the collected group of devices.
         /// </summary>
         /// <param name="tuples">The tuples of segments total current and with the supplied device groups</param>
-        /// <param name="totalCurrentConsumption">The summed current consumption of the electrical network</param>
+        /// <param name="totalCurrentConsumption">The summed current consumption of the electrical segment</param>
         private static (double, double)[] DetermineBalancedSupplies(List<(double, List<double>)> tuples, double totalCurrentConsumption)
         {
             var supplies = new (double, double)[tuples.Count];
