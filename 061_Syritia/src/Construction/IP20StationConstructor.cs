@@ -36,7 +36,7 @@ namespace Syritia.Construction
             // MainSection stays null when the station's main section belongs to another product
             // family, so members that read it must cope with null.
             IConstructionSection? mainSection = Station.MainSection();
-            if (mainSection.ProductFamily == productFamily)
+            if (mainSection?.ProductFamily == productFamily)
             {
                 MainSection = mainSection;
             }
