@@ -320,7 +320,7 @@ namespace Syritia.Construction
             if (constructionSection.ProductFamily != ProductFamily)
                 throw new InvalidOperationException("Unexpected IO system.");
 
-            var sectionEquipment = constructionSection.Equipment;
+            var sectionEquipment = constructionSection.Equipment.ToList();
 
             // Each equipment's devices are detached from the highest index down before the section
             // equipment and the section itself are deleted.
