@@ -268,19 +268,19 @@ namespace Syritia.Construction
         /// <param name="requirementMappings">The collection of requirement mappings for a product.</param>
         private static IEnumerable<(IAttributeBlock Scenario, int Quantity)> GetAXL_F_PSAI8_I_1F_SIEMENS_BindingTuples(IEnumerable<IRequirementMapping> requirementMappings)
         {
-            var singleChannelRequirements = new List<IRequirementMapping>();
-            var twoChannelRequirements = new List<IRequirementMapping>();
+            var singleChannelRequirements = new List<(IAttributeBlock Scenario, int Quantity)>();
+            var twoChannelRequirements = new List<(IAttributeBlock Scenario, int Quantity)>();
             int singleChannelQuantity = 0;
             int twoChannelQuantity = 0;
             foreach (var requirement in requirementMappings)
             {
                 if (requirement.Ensemble.Any is IProfiSafeAIFeature profiSafeAIFeature && profiSafeAIFeature.Assignment == SafetyInputAssignment.SingleChannel)
                 {
-                    singleChannelRequirements.Add(requirement);
+                    singleChannelRequirements.Add((requirement.Ensemble.Any, requirement.Quantity));
                     singleChannelQuantity += requirement.Quantity;
                     continue;
                 }
-                twoChannelRequirements.Add(requirement);
+                twoChannelRequirements.Add((requirement.Ensemble.Any, requirement.Quantity));
                 twoChannelQuantity += requirement.Quantity;
             }
 
@@ -288,34 +288,34 @@ namespace Syritia.Construction
             {
                 if (twoChannelQuantity >= 2)
                 {
-                    yield return (twoChannelRequirements.First().Ensemble.Any, 2);
+                    foreach (var tuple in TakeBindingTuples(twoChannelRequirements, 2)) yield return tuple;
                     twoChannelQuantity -= 2;
 
                     if (singleChannelQuantity >= 4)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, 4);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, 4)) yield return tuple;
                         singleChannelQuantity -= 4;
                     }
                     else if (singleChannelQuantity > 0)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, singleChannelQuantity);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, singleChannelQuantity)) yield return tuple;
                         singleChannelQuantity = 0;
                     }
 
                 }
                 else if (twoChannelQuantity == 1)
                 {
-                    yield return (twoChannelRequirements.First().Ensemble.Any, twoChannelQuantity);
+                    foreach (var tuple in TakeBindingTuples(twoChannelRequirements, twoChannelQuantity)) yield return tuple;
                     twoChannelQuantity = 0;
 
                     if (singleChannelQuantity >= 5)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, 5);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, 5)) yield return tuple;
                         singleChannelQuantity -= 5;
                     }
                     else if (singleChannelQuantity > 0)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, singleChannelQuantity);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, singleChannelQuantity)) yield return tuple;
                         singleChannelQuantity = 0;
                     }
                 }
@@ -323,16 +323,39 @@ namespace Syritia.Construction
                 {
                     if (singleChannelQuantity >= 6)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, 6);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, 6)) yield return tuple;
                         singleChannelQuantity -= 6;
                     }
                     else if (singleChannelQuantity > 0)
                     {
-                        yield return (singleChannelRequirements.First().Ensemble.Any, singleChannelQuantity);
+                        foreach (var tuple in TakeBindingTuples(singleChannelRequirements, singleChannelQuantity)) yield return tuple;
                         singleChannelQuantity = 0;
                     }
                 }
             }
+        }
+
+        private static List<(IAttributeBlock Scenario, int Quantity)> TakeBindingTuples(List<(IAttributeBlock Scenario, int Quantity)> pending, int quantity)
+        {
+            var tuples = new List<(IAttributeBlock Scenario, int Quantity)>();
+            while (quantity > 0 && pending.Count > 0)
+            {
+                var taken = Math.Min(quantity, pending[0].Quantity);
+                if (taken > 0)
+                {
+                    tuples.Add((pending[0].Scenario, taken));
+                }
+                quantity -= taken;
+                if (taken == pending[0].Quantity)
+                {
+                    pending.RemoveAt(0);
+                }
+                else
+                {
+                    pending[0] = (pending[0].Scenario, pending[0].Quantity - taken);
+                }
+            }
+            return tuples;
         }
 
         /// <summary>
