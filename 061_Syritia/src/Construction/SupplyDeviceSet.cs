@@ -20,10 +20,10 @@ namespace Syritia.Construction
         private readonly IEquipmentArea station;
 
         /// <summary>
-        /// Keyed by material number; stays null when the station has no power-in scenario for this
-        /// supply, so Contains and TryGetMaterial then throw.
+        /// Keyed by material number; stays empty when the station has no power-in scenario for this
+        /// supply.
         /// </summary>
-        private Dictionary<string, MaterialFeaturePair> results;
+        private Dictionary<string, MaterialFeaturePair> results = new Dictionary<string, MaterialFeaturePair>();
         #endregion
 
         #region Constructor
@@ -106,12 +106,13 @@ namespace Syritia.Construction
                         scenario.InitFrom(scenarioTemplate);
                     }
 
-                    productRecommendation.TryGetBestItem(products, r => r.Material, ref product);
+                    if (!productRecommendation.TryGetBestItem(products, r => r.Material, ref product))
+                        throw new ToolException(UriHelper.CreateUri(scenario.Station()), Messages.NoProductCouldBeDeterminedForSignal, scenario.ToString(CultureInfo.CurrentUICulture), scenario.Station().StationName());
                 }
             }
 
-            // When TryGetBestItem finds nothing here, product is still default and this
-            // dereference fails.
+            // When TryGetBestItem finds nothing here, an error is raised before this
+            // dereference.
             return product.Material;
         }
 
