@@ -208,9 +208,9 @@ namespace Syritia.Planning
         throw new ArgumentException();
       }
 
-      // The stored value is unboxed as double and then converted, so the stored object must really
-      // be a double.
-      return (DoubleRange)(double) detailsObject.GetDetail(nameof(TemperatureRange)).Value;
+      // A stored DoubleRange is returned as it is; a stored double is unboxed and then converted.
+      var stored = detailsObject.GetDetail(nameof(TemperatureRange)).Value;
+      return stored is DoubleRange range ? range : (DoubleRange)(double) stored;
     }
 
     public static void TemperatureRange(this IDetailsObject detailsObject, DoubleRange value)
@@ -232,10 +232,9 @@ namespace Syritia.Planning
     {
       bool RelevantSlave(ICommunicationNode node)
       {
-        // The && binds tighter than ||, so any node that has ProcessDataOutLength counts whatever
-        // its role.
-        return node.Role == CommunicationRole.CompactSlave && node.UserData.Contains("ProcessDataInLength") || 
-               node.UserData.Contains("ProcessDataOutLength");
+        // Only compact slaves count, and only when they carry an in or out length.
+        return node.Role == CommunicationRole.CompactSlave && (node.UserData.Contains("ProcessDataInLength") || 
+               node.UserData.Contains("ProcessDataOutLength"));
       }
 
       var slaves = device.GetResources().OfType<ICommunicationNode>().Where(RelevantSlave).ToList();
