@@ -63,7 +63,7 @@ namespace Syritia.Planning
 
 					// A fixed head that no longer covers the new temperature range is released
 					// first, so the scenario updates below are not pinned to that device.
-					if (FixedStationHead != null)
+					if (!string.IsNullOrEmpty(FixedStationHead))
 					{
 						// A bus coupler station has a network device, a controller station has a
 						// controller device; the fallback covers either head.
@@ -728,13 +728,14 @@ namespace Syritia.Planning
 		private DefaultVoltage SelectAnyEncoderSupplyVoltage(IEncoderFeature scenario)
 		{
 			var filter = new ProductFilter(Station);
+			var products = ProductRecommendation.SelectProducts(scenario, filter).ToList();
 
 			// Zero is skipped as it is not a valid supply voltage.
 			foreach (var supplyVoltage in scenario.EncoderSupplyVoltage.Values.Where(v => v != 0))
 			{
-				// The query ignores supplyVoltage, so it returns the first non-zero value whenever
-				// any product fits the scenario and throws when none does.
-				if (ProductRecommendation.SelectProducts(scenario, filter).Any())
+				// Returns the first non-zero value that a product fitting the scenario supports,
+				// and throws when none does.
+				if (products.Any(item => item.Feature is IEncoderFeature feature && feature.EncoderSupplyVoltage.Contains(supplyVoltage)))
 				{
 					return supplyVoltage;
 				}
@@ -899,8 +900,8 @@ namespace Syritia.Planning
 						if (!safetyScenarioAssignedToIsland.Equals(safetyScenario))
 						{
 							scenario.SafetyLogicScenario(safetyScenarioAssignedToIsland);
-							safetyScenario.Unlink();
-							safetyScenario.Delete();
+							safetyScenario?.Unlink();
+							safetyScenario?.Delete();
 						}
 					}
 					// update SystemType of island if necessary
