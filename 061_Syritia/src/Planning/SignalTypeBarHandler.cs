@@ -116,15 +116,13 @@ namespace Syritia.Planning
             var sortedKeys = planning.GetPrimitives().OfType<IIOFeature>().Select(scenario => scenario.Category).Distinct().ToList();
             var signalTypes = planning.EquipmentArea.SignalTypeBar().SignalTypes;
             var current = 0;
-            // Iterates over a snapshot because entries are moved while walking. Any signal type
-            // whose position in sortedKeys differs from the running slot is moved to that slot.
-            // Example: bar [B, A] with keys [A, B]: B (index 1) is moved to slot 0, then A, now at
-            // slot 1 in the snapshot walk, is moved back to slot 1, so the result depends on this
-            // walk order.
-            foreach (var signalType in signalTypes.ToList())
+            // Iterates over a snapshot ordered by position in sortedKeys because entries are moved
+            // while walking. Any signal type not already at the running slot is moved to that slot.
+            // Example: bar [B, A] with keys [A, B]: the walk visits A first and moves it to slot 0,
+            // then B is already at slot 1.
+            foreach (var signalType in signalTypes.OrderBy(st => sortedKeys.IndexOf(st.SimpleName())).ToList())
             {
-                var index = sortedKeys.IndexOf(signalType.SimpleName());
-                if (index != current)
+                if (!ReferenceEquals(signalTypes.ElementAt(current), signalType))
                 {
                     signalTypes.Remove(signalType);
                     signalTypes.Insert(current, signalType);
