@@ -177,14 +177,14 @@ namespace Syritia.Planning
                 using (targetScenario.Attribution())
                 {
                     // When the template is unchanged, InitFrom receives both templates. A
-                    // replacement starts from its own template defaults, and a display name still
-                    // equal to the source template's default is replaced by the source scenario's
+                    // replacement starts from its own template defaults, and a display name that
+                    // differs from the source template's default is kept as the source scenario's
                     // own display name.
                     if (targetTemplate.TemplateName() == sourceTemplate.TemplateName())
                     {
                         targetScenario.InitFrom(targetTemplate, sourceTemplate);
                     }
-                    else if (targetScenario.DisplayName == sourceTemplate.DisplayName)
+                    else if (targetScenario.DisplayName != sourceTemplate.DisplayName)
                     {
                         targetScenario.InitFrom(targetTemplate);
                         targetScenario.DisplayName = sourceScenario.DisplayName;
