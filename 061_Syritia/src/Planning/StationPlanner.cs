@@ -190,8 +190,8 @@ namespace Syritia.Planning
             {
                 int index = ComputeIndex(sibling, position);
                 ret = PasteIOScenario(templates, index);
-                signalTypeBarHandler.Add(templates);
-                UpdateSectionMembership(templates, position);
+                signalTypeBarHandler.Add(ret);
+                UpdateSectionMembership(ret, position);
             }
             else
             {
@@ -695,7 +695,7 @@ namespace Syritia.Planning
                     ret = scenarios.IndexOfFirst(scenario => scenario.PlanningType == PlanningType.Io);
                     if (ret < 0)
                     {
-                        ret = scenarios.Count - 1;
+                        ret = scenarios.Count;
                     }
 
                     break;
