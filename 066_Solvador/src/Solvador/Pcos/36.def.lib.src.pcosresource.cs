@@ -380,7 +380,7 @@ namespace Solvador.Pcos {
 
 						// A block already queued, whether at the head or further down, is not
 						// linked a second time, so each block runs at most once per pass of Exec.
-						if ( !contains && (tmp != service) )
+						if ( !contains && (tmp != service) && (ServiceThread.top != service) )
 							tmp.next = service;						
 					}
 				}
@@ -711,6 +711,7 @@ namespace Solvador.Pcos {
 			}
 
 			// calculate amount used cpu cores
+			cpuCores = 0;
 			for (int i = 0; i < cpuFlags.Length; i++)
 			{
 				if (cpuFlags[i])
