@@ -68,11 +68,11 @@ namespace Solvador.Pcos
             // The arithmetic is signed so that an overshoot is carried into the next half-period,
             // which keeps the pulse from drifting.
             newValue -= (int)elapsedTime;
-            if (newValue <= 0)
+            while (newValue <= 0)
             {
                 clockPulse = Toggle(clockPulse);
-                // A single step longer than a whole period toggles only once, and the negative
-                // remainder plus one period becomes a large uint count.
+                // A single step longer than a whole period toggles once per period passed, so the
+                // remaining count is always positive.
                 newValue += (int)period;
             }
             counterValue = (uint)newValue;
