@@ -45,7 +45,7 @@ namespace System.Iec61131Lib
         // Input longer than the capacity is truncated, e.g. 100 characters into an 80-slot buffer
         // keeps the first 80.
         m_currentLength = (short)value.Length;	
-        if (m_currentLength > m_maxLength)	
+        if (value.Length > m_maxLength)	
           m_currentLength = m_maxLength;			
 
         // Every slot past the current length is cleared to '\0', so the whole buffer always holds
@@ -74,7 +74,7 @@ namespace System.Iec61131Lib
     public void set_Content(string iecString)
     {
       m_currentLength = (short)iecString.Length;	
-      if (m_currentLength > m_maxLength)	
+      if (iecString.Length > m_maxLength)	
         m_currentLength = m_maxLength;			
 
       for(short i=0;i<m_maxLength;i++)
@@ -742,14 +742,15 @@ namespace System.Iec61131Lib
 
     /// <summary>
     /// Copies the source into strDest without the Length characters starting at StartIndex. Returns
-    /// the resulting length, -2 for a bad start, or -3 for a bad Length.
+    /// the resulting length, -2 for a bad start, or -3 for a bad Length or when the result exceeds
+    /// strDest's capacity.
     /// </summary>
     public static short Remove(IecString strSource, IecString strDest, short StartIndex, short Length)
     {
       short result=-1, index, index2;
       if ((StartIndex <= strSource.m_currentLength)&&(StartIndex >= 0))
       {
-        if ((Length <= strSource.m_currentLength)&&(Length <= strDest.m_maxLength)&&(Length >= 0))
+        if ((Length <= strSource.m_currentLength)&&(Length <= strDest.m_maxLength)&&(Length >= 0)&&(Math.Max(StartIndex, strSource.m_currentLength - Length) <= strDest.m_maxLength))
         {
 
           index = 0;
@@ -797,7 +798,7 @@ namespace System.Iec61131Lib
 
       if ((StartIndex <= strSource.Length)&&(StartIndex >= 0))
       {
-        if ((Length <= strSource.Length)&&(Length <= strDest.m_maxLength)&&(Length >= 0))
+        if ((Length <= strSource.Length)&&(Length <= strDest.m_maxLength)&&(Length >= 0)&&(Math.Max(StartIndex, strSource.Length - Length) <= strDest.m_maxLength))
         {
 
           index = 0;
@@ -858,7 +859,7 @@ namespace System.Iec61131Lib
             index3 = index;
             for (index2 = 0; index2 < strToFind.m_currentLength; index2++)
             {
-              if (	strSource.m_iecString[index3] != strToFind.m_iecString[index2])
+              if (	index3 >= strSource.m_currentLength || strSource.m_iecString[index3] != strToFind.m_iecString[index2])
               {
                 strFound = false;
                 break;
@@ -899,7 +900,7 @@ namespace System.Iec61131Lib
             index3 = index;
             for (index2 = 0; index2 < strToFind.m_currentLength; index2++)
             {
-              if (	strSource[index3] != strToFind.m_iecString[index2])
+              if (	index3 >= strSource.Length || strSource[index3] != strToFind.m_iecString[index2])
               {
                 strFound = false;
                 break;
@@ -938,7 +939,7 @@ namespace System.Iec61131Lib
             index3 = index;
             for (index2 = 0; index2 < strToFind.Length; index2++)
             {
-              if (	strSource.m_iecString[index3] != strToFind[index2])
+              if (	index3 >= strSource.m_currentLength || strSource.m_iecString[index3] != strToFind[index2])
               {
                 strFound = false;
                 break;
@@ -977,7 +978,7 @@ namespace System.Iec61131Lib
             index3 = index;
             for (index2 = 0; index2 < strToFind.Length; index2++)
             {
-              if (	strSource[index3] != strToFind[index2])
+              if (	index3 >= strSource.Length || strSource[index3] != strToFind[index2])
               {
                 strFound = false;
                 break;
@@ -998,7 +999,7 @@ namespace System.Iec61131Lib
     /// <summary>
     /// Overwrites up to Length characters of the source from StartIndex with characters of
     /// strReplace; the result keeps the source length. Returns that length, -2 for a bad start, -3
-    /// when the span passes the source end, -4 when it passes strDest's capacity.
+    /// when the span passes the source end, -4 when the result exceeds strDest's capacity.
     /// </summary>
     public static short Replace(IecString strSource, IecString strReplace, IecString strDest, short StartIndex, short Length)
     {
@@ -1012,7 +1013,7 @@ namespace System.Iec61131Lib
       {
         if ((StartIndex + Length <= strSource.m_currentLength))
         {
-          if ((StartIndex + Length <= strDest.m_maxLength))
+          if ((strSource.m_currentLength <= strDest.m_maxLength))
           {
 
             index = 0;
@@ -1077,7 +1078,7 @@ namespace System.Iec61131Lib
       {
         if ((StartIndex + Length <= strSource.Length))
         {
-          if ((StartIndex + Length <= strDest.m_maxLength))
+          if ((strSource.Length <= strDest.m_maxLength))
           {
 
             index = 0;
@@ -1134,14 +1135,14 @@ namespace System.Iec61131Lib
     public static short Replace(IecString strSource, string strReplace, IecString strDest, short StartIndex, short Length)
     {
       short result=-1, index, index2, index3;
-      if ((short)strReplace.Length < Length)
+      if (strReplace.Length < Length)
         Length = (short)strReplace.Length;
 
       if ((StartIndex <= strSource.m_currentLength)&&(StartIndex >= 0))
       {
         if ((StartIndex + Length <= strSource.m_currentLength))
         {
-          if ((StartIndex + Length <= strDest.m_maxLength))
+          if ((strSource.m_currentLength <= strDest.m_maxLength))
           {
 
             index = 0;
@@ -1197,14 +1198,14 @@ namespace System.Iec61131Lib
     public static short Replace(string strSource, string strReplace, IecString strDest, short StartIndex, short Length)
     {
       short result=-1, index, index2, index3;
-      if ((short)strReplace.Length < Length)
+      if (strReplace.Length < Length)
         Length = (short)strReplace.Length;
 
       if ((StartIndex <= strSource.Length)&&(StartIndex >= 0))
       {
         if ((StartIndex + Length <= strSource.Length))
         {
-          if ((StartIndex + Length <= strDest.m_maxLength))
+          if ((strSource.Length <= strDest.m_maxLength))
           {
 
             index = 0;
@@ -1261,7 +1262,7 @@ namespace System.Iec61131Lib
     public static short ToCharArray(string strSource, IecString strDest)
     {
       short result=-1, index;
-      if ((short)strSource.Length <= strDest.m_maxLength )
+      if (strSource.Length <= strDest.m_maxLength )
       {
         for (index = 0; index < strSource.Length; index++)
         {
