@@ -92,7 +92,7 @@ namespace System.Iec61131Lib
             {
                 if (!throwStringException || (src.Length <= dst.maximumLength))
                 {
-                    short cnt = (short)src.Length;
+                    int cnt = src.Length;
                     if (cnt > dst.maximumLength)
                     {
                         cnt = dst.maximumLength;
@@ -104,7 +104,7 @@ namespace System.Iec61131Lib
                         pDst[i] = (byte)src[i];
                     }
                     pDst[cnt] = 0; // 0 terminated
-                    dst.currentLength = cnt;
+                    dst.currentLength = (short)cnt;
                 }
                 else
                 {
@@ -831,9 +831,11 @@ namespace System.Iec61131Lib
             switch (iecTypeCode)
             {
                 case (int)DataTypes.IecAnyBit:       //Any bit
-                    // Unlike the 32-bit path, the "16#" prefix is added here for any specifier,
-                    // not only for hex.
-                    Append(IecFormatDigits.pAniBitPre, 3);
+                    // As on the 32-bit path, the "16#" prefix is added only for hex.
+                    if ((specifier == 'X') || (specifier == 'x'))
+                    {
+                        Append(IecFormatDigits.pAniBitPre, 3);
+                    }
                     break;
 
                 case (int)DataTypes.IecTIME:    //Time
