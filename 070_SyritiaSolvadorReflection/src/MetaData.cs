@@ -307,7 +307,9 @@ namespace Syritia.Solvador.Reflection
             // reading.
             if (newImage.Length > 0 && imageStream.CanWrite == success)
             {
+                imageStream.Position = 0;
                 imageStream.Write(newImage, 0, (int)(newImage.Length));
+                imageStream.SetLength(newImage.Length);
                 returnValue = true;
             }
             return returnValue;
