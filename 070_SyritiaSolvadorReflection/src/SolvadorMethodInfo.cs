@@ -176,8 +176,8 @@ namespace Syritia.Solvador.Reflection
 
 				if (SOLVADORMethodWrapper.IsSpecialName(m_pUnmanaged))
 				{
-					// Special names map to RTSpecialName only; SpecialName is never set.
-					flags |= MethodAttributes.RTSpecialName;
+					// Special names map to both SpecialName and RTSpecialName.
+					flags |= MethodAttributes.SpecialName | MethodAttributes.RTSpecialName;
 				}
 
 				if (SOLVADORMethodWrapper.IsStatic(m_pUnmanaged))
