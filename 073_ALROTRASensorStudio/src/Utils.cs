@@ -82,6 +82,9 @@ namespace ALROTRA.SensorStudio
                     return;
                 }
             }
+            catch (System.ArgumentException)
+            {
+            }
             catch (System.Xml.XmlException)
             {
             }
@@ -143,6 +146,9 @@ namespace ALROTRA.SensorStudio
             catch (System.UriFormatException)
             {
             }
+            catch (System.ArgumentException)
+            {
+            }
             finally
             {
                 if (reader != null)
@@ -152,7 +158,7 @@ namespace ALROTRA.SensorStudio
             }
 
 
-            // This is reached only when neither file supplies a language.
+            // This is reached only when neither file supplies a usable language.
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
         } //SetCultureUI
     }
