@@ -19,7 +19,7 @@ namespace ToolResources {
                 if (object.ReferenceEquals(resourceManager, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ToolResources.PropertyNames", typeof(PropertyNames).Assembly);
                     resourceManager = temp;
-                    resourceCulture = global::System.Globalization.CultureInfo.CurrentUICulture;
+                    resourceCulture = null;
                 }
                 return resourceManager;
             }
