@@ -144,9 +144,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             //Write base attributes.
             this.WriteBaseAttributes(xmlWriter);
 
-            // The "fdt:" prefix is part of the local name here, with no namespace bound to it.
-            xmlWriter.WriteAttributeString("fdt:bitPosition", XmlConvert.ToString(bitPosition));
-            xmlWriter.WriteAttributeString("fdt:index", XmlConvert.ToString(index));
+            // Writes out under the same "fdt:" names the reader expects.
+            xmlWriter.WriteAttributeString("fdt", "bitPosition", "x-schema:FDTDataTypesSchema.xml", XmlConvert.ToString(bitPosition));
+            xmlWriter.WriteAttributeString("fdt", "index", "x-schema:FDTDataTypesSchema.xml", XmlConvert.ToString(index));
 
             xmlWriter.WriteEndElement();
         }
