@@ -128,6 +128,25 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(new[] { ApplicationID.fdtAdjustSetValue, ApplicationID.fdtAssetManagement }, read.FdtApplicationIds.ApplicationIds.Select(a => a.ApplicationIdValue).ToArray());
         }
 
+        [Fact]
+        public void PdoRefsAreReadBackUnderTheFdtNamesTheyAreWrittenWith()
+        {
+            var tx = new StringBuilder();
+            var rx = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(tx))
+            {
+                new TxPdoRef(null, null, 3, 7).WriteInstanceToXml(writer);
+            }
+            using (XmlWriter writer = XmlWriter.Create(rx))
+            {
+                new RxPdoRef(null, null, 5, 9).WriteInstanceToXml(writer);
+            }
+
+            var readTx = new TxPdoRef(null, Reader(tx.ToString()));
+            var readRx = new RxPdoRef(null, Reader(rx.ToString()));
+            Assert.Equal(new[] { 3u, 7u, 5u, 9u }, new[] { readTx.BitPosition, readTx.Index, readRx.BitPosition, readRx.Index });
+        }
+
         private static XmlReader Reader(string xml)
         {
             XmlReader reader = XmlReader.Create(new StringReader(xml));

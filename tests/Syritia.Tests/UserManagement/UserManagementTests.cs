@@ -201,6 +201,33 @@ namespace Syritia.Tests.UserManagement
             Assert.True(this.Service<IUserLogin>().Authenticate("admin", "Secret#12"));
         }
 
+        [Fact]
+        public void APasswordWithABarLastsOverARestart()
+        {
+            this.Start();
+            this.AddUser("admin", Admin);
+            var login = this.Service<IUserLogin>();
+            Assert.True(login.Authenticate("admin", string.Empty));
+            Assert.True(login.ChangeUserPassword("Se|cret#12", string.Empty));
+            this.framework.Terminate();
+
+            this.Start();
+            Assert.True(this.Service<IUserLogin>().Authenticate("admin", "Se|cret#12"));
+        }
+
+        [Fact]
+        public void NewRolesOfTheLoggedInUserAreHisCurrentRoles()
+        {
+            this.Start();
+            IIdentity bob = this.AddUser("bob", "FDT.Engineer");
+            this.Service<IUserLogin>().Authenticate("bob", string.Empty);
+            var users = this.Service<IUserAdministration>();
+
+            users.SetUserRoles(bob, users.Roles.Where(r => r.SystemName == Admin).ToList());
+
+            Assert.Equal(new[] { Admin }, this.Service<IRoleAccess>().CurrentRoles.Select(r => r.SystemName));
+        }
+
         [Theory]
         [InlineData("", 0)]
         [InlineData("qwe", 3)]
@@ -259,6 +286,18 @@ namespace Syritia.Tests.UserManagement
         }
 
         [Fact]
+        public void RightExpressionsKeepEveryOperandAndRoleNamesHoldingAnOperatorWord()
+        {
+            this.Start();
+            Func<string, string[], bool> eval = (expression, roles) => RightExpressionParser.ParseExpression(expression)
+                .Evaluate(roles.Select(r => (IRole)new Role(r)).ToList(), "R", null);
+
+            Assert.True(eval("(A) OR (B)", new[] { "B" }));
+            Assert.True(eval("A AND B OR C", new[] { "C" }));
+            Assert.True(eval("OPERATOR OR BRAND", new[] { "BRAND" }));
+        }
+
+        [Fact]
         public void HasRightGrantsUnknownRightsAndAsksOutsideChecksByTheirVolatility()
         {
             this.Start("FDT.Engineer AND Syritia.Tests.UserManagement.CountingCheck");
@@ -309,6 +348,18 @@ namespace Syritia.Tests.UserManagement
             Assert.Equal(CommandStates.Default, State(userManager, "Tools.UserAdministration"));
             Assert.Equal("Syritia.UserAdministrator OR FDT.Engineer", administration.AllRights.Single(r => r.Name == AdminRight).Expression);
             Assert.Throws<ArgumentException>(() => administration.SetRightExpression(AdminRight, "(FDT.Engineer"));
+        }
+
+        [Fact]
+        public void ARightExpressionWithAnUnknownRoleIsRefusedAndAValidOneTakenAfterIt()
+        {
+            this.Start();
+            var administration = this.Service<IRightAdministration>();
+
+            Assert.Throws<ArgumentException>(() => administration.SetRightExpression(AdminRight, "No.Such.Role"));
+            administration.SetRightExpression(AdminRight, "Syritia.UserAdministrator OR FDT.Engineer");
+
+            Assert.Equal("Syritia.UserAdministrator OR FDT.Engineer", administration.AllRights.Single(r => r.Name == AdminRight).Expression);
         }
     }
 }
