@@ -783,13 +783,13 @@ namespace Syritia.Fdt.UI.Controls
 			// Argument check.
 			if (e.ProjectNode == null)
 			{
-				// Throws for nodes that are not in the current tree. The table only holds nodes
-				// added during the last UpdateTree.
 				throw new ArgumentNullException("e.ProjectNode");
 			}
 			else if (!this.systemTagToTreeNodeTable.ContainsKey(e.ProjectNode.SystemTag))
 			{
-				throw new ArgumentNullException("e.ProjectNode.SystemTag");
+				// Nodes that are not in the current tree are not displayed, so they are ignored.
+				// The table only holds nodes added during the last UpdateTree.
+				return;
 			}
 
 			IList<TreeNodeAdv> actTreeNodes = this.systemTagToTreeNodeTable[e.ProjectNode.SystemTag];
@@ -828,7 +828,8 @@ namespace Syritia.Fdt.UI.Controls
 
                 if (itemargs == null)
                 {
-                    throw new ArgumentNullException("child");
+                    e.Effect = DragDropEffects.None;
+                    return;
                 }
 
                 var sourceProjectNode = itemargs.ProjectNode as IDtmProxy;
