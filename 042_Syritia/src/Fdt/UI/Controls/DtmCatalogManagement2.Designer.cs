@@ -41,6 +41,11 @@ namespace Syritia.Fdt.UI.Controls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.DetachFdtContainerEvents();
+            }
+
             if (disposing && (components != null))
             {
                 components.Dispose();
