@@ -287,6 +287,77 @@ namespace Syritia.Tests.Mediator
             });
         }
 
+        /// <summary>A text dragged (as from another program) over the project's node in a tree control bar; returns the drop effect that the tree sets.</summary>
+        public DragDropEffects DragTextOver(string controlBar)
+        {
+            return this.Ui(() =>
+            {
+                this.Service<IUIFramework2>().ControlBarFrameDictionary[controlBar].Activate();
+                Application.DoEvents();
+                FdtCommonTreeCtrl tree = this.Tree(controlBar);
+                System.Drawing.Rectangle bounds = Nodes(tree.FdtTree.Root).First(n => n.Tag == this.Container.Project).Bounds;
+                System.Drawing.Point point = tree.FdtTree.PointToScreen(new System.Drawing.Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2)));
+                var drag = new DragEventArgs(new DataObject(DataFormats.Text, "RS6045"), 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy);
+                Raise(tree, "fdtTree_DragOver", drag);
+                return drag.Effect;
+            });
+        }
+
+        /// <summary>The device's DTM reports a state with a message, as through the container's SetDtmStateChangedEx; true if taken.</summary>
+        public bool ReportDeviceState(string message)
+        {
+            return this.Ui(() => this.Container.SetDtmStateChangedEx(this.Device.SystemTag, "busy.ico", message));
+        }
+
+        /// <summary>The tooltip of the device's node in the resource view.</summary>
+        public string DeviceHelpText
+        {
+            get { return this.Ui(() => Nodes(this.Tree("FdtTree").FdtTree.Root).First(n => n.Tag == this.Device).HelpText); }
+        }
+
+        /// <summary>
+        /// Adds a second device below the first one's channel and drags both from the resource view into a
+        /// new folder of the project view, then drags the first onto the lower edge of the second there (the
+        /// events a mouse drag raises: DragOver, then DragDrop); returns the folder's devices in order then.
+        /// </summary>
+        public string[] MoveTheFirstDeviceBelowTheSecondInTheProjectView()
+        {
+            IDtmProxy second = this.Ui(() =>
+            {
+                var device = (IDtmProxy)this.Container.DtmCatalog.DtmTypes.Single(d => d.ProgId == "Las.FDT.RS6045DTM").Clone();
+                this.Container.AddChild((IFdtChannelProxy)this.Device.Parent, device);
+                return device;
+            });
+            this.TreeTexts("FdtTree", this.Ui(() => second.Name));
+            return this.Ui(() =>
+            {
+                this.Service<IUIFramework2>().ControlBarFrameDictionary["FdtStructTree"].Activate();
+                FdtCommonTreeCtrl source = this.Tree("FdtTree");
+                var target = (FdtStructTreeCtrl)this.Tree("FdtStructTree");
+                IVirtualNode folder = target.AddVirtualFolderNode(Nodes(target.FdtTree.Root).First(n => n.Tag == this.Container.Project), new TreeNodeAdv());
+                target.UpdateTree();
+                foreach (IDtmProxy device in new[] { this.Device, second })
+                {
+                    Drag(source, device, target, Nodes(target.FdtTree.Root).First(n => n.Tag == folder), false);
+                }
+
+                Drag(target, this.Device, target, Nodes(target.FdtTree.Root).First(n => n.Tag == second), true);
+                return Nodes(target.FdtTree.Root).First(n => n.Tag == folder).Nodes.Cast<TreeNodeAdv>().Select(n => n.Tag == this.Device ? "first" : n.Tag == second ? "second" : n.Text).ToArray();
+            });
+        }
+
+        private static void Drag(FdtCommonTreeCtrl source, IDtmProxy device, FdtCommonTreeCtrl target, TreeNodeAdv onto, bool lowerEdge)
+        {
+            Application.DoEvents();
+            TreeNodeAdv sourceNode = Nodes(source.FdtTree.Root).First(n => n.Tag == device);
+            var data = new DataObject(typeof(FdtTreeDragDropItemArgs).FullName, new FdtTreeDragDropItemArgs(source, device, sourceNode));
+            System.Drawing.Rectangle bounds = onto.Bounds;
+            System.Drawing.Point point = target.FdtTree.PointToScreen(new System.Drawing.Point(bounds.Left + (bounds.Width / 2), lowerEdge ? bounds.Bottom - 1 : bounds.Top + (bounds.Height / 2)));
+            var drag = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+            Raise(target, "fdtTree_DragOver", drag);
+            Raise(target, "fdtTree_DragDrop", drag);
+        }
+
         /// <summary>
         /// Clicks "Online compare" in the device's context menu in the resource view, as a right click
         /// opens it; returns the text of the result window, or null while the entry is disabled.

@@ -75,6 +75,29 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
+        public void DataThatIsNoDeviceDraggedOverTheTreesIsRefused()
+        {
+            this.host.NewProjectWithDevice();
+            Assert.Equal(System.Windows.Forms.DragDropEffects.None, this.host.DragTextOver("FdtTree"));
+            Assert.Equal(System.Windows.Forms.DragDropEffects.None, this.host.DragTextOver("FdtStructTree"));
+        }
+
+        [Fact]
+        public void ADeviceDraggedBelowTheLastOneOfItsFolderInTheProjectViewMovesThere()
+        {
+            this.host.NewProjectWithDevice();
+            Assert.Equal(new[] { "second", "first" }, this.host.MoveTheFirstDeviceBelowTheSecondInTheProjectView());
+        }
+
+        [Fact]
+        public void AStateThatTheDtmReportsShowsInTheResourceViewThoughTheProjectViewHoldsNoDevice()
+        {
+            this.host.NewProjectWithDevice();
+            Assert.True(this.host.ReportDeviceState("Maintenance required"));
+            Assert.Equal("Maintenance required", this.host.DeviceHelpText);
+        }
+
+        [Fact]
         public void TheTopologyScanWizardScansTheBusAndPutsTheDeviceFoundBelowTheChannelInPlaceOfTheOneThere()
         {
             // The device there has its view open, and had one closed before: the scan removes the device with its view.
