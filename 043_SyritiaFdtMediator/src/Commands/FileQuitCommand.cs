@@ -61,7 +61,7 @@ namespace Syritia.Fdt.Mediator.Commands
 			}
 			catch (Exception ex)
 			{
-				throw new Exception(ex.Message, ex.InnerException);
+				throw;
 			}
 		}
 
