@@ -177,6 +177,17 @@ namespace Syritia.Tests.Mediator
             return this.Ui(() => this.Mediator.OpenProject(path));
         }
 
+        /// <summary>Makes the device and then the project the mediator's selected node; true if the framework's selection is then the project.</summary>
+        public bool SelectDeviceThenProjectThroughTheMediator()
+        {
+            return this.Ui(() =>
+            {
+                this.Mediator.SelectedNode = this.Device;
+                this.Mediator.SelectedNode = this.Container.Project;
+                return ((SelectionObject)this.Service<IUIFramework2>().SelectedObject).SelectedObject == this.Container.Project;
+            });
+        }
+
         /// <summary>Closes the project without asking to save it.</summary>
         public bool CloseProject()
         {

@@ -149,6 +149,26 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
+        public void ANodeSelectedThroughTheMediatorBecomesTheFrameworksSelection()
+        {
+            this.host.NewProjectWithDevice();
+            Assert.True(this.host.SelectDeviceThenProjectThroughTheMediator());
+        }
+
+        [Fact]
+        public void ARecentFileListWithoutALimitTakesFiles()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            var unlimited = new Syritia.Internal.Fdt.Mediator.RecentFileList(null, 0);
+            unlimited.AddFileEntry(file);
+            var cleared = new Syritia.Internal.Fdt.Mediator.RecentFileList { MaxListLength = 0 };
+            cleared.AddFileEntry(file);
+            System.IO.File.Delete(file);
+            Assert.Equal(new[] { file }, unlimited.RecentFiles);
+            Assert.Equal(new[] { file }, cleared.RecentFiles);
+        }
+
+        [Fact]
         public void CommandStatesFollowTheSelectionTheDeactivatedEntriesAndTheDemoLicence()
         {
             this.host.NewProjectWithDevice();
