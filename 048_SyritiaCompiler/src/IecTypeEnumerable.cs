@@ -246,7 +246,10 @@ namespace Syritia.Compiler
                         if (iecTypeDictionary.ContainsKey(dependency))
                         {
                             IecType dependencyType = iecTypeDictionary[dependency];
-                            Dependencies[dependencyType].Add(iecType);
+                            if (!Dependencies[dependencyType].Contains(iecType))
+                            {
+                                Dependencies[dependencyType].Add(iecType);
+                            }
                         }
                         else
                         {
