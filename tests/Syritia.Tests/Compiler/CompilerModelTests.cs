@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Syritia.Compiler;
 using Syritia.Compiler.Model;
+using Syritia.Compiler.Model.Pragma;
 using Syritia.Compiler.Model.Statements;
 using Syritia.Components;
 using Xunit;
@@ -92,6 +95,81 @@ namespace Syritia.Tests.Compiler
             Assert.Same(clone.Configurations["Config"], resource.Parent);
             Assert.Equal("Main", resource.Tasks[0].ProgramInstances[0].Type);
             Assert.Same(clone, clone.Libraries[0].Parent);
+        }
+
+        [Fact]
+        public void CloneKeepsContinueStatementsAndPragmaParents()
+        {
+            CompilerProject project = BuildProject();
+            project.PragmaDefinitions.Add(new PragmaDefinition("Hidden", PragmaTargets.Variables));
+            CodeWorksheet code = project.ProgramOrganizationUnits["Main"].Methods[0].CodeWorksheets[0];
+            code.Statements.Add(new ContinueStatement());
+
+            CompilerProject clone = (CompilerProject)project.Clone();
+
+            Assert.Same(clone, clone.PragmaDefinitions["Hidden"].Parent);
+            Assert.IsType<ContinueStatement>(clone.ProgramOrganizationUnits["Main"].Methods[0].CodeWorksheets[0].Statements[1]);
+        }
+
+        [Fact]
+        public void SortedUnitsKeepAUnitThatNamesADependencyTwice()
+        {
+            CompilerProject project = BuildProject();
+            project.ProgramOrganizationUnits["Main"].Dependencies.Add("Counter");
+            project.ProgramOrganizationUnits["Main"].Dependencies.Add("Counter");
+
+            Assert.Equal(new[] { "Counter", "Main" }, new ProgramOrganizationUnitEnumerable(project, true).Select(p => p.Name));
+            Assert.Equal(new[] { "Counter", "Main" }, IecTypeEnumerable.CreateProgramOrganizationUnitEnumerable(project, true).Select(p => p.Name));
+        }
+
+        private class StreamHelper : ISerializationHelper
+        {
+            private readonly Dictionary<string, byte[]> streams = new Dictionary<string, byte[]>();
+            public bool OnlyEmptyCodeWorksheets { get { return false; } }
+            public string WriteSeperateStream(CompilerProjectNode node)
+            {
+                MemoryStream stream = new MemoryStream();
+                new BinaryFormatter().Serialize(stream, node);
+                string name = "S" + streams.Count;
+                streams.Add(name, stream.ToArray());
+                return name;
+            }
+            public CompilerProjectNode ReadSeperateStream(string streamName)
+            {
+                return (CompilerProjectNode)new BinaryFormatter().Deserialize(new MemoryStream(streams[streamName]));
+            }
+            public Method RoundTrip(Method method)
+            {
+                BinaryFormatter formatter = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.All, this));
+                MemoryStream stream = new MemoryStream();
+                formatter.Serialize(stream, method);
+                stream.Position = 0;
+                return (Method)formatter.Deserialize(stream);
+            }
+        }
+
+        [Fact]
+        public void CodeWorksheetsLoadedOnDemandKeepTheirNamesAndContent()
+        {
+            Method method = new Method("Body", MethodType.Execution);
+            method.CodeWorksheets.Add(new CodeWorksheet("A"));
+            method.CodeWorksheets.Add(new CodeWorksheet("B"));
+            method.CodeWorksheets.Add(new CodeWorksheet("C"));
+
+            Method loaded = new StreamHelper().RoundTrip(method);
+            loaded.CodeWorksheets.RemoveAt(0);
+            Assert.Equal("C", loaded.CodeWorksheets["C"].Name);
+            loaded.CodeWorksheets.Insert(0, new CodeWorksheet("Z"));
+            Assert.Equal("B", loaded.CodeWorksheets["B"].Name);
+
+            Method saved = new StreamHelper().RoundTrip(new StreamHelper().RoundTrip(method));
+            Assert.Equal(new[] { "A", "B", "C" }, saved.CodeWorksheets.Select(w => w.Name));
+
+            Method empty = new Method("Empty", MethodType.Execution);
+            Assert.Empty(empty.CodeWorksheets);
+            empty = new StreamHelper().RoundTrip(empty);
+            empty.CodeWorksheets.Add(new CodeWorksheet("New"));
+            Assert.Equal("New", empty.CodeWorksheets["New"].Name);
         }
 
         [Fact]

@@ -113,5 +113,29 @@ namespace Syritia.Tests.Compiler
             Assert.Throws<ObjectDisposedException>(() => type.Name);
             Assert.Throws<ExecutionEngineException>(() => MetaData.Create(new byte[] { 1, 2, 3 }));
         }
+
+        [Fact]
+        public void MetaDataMarksAccessorsAsSpecialNames()
+        {
+            MetaData metaData = MetaData.Create(Path.Combine(Bin, "Syritia.Solvador.Common.dll"));
+            SolvadorType type = metaData.GetType("Syritia.Solvador.Common.VersionHandling.AssemblyVersion");
+
+            Assert.True(type.GetMethod("set_Name").IsSpecialName);
+            metaData.Dispose();
+        }
+
+        [Fact]
+        public void AppendFileReplacesTheImageInItsStream()
+        {
+            MemoryStream image = new MemoryStream();
+            byte[] original = File.ReadAllBytes(Path.Combine(Bin, "Syritia.Solvador.Common.dll"));
+            image.Write(original, 0, original.Length);
+            image.Position = 0;
+
+            Assert.True(MetaData.AppendFile(image, "Notes.txt", new MemoryStream(new byte[] { 1, 2, 3 })));
+
+            Mono.Cecil.ModuleDefinition module = Mono.Cecil.ModuleDefinition.ReadModule(new MemoryStream(image.ToArray()));
+            Assert.Contains(module.Resources, r => r.Name == "Notes.txt");
+        }
     }
 }
