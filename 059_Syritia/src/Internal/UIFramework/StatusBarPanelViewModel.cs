@@ -181,6 +181,7 @@ namespace Syritia.Internal.UIFramework
             return;
          }
 
+         Model.PropertyChanged -= OnModelChanged;
          Command.Dispose();
       }
    }
