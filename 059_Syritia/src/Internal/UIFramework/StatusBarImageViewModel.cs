@@ -56,5 +56,15 @@ namespace Syritia.Internal.UIFramework
       }
 
       #endregion
+
+      protected override void Dispose(bool disposing)
+      {
+         base.Dispose(disposing);
+
+         if (disposing)
+         {
+            Model.PropertyChanged -= OnModelChanged;
+         }
+      }
    }
 }
