@@ -31,8 +31,6 @@ namespace Syritia.Internal.UIFramework
          Background = GetBrush(model.BackColorName);
          Foreground = GetBrush(model.ForeColorName);
 
-         // This subscription is never removed, so the model keeps the view model reachable after
-         // it is disposed.
          Model.PropertyChanged += OnModelChanged;
       }
 
@@ -131,5 +129,15 @@ namespace Syritia.Internal.UIFramework
       }
 
       #endregion
+
+      protected override void Dispose(bool disposing)
+      {
+         base.Dispose(disposing);
+
+         if (disposing)
+         {
+            Model.PropertyChanged -= OnModelChanged;
+         }
+      }
    }
 }
