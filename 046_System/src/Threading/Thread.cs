@@ -469,8 +469,10 @@ namespace System.Threading {
                 throw new ArgumentException();
 
             // Blocks until the operation completes. An exception from the operation is recorded in
-            // the result, not rethrown here.
+            // the result and rethrown here.
             asyncResult.AsyncWaitHandle.WaitOne();
+            if (this.asyncResult.Exception != null)
+                throw this.asyncResult.Exception;
         }
 
         /// <summary>
@@ -517,6 +519,8 @@ namespace System.Threading {
                 throw new ArgumentException();
 
             asyncResult.AsyncWaitHandle.WaitOne();
+            if (this.asyncResult.Exception != null)
+                throw this.asyncResult.Exception;
         }
 
         void RunOperationAsync(Object state) {
@@ -560,6 +564,8 @@ namespace System.Threading {
                 throw new ArgumentException();
 
             asyncResult.AsyncWaitHandle.WaitOne();
+            if (this.asyncResult.Exception != null)
+                throw this.asyncResult.Exception;
         }
 
         void RunOperationAsync(Object state) {
@@ -605,6 +611,8 @@ namespace System.Threading {
                 throw new ArgumentException();
 
             asyncResult.AsyncWaitHandle.WaitOne();
+            if (this.asyncResult.Exception != null)
+                throw this.asyncResult.Exception;
         }
 
         void RunOperationAsync(Object state) {
@@ -650,6 +658,8 @@ namespace System.Threading {
 				throw new ArgumentException();
 
             asyncResult.AsyncWaitHandle.WaitOne();
+			if (this.asyncResult.Exception != null)
+				throw this.asyncResult.Exception;
 			// Reads Data after the wait, so it holds the value set at completion.
 			return this.asyncResult.Data;
 		}
@@ -695,6 +705,8 @@ namespace System.Threading {
 				throw new ArgumentException();
 
 			asyncResult.AsyncWaitHandle.WaitOne();
+			if (this.asyncResult.Exception != null)
+				throw this.asyncResult.Exception;
 			return this.asyncResult.Data;
 		}
 
