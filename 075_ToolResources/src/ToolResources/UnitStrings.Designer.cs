@@ -21,7 +21,7 @@ namespace ToolResources {
                 if (object.ReferenceEquals(resourceManager, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ToolResources.UnitStrings", typeof(UnitStrings).Assembly);
                     resourceManager = temp;
-                    resourceCulture = global::System.Globalization.CultureInfo.CurrentUICulture;
+                    resourceCulture = null;
                 }
                 return resourceManager;
             }
