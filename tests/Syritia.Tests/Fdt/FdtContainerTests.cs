@@ -176,6 +176,21 @@ namespace Syritia.Tests.Fdt
         }
 
         [Fact]
+        public void AFailedSaveKeepsTheProjectSavedBefore()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "fdt" + Guid.NewGuid().ToString("N") + ".fdt");
+            var store = new FdtStore();
+            store.SaveProject("saved", path);
+            store.SaveProject(new NotSerializable(), path);
+            Assert.Equal("saved", store.LoadProject(path));
+            File.Delete(path);
+        }
+
+        private sealed class NotSerializable
+        {
+        }
+
+        [Fact]
         public void OnlineConnectDownloadCompareUploadAndDisconnect()
         {
             IDtmProxy comm = fixture.CreateProject("Online", true);

@@ -30,5 +30,17 @@ namespace Syritia.Tests.Plc
             ClockPulse.Stop();
             Assert.Equal(0, M1_5.m1_5.ClockPulse1s + M1_5.m1_5.ClockPulse10s);
         }
+
+        [Fact]
+        public void AStepOfSeveralHalfPeriodsTogglesOncePerHalfPeriod()
+        {
+            ClockPulse.Start();
+            ClockPulse.Maintain(0);
+            ClockPulse.Maintain(1200000);
+            Assert.Equal(1, M1_5.m1_5.ClockPulse1s);
+            ClockPulse.Maintain(300000);
+            Assert.Equal(0, M1_5.m1_5.ClockPulse1s);
+            ClockPulse.Stop();
+        }
     }
 }

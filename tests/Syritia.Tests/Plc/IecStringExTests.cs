@@ -54,5 +54,21 @@ namespace Syritia.Tests.Plc
             s.s.ToString('D', 5);
             Assert.Equal(0, s.s.currentLength);
         }
+
+        [Fact]
+        public void IecStringFunctionsStayWithinTheCurrentLengthAndTheCapacity()
+        {
+            var source = new IecString(10);
+            source.set_Content("ABCDEF");
+            Assert.Equal(-3, IecString.Remove(source, new IecString(3), 0, 1));
+            Assert.Equal(5, IecString.Remove(source, new IecString(5), 0, 1));
+            Assert.Equal(-4, IecString.Replace(source, "xy", new IecString(3), 0, 2));
+
+            var rest = new IecString(5);
+            rest.set_Content("XAB");
+            IecString.Remove("XAB", rest, 2, 1);
+            Assert.Equal(-1, IecString.IndexOf(rest, "AB"));
+            Assert.Equal(-1, IecString.IndexOf("XA", "AB"));
+        }
     }
 }

@@ -119,5 +119,20 @@ namespace Syritia.Tests.Plc
             Assert.Equal(new ushort[] { 7, 7, 5, 2 }, Array.ConvertAll(properties, p => p.Priority));
             Assert.Equal("HighFirst", Task.Anchor.Name);
         }
+
+        [Fact]
+        public void AServiceAnnouncedAgainAtTheHeadIsNotQueuedTwice()
+        {
+            FieldInfo top = typeof(ServiceThread).GetField("top", BindingFlags.NonPublic | BindingFlags.Static);
+            top.SetValue(null, null);
+            var first = new ServiceFB();
+            var second = new ServiceFB();
+            Resource.state = 3;
+            ServiceThread.AnnounceService(first);
+            ServiceThread.AnnounceService(second);
+            ServiceThread.AnnounceService(first);
+            Assert.Null(second.next);
+            top.SetValue(null, null);
+        }
     }
 }
