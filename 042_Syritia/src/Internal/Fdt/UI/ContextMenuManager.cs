@@ -1050,6 +1050,10 @@ namespace Syritia.Internal.Fdt.UI
                     {
                         System.Windows.Forms.MessageBox.Show(treeCtrl.ParentForm, e.Message, resourceManager.GetString("INFO"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
+                    catch (InvalidOperationException)
+                    {
+                        // No process is associated, so there is nothing to end.
+                    }
                 }
             }
         }
