@@ -289,11 +289,9 @@ namespace Syritia.Compiler.Model
 			}
 
 			/// <summary>
-			/// Inserts an element into the collection at the specified index.
+			/// The checks that InsertItem and SetItem make before they take a node.
 			/// </summary>
-			/// <param name="item"> The element to insert. </param>
-			/// <param name="index"> The zero-based index at which item should be inserted.</param>
-			protected override void InsertItem(int index, TInternal item)
+			private void VerifyNewItem(TInternal item)
 			{
 				if (item == null)
 					throw new ArgumentNullException("item");
@@ -305,6 +303,16 @@ namespace Syritia.Compiler.Model
 				if (parent == item)
 					throw new ArgumentException(
 						"The parent cannot be set because a circular reference would result.");
+			}
+
+			/// <summary>
+			/// Inserts an element into the collection at the specified index.
+			/// </summary>
+			/// <param name="item"> The element to insert. </param>
+			/// <param name="index"> The zero-based index at which item should be inserted.</param>
+			protected override void InsertItem(int index, TInternal item)
+			{
+				VerifyNewItem(item);
 				// An item already in the collection is not inserted a second time, but its parent
 				// is still reassigned.
 				if (!Contains(item))
@@ -357,16 +365,7 @@ namespace Syritia.Compiler.Model
 			/// <param name="item"> The new value for the element at the specified index.</param>
 			protected override void SetItem(int index, TInternal item)
 			{
-				if (item == null)
-					throw new ArgumentNullException("item");
-				// Verify that the node doesn't already have another parent.
-				if (item.Parent != null && item.Parent != parent)
-					throw new ArgumentException(
-						"The node cannot be added to the collection because another node or collection owns this node.");
-
-				if (parent == item)
-					throw new ArgumentException(
-						"The parent cannot be set because a circular reference would result.");
+				VerifyNewItem(item);
 
 				// Guards the read of the old item when the index equals Count; out-of-range
 				// indexes are still rejected by base.SetItem.
