@@ -63,8 +63,8 @@ namespace Syritia.ObjectStore
               var propertyInfo = ObjectStoreExtensions.Property(domainObject.Parent.InterfaceType, name[0]);
               if (propertyInfo != null)
               {
-                var value1 = propertyInfo.GetValue(domainObject.Parent, null);
-                if (value1 is IDomainObjectList domainObjectList && domainObjectList.AllowEdit)
+                var propertyValue = propertyInfo.GetValue(domainObject.Parent, null);
+                if (propertyValue is IDomainObjectList domainObjectList && domainObjectList.AllowEdit)
                 {
                   // The rename only goes ahead when that list allows editing; otherwise nothing
                   // changes.
