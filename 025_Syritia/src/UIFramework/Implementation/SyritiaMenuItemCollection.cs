@@ -701,17 +701,17 @@ namespace Syritia.UIFramework.Implementation
 
             public override bool Contains(SyritiaMenuItem x)
             {
-                bool flag;
+                bool contains;
                 rwLock.AcquireReaderLock(timeout);
                 try
                 {
-                    flag = collection.Contains(x);
+                    contains = collection.Contains(x);
                 }
                 finally
                 {
                     rwLock.ReleaseReaderLock();
                 }
-                return flag;
+                return contains;
             }
 
             public override int IndexOf(SyritiaMenuItem x)
