@@ -32,16 +32,16 @@ namespace Syritia.UIFramework.Dialogs
 	public enum MessageBoxImage
 	{
 		None = 0,
-		Hand = (int)16,
+		Hand = 16,
 		/// <summary>
 		/// Aliases share a value, so Stop, Error and Hand compare equal.
 		/// </summary>
 		Stop = Hand,
 		Error = Hand,
-		Question = (int)32,
-		Exclamation = (int)48,
+		Question = 32,
+		Exclamation = 48,
 		Warning = Exclamation,
-		Asterisk = (int)64,
+		Asterisk = 64,
 		Information = Asterisk
 	}
 }
