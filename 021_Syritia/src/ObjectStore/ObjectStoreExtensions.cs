@@ -674,8 +674,8 @@ namespace Syritia.ObjectStore
 			
 			// For other parents, the child name up to the first '#' is taken as the composition
 			// property name. Example: "Items#3" looks up "Items".
-			string chilName = child.Name.Split('#')[0];
-			PropertyInfo info = parent.InterfaceType.Property(chilName);
+			string childName = child.Name.Split('#')[0];
+			PropertyInfo info = parent.InterfaceType.Property(childName);
 			if (info != null)
 			{
 				if (info.IsComposition())
