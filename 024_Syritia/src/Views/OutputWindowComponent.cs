@@ -53,9 +53,9 @@ namespace Syritia.Views
 				object o = confService.ReadConfiguration("Syritia.OutputWindowSettings");
 				if (o!=null)
 				{
-					OutputWindowSettingsConfiguration c2=(OutputWindowSettingsConfiguration)o;
-					if ((!string.IsNullOrEmpty(c2.Language)))
-						culture=CultureInfo.GetCultureInfo(c2.Language);
+					OutputWindowSettingsConfiguration settings=(OutputWindowSettingsConfiguration)o;
+					if ((!string.IsNullOrEmpty(settings.Language)))
+						culture=CultureInfo.GetCultureInfo(settings.Language);
 				}
 			}
 
