@@ -163,7 +163,6 @@ namespace Syritia.Views {
 			}
 			//addrange used to improve perfomance
 			this.groupBar.GroupBarItems.AddRange(groupBarItems);
-			//Bug #FDBK50468
 			this.groupBar.AllowDrop = hasDrop;
 			if (currentCategories.Count > 0 &&
 				categoryProvider.InitialCategoryIndex >= currentCategories.Count) {
@@ -263,7 +262,6 @@ namespace Syritia.Views {
 					this.header.Visible = currentHeaderControl != null;
 					if (currentHeaderControl != null) {
 						this.header.Controls.Add(currentHeaderControl);
-						//Bug #FDBK51870
 						this.header.Height = currentHeaderControl.Height;
 					}
 				}
@@ -273,7 +271,6 @@ namespace Syritia.Views {
 					footer.Visible = currentFooterControl != null;
 					if (currentFooterControl != null) {
 						footer.Controls.Add(currentFooterControl);
-						//Bug #FDBK51870
 						footer.Height = currentFooterControl.Height;
 					}
 				}
