@@ -344,13 +344,13 @@ namespace Syritia.Internal.UIFramework
                 throw new GeneralSyritiaException("Cannot access commands of '" + componentName + "' because it does not implement ISyritiaCommandProvider.");
             }
 
-            System.Collections.IEnumerable comp = commandProvider.Commands;
-            if ( comp == null )
+            System.Collections.IEnumerable providedCommands = commandProvider.Commands;
+            if ( providedCommands == null )
             {
                 throw new GeneralSyritiaException("Cannot access commands of '" + componentName + "' because the 'Commands' property is null.");
             }
 
-            foreach ( Command command in comp )
+            foreach ( Command command in providedCommands )
             {
                 ICommandDecorator commandDecorator = command as ICommandDecorator;
                 if (commandDecorator != null)
@@ -371,14 +371,14 @@ namespace Syritia.Internal.UIFramework
                 throw new GeneralSyritiaException("Cannot access commands of '" + componentName + "' because it does not implement ISyritiaCommandProvider.");
             }
 
-            IEnumerable comp = commandProvider.Commands;
-            if ( comp == null )
+            IEnumerable providedCommands = commandProvider.Commands;
+            if ( providedCommands == null )
             {
                 throw new GeneralSyritiaException("Cannot access commands of '" + componentName + "' because the 'Commands' property is null.");
             }
 
             Collection<Command> commands = new Collection<Command>();
-            foreach ( Command command in comp )
+            foreach ( Command command in providedCommands )
             {
                 if (!(command is ICommandDecorator))
                 {
