@@ -555,14 +555,14 @@ namespace Syritia.Views
         /// begins at position + 1, so a leading delimiter stays with its piece. An empty string
         /// yields nothing.
         /// </summary>
-        private IEnumerable<string> SplitWithDelimiters(String text, Char[] p)
+        private IEnumerable<string> SplitWithDelimiters(String text, Char[] delimiters)
         {
             int position = 0;
         
             while (position < text.Length)
             {
                 int start = position;
-                int end = text.IndexOfAny(p, position + 1);
+                int end = text.IndexOfAny(delimiters, position + 1);
                 position = end;
                 if (end != -1)
                 {
