@@ -33,12 +33,12 @@ namespace Syritia.Atom
   /// Copy constructor used by Create(original, parent, args); the base copies the common state
   /// before SetState adds this type's part.
   /// </summary>
-  public AutomationModule(AutomationModule original,AutomationComposite parent,CopyArguments args) : base((DomainObject)original,parent,args)
+  public AutomationModule(AutomationModule original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public AutomationModule(AutomationModule original) : base((DomainObject)original)
+  public AutomationModule(AutomationModule original) : base(original)
   {
     SetState(original);
   }

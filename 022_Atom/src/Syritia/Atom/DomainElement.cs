@@ -29,12 +29,12 @@ namespace Syritia.Atom
   {
   }
   
-  public DomainElement(DomainElement original,AutomationComposite parent,CopyArguments args) : base((DomainObject)original,parent,args)
+  public DomainElement(DomainElement original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public DomainElement(DomainElement original) : base((DomainObject)original)
+  public DomainElement(DomainElement original) : base(original)
   {
     SetState(original);
   }

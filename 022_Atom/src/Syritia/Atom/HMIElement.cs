@@ -27,12 +27,12 @@ namespace Syritia.Atom
   {
   }
   
-  public HMIElement(HMIElement original,AutomationComposite parent,CopyArguments args) : base((DomainElement)original,parent,args)
+  public HMIElement(HMIElement original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public HMIElement(HMIElement original) : base((DomainElement)original)
+  public HMIElement(HMIElement original) : base(original)
   {
     SetState(original);
   }

@@ -27,12 +27,12 @@ namespace Syritia.Atom
   {
   }
   
-  public IOElement(IOElement original,AutomationComposite parent,CopyArguments args) : base((DomainElement)original,parent,args)
+  public IOElement(IOElement original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public IOElement(IOElement original) : base((DomainElement)original)
+  public IOElement(IOElement original) : base(original)
   {
     SetState(original);
   }

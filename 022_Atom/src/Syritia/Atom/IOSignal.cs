@@ -32,12 +32,12 @@ namespace Syritia.Atom
   {
   }
   
-  public IOSignal(IOSignal original,AutomationComposite parent,CopyArguments args) : base((SignalPort)original,parent,args)
+  public IOSignal(IOSignal original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public IOSignal(IOSignal original) : base((SignalPort)original)
+  public IOSignal(IOSignal original) : base(original)
   {
     SetState(original);
   }

@@ -27,12 +27,12 @@ namespace Syritia.Atom
   {
   }
   
-  public ProcessingElement(ProcessingElement original,AutomationComposite parent,CopyArguments args) : base((DomainElement)original,parent,args)
+  public ProcessingElement(ProcessingElement original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public ProcessingElement(ProcessingElement original) : base((DomainElement)original)
+  public ProcessingElement(ProcessingElement original) : base(original)
   {
     SetState(original);
   }

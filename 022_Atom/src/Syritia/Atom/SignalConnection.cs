@@ -33,12 +33,12 @@ namespace Syritia.Atom
   {
   }
   
-  public SignalConnection(SignalConnection original,AutomationComposite parent,CopyArguments args) : base((DomainObject)original,parent,args)
+  public SignalConnection(SignalConnection original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public SignalConnection(SignalConnection original) : base((DomainObject)original)
+  public SignalConnection(SignalConnection original) : base(original)
   {
     SetState(original);
   }

@@ -29,12 +29,12 @@ namespace Syritia.Atom
   {
   }
   
-  public SignalPort(SignalPort original,AutomationComposite parent,CopyArguments args) : base((DomainObject)original,parent,args)
+  public SignalPort(SignalPort original,AutomationComposite parent,CopyArguments args) : base(original,parent,args)
   {
     SetState(original);
   }
   
-  public SignalPort(SignalPort original) : base((DomainObject)original)
+  public SignalPort(SignalPort original) : base(original)
   {
     SetState(original);
   }
