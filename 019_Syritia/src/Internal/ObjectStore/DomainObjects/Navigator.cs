@@ -88,11 +88,11 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
             {
                 // Object names have the form "Property#suffix". Only the part before the first '#'
                 // names the owning property, so a name "Items#3" looks up the property "Items".
-                string[] strArray = obj.Name.Split(new char[1]
+                string[] nameParts = obj.Name.Split(new char[1]
                 {
                     '#'
                 });
-                PropertyInfo property = DomainObjectsHelper.GetProperty(obj.Parent.InterfaceType, strArray[0]);
+                PropertyInfo property = DomainObjectsHelper.GetProperty(obj.Parent.InterfaceType, nameParts[0]);
                 if (property != null)
                 {
                     parent = obj.Parent;
@@ -245,11 +245,11 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                         // character dropped, so "IPart" gives "Part". A root, or an object that no
                         // property of its parent names (a root's contents), is named by its own
                         // interface.
-                        string[] strArray = automationObject.Name.Split(new char[]
+                        string[] nameParts = automationObject.Name.Split(new char[]
                         {
                             '#'
                         });
-                        PropertyInfo property = automationObject.Parent == null ? null : DomainObjectsHelper.GetProperty(automationObject.Parent.InterfaceType, strArray[0]);
+                        PropertyInfo property = automationObject.Parent == null ? null : DomainObjectsHelper.GetProperty(automationObject.Parent.InterfaceType, nameParts[0]);
                         if (property == null)
                             return automationObject.InterfaceType.Name.Substring(1);
                         if (property.GetValue(automationObject.Parent, null) is IDomainObjectList value)
@@ -376,14 +376,14 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 // parent becomes the PropertyInfo here, not the owning object. currValue is kept
                 // so that MoveToNext and MoveToPrevious can step through the same list.
                 case PropertyInfo propertyInfo:
-                    var value1 = currValue as IDomainObjectList;
-                    if (value1 != null)
+                    var childList = currValue as IDomainObjectList;
+                    if (childList != null)
                     {
-                        if (value1.Count > 0)
+                        if (childList.Count > 0)
                         {
                             referrer = parent;
                             parent = currObj;
-                            currObj = value1[0];
+                            currObj = childList[0];
                             isDataProperty = false;
                             // Children of an association are marked as references. Children of a
                             // composition are walked in full.
@@ -392,12 +392,12 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                         }
                         return Result(false);
                     }
-                    var value2 = currValue as AutomationObject;
-                    if (value2 != null)
+                    var childObject = currValue as AutomationObject;
+                    if (childObject != null)
                     {
                         referrer = parent;
                         parent = currObj;
-                        currObj = value2;
+                        currObj = childObject;
                         isDataProperty = false;
                         isReference = IsReference(propertyInfo);
                         return Result(true);
@@ -412,23 +412,23 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     isDataProperty = false;
                     return Result(true);
                 case ProjectManager _:
-                    var first1 = ((ProjectManager)currObj).First;
-                    if (first1 != null)
+                    var firstProject = ((ProjectManager)currObj).First;
+                    if (firstProject != null)
                     {
                         parent = currObj;
                         currValue = null;
-                        currObj = first1;
+                        currObj = firstProject;
                         isDataProperty = false;
                         return Result(true);
                     }
                     return Result(false);
                 case CatalogManager _:
-                    var first2 = ((CatalogManager)currObj).First;
-                    if (first2 != null)
+                    var firstCatalog = ((CatalogManager)currObj).First;
+                    if (firstCatalog != null)
                     {
                         parent = currObj;
                         currValue = null;
-                        currObj = first2;
+                        currObj = firstCatalog;
                         isDataProperty = false;
                         return Result(true);
                     }
@@ -498,20 +498,20 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
             switch (currObj)
             {
                 case Project _:
-                    var projectManager1 = ((Project)currObj).ProjectManager;
-                    var index1 = projectManager1.IndexOf((Project)currObj);
-                    if (index1 >= 0 && index1 + 1 < projectManager1.Count)
+                    var projectManager = ((Project)currObj).ProjectManager;
+                    var projectIndex = projectManager.IndexOf((Project)currObj);
+                    if (projectIndex >= 0 && projectIndex + 1 < projectManager.Count)
                     {
-                        currObj = projectManager1[index1 + 1];
+                        currObj = projectManager[projectIndex + 1];
                         return Result(true);
                     }
                     return Result(false);
                 case ObjectStore.Model.Catalog _:
                     var catalogManager = ((ObjectStore.Model.Catalog)currObj).CatalogManager;
-                    var index2 = catalogManager.IndexOf((ObjectStore.Model.Catalog)currObj);
-                    if (index2 >= 0 && index2 + 1 < catalogManager.Count)
+                    var catalogIndex = catalogManager.IndexOf((ObjectStore.Model.Catalog)currObj);
+                    if (catalogIndex >= 0 && catalogIndex + 1 < catalogManager.Count)
                     {
-                        currObj = catalogManager[index2 + 1];
+                        currObj = catalogManager[catalogIndex + 1];
                         return Result(true);
                     }
                     return Result(false);
@@ -520,10 +520,10 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     // objects under a root use the object's own sibling links instead.
                     if (currValue is IDomainObjectList list)
                     {
-                        var index3 = list.IndexOf(currObj);
-                        if (index3 >= 0 && index3 + 1 < list.Count)
+                        var listIndex = list.IndexOf(currObj);
+                        if (listIndex >= 0 && listIndex + 1 < list.Count)
                         {
-                            currObj = list[index3 + 1];
+                            currObj = list[listIndex + 1];
                             return Result(true);
                         }
                         return Result(false);
@@ -600,31 +600,31 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                 case PropertyInfo _:
                     switch (parent)
                     {
-                        case Project project1:
+                        case Project ownerProject:
                             currObj = parent;
-                            parent = project1.ProjectManager;
+                            parent = ownerProject.ProjectManager;
                             currValue = null;
                             isDataProperty = false;
                             return Result(true);
-                        case ObjectStore.Model.Catalog catalog1:
+                        case ObjectStore.Model.Catalog ownerCatalog:
                             currObj = parent;
-                            parent = catalog1.CatalogManager;
+                            parent = ownerCatalog.CatalogManager;
                             currValue = null;
                             isDataProperty = false;
                             return Result(true);
-                        case AutomationObject automationObject3:
+                        case AutomationObject ownerObject:
                             currObj = parent;
-                            parent = automationObject3.Parent;
+                            parent = ownerObject.Parent;
                             // The list that holds the owner, so that its siblings can be reached.
-                            currValue = new Navigator(automationObject3).currValue;
+                            currValue = new Navigator(ownerObject).currValue;
                             isDataProperty = false;
                             return Result(true);
                         default:
                             return Result(false);
                     }
-                case Project project1:
-                    parent = project1.ProjectManager.Solution;
-                    currObj = project1.ProjectManager;
+                case Project project:
+                    parent = project.ProjectManager.Solution;
+                    currObj = project.ProjectManager;
                     currValue = null;
                     isDataProperty = false;
                     return Result(true);
@@ -634,7 +634,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     currValue = null;
                     isDataProperty = false;
                     return Result(true);
-                case AutomationObject automationObject5:
+                case AutomationObject automationObject:
                     // A referenced object goes back to the association it was reached through, not
                     // to its own parent.
                     if (isReference && parent is PropertyInfo association && referrer != null)
@@ -646,33 +646,33 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                         isDataProperty = false;
                         return Result(true);
                     }
-                    switch (automationObject5.Parent)
+                    switch (automationObject.Parent)
                     {
-                        case Project project2:
-                            currObj = project2;
-                            parent = project2.ProjectManager;
+                        case Project parentProject:
+                            currObj = parentProject;
+                            parent = parentProject.ProjectManager;
                             currValue = null;
                             isDataProperty = false;
                             return Result(true);
-                        case ObjectStore.Model.Catalog catalog2:
-                            currObj = catalog2;
-                            parent = catalog2.CatalogManager;
+                        case ObjectStore.Model.Catalog parentCatalog:
+                            currObj = parentCatalog;
+                            parent = parentCatalog.CatalogManager;
                             currValue = null;
                             isDataProperty = false;
                             return Result(true);
                         default:
                             // An object held in a relation goes back up to the property it sits
                             // under, using the same name-before-'#' rule as the constructor.
-                            var strArray = automationObject5.Name.Split(new char[1]
+                            var nameParts = automationObject.Name.Split(new char[1]
                             {
                                 '#'
                             });
-                            var propertyInfo = DomainObjectsHelper.GetProperty(automationObject5.Parent.InterfaceType, strArray[0]);
+                            var propertyInfo = DomainObjectsHelper.GetProperty(automationObject.Parent.InterfaceType, nameParts[0]);
                             if (propertyInfo != null)
                             {
-                                parent = automationObject5.Parent;
+                                parent = automationObject.Parent;
                                 currObj = propertyInfo;
-                                currValue = propertyInfo.GetValue(automationObject5.Parent, null);
+                                currValue = propertyInfo.GetValue(automationObject.Parent, null);
                                 isDataProperty = false;
                                 return Result(true);
                             }
@@ -715,12 +715,12 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
             {
                 var automationObject = parent as AutomationObject;
                 var relationProperties = RelationProperties(automationObject.InterfaceType);
-                var num = relationProperties.IndexOf(propertyInfo);
+                var index = relationProperties.IndexOf(propertyInfo);
                 // Index 0 and a missing entry (-1) both fail, so the first relation property has
                 // no previous sibling.
-                if (num > 0)
+                if (index > 0)
                 {
-                    propertyInfo = relationProperties[num - 1];
+                    propertyInfo = relationProperties[index - 1];
                     currValue = propertyInfo.GetValue(automationObject, null);
                     currObj = propertyInfo;
                     return Result(true);
@@ -731,19 +731,19 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
             {
                 case Project _:
                     var projectManager = ((Project)currObj).ProjectManager;
-                    var index1 = projectManager.IndexOf((Project)currObj);
-                    if (index1 > 0)
+                    var projectIndex = projectManager.IndexOf((Project)currObj);
+                    if (projectIndex > 0)
                     {
-                        currObj = projectManager[index1 - 1];
+                        currObj = projectManager[projectIndex - 1];
                         return Result(true);
                     }
                     return Result(false);
                 case ObjectStore.Model.Catalog _:
                     var catalogManager = ((ObjectStore.Model.Catalog)currObj).CatalogManager;
-                    var index2 = catalogManager.IndexOf((ObjectStore.Model.Catalog)currObj);
-                    if (index2 > 0)
+                    var catalogIndex = catalogManager.IndexOf((ObjectStore.Model.Catalog)currObj);
+                    if (catalogIndex > 0)
                     {
-                        currObj = catalogManager[index2 - 1];
+                        currObj = catalogManager[catalogIndex - 1];
                         return Result(true);
                     }
                     return Result(false);
@@ -752,10 +752,10 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
                     // for objects under a root, unlike MoveToNext, which returns straight away.
                     if (currValue is IDomainObjectList list)
                     {
-                        var index3 = list.IndexOf(currObj);
-                        if (index3 > 0)
+                        var listIndex = list.IndexOf(currObj);
+                        if (listIndex > 0)
                         {
-                            currObj = list[index3 - 1];
+                            currObj = list[listIndex - 1];
                             return Result(true);
                         }
                     }
