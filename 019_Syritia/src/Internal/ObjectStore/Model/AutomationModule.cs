@@ -570,9 +570,9 @@ namespace Syritia.Internal.ObjectStore.Model {
                     // The walk up the subject chain returns the type of the first module head it
                     // finds, and falls back to this object's own type when the chain has no head.
                     for (AutomationObject exemplar = exemplarHead; exemplar != null; exemplar = exemplar.Subject) {
-						AutomationModule exemplar2 = exemplar as AutomationModule;
-						if (exemplar2 != null && exemplar2.IsModuleHead) {
-							return exemplar2.ModuleType;
+						AutomationModule exemplarModule = exemplar as AutomationModule;
+						if (exemplarModule != null && exemplarModule.IsModuleHead) {
+							return exemplarModule.ModuleType;
 						}
 					}
 				}

@@ -949,9 +949,9 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         // A clone refers to the original's subject rather than to the original, so both point at
         // the same supplier.
-        AutomationObject original2 = original.Subject;
-        if (original2 != null)
-          subject = new ObjectReference(this, original2);
+        AutomationObject originalSubject = original.Subject;
+        if (originalSubject != null)
+          subject = new ObjectReference(this, originalSubject);
         fields = original.fields.Clone(this);
         status = ObjectStatus.Created;
         instanceId = manager.CreateInstanceId(root);
@@ -962,15 +962,15 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         // The subject is mapped to the member with the same relative path in the module type of
         // the same name in this catalog's assembly. This requires the root to be a Catalog.
-        AutomationObject original2 = original.Subject;
-        if (original2 != null)
+        AutomationObject originalSubject = original.Subject;
+        if (originalSubject != null)
         {
-          AutomationModule newRootModule = original2.ModuleHead;
+          AutomationModule newRootModule = originalSubject.ModuleHead;
           ModuleType type = newRootModule.ModuleType;
           AutomationModule target = ((Catalog)this.root).CatalogAssembly.GetModuleType(type.Name).Member;
-          String[] relativePath = newRootModule.GetRelativePath(original2);
-          AutomationObject target2 = target.Select(relativePath);
-          subject = new ObjectReference(this, target2);
+          String[] relativePath = newRootModule.GetRelativePath(originalSubject);
+          AutomationObject targetSubject = target.Select(relativePath);
+          subject = new ObjectReference(this, targetSubject);
         }
         fields = original.fields.Clone(this);
         status = ObjectStatus.Created;
@@ -1618,9 +1618,9 @@ namespace Syritia.Internal.ObjectStore.Model
       // User switches occupy bits 8 to 15 of the field and system switches bits 0 to 7.
       // SetSwitch(2, true) sets 0x0400, and SetSystemSwitch(IsTemplate, true) sets 0x0002.
       // SetSwitch(7, true) sets 0x8000, the sign bit, which is stored as -32768.
-      uint switch1 = 0x100u << bit;
+      uint mask = 0x100u << bit;
       uint swtch = (uint)switches;
-      swtch = value ? (swtch |= switch1) : (swtch &= ~switch1);
+      swtch = value ? (swtch |= mask) : (swtch &= ~mask);
       // A memento is taken only when a bit actually changes.
       if (switches != (short)swtch)
       {
@@ -1640,8 +1640,8 @@ namespace Syritia.Internal.ObjectStore.Model
     {
       if (bit < 0 && bit > 7)
         throw new ArgumentOutOfRangeException("bit", bit, "0..7");
-      uint switch1 = 0x100u << bit;
-      return ((switches & switch1) != 0);
+      uint mask = 0x100u << bit;
+      return ((switches & mask) != 0);
     }
 
     /// <summary>
@@ -1655,8 +1655,8 @@ namespace Syritia.Internal.ObjectStore.Model
     {
       if (bit < 0 && bit > 7)
         throw new ArgumentOutOfRangeException("bit", bit, "0..7");
-      uint switch1 = 1u << bit;
-      return ((switches & switch1) != 0);
+      uint mask = 1u << bit;
+      return ((switches & mask) != 0);
     }
 
     /// <summary>
@@ -1696,9 +1696,9 @@ namespace Syritia.Internal.ObjectStore.Model
     {
       if (bit < 0 && bit > 7)
         throw new ArgumentOutOfRangeException("bit", bit, "0..7");
-      uint switch1 = 1u << bit;
+      uint mask = 1u << bit;
       uint swtch = (uint)switches;
-      swtch = value ? (swtch |= switch1) : (swtch &= ~switch1);
+      swtch = value ? (swtch |= mask) : (swtch &= ~mask);
       if (switches != (short)swtch)
       {
         CreateMemento();
@@ -1791,9 +1791,9 @@ namespace Syritia.Internal.ObjectStore.Model
     /// </summary>
     internal void InitSwitch(int bit, bool value)
     {
-      uint switch1 = 1u << bit;
+      uint mask = 1u << bit;
       uint swtch = (uint)switches;
-      swtch = value ? (swtch |= switch1) : (swtch &= ~switch1);
+      swtch = value ? (swtch |= mask) : (swtch &= ~mask);
       if (switches != (short)swtch)
         switches = (short)swtch;
     }
@@ -1903,27 +1903,27 @@ namespace Syritia.Internal.ObjectStore.Model
         report.ReportError(this, "Can't be the root object of a module.");
       if (consumers != null)
       {
-        bool issue1 = false;
+        bool hasUnresolvedConsumers = false;
 
         if (consumers.HasInvalidReferences())
         {
           report.ReportError(this, "Contains unresolved consumers {0}.", consumers);
-          issue1 = true;
+          hasUnresolvedConsumers = true;
         }
 
-        bool issue2 = false;
+        bool hasTransientMismatch = false;
         foreach (AutomationObject consumer in consumers)
         {
           // A supplier and its consumers must share the same transient state.
           if (IsTransient && !consumer.IsTransient)
           {
             report.ReportError(this, "Transient supplier references a persistent consumer {0}.", consumer);
-            issue2 = true;
+            hasTransientMismatch = true;
           }
           else if (!IsTransient && consumer.IsTransient)
           {
             report.ReportError(this, "Persistent supplier references a transient consumer {0}.", consumer);
-            issue2 = true;
+            hasTransientMismatch = true;
           }
         }
 
@@ -1938,12 +1938,12 @@ namespace Syritia.Internal.ObjectStore.Model
 
         if (report.Repair)
         {
-          if (issue1)
+          if (hasUnresolvedConsumers)
           {
             this.RepairCrossReferences();
             report.ReportInformation(this, "Cross references repaired.");
           }
-          if (issue2)
+          if (hasTransientMismatch)
           {
             this.RepairDifferentIsTransientState();
             report.ReportInformation(this, "Different transient state repaired.");
@@ -2112,21 +2112,21 @@ namespace Syritia.Internal.ObjectStore.Model
           else if (type == typeof(ObjectReferenceList))
           {
             ObjectReferenceList orl = val as ObjectReferenceList;
-            ObjectReferenceList orl2 = field.GetValue(this) as ObjectReferenceList;
+            ObjectReferenceList ownList = field.GetValue(this) as ObjectReferenceList;
             if (orl == null)
               field.SetValue(this, orl);
             else
             {
-              if (orl2 == null)
+              if (ownList == null)
               {
-                orl2 = new ObjectReferenceList(this);
-                field.SetValue(this, orl2);
+                ownList = new ObjectReferenceList(this);
+                field.SetValue(this, ownList);
               }
-              orl2.Clear();
+              ownList.Clear();
               foreach (AutomationObject o in orl)
               {
                 AutomationObject target = this.Select(subject.GetRelativePath(o));
-                orl2.Add(target);
+                ownList.Add(target);
               }
             }
           }
