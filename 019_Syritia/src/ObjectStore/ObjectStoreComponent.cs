@@ -66,9 +66,9 @@ namespace Syritia.ObjectStore {
 
 			// Attach log listeners
 
-			ObjectStoreConfiguration config1 = this.objectStore.Configuration;
+			ObjectStoreConfiguration storeConfiguration = this.objectStore.Configuration;
 			Syritia.Internal.ObjectStore.Common.Logging.MessageHandler.AddListener(new Internal.ObjectStore.MessageListener(this,
-				config1.InformationLogName, config1.WarningLogName, config1.ErrorLogName));
+				storeConfiguration.InformationLogName, storeConfiguration.WarningLogName, storeConfiguration.ErrorLogName));
 		}
 
 		/// <summary>

@@ -302,8 +302,8 @@ namespace Syritia.Internal.Archive
                     // CancelEventHandler has changed access to write,
                     // so ignore here!
                     connection.Close();
-                    string cs2 = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, string.Empty);
-                    connection = new OleDbConnection(cs2);
+                    string writeConnectionString = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, string.Empty);
+                    connection = new OleDbConnection(writeConnectionString);
                     connection.Open();
                 }
 
@@ -318,8 +318,8 @@ namespace Syritia.Internal.Archive
                 {
                     // Restore changed access to read!
                     connection.Close();
-                    string cs3 = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, ";Mode=1");
-                    connection = new OleDbConnection(cs3);
+                    string readOnlyConnectionString = string.Format(CultureInfo.InvariantCulture, connectionString, dataSource, ";Mode=1");
+                    connection = new OleDbConnection(readOnlyConnectionString);
                     connection.Open();
                 }
             }

@@ -61,18 +61,18 @@ namespace Syritia.Internal.ObjectStore.Data {
             attribute = ", " + attribute + "=";
             int index;
             while ((index = typeInfo.IndexOf(attribute, StringComparison.Ordinal)) >= 0) {
-                int stopIndex1 = typeInfo.IndexOf(",", index + 1, StringComparison.Ordinal);
-                int stopIndex2 = typeInfo.IndexOf("]", index + 1, StringComparison.Ordinal);
+                int commaIndex = typeInfo.IndexOf(",", index + 1, StringComparison.Ordinal);
+                int bracketIndex = typeInfo.IndexOf("]", index + 1, StringComparison.Ordinal);
                 
                 int stopIndex = -1;
-                if (stopIndex1 >= 0 && stopIndex2 >= 0) {
-                    stopIndex = Math.Min(stopIndex1, stopIndex2);
+                if (commaIndex >= 0 && bracketIndex >= 0) {
+                    stopIndex = Math.Min(commaIndex, bracketIndex);
                 }
-                else if (stopIndex1 >= 0) {
-                    stopIndex = stopIndex1;
+                else if (commaIndex >= 0) {
+                    stopIndex = commaIndex;
                 }
-                else if (stopIndex2 >= 0) {
-                    stopIndex = stopIndex2;
+                else if (bracketIndex >= 0) {
+                    stopIndex = bracketIndex;
                 }
                 
                 if (stopIndex >= 0) {

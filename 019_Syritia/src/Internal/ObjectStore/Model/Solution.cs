@@ -2762,9 +2762,9 @@ namespace Syritia.Internal.ObjectStore.Model
 				nodes = xmlDocument.SelectNodes("/Solution/Languages/Language");
 				if (nodes != null)
 				{
-					foreach (XmlNode node2 in nodes)
+					foreach (XmlNode languageNode in nodes)
 					{
-						string cultureName = node2.Attributes["culture"].Value;
+						string cultureName = languageNode.Attributes["culture"].Value;
 						try
 						{
 							CultureInfo culture = CultureInfo.GetCultureInfo(cultureName);
@@ -2785,11 +2785,11 @@ namespace Syritia.Internal.ObjectStore.Model
 				// resolved yields null, and loading continues.
 				if (nodes != null)
 				{
-					foreach (XmlNode node2 in nodes)
+					foreach (XmlNode lexiconNode in nodes)
 					{
-						Version version = new Version(node2.Attributes["version"].Value);
-						string name = node2.Attributes["name"].Value;
-						this.OpenLexicon(node2.InnerText, name, version);
+						Version version = new Version(lexiconNode.Attributes["version"].Value);
+						string name = lexiconNode.Attributes["name"].Value;
+						this.OpenLexicon(lexiconNode.InnerText, name, version);
 
 					}
 				}
@@ -2798,11 +2798,11 @@ namespace Syritia.Internal.ObjectStore.Model
 				nodes = xmlDocument.SelectNodes("/Solution/Catalogs/Catalog");
 				if (nodes != null)
 				{
-					foreach (XmlNode node2 in nodes)
+					foreach (XmlNode catalogNode in nodes)
 					{
-						Version version = new Version(node2.Attributes["version"].Value);
-						string name = node2.Attributes["name"].Value;
-						this.OpenCatalog(node2.InnerText, name, version);
+						Version version = new Version(catalogNode.Attributes["version"].Value);
+						string name = catalogNode.Attributes["name"].Value;
+						this.OpenCatalog(catalogNode.InnerText, name, version);
 
 					}
 				}
@@ -2812,11 +2812,11 @@ namespace Syritia.Internal.ObjectStore.Model
 				// Every Project element needs version, name and dac attributes.
 				if (nodes != null)
 				{
-					foreach (XmlNode node3 in nodes)
+					foreach (XmlNode projectNode in nodes)
 					{
-						Version version = new Version(node3.Attributes["version"].Value);
-						string name = node3.Attributes["name"].Value;
-						string dac = node3.Attributes["dac"].Value;
+						Version version = new Version(projectNode.Attributes["version"].Value);
+						string name = projectNode.Attributes["name"].Value;
+						string dac = projectNode.Attributes["dac"].Value;
 						this.OpenProject(dac, name, version);
 
 					}

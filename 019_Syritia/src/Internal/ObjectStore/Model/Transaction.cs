@@ -504,10 +504,10 @@ namespace Syritia.Internal.ObjectStore.Model {
             Dictionary<IDomainObject, IDomainObject> objects = new Dictionary<IDomainObject, IDomainObject>();
 
             foreach (KeyValuePair<AutomationObject, AutomationObject> pair in this.GetOverriddenObjects(true)) {
-                IDomainObject domainObj1 = pair.Key as IDomainObject;
-                IDomainObject domainObj2 = pair.Value as IDomainObject;
-                if (domainObj1 != null && domainObj2 != null) {
-                    objects.Add(domainObj1, domainObj2);
+                IDomainObject keyDomainObject = pair.Key as IDomainObject;
+                IDomainObject valueDomainObject = pair.Value as IDomainObject;
+                if (keyDomainObject != null && valueDomainObject != null) {
+                    objects.Add(keyDomainObject, valueDomainObject);
                 }
             }
             
@@ -518,10 +518,10 @@ namespace Syritia.Internal.ObjectStore.Model {
             Dictionary<IDomainObject, IDomainObject> objects = new Dictionary<IDomainObject, IDomainObject>();
 
             foreach (KeyValuePair<AutomationObject, AutomationObject> pair in this.GetOverriddenObjects(false)) {
-                IDomainObject domainObj1 = pair.Key as IDomainObject;
-                IDomainObject domainObj2 = pair.Value as IDomainObject;
-                if (domainObj1 != null && domainObj2 != null) {
-                    objects.Add(domainObj1, domainObj2);
+                IDomainObject keyDomainObject = pair.Key as IDomainObject;
+                IDomainObject valueDomainObject = pair.Value as IDomainObject;
+                if (keyDomainObject != null && valueDomainObject != null) {
+                    objects.Add(keyDomainObject, valueDomainObject);
                 }
             }
             return objects;

@@ -519,20 +519,20 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
       // add objects collected by updater
       if(updater!=null)
       {
-        ICollection<IObject> changed2=updater.Changed;
-        ICollection<IObject> removed2=updater.Removed;
-        ICollection<IObject> created2=updater.Created;
-        foreach(IObject obj in changed2)
+        ICollection<IObject> updaterChanged=updater.Changed;
+        ICollection<IObject> updaterRemoved=updater.Removed;
+        ICollection<IObject> updaterCreated=updater.Created;
+        foreach(IObject obj in updaterChanged)
         {
           if(!changed.Contains(obj))
             changed.Add(obj);
         }
-        foreach(IObject obj in removed2)
+        foreach(IObject obj in updaterRemoved)
         {
           if(!removed.Contains(obj))
             removed.Add(obj);
         }
-        foreach(IObject obj in created2)
+        foreach(IObject obj in updaterCreated)
         {
           if(!created.Contains(obj))
             created.Add(obj);

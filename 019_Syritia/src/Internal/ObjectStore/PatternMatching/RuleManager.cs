@@ -299,20 +299,20 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
       // added after check for no changes, so nothing changes because of updates only
       if(updater!=null && changed.Count+removed.Count+created.Count>0)
       {
-        ICollection<IObject> changed2=updater.Changed;
-        ICollection<IObject> removed2=updater.Removed;
-        ICollection<IObject> created2=updater.Created;
-        foreach(IObject obj in changed2)
+        ICollection<IObject> updaterChanged=updater.Changed;
+        ICollection<IObject> updaterRemoved=updater.Removed;
+        ICollection<IObject> updaterCreated=updater.Created;
+        foreach(IObject obj in updaterChanged)
         {
           if(!changed.Contains(obj))
             changed.Add(obj);
         }
-        foreach(IObject obj in removed2)
+        foreach(IObject obj in updaterRemoved)
         {
           if(!removed.Contains(obj))
             removed.Add(obj);
         }
-        foreach(IObject obj in created2)
+        foreach(IObject obj in updaterCreated)
         {
           if(!created.Contains(obj))
             created.Add(obj);
