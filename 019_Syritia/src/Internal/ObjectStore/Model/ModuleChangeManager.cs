@@ -533,10 +533,10 @@ namespace Syritia.Internal.ObjectStore.Model
                     // After each level, target moves to the matching object in the current module.
                     // Deeper exemplars then copy from their direct module, not from the original
                     // object. If the path does not resolve, the previous target is kept.
-                    AutomationObject obj1 = module.Select(path);
-                    if (obj1 != null)
+                    AutomationObject moduleObject = module.Select(path);
+                    if (moduleObject != null)
                     {
-                        target = obj1;
+                        target = moduleObject;
                     }
 
                     List<AutomationModule> exemplars;
@@ -552,18 +552,18 @@ namespace Syritia.Internal.ObjectStore.Model
                                 continue;
                             }
 
-                            AutomationObject obj2 = exemplar.Select(path);
-                            var m = obj2 as AutomationModule;
+                            AutomationObject exemplarObject = exemplar.Select(path);
+                            var m = exemplarObject as AutomationModule;
                             // A module element without a Subject is not an exemplar head, so it is
                             // not updated from the module.
                             if (m != null && m.Subject == null)
                             {
-                                obj2 = null;
+                                exemplarObject = null;
                             }
 
-                            if (obj2 != null)
+                            if (exemplarObject != null)
                             {
-                                obj2.Update(target);
+                                exemplarObject.Update(target);
                             }
 
                             if (this.moduleExemplarMapping.ContainsKey(exemplar))
@@ -800,12 +800,12 @@ namespace Syritia.Internal.ObjectStore.Model
 
                     if (exemplar.Subject != module)
                     {
-                        string message2 = exemplar.Subject != null ? exemplar.Subject.ToString(true) : "<null>";
+                        string subjectText = exemplar.Subject != null ? exemplar.Subject.ToString(true) : "<null>";
                         report.ReportError(
                             exemplar,
                             "Inconsistent module exemplar relation: module={0}; exemplar.Subject={1}.",
                             module.ToString(true),
-                            message2);
+                            subjectText);
                     }
                 }
             }
