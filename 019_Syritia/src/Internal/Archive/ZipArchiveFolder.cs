@@ -82,14 +82,12 @@ namespace Syritia.Internal.Archive
 
     public override IArchiveFolder[] GetFolders(string searchPattern)
     {
-      IArchiveFolder[] result = SelectFolders(searchPattern).ToArray();
-      return result;
+      return SelectFolders(searchPattern).ToArray();
     }
 
     public override IArchiveFile[] GetFiles(string searchPattern)
     {
-      IArchiveFile[] result = SelectFiles(searchPattern).ToArray();
-      return result;
+      return SelectFiles(searchPattern).ToArray();
     }
 
     protected override bool OnFileExists(string fileName, string folder)

@@ -818,7 +818,7 @@ namespace Syritia.Internal.ObjectStore.Model
       this.name = name;
       this.switches = switches;
       this.status = ObjectStatus.Saved;
-      this.root = (AutomationRoot)(object)this;
+      this.root = (AutomationRoot)this;
     }
 
     /// <summary>
@@ -1002,7 +1002,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
       ObjectManager manager = objectStore.ObjectManager;
 
-      this.root = (AutomationRoot)(object)this;
+      this.root = (AutomationRoot)this;
       instanceId = manager.CreateInstanceId(container);
       this.name = name;
       fields = new FieldDictionary();

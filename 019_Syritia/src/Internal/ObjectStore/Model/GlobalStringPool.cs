@@ -110,7 +110,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				if (propertyName == null) throw new ArgumentException("Domain object has no property with the specified name.", "propertyName");
 				if (!DomainObjectsHelper.IsLocalizable(property)) throw new ArgumentException("Property is not localizable.", "propertyName");
 
-				GlobalString globalString = GetGlobalString((AutomationObject)(object)obj, propertyName);
+				GlobalString globalString = GetGlobalString((AutomationObject)obj, propertyName);
 
 				List<KeyValuePair<CultureInfo, string>> cultureStrings = new List<KeyValuePair<CultureInfo, string>>();
 				if (globalString != null && globalString.Code > 0)

@@ -542,7 +542,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
       for (int i = 0; i < left.Count; i++)
       {
-        if ((object)left[i] != (object)right[i])
+        if (left[i] != right[i])
           return false;
       }
 

@@ -306,7 +306,7 @@ namespace Syritia.Internal.ObjectStore.Model
 			}
 			else
 			{
-				return new ObjectDescriptor((IObject)obj, id);
+				return new ObjectDescriptor(obj, id);
 			}
 		}
 
