@@ -2291,7 +2291,7 @@ namespace Syritia.Internal.ObjectStore.Model
 					return false;
 
 				// local file header signature of a zip file
-				return BitConverter.ToInt32(buf, 0) == 0x04034b50;
+				return BitConverter.ToInt32(buf, 0) == Zip.ZipConstants.LocalFileHeaderSignature;
 			}
 		}
 
