@@ -3,7 +3,7 @@ using System.Reflection;
 using Syritia.Internal.ObjectStore.Model;
 using Syritia.ObjectStore.DomainObjects;
 using Syritia.Properties;
-using SyritiaConsts = System.Globalization.CultureInfo;
+using System.Globalization;
 
 namespace Syritia.Internal.ObjectStore.DomainObjects
 {
@@ -27,7 +27,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
         {
             get
             {
-                return string.Format(SyritiaConsts.CurrentCulture, Resources.SetCompositionCommandName, propertyName);
+                return string.Format(CultureInfo.CurrentCulture, Resources.SetCompositionCommandName, propertyName);
             }
         }
 
