@@ -956,7 +956,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                                                 // When the old parent is not a channel, the node
                                                 // goes back only if the old DTM parent is also a
                                                 // Project. Otherwise it stays detached.
-                                                Project project = (object)oldDtmParent as Project;
+                                                Project project = oldDtmParent as Project;
                                                 if (project != null)
                                                 {
                                                     project.Add(newChild,

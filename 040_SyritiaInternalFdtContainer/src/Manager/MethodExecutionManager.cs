@@ -450,7 +450,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 IntPtr[] handles = new IntPtr[2] { this.autoResetEvent1.Handle, this.manualrevExit1.Handle };
                 // The flags are 0, so this returns only for new input. A return value of 2 means a
                 // window message arrived, and -1 is returned on failure.
-                int eventIndex = (int)NativeMethods.MsgWaitForMultipleObjectsEx(handles.Length, handles, NativeMethods.INFINITE, NativeMethods.QS_ALLEVENTS, 0);//https://msdn.microsoft.com/en-us/library/windows/desktop/ms684245(v=vs.85).aspx
+                int eventIndex = NativeMethods.MsgWaitForMultipleObjectsEx(handles.Length, handles, NativeMethods.INFINITE, NativeMethods.QS_ALLEVENTS, 0);//https://msdn.microsoft.com/en-us/library/windows/desktop/ms684245(v=vs.85).aspx
 
                 if (eventIndex == NativeMethods.WAIT_OBJECT_0 + 0)
                 {

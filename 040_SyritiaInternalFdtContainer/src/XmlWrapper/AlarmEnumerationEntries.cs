@@ -108,7 +108,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             
 			// Passing true writes the base attributes unqualified, matching how the entry
 			// attributes are read back.
-			WriteBaseAttributes(xmlWriter, (bool) true);
+			WriteBaseAttributes(xmlWriter, true);
 
 			foreach (IAlarmEnumerationEntry enumEntry in alarmEnumerationEntryList)
 			{

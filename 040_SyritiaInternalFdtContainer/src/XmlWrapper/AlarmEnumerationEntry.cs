@@ -157,7 +157,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			}       
 
 			xmlWriter.WriteStartElement("fdt", "AlarmEnumerationEntry",  "x-schema:FDTDataTypesSchema.xml");
-			WriteBaseAttributes(xmlWriter, (bool) true);			
+			WriteBaseAttributes(xmlWriter, true);			
 			
 			// bitPosition            
 			xmlWriter.WriteAttributeString("bitPosition", bitPosition.ToString());

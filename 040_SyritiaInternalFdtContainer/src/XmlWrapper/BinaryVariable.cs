@@ -75,7 +75,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			}       
 
 			xmlWriter.WriteStartElement("fdt", "BinaryVariable", "x-schema:FDTDataTypesSchema.xml");
-			WriteBaseAttributes(xmlWriter, (bool) true);			
+			WriteBaseAttributes(xmlWriter, true);			
 			xmlWriter.WriteAttributeString("binData", XmlConvertAdvanced.ToString(binData));
 			xmlWriter.WriteEndElement();
 		}

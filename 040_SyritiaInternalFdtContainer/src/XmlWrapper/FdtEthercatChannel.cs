@@ -740,7 +740,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			xmlWriter.WriteStartElement("FDT");
 			base.WriteBaseAttributes(xmlWriter);
 			base.WriteBaseElements(xmlWriter);
-            ((FdtEthercatChannel)(object)this.FdtChannelData).WriteInstanceToXml(xmlWriter);
+            ((FdtEthercatChannel)this.FdtChannelData).WriteInstanceToXml(xmlWriter);
             xmlWriter.WriteEndElement();
 		}
 		

@@ -1004,7 +1004,7 @@ namespace Syritia.Fdt.Container
                 // If the driver is unknown or the tag is empty, the caller still receives a valid
                 // document, but with an empty parent list. No exception is passed back to the
                 // driver.
-                returnXml = new DtmSystemTagListDocument(resourceManager, (string)null, (IDtmProxy)dtmProxy, (string)null).ToString();
+                returnXml = new DtmSystemTagListDocument(resourceManager, null, dtmProxy, null).ToString();
             }
             catch (ArgumentNullException ex)
             {
