@@ -34,7 +34,7 @@ namespace Syritia.Fdt.Container
 	[ComSourceInterfacesAttribute( typeof( Jigfdt.Fdt100.IFdtActiveXEvents ) )]
 	[ComVisibleAttribute(true)]
 	[SuppressMessage( "Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "System design intends for coupling to multiple systems" )]
-	[SuppressMessage( "Microsoft.Security", "CA2119:SealMethodsThatSatisfyPrivateInterfaces", Justification = "WINDOWS: WF.2.0: FDT: ADETECH-9829: To fulfill class design to different important methods" )]
+	[SuppressMessage( "Microsoft.Security", "CA2119:SealMethodsThatSatisfyPrivateInterfaces", Justification = "WINDOWS: WF.2.0: FDT: To fulfill class design to different important methods" )]
 	public partial class SyritiaFdtContainer : ISyritiaFdtContainer,
 		IFdtContainer, IFdtTopology, IFdtDialog, IFdtActiveX, IFdtActiveX2,
 		IFdtFaProcessImageControl, IFdtFaEvents,
@@ -270,7 +270,7 @@ namespace Syritia.Fdt.Container
 		/// The frame provides the topology of hierarchical DTMs.
 		/// </summary>
 		// ReSharper disable once ExcessiveIndentation
-		[SuppressMessage( "Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "WINDOWS: WF.2.0: FDT: ADETECH-9829: To fulfill class design to different important methods" )]
+		[SuppressMessage( "Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "WINDOWS: WF.2.0: FDT: To fulfill class design to different important methods" )]
 		public void Initialize( string xmlSchemaPath, IDtmCatalog dtmCatalog )
 		{
 			// When called off the owning thread, the call is queued through the execution manager
