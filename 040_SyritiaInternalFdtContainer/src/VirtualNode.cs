@@ -247,8 +247,6 @@ namespace Syritia.Internal.Fdt.Container
         // Die Methode fordert zu Beginn einen ISyritiaFdtContainer an und setzt diesen in die Member-Variable
         public IProjectNode GetVirtualLinkNode(ISyritiaFdtContainer container)
         {
-            IProjectNode projectNodeToReturn = null;
-
             if (container != null)
             {
                 this.syritiaFdtContainer = container;
@@ -280,8 +278,7 @@ namespace Syritia.Internal.Fdt.Container
             {
                 return null;
             }
-            projectNodeToReturn = virtualNodeReference;
-            return projectNodeToReturn;
+            return virtualNodeReference;
         }
 
         // Die Methode sucht rekursiv im Projektbaum nach dem Knoten mit dem angegebenen SystemTag

@@ -359,8 +359,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public override object Clone()
 		{
 			//Create a clone own type
-			Alarm clone = new Alarm(this);
-			return clone;
+			return new Alarm(this);
 		}
 
 		public override void WriteInstanceToXml(XmlWriter xmlWriter)

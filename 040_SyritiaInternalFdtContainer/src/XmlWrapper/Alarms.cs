@@ -116,8 +116,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public override object Clone()
 		{
 			//Create a clone own type
-			Alarms clone = new Alarms(this);
-			return clone;
+			return new Alarms(this);
 		}
 
 		public override void WriteInstanceToXml(XmlWriter xmlWriter)

@@ -118,8 +118,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public override object Clone()
 		{
 			//Create a clone own type
-			ChannelReferences clone = new ChannelReferences(this);
-			return clone;
+			return new ChannelReferences(this);
 		}
 
 		public override void WriteInstanceToXml(XmlWriter xmlWriter)

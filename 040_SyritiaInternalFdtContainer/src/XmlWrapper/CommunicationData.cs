@@ -101,8 +101,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public override object Clone()
 		{
 			//Create a clone own type
-			CommunicationData clone = new CommunicationData(this);
-			return clone;
+			return new CommunicationData(this);
 		}
 
 		public override void WriteInstanceToXml(XmlWriter xmlWriter)

@@ -223,8 +223,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		public override object Clone()
 		{
 			//Create a clone own type
-			CommunicationError clone = new CommunicationError(this);
-			return clone;
+			return new CommunicationError(this);
 		}
 
 		public override void WriteInstanceToXml(XmlWriter xmlWriter)

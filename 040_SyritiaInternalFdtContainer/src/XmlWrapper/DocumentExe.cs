@@ -100,8 +100,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         }
         public override object Clone()
         {
-            object clone = new DocumentExe(this);
-            return clone;
+            return new DocumentExe(this);
         }
         #endregion
 

@@ -72,8 +72,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         }
         public override object Clone()
         {
-            object clone = new DocumentFile(this);
-            return clone;
+            return new DocumentFile(this);
         }
         #endregion
 

@@ -71,8 +71,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         }
         public override object Clone()
         {
-            object clone = new DocumentUrl(this);
-            return clone;
+            return new DocumentUrl(this);
         }
         #endregion
 

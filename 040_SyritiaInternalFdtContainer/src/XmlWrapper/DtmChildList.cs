@@ -182,8 +182,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
         public override object Clone()
         {
-            object clone = new DtmChildList(this);
-            return clone;
+            return new DtmChildList(this);
         }
         #endregion
 

@@ -723,8 +723,7 @@ using IRanges = Syritia.Fdt.Container.XmlWrapper.IRanges;
             TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.CommunicationDtm.Get", TraceEventType.Verbose);
 
             IList<IDtmProxy> iodms = TreeMethods.GetSubTreeToChild(this.parent.Parent.SyritiaFdtContainer.Project, this.parent, false, this.resourceManager);
-            IDtmProxy commDtm = iodms[0];
-            return commDtm;
+            return iodms[0];
          }
       }
       public string ChannelPath
