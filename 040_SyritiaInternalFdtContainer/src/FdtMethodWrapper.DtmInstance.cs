@@ -412,8 +412,8 @@ namespace Syritia.Internal.Fdt.Container
 					int returnValue = NativeMethods.MsgWaitForMultipleObjectsEx(0,
 																				null, 
 					                                                            WaitTime, 
-					                                                            191, 
-					                                                            4);
+					                                                            NativeMethods.QS_ALLEVENTS, 
+					                                                            NativeMethods.MWMO_INPUTAVAILABLE);
 
 					//All events are signaled.
 					if(returnValue == 0)
