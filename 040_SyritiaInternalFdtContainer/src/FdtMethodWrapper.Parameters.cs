@@ -137,10 +137,10 @@ namespace Syritia.Internal.Fdt.Container
             // Waits at most 1000 ms for posted messages whether or not the DTM accepted the request. With
             // one handle, a return of 1 means the wait ended because messages are queued, and only then are
             // they pumped.
-            int result1 = NativeMethods.MsgWaitForMultipleObjectsEx(1, handles, 1000, NativeMethods.QS_ALLPOSTMESSAGE, NativeMethods.MWMO_INPUTAVAILABLE);
+            int waitResult = NativeMethods.MsgWaitForMultipleObjectsEx(1, handles, 1000, NativeMethods.QS_ALLPOSTMESSAGE, NativeMethods.MWMO_INPUTAVAILABLE);
             // DoEvents runs on the calling thread, so UI and DTM callbacks queued meanwhile can
             // re-enter the container before this method returns.
-            if (result1 == 1) Application.DoEvents();
+            if (waitResult == 1) Application.DoEvents();
           }
           catch (Exception ex)
           {
@@ -217,10 +217,10 @@ namespace Syritia.Internal.Fdt.Container
             IntPtr[] handles = { timerHandle };
             // Same bounded wait as in the download request: up to 1000 ms for posted messages,
             // then one DoEvents pass only when the return value is 1.
-            int result1 = NativeMethods.MsgWaitForMultipleObjectsEx(1, handles, 1000, NativeMethods.QS_ALLPOSTMESSAGE, NativeMethods.MWMO_INPUTAVAILABLE);
+            int waitResult = NativeMethods.MsgWaitForMultipleObjectsEx(1, handles, 1000, NativeMethods.QS_ALLPOSTMESSAGE, NativeMethods.MWMO_INPUTAVAILABLE);
             // Pumping messages here can re-enter container code before the upload result is
             // returned to the caller.
-            if (result1 == 1) Application.DoEvents();
+            if (waitResult == 1) Application.DoEvents();
           }
           catch (Exception ex)
           {
