@@ -36,7 +36,7 @@ namespace Syritia.Fdt.Mediator.Commands
             string reason = string.Empty;
             CommandStates result = CommandStates.None;
 
-            // For Bug#15614: Menu "Device - Abort" is enabled though "Device - Disconnect" is disabled
+            // Menu "Device - Abort" must not be enabled while "Device - Disconnect" is disabled.
             // So same method is being followed for disabling the menu if FDT commands are disabled.
             projectNode = Utility.GetSelectedObject(fdtMediator.UIFramework.SelectedObject) as IProjectNode;
             // Runs before the null check, so the prog id lookup may receive a null node.
@@ -47,7 +47,7 @@ namespace Syritia.Fdt.Mediator.Commands
                 return CommandStates.None;
             }
 
-            // For defect 15877, If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
+            // If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
             IVirtualNode virtualNode = Utility.GetSelectedObject(fdtMediator.UIFramework.SelectedObject) as IVirtualNode;
             // A node whose project link is marked deleted keeps abort disabled even if the device
             // could abort.

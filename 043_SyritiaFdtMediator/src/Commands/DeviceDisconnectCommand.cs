@@ -41,7 +41,7 @@ namespace Syritia.Fdt.Mediator.Commands
             CommandStates result = CommandStates.None;
 
 
-            // For defect 15877, If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
+            // If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
             IVirtualNode virtualNode = Utility.GetSelectedObject(this.fdtMediator.UIFramework.SelectedObject) as IVirtualNode;
             // A node whose project link is deleted never offers disconnect.
             if (virtualNode != null)

@@ -44,7 +44,7 @@ namespace Syritia.Fdt.Mediator.Commands
                 return CommandStates.None;
             }
 
-            // For defect 15877, If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
+            // If Devices alone is marked for delete then operations on all the child nodes alone should be disabled.
             IVirtualNode virtualNode = Utility.GetSelectedObject(fdtMediator.UIFramework.SelectedObject) as IVirtualNode;
             // A node whose project link is deleted never offers download.
             if (virtualNode != null)
