@@ -1024,8 +1024,7 @@ namespace Syritia.UIFramework.Implementation
 
         protected ToolbarConfiguration[] GetToolbarConfigurations()
         {
-            ToolbarConfiguration[] toolbars = (ToolbarConfiguration[])ConfigurationService.ReadConfiguration("Syritia.UIFramework.Toolbar");
-            return toolbars;
+            return (ToolbarConfiguration[])ConfigurationService.ReadConfiguration("Syritia.UIFramework.Toolbar");
         }
 
         protected ToolbarConfiguration[] GetMergedToolbarConfigurations()
