@@ -652,7 +652,7 @@ namespace Syritia.StandardUI
                 // example, category "Edit" and "&Copy..." give "Edit.Copy".
                 this.Text = string.Format(
                     "{0}.{1}",
-                    (string)((BarManager)barManager).Categories[barItem.CategoryIndex],
+                    ((BarManager)barManager).Categories[barItem.CategoryIndex],
                     formatCommandName(barItem.Text)
                     );
             }

@@ -78,7 +78,7 @@ namespace Syritia.Fdt.Mediator.Controls
 
                 // Stores the index as is, which is -1 when nothing is selected. It must follow the
                 // comboUpdate item order, which is mirrored by UpdateDTMSelection.
-                FMC.DTMUpdateOption = (int) comboUpdate.SelectedIndex;
+                FMC.DTMUpdateOption = comboUpdate.SelectedIndex;
                 // Address and port are saved even while disabled, so switching back to the
                 // explicit proxy keeps them.
                 FMC.LANSettingProxyAddress = textAddress.Text;
@@ -168,7 +168,7 @@ namespace Syritia.Fdt.Mediator.Controls
                 {
                     // The combo box has three items. A stored value outside -1 to 2 throws
                     // ArgumentOutOfRangeException.
-                    this.comboUpdate.SelectedIndex = (int)FMC.DTMUpdateOption;
+                    this.comboUpdate.SelectedIndex = FMC.DTMUpdateOption;
                     this.textAddress.Text = FMC.LANSettingProxyAddress;
                     this.textPort.Text = FMC.LANSettingProxyPort;
                     this.checkUseCredentials.Checked = FMC.LANSettingUseSystemCredential;

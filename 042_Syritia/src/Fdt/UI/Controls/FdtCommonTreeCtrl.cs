@@ -143,7 +143,7 @@ namespace Syritia.Fdt.UI.Controls
             set 
             {
                 if ( ((this.fdtTree.SelectedNode == null) && (value != null))
-                 || ( (this.fdtTree.SelectedNode != null) && (this.fdtTree.SelectedNode.Tag != (object)value) ) )
+                 || ( (this.fdtTree.SelectedNode != null) && (this.fdtTree.SelectedNode.Tag != value) ) )
                 {
                     SetSelectedNode( value );
                 }
@@ -320,7 +320,7 @@ namespace Syritia.Fdt.UI.Controls
                 this.Invoke(d, new object[] { searchNode, currentTreeNode, isOnline });
                 return;
             }
-            if ((object)searchNode == currentTreeNode.Tag)
+            if (searchNode == currentTreeNode.Tag)
             {
                 if (isOnline)
                 {
@@ -386,7 +386,7 @@ namespace Syritia.Fdt.UI.Controls
         {          
             foreach (TreeNodeAdv treeNode in parentNode.Nodes)
             {                                 
-                if ((object)searchNode == treeNode.Tag)
+                if (searchNode == treeNode.Tag)
                 {                    
                     return treeNode;
                 }
