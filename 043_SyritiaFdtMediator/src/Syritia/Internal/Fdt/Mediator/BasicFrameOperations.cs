@@ -23,12 +23,12 @@ namespace Syritia.Internal.Fdt.Mediator
 			{
 				return false;
 			}
-			bool flag = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
-			if (flag)
+			bool result = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
+			if (result)
 			{
-				flag = ExecuteNewProject(fdtMediator.SyritiaFdtContainer, fdtMediator, resourceManager);
+				result = ExecuteNewProject(fdtMediator.SyritiaFdtContainer, fdtMediator, resourceManager);
 			}
-			return flag;
+			return result;
 		}
 
 		public static bool CreatNewProject(FdtMediator fdtMediator, string projectPath, IStorageHandler storageHandler, IMessageLogs2 messageLogs2, string messageLogCategoryName)
@@ -37,12 +37,12 @@ namespace Syritia.Internal.Fdt.Mediator
 			{
 				return false;
 			}
-			bool flag = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
-			if (flag)
+			bool result = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
+			if (result)
 			{
-				flag = ExecuteNewProject(fdtMediator.SyritiaFdtContainer, projectPath, fdtMediator, storageHandler, resourceManager);
+				result = ExecuteNewProject(fdtMediator.SyritiaFdtContainer, projectPath, fdtMediator, storageHandler, resourceManager);
 			}
-			return flag;
+			return result;
 		}
 
 		public static bool OpenProject(FdtMediator fdtMediator, IStorageHandler storageHandler, IMessageLogs2 messageLogs2, string messageLogCategoryName)
@@ -73,12 +73,12 @@ namespace Syritia.Internal.Fdt.Mediator
 			{
 				return false;
 			}
-			bool flag = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
-			if (flag)
+			bool result = ExecuteCloseProject(fdtMediator.SyritiaFdtContainer, fdtMediator, storageHandler, messageLogs2, messageLogCategoryName, fdtMediator.SolutionLocationTable, resourceManager);
+			if (result)
 			{
-				flag = ExecuteOpenProject(fdtMediator.SyritiaFdtContainer, projectPath, fdtMediator, storageHandler, fdtMediator.SolutionLocationTable, resourceManager);
+				result = ExecuteOpenProject(fdtMediator.SyritiaFdtContainer, projectPath, fdtMediator, storageHandler, fdtMediator.SolutionLocationTable, resourceManager);
 			}
-			return flag;
+			return result;
 		}
 
 		public static IProject OpenProjectSilent(FdtMediator fdtMediator, string fdtProjectPath, IStorageHandler storageHandler, CancellationToken cancellationToken = default(CancellationToken))
@@ -318,37 +318,37 @@ namespace Syritia.Internal.Fdt.Mediator
 			// The lock file sits next to the project file and holds three lines: a time stamp, the
 			// machine name and the user name, in the order WriteDataInLockFile writes them. Other
 			// machines use it to see that the project is open.
-			string text = projectPath + ".LOCK";
-			if (File.Exists(text))
+			string lockFilePath = projectPath + ".LOCK";
+			if (File.Exists(lockFilePath))
 			{
-				string text2;
-				using (StreamReader streamReader = File.OpenText(text))
+				string lockingUserName;
+				using (StreamReader streamReader = File.OpenText(lockFilePath))
 				{
 					// The first two lines, time and machine, are skipped so the user name on the
 					// third line can be shown. A lock file shorter than three lines yields null
 					// here, and a generic "another user" text is used instead.
 					streamReader.ReadLine();
 					streamReader.ReadLine();
-					text2 = streamReader.ReadLine();
+					lockingUserName = streamReader.ReadLine();
 					streamReader.Close();
 				}
-				if (string.IsNullOrEmpty(text2))
+				if (string.IsNullOrEmpty(lockingUserName))
 				{
-					text2 = resourceManager.GetString("OpenProjectAnotherUser");
+					lockingUserName = resourceManager.GetString("OpenProjectAnotherUser");
 				}
-				string text3 = string.Format(resourceManager.GetString("OpenProjectAlreadyOpen"), text2);
+				string message = string.Format(resourceManager.GetString("OpenProjectAlreadyOpen"), lockingUserName);
 				// Answering Yes takes the project over. The stale lock is replaced with this
 				// user's data, but the mutex is released and closed first, so from here on only
 				// the lock file guards the project.
-				if (MessageBox.Show(fdtMediator.MainWinHandle, text3, resourceManager.GetString("OpenProjectFailedTitle"), MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.Yes)
+				if (MessageBox.Show(fdtMediator.MainWinHandle, message, resourceManager.GetString("OpenProjectFailedTitle"), MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.Yes)
 				{
 					myProjectFileMutex.ReleaseMutex();
 					// firstProjectOpen is cleared together with the release so ExecuteCloseProject
 					// does not call ReleaseMutex on a mutex this thread no longer owns.
 					firstProjectOpen = false;
 					myProjectFileMutex.Close();
-					File.Delete(text);
-					using (StreamWriter textStream = File.CreateText(text))
+					File.Delete(lockFilePath);
+					using (StreamWriter textStream = File.CreateText(lockFilePath))
 					{
 						WriteDataInLockFile(textStream);
 						textStream.Close();
@@ -364,10 +364,10 @@ namespace Syritia.Internal.Fdt.Mediator
 			}
 			else
 			{
-				using (StreamWriter textStream2 = File.CreateText(text))
+				using (StreamWriter textStream = File.CreateText(lockFilePath))
 				{
-					WriteDataInLockFile(textStream2);
-					textStream2.Close();
+					WriteDataInLockFile(textStream);
+					textStream.Close();
 				}
 			}
 			// The lock file and mutex are already in place at this point. If loading fails, they
@@ -500,11 +500,11 @@ namespace Syritia.Internal.Fdt.Mediator
 			// the location table. A never-saved project, or Save As, falls through to the dialog.
 			if (!isSaveAsOperation && solutionLocationTable.ContainsKey(syritiaFdtContainer.Project.Name))
 			{
-				string text = solutionLocationTable[syritiaFdtContainer.Project.Name];
+				string projectFilePath = solutionLocationTable[syritiaFdtContainer.Project.Name];
 				IProject project = syritiaFdtContainer.SaveProject();
 				if (project != null)
 				{
-					storageHandler.SaveProject(project, text);
+					storageHandler.SaveProject(project, projectFilePath);
 					result = true;
 				}
 			}
@@ -528,15 +528,15 @@ namespace Syritia.Internal.Fdt.Mediator
 				saveFileDialog.InitialDirectory = fdtMediator.DefaultProjectDirectory;
 				if (saveFileDialog.ShowDialog(fdtMediator.MainWinHandle) == DialogResult.OK)
 				{
-					string text2 = "";
+					string oldLockFilePath = "";
 					// A lock file at the chosen target means the file is open elsewhere, so saving
 					// over it is refused.
-					string text3 = saveFileDialog.FileName + ".LOCK";
+					string newLockFilePath = saveFileDialog.FileName + ".LOCK";
 					if (solutionLocationTable.ContainsKey(syritiaFdtContainer.Project.Name))
 					{
-						text2 = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
+						oldLockFilePath = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
 					}
-					if (File.Exists(text3))
+					if (File.Exists(newLockFilePath))
 					{
 						MessageBox.Show(fdtMediator.MainWinHandle, resourceManager.GetString("SaveProjectAlreadyOpen"), resourceManager.GetString("SaveProjectFailedTitle"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						return result;
@@ -546,11 +546,11 @@ namespace Syritia.Internal.Fdt.Mediator
 					result = ExecuteSaveProject(syritiaFdtContainer, saveFileDialog.FileName, fdtMediator, storageHandler, solutionLocationTable, resourceManager);
 					if (result)
 					{
-						if (!string.IsNullOrEmpty(text2))
+						if (!string.IsNullOrEmpty(oldLockFilePath))
 						{
-							File.Delete(text2);
+							File.Delete(oldLockFilePath);
 						}
-						using (StreamWriter textStream = File.CreateText(text3))
+						using (StreamWriter textStream = File.CreateText(newLockFilePath))
 						{
 							WriteDataInLockFile(textStream);
 							textStream.Close();
@@ -637,7 +637,7 @@ namespace Syritia.Internal.Fdt.Mediator
 		private static bool ExecuteCloseProject(ISyritiaFdtContainer syritiaFdtContainer, FdtMediator fdtMediator, IStorageHandler storageHandler, IMessageLogs2 messageLogs2, string messageLogCategoryName, IDictionary<string, string> solutionLocationTable, ResourceManager resourceManager)
 		{
 			bool result = true;
-			string text = "";
+			string lockFilePath = "";
 			if (syritiaFdtContainer == null)
 			{
 				throw new ArgumentNullException("syritiaFdtContainer");
@@ -663,7 +663,7 @@ namespace Syritia.Internal.Fdt.Mediator
 			// the lock file, although the mutex is already given up by then.
 			if (syritiaFdtContainer.Project != null && solutionLocationTable.ContainsKey(syritiaFdtContainer.Project.Name))
 			{
-				text = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
+				lockFilePath = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
 			}
 			// The mutex is released only while this thread still owns it; firstProjectOpen tracks
 			// that ownership. It is then closed in every case, even if the user later cancels.
@@ -699,7 +699,7 @@ namespace Syritia.Internal.Fdt.Mediator
 						// dialog, so the lock path is read again.
 						if (syritiaFdtContainer.Project != null && solutionLocationTable.ContainsKey(syritiaFdtContainer.Project.Name))
 						{
-							text = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
+							lockFilePath = solutionLocationTable[syritiaFdtContainer.Project.Name] + ".LOCK";
 						}
 					}
 					break;
@@ -725,9 +725,9 @@ namespace Syritia.Internal.Fdt.Mediator
 			{
 				result = ExecuteClose(fdtMediator, syritiaFdtContainer, messageLogs2, messageLogCategoryName, resourceManager);
 			}
-			if (result && !string.IsNullOrEmpty(text))
+			if (result && !string.IsNullOrEmpty(lockFilePath))
 			{
-				File.Delete(text);
+				File.Delete(lockFilePath);
 			}
 			return result;
 		}
@@ -759,7 +759,7 @@ namespace Syritia.Internal.Fdt.Mediator
 
 		private static bool ExecuteClose(FdtMediator fdtMediator, ISyritiaFdtContainer syritiaFdtContainer, IMessageLogs2 messageLogs2, string messageLogCategoryName, ResourceManager resourceManager)
 		{
-			string text = string.Empty;
+			string projectName = string.Empty;
 			if (syritiaFdtContainer == null)
 			{
 				throw new ArgumentNullException("syritiaFdtContainer");
@@ -780,12 +780,12 @@ namespace Syritia.Internal.Fdt.Mediator
 			// empty name matches no table entry.
 			if (syritiaFdtContainer.Project != null && !string.IsNullOrEmpty(syritiaFdtContainer.Project.Name))
 			{
-				text = syritiaFdtContainer.Project.Name;
+				projectName = syritiaFdtContainer.Project.Name;
 			}
 			bool result = syritiaFdtContainer.CloseProject();
-			if (result && fdtMediator.SolutionLocationTable.ContainsKey(text))
+			if (result && fdtMediator.SolutionLocationTable.ContainsKey(projectName))
 			{
-				fdtMediator.SolutionLocationTable.Remove(text);
+				fdtMediator.SolutionLocationTable.Remove(projectName);
 			}
 			// The message log for the category is cleared even when CloseProject fails, and the
 			// title is reset in both cases.
