@@ -1291,15 +1291,15 @@ namespace Syritia.Internal.Fdt.UI
             scanTopologyFdtMenuItem = new FdtMenuItem(resourceManager.GetString("ScanTopology"), new System.EventHandler(OnScanTopologyClicked));
             scanTopologyFdtMenuItem.Tag = currentChannelProxy;
 
-            IDtmProxy parentIDtm2 = currentChannelProxy.Parent as IDtmProxy;
+            IDtmProxy parentDtmProxy = currentChannelProxy.Parent as IDtmProxy;
             bool CommdriverDTM = false;
-            bool shdbntbescanned = false;
+            bool shouldNotBeScanned = false;
 
             foreach (string regEntry in negativeTopologyScanList)
             {
                 // A channel without a parent DTM is treated like a listed communication DTM, so
                 // scanning stays disabled.
-                if (parentIDtm2 == null || string.Compare(regEntry, parentIDtm2.ProgId, true) == 0)
+                if (parentDtmProxy == null || string.Compare(regEntry, parentDtmProxy.ProgId, true) == 0)
                 {
                     CommdriverDTM = true;
                 }
@@ -1307,16 +1307,16 @@ namespace Syritia.Internal.Fdt.UI
 
             if (deactivatedMenuEntryList.Contains("Device.TopologyScan"))
             {
-                shdbntbescanned = true;
+                shouldNotBeScanned = true;
             }
 
             // A ProgId on the configured list and a block from configuration both disable
             // scanning, before the DTM's own scan support is checked.
-            if (CommdriverDTM | shdbntbescanned)
+            if (CommdriverDTM | shouldNotBeScanned)
             {
                 scanTopologyFdtMenuItem.Enabled = false;
             }
-            else if (parentIDtm2 != null && parentIDtm2.SupportsIDtm2)
+            else if (parentDtmProxy != null && parentDtmProxy.SupportsIDtm2)
             {
                 if (currentChannelProxy.CanScanTopology2(ref reason) && interfaceSupported)
                 {
@@ -1812,7 +1812,7 @@ namespace Syritia.Internal.Fdt.UI
             // with the channel in its Tag.
             FdtMenuItem scanTopologyFdtMenuItem = new FdtMenuItem(resourceManager.GetString("ScanTopology"));
             bool CommdriverDTM = false;
-            bool shdbntbescanned = false;
+            bool shouldNotBeScanned = false;
 
             foreach (string regEntry in negativeTopologyScanList)
             {
@@ -1824,10 +1824,10 @@ namespace Syritia.Internal.Fdt.UI
 
             if (deactivatedMenuEntryList.Contains("Device.TopologyScan"))
             {
-                shdbntbescanned = true;
+                shouldNotBeScanned = true;
             }
 
-            if (CommdriverDTM | shdbntbescanned)
+            if (CommdriverDTM | shouldNotBeScanned)
             {
                 scanTopologyFdtMenuItem.Enabled = false;
             }
