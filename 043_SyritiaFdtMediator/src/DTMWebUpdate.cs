@@ -434,7 +434,7 @@ namespace Syritia.Fdt.Mediator {
 			{
 				traceSource.TraceEvent(TraceEventType.Error, 0, e.Error.ToString());
 				OnProgressChanged(new Container.ProgressChangedEventArgs("", e.Error.Message, "", 100, false));
-				OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", (short)100, true));
+				OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", 100, true));
 				return;
 			}
 			if (e.Cancelled)
@@ -445,7 +445,7 @@ namespace Syritia.Fdt.Mediator {
 			{
 				OnProgressChanged(new Container.ProgressChangedEventArgs("", "", "", 100, false));
 			}
-			OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", (short)100, true));
+			OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", 100, true));
 			if (triggerUpdateEnded == true)
 			{
 				OnUpdateEnded(new CancelEventArgs(false));
@@ -556,7 +556,7 @@ namespace Syritia.Fdt.Mediator {
 				}
 
 				updateDialog.UpdateList(updates);
-				OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", (short)100, true));
+				OnProgressEnded(new Container.ProgressChangedEventArgs("", "", "", 100, true));
 				triggerUpdateEnded = false;
 			}
 		}

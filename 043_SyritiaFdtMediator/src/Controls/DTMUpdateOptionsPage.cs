@@ -89,15 +89,15 @@ namespace Syritia.Fdt.Mediator.Controls
                 // unchanged.
                 if (radioNoProxy.Checked)
                 {
-                    FMC.LANSettingProxyIENoProxy = (int) 0;
+                    FMC.LANSettingProxyIENoProxy = 0;
                 }
                 if (radioUseProxy.Checked)
                 {
-                    FMC.LANSettingProxyIENoProxy = (int) 1;
+                    FMC.LANSettingProxyIENoProxy = 1;
                 }
                 if (radioIEProxy.Checked)
                 {
-                    FMC.LANSettingProxyIENoProxy = (int) 2;
+                    FMC.LANSettingProxyIENoProxy = 2;
                 }
 
                 // write back to configuration service
