@@ -729,7 +729,7 @@ namespace Syritia.Fdt.UI.Controls
             // 93 is the Apps (context-menu) key. With a selection in progress, the request is only
             // flagged, and AfterSelect shows the menu later. Otherwise the menu opens at the
             // bottom-left of the selected node's text.
-            if (e.KeyValue == 93)   //	Key code for the Context-Menu Key
+            if (e.KeyValue == (int)Keys.Apps)   //	Key code for the Context-Menu Key
             {
                 if (currentSelectedNode == null)
                 {
