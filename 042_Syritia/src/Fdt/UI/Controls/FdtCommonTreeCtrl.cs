@@ -47,7 +47,7 @@ namespace Syritia.Fdt.UI.Controls
         protected bool ShowContextMenu;
         protected DtmNameDisplayPattern dtmNameDisplayPattern;
         protected bool displayBusAddress;
-        protected bool enableUpdate;
+        protected bool suspendUpdate;
         bool useUniqueNames;
 
         /// <summary>
@@ -210,9 +210,9 @@ namespace Syritia.Fdt.UI.Controls
         /// The base only stores the flag and ignores selectedNode. Callers set it to true before a
         /// batch of changes and back to false with the node to select.
         /// </summary>
-        public virtual void SuspendUpdateTree(bool enableUpdate, IProjectNode selectedNode)
+        public virtual void SuspendUpdateTree(bool suspendUpdate, IProjectNode selectedNode)
         {
-            this.enableUpdate = enableUpdate;
+            this.suspendUpdate = suspendUpdate;
         }
 
         public void SetUniqueNamesOptions(bool useUniqueNames)

@@ -157,24 +157,24 @@ namespace Syritia.Fdt.UI.Controls
         /// This method will be called by the (DTM) proxy to inform the application to display again
         /// the project structure.
         /// </summary>
-        /// <param name="enableUpdate">
-        /// True for show the project structure again; false otherwise.
+        /// <param name="suspendUpdate">
+        /// False for show the project structure again; true otherwise.
         /// </param>
 		/// <param name="selectedNode">
         /// The node that was selected before. Activate this node when the tree is redrawn.
         /// </param>
-		public override void SuspendUpdateTree(bool enableUpdate, IProjectNode selectedNode)
+		public override void SuspendUpdateTree(bool suspendUpdate, IProjectNode selectedNode)
         {
 			// The tree is rebuilt and the selection restored only when false is passed. True only
 			// stores the flag.
-			this.enableUpdate = enableUpdate;
+			this.suspendUpdate = suspendUpdate;
 
-			if (!enableUpdate)
+			if (!suspendUpdate)
             {
                 this.UpdateTree(this.ShowChannels);
             }
 
-			if (!enableUpdate && selectedNode != null)
+			if (!suspendUpdate && selectedNode != null)
 			{
 				this.SetSelectedNode(selectedNode);
 			}

@@ -52,21 +52,21 @@ namespace Syritia.Fdt.UI.Controls
         /// Override method
         /// Disables/enables updating the tree view.
         /// </summary>
-        /// <param name="enableUpdate">When true, updating the tree view will be suspended, <br />
+        /// <param name="suspendUpdate">When true, updating the tree view will be suspended, <br />
         ///                            otherwise it's resumed and the tree is updated.</param>
         /// <param name="selectedNode">The node to be selected in the tree</param>
-        public override void SuspendUpdateTree(bool enableUpdate, IProjectNode selectedNode)
+        public override void SuspendUpdateTree(bool suspendUpdate, IProjectNode selectedNode)
 		{
-			// The flag's name is the reverse of its effect: true means updates are suspended, and
+			// True means updates are suspended, and
 			// UpdateTree returns early while it is set. Resuming rebuilds the whole tree.
-			this.enableUpdate = enableUpdate;
+			this.suspendUpdate = suspendUpdate;
             
-            if (!enableUpdate)
+            if (!suspendUpdate)
                 UpdateTree(ShowChannels);
 
             // The rebuild replaced every TreeNodeAdv, so the selection is reapplied by SystemTag
             // against the new nodes.
-            if (!enableUpdate && (selectedNode != null))
+            if (!suspendUpdate && (selectedNode != null))
                 SetSelectedNode(selectedNode);
         }
 
@@ -138,7 +138,7 @@ namespace Syritia.Fdt.UI.Controls
                 return;
             }
 
-			if (enableUpdate)
+			if (suspendUpdate)
         		return;
             
             List<IProjectNode> removedDtms = new List<IProjectNode>(3);

@@ -37,14 +37,14 @@ namespace Syritia.Internal.Fdt.UI
         bool IsDtmRenamingEnabled();
 
         /// <summary>
-        /// This method will update the tree view based on the enableUpdate flag, causes UI refresh (Syncfusion refresh UI)
+        /// This method will update the tree view based on the suspendUpdate flag, causes UI refresh (Syncfusion refresh UI)
         /// </summary>
-        /// <param name="enableUpdate">
-        /// if set true then it means enable updating the tree tree UI through beans,
-        /// if false it will suspends the UI change
+        /// <param name="suspendUpdate">
+        /// if set true then it suspends the UI change,
+        /// if false it means enable updating the tree tree UI through beans
         /// </param>
         /// <param name="selectedNode">If set then select, expand, make node visible on the tree pane else not.</param>
-        void SuspendUpdateTree(bool enableUpdate, IProjectNode selectedNode);
+        void SuspendUpdateTree(bool suspendUpdate, IProjectNode selectedNode);
 
 
         #region PROPERTIES
