@@ -1449,21 +1449,21 @@ namespace Syritia.Fdt.UI.Controls
         /// </summary>
         private static bool GetCanDropBesideNode(IProjectNode destinationProjectNode, IDtmProxy sourceProjectNode)
         {
-            string str = null;
+            string reason = null;
             return 
                 ( (destinationProjectNode.Parent != null) 
                   && 
-                    (destinationProjectNode.Parent.CanAdd(sourceProjectNode, ref str) || 
-                     ( ( sourceProjectNode.IsCatalogObject == false) && destinationProjectNode.Parent.CanMove(sourceProjectNode, destinationProjectNode.Parent, ref str) ) ) );
+                    (destinationProjectNode.Parent.CanAdd(sourceProjectNode, ref reason) || 
+                     ( ( sourceProjectNode.IsCatalogObject == false) && destinationProjectNode.Parent.CanMove(sourceProjectNode, destinationProjectNode.Parent, ref reason) ) ) );
         }
 
         private static bool CanDropOnNode(IProjectNode destinationProjectNode, IDtmProxy sourceProjectNode)
         {
-            string str = null;
+            string reason = null;
             return 
                 (
-                    destinationProjectNode.CanAdd(sourceProjectNode, ref str) 
-                    || ( (sourceProjectNode.IsCatalogObject == false) && destinationProjectNode.CanMove(sourceProjectNode, destinationProjectNode, ref str) ) );
+                    destinationProjectNode.CanAdd(sourceProjectNode, ref reason) 
+                    || ( (sourceProjectNode.IsCatalogObject == false) && destinationProjectNode.CanMove(sourceProjectNode, destinationProjectNode, ref reason) ) );
         }
 
         protected void fdtTree_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
