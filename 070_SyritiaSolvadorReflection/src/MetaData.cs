@@ -284,9 +284,6 @@ namespace Syritia.Solvador.Reflection
         [return: MarshalAs(UnmanagedType.U1)]
         static public bool AppendFile(Stream imageStream, string fileName, Stream fileStream)
         {
-            // Used only as the value CanWrite must equal, so the condition below reads as CanWrite
-            // being true.
-            bool      success = true;
             byte[]    newImage, memImage;
             byte[]    memFile = null;
 
@@ -305,7 +302,7 @@ namespace Syritia.Solvador.Reflection
             // Nothing is written unless the native call produced a non-empty image and the stream
             // accepts writes. Otherwise false is returned and imageStream is left as it was after
             // reading.
-            if (newImage.Length > 0 && imageStream.CanWrite == success)
+            if (newImage.Length > 0 && imageStream.CanWrite)
             {
                 imageStream.Position = 0;
                 imageStream.Write(newImage, 0, (int)(newImage.Length));
@@ -389,10 +386,9 @@ namespace Syritia.Solvador.Reflection
         unsafe public void CheckDisposed()
         {
             // Check disposed by CLR compatible Dispose/Finalize interface and by wrapper's specific use
-            bool success = true;
             // The disposed flag is checked before the pointer, so a disposed instance reports
             // ObjectDisposedException even when its pointer is also null.
-            if (m_disposed == success)
+            if (m_disposed)
                 throw new System.ObjectDisposedException("MetaData already disposed");
             if (m_pUnmanaged == null)
                 throw new NotSupportedException("Unmanaged MetaData not initialized");
@@ -400,8 +396,7 @@ namespace Syritia.Solvador.Reflection
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsDisposed()
         {
-            bool isDisposed = m_disposed;
-            return isDisposed;
+            return m_disposed;
         }
 
         /// <summary>

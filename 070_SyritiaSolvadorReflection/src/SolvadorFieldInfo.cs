@@ -127,13 +127,9 @@ namespace Syritia.Solvador.Reflection
         {
             get 
             {
-                Type obj = null;
-
                 // Fields are reported on the type that declares them, so reflected and declaring
                 // type are always the same.
-                obj = DeclaringType;
-
-                return obj;
+                return DeclaringType;
             }
         }
 

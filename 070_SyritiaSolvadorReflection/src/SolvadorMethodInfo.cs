@@ -35,11 +35,7 @@ namespace Syritia.Solvador.Reflection
 				// touching freed memory.
 				m_pMetaData.CheckDisposed();
 
-				uint handle;
-
-				handle = SOLVADORMethodWrapper.GetHandle(m_pUnmanaged);
-
-				return handle;
+				return SOLVADORMethodWrapper.GetHandle(m_pUnmanaged);
 			}
 		}
 
@@ -85,11 +81,7 @@ namespace Syritia.Solvador.Reflection
 			{
 				m_pMetaData.CheckDisposed();
 
-				bool isDebug;
-
-				isDebug = SOLVADORMethodWrapper.IsDebug(m_pUnmanaged);
-
-				return isDebug;
+				return SOLVADORMethodWrapper.IsDebug(m_pUnmanaged);
 			}        
 		}
 
@@ -118,12 +110,8 @@ namespace Syritia.Solvador.Reflection
 		{
 			get 
 			{
-				Type obj = null;
-
 				// Methods are reported on their declaring type; no inherited view exists.
-				obj = DeclaringType;
-
-				return obj;
+				return DeclaringType;
 			}
 		}
 
@@ -139,8 +127,7 @@ namespace Syritia.Solvador.Reflection
 
 				if (objHandle != null)
 				{
-					SolvadorParameterInfo obj = new SolvadorParameterInfo(m_pMetaData,objHandle);
-					return obj;
+					return new SolvadorParameterInfo(m_pMetaData,objHandle);
 				}
 
 				// Null when the native side gives no return type.
@@ -199,11 +186,7 @@ namespace Syritia.Solvador.Reflection
 			{
 				m_pMetaData.CheckDisposed();
 
-				bool isUnused;
-
-				isUnused = SOLVADORMethodWrapper.IsUnused(m_pUnmanaged);
-
-				return isUnused;
+				return SOLVADORMethodWrapper.IsUnused(m_pUnmanaged);
 			}        
 		}
 
@@ -217,11 +200,7 @@ namespace Syritia.Solvador.Reflection
 			{
 				m_pMetaData.CheckDisposed();
 
-				bool isStaticConstructor;
-
-				isStaticConstructor = SOLVADORMethodWrapper.IsStaticConstructor(m_pUnmanaged);
-
-				return isStaticConstructor;
+				return SOLVADORMethodWrapper.IsStaticConstructor(m_pUnmanaged);
 			}        
 		}
 
@@ -235,11 +214,7 @@ namespace Syritia.Solvador.Reflection
 			{
 				m_pMetaData.CheckDisposed();
 
-				bool isEntryMethod;
-
-				isEntryMethod = SOLVADORMethodWrapper.IsEntryMethod(m_pUnmanaged);
-
-				return isEntryMethod;
+				return SOLVADORMethodWrapper.IsEntryMethod(m_pUnmanaged);
 			}        
 		}
 
@@ -253,11 +228,7 @@ namespace Syritia.Solvador.Reflection
 			{
 				m_pMetaData.CheckDisposed();
 
-				bool isInterface;
-
-				isInterface = SOLVADORMethodWrapper.IsInterfaceImpl(m_pUnmanaged);
-
-				return isInterface;
+				return SOLVADORMethodWrapper.IsInterfaceImpl(m_pUnmanaged);
 			}        
 		}
 
@@ -370,9 +341,7 @@ namespace Syritia.Solvador.Reflection
 				// The size comes from the native metadata as is, with no conversion.
 				m_pMetaData.CheckDisposed();
 
-				uint codeSize = SOLVADORMethodWrapper.GetCodeSize(m_pUnmanaged);
-
-				return codeSize;
+				return SOLVADORMethodWrapper.GetCodeSize(m_pUnmanaged);
 			}
 		}
 

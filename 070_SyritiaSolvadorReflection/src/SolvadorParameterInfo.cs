@@ -29,13 +29,9 @@ namespace Syritia.Solvador.Reflection
         {
             get 
             {
-                string name = null;
-
                 // The native metadata gives no parameter name, so an empty string is always
                 // returned.
-                name = "";
-
-                return name;
+                return "";
             }
         }
 

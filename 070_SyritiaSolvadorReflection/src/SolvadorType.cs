@@ -200,12 +200,8 @@ namespace Syritia.Solvador.Reflection
         {
             get 
             {
-                Type obj = null;
-
                 // These types have no separate runtime type; the object stands for itself.
-                obj = this;
-
-                return obj;
+                return this;
             }
         }
 
@@ -214,9 +210,7 @@ namespace Syritia.Solvador.Reflection
             get 
             {
                 // No GUID is read from native metadata; always Guid.Empty.
-                System.Guid guid = System.Guid.Empty;
-
-                return guid;
+                return System.Guid.Empty;
             }
         }
 
@@ -471,42 +465,32 @@ namespace Syritia.Solvador.Reflection
         [return :MarshalAs(UnmanagedType.U1)]
         protected unsafe override bool IsArrayImpl()
         {
-            bool io_bRet = SOLVADORTypeWrapper.IsArray(m_pUnmanaged);
-
-            return io_bRet;
+            return SOLVADORTypeWrapper.IsArray(m_pUnmanaged);
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
         protected unsafe override bool IsPointerImpl()
         {
-            bool io_bRet = SOLVADORTypeWrapper.IsPointer(m_pUnmanaged);
-
-            return io_bRet;
+            return SOLVADORTypeWrapper.IsPointer(m_pUnmanaged);
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
         protected override bool IsByRefImpl()
         {
             // The native metadata has no by-ref kind, so this is always false.
-            bool io_bRet = false;
-
-            return io_bRet;
+            return false;
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
         protected unsafe override bool IsPrimitiveImpl()
         {
-            bool io_bRet = SOLVADORTypeWrapper.IsPrimitive(m_pUnmanaged);
-
-            return io_bRet;
+            return SOLVADORTypeWrapper.IsPrimitive(m_pUnmanaged);
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
         protected override bool IsCOMObjectImpl()
         {
-            bool io_bRet = false;
-
-            return io_bRet;
+            return false;
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
@@ -520,9 +504,7 @@ namespace Syritia.Solvador.Reflection
                 has_element_type = 1;
             }
 
-            bool io_bRet = (has_element_type != 0);
-
-            return io_bRet;
+            return (has_element_type != 0);
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
@@ -540,7 +522,7 @@ namespace Syritia.Solvador.Reflection
             {
                 retVal = false;
                 oTemp = (o as SolvadorType);
-                if ((oTemp != (SolvadorType)null) &&
+                if ((oTemp != null) &&
                     (SolvadorTypeHandle == oTemp.SolvadorTypeHandle))
                 {
                     retVal = true;
@@ -554,9 +536,7 @@ namespace Syritia.Solvador.Reflection
         {
             // The uint handle is cast to int, so handles above int.MaxValue become negative; equal
             // handles still give equal hashes.
-            int hashCode = (int)SolvadorTypeHandle;
-
-            return hashCode;
+            return (int)SolvadorTypeHandle;
         }
 
         [return :MarshalAs(UnmanagedType.U1)]
@@ -607,9 +587,7 @@ namespace Syritia.Solvador.Reflection
             {
                 // Unlike most members, this reads the pointer without CheckDisposed; Equals and
                 // GetHashCode rely on it.
-                uint handle = SOLVADORTypeWrapper.GetHandle(m_pUnmanaged);
-
-                return handle;
+                return SOLVADORTypeWrapper.GetHandle(m_pUnmanaged);
             }
         }
 
@@ -617,9 +595,7 @@ namespace Syritia.Solvador.Reflection
         {
             get
             {
-                uint size = SOLVADORTypeWrapper.GetSize(m_pUnmanaged);
-
-                return size;
+                return SOLVADORTypeWrapper.GetSize(m_pUnmanaged);
             }
         }
 
@@ -627,9 +603,7 @@ namespace Syritia.Solvador.Reflection
         {
             get
             {
-                uint size = SOLVADORTypeWrapper.GetStaticSize(m_pUnmanaged);
-
-                return size;
+                return SOLVADORTypeWrapper.GetStaticSize(m_pUnmanaged);
             }
         }
 
@@ -637,9 +611,7 @@ namespace Syritia.Solvador.Reflection
         {
             get
             {
-                uint align = SOLVADORTypeWrapper.GetAlign(m_pUnmanaged);
-
-                return align;
+                return SOLVADORTypeWrapper.GetAlign(m_pUnmanaged);
             }
         }
 
@@ -651,9 +623,7 @@ namespace Syritia.Solvador.Reflection
             get
             {
                 // Size of the type's metadata, as opposed to the instance size in Size.
-                uint metaSize = SOLVADORTypeWrapper.GetMetaSize(m_pUnmanaged);
-
-                return metaSize;
+                return SOLVADORTypeWrapper.GetMetaSize(m_pUnmanaged);
             }
         }
     }
