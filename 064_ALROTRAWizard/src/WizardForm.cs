@@ -145,9 +145,9 @@ namespace ALROTRA.Wizard
         /// </summary>
         private void InitializePages()
         {
-            // The size 4 must equal (int)idxPage.pageNumber. A new page needs a new enum value
-            // before pageNumber, and a larger array.
-            m_pages = new Control[4];
+            // The size is the page count, pageNumber. A new page needs a new enum value before
+            // pageNumber.
+            m_pages = new Control[(int)idxPage.pageNumber];
             m_pages[(int)idxPage.pageSelectOperation] = new SelectOperationControl( this.Site );
             m_pages[(int)idxPage.pageSelectCommDTM] = new SelectCommDTMControl( this.Site );
             m_pages[(int)idxPage.pageSelectDeviceDTM] = new SelectDeviceDTMControl( this.Site );
