@@ -200,8 +200,8 @@ namespace Syritia.TranslationManager
             {
                 try
                 {
-                    var ci2 = new CultureInfo(languageId);
-                    language = ci2.Name;
+                    var culture = new CultureInfo(languageId);
+                    language = culture.Name;
                 }
                 catch (ArgumentException)
                 {
@@ -297,8 +297,8 @@ namespace Syritia.TranslationManager
             {
                 try
                 {
-                    var ci2 = new CultureInfo(languageId);
-                    language = ci2.Name;
+                    var culture = new CultureInfo(languageId);
+                    language = culture.Name;
                 }
                 catch (ArgumentException)
                 {
@@ -364,12 +364,12 @@ namespace Syritia.TranslationManager
             {
                 if (itemText.Length > 0)
                 {
-                    uint sc = CountStrings(itemText, BeginDelimiter);
-                    uint ec = CountStrings(itemText, EndDelimiter);
+                    uint beginCount = CountStrings(itemText, BeginDelimiter);
+                    uint endCount = CountStrings(itemText, EndDelimiter);
                     // The counts are taken case-insensitively, but the split and search below are
                     // case-sensitive, so mixed-case markers can pass this check and then fail to
                     // parse.
-                    if (sc == ec && sc > 0)
+                    if (beginCount == endCount && beginCount > 0)
                     {
                         // Splitting on "|@E|;" leaves the final entry's end marker in place, which
                         // the Replace below removes.
