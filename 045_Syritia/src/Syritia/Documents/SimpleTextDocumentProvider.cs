@@ -60,8 +60,7 @@ namespace Syritia.Documents
         {
             // The reader is not disposed so the caller's stream stays open; the caller owns the
             // stream.
-            string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
-            return text;
+            return new StreamReader(stream, Encoding.UTF8).ReadToEnd();
         }
 
         /// <summary>
