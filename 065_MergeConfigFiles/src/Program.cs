@@ -31,8 +31,8 @@ namespace MergeConfigFiles {
 					return 1;
 				}
 				
-				object obj = Activator.CreateInstance(t, new object[] { mainFileName, userFileName });
-				if (obj == null) {
+				object framework = Activator.CreateInstance(t, new object[] { mainFileName, userFileName });
+				if (framework == null) {
 					Console.WriteLine("Error: ComponentFramework could not be instantiated.");
 					return 1;
 				}
@@ -40,7 +40,7 @@ namespace MergeConfigFiles {
 				Console.WriteLine("Merging config files based on '{0}'", mainFileName);
 				// Exceptions thrown inside MergeConfigFiles arrive wrapped in
 				// TargetInvocationException; the catch below prints the whole chain.
-				mi.Invoke(obj, null);
+				mi.Invoke(framework, null);
 			} catch (Exception ex) {
 				Console.WriteLine("Failed!");
 				Console.WriteLine("--------------------------------------");
