@@ -14,7 +14,7 @@ namespace PlcDevice
 	{
 		private const byte Version = 1;
 		private const uint UnknownService = 0x20000002;
-		private const uint UnknownMethodHandle = 0x20000003;
+		internal const uint UnknownMethodHandle = 0x20000003;
 		private const uint InvalidServiceState = 0x20000004;
 		private const uint InternalError = 0x2000000a;
 

@@ -124,7 +124,7 @@ namespace PlcDevice
 			Type[] types = Array.ConvertAll(method.GetParameters(), p => p.ParameterType);
 			MethodInfo implementation = handler.GetType().GetMethod(method.Name, types);
 			if (implementation == null)
-				throw new DeviceException(0x20000003, "Method not supported: " + method.Name);
+				throw new DeviceException(Connection.UnknownMethodHandle, "Method not supported: " + method.Name);
 			lock (this)
 			{
 				try
