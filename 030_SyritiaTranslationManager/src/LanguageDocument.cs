@@ -80,7 +80,7 @@ namespace Syritia.TranslationManager
             this.languages = new LanguageList();
             // A new document starts with exactly one language, "undefined"; TranslationManager
             // checks for this id to tell whether an initial language was set.
-            this.languages.Add( new Language( "undefined" ));
+            this.languages.Add( new Language( Constants.UndefinedLanguage ));
 
             // Create an undefined current language.
             this.currentLanguage = new CurrentLanguage();

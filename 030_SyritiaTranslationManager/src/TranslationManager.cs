@@ -72,7 +72,7 @@ namespace Syritia.TranslationManager
                 String displayName = "";
 
                 // And the current
-                if (doc != null && doc.CurrentLanguage != "undefined")
+                if (doc != null && doc.CurrentLanguage != Constants.UndefinedLanguage)
                 {
                     try
                     {
@@ -762,7 +762,7 @@ namespace Syritia.TranslationManager
                     {
                         // Only the first "undefined" entry is replaced; when none exists the new
                         // language is not added to the list.
-                        if (doc.Languages[i].Id == "undefined")
+                        if (doc.Languages[i].Id == Constants.UndefinedLanguage)
                         {
                             doc.Languages[i] = l;
                             break;
@@ -930,7 +930,7 @@ namespace Syritia.TranslationManager
 
             // This will add a languageId (e.g. en-US, de-DE returned by <see cref="CultureInfo.DisplayName"/>) to the current translation project
             // Add a baseLanguageId if you want to clone strings from another language.
-            if (doc != null && doc.Languages.Count >= 1 && doc.Languages[0].Id != "undefined")
+            if (doc != null && doc.Languages.Count >= 1 && doc.Languages[0].Id != Constants.UndefinedLanguage)
             {
                 bool error = false;
 
