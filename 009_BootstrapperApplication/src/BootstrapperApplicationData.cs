@@ -28,7 +28,7 @@ namespace BootstrapperApplication
             // attribute, is logged and leaves the list holding only the conditions read before it.
             try
             {
-                string bootstrapperApplicationDataPath = Path.Combine(this.bootstrapperApplication.GetBootstrapperApplicationDirectory(), @"BootstrapperApplicationData.xml");
+                string bootstrapperApplicationDataPath = Path.Combine(this.bootstrapperApplication.GetBootstrapperApplicationDirectory(), BootstrapperDataModel.BootstrapperApplicationDataFileName);
 
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(bootstrapperApplicationDataPath);

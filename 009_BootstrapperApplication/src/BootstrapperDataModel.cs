@@ -16,7 +16,7 @@ namespace BootstrapperApplication
     [Export(typeof(IBootstrapperPackageModel))]
     public sealed class BootstrapperDataModel : IBootstrapperPackageModel, IPartImportsSatisfiedNotification
     {
-        private const string BootstrapperApplicationDataFileName = @"BootstrapperApplicationData.xml";
+        internal const string BootstrapperApplicationDataFileName = @"BootstrapperApplicationData.xml";
 
         private const string PackagePropertiesElementName = @"WixPackageProperties";
         private const string PackageFeatureInfoElementName = @"WixPackageFeatureInfo";
