@@ -66,20 +66,20 @@ namespace Syritia.SignalConnection
                 return -1;
             }
 
-            int position = 0;
+            int position1 = 0;
             int position2 = 0;
             
             do
             {
                 // Both indexes usually advance together. They drift apart only after CompareNum
                 // skips digit runs of different lengths.
-                bool isDigit1 = Char.IsDigit(s1, position);
+                bool isDigit1 = Char.IsDigit(s1, position1);
                 bool isDigit2 = Char.IsDigit(s2, position2);
                 int result;
 
                 if (!isDigit1 && !isDigit2)
                 {
-                    bool isLetter1 = Char.IsLetter(s1, position);
+                    bool isLetter1 = Char.IsLetter(s1, position1);
                     bool isLetter2 = Char.IsLetter(s2, position2);
                     
                     if (isLetter1 && isLetter2 || !isLetter1 && !isLetter2)
@@ -88,11 +88,11 @@ namespace Syritia.SignalConnection
                         {
                             // Letters are compared ignoring case. Other symbols are compared by
                             // their ordinal char value.
-                            result = Char.ToLower(s1[position]).CompareTo(Char.ToLower(s2[position2]));
+                            result = Char.ToLower(s1[position1]).CompareTo(Char.ToLower(s2[position2]));
                         }
                         else
                         {
-                            result = s1[position].CompareTo(s2[position2]);
+                            result = s1[position1].CompareTo(s2[position2]);
                         }
 
                         if (result != 0)
@@ -117,7 +117,7 @@ namespace Syritia.SignalConnection
                 {
                     // Compares whole numbers, and moves both positions to the last digit of each
                     // run. For example, "a2" sorts before "a10".
-                    result = CompareNum(s1, ref position, s2, ref position2);
+                    result = CompareNum(s1, ref position1, s2, ref position2);
 
                     if (result != 0)
                     {
@@ -134,15 +134,15 @@ namespace Syritia.SignalConnection
                     return 1;
                 }
 
-                position++;
+                position1++;
                 position2++;
 
                 // Equal prefixes mean the shorter string sorts first.
-                if ((position >= s1.Length) && (position2 >= s2.Length))
+                if ((position1 >= s1.Length) && (position2 >= s2.Length))
                 {
                     return 0;
                 }
-                else if (position >= s1.Length)
+                else if (position1 >= s1.Length)
                 {
                     return -1;
                 }
