@@ -12,7 +12,7 @@ using ATL;
 /// SuppressUnmanagedCodeSecurity drops the stack walk on each call; the unmanaged-code permission
 /// is checked once, when the caller is compiled.
 /// </summary>
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// FixedAddressValueType keeps this static at one address for the life of the AppDomain, so a
