@@ -240,8 +240,7 @@ namespace Syritia.Construction
             // and any other name throws. The value must be a boxed int, or the cast throws.
             if (propertyName == "IslandNumber")
             {
-                int num = (int)value;
-                SafetyBridgeConstructor.SafetyBridgeIslandNumber(device, num);
+                SafetyBridgeConstructor.SafetyBridgeIslandNumber(device, (int)value);
                 result = true;
             }
             else if (propertyName == "SatelliteNumber")
@@ -454,46 +453,46 @@ namespace Syritia.Construction
 
         private static bool AddSatellites(IApp island, IEnumerable<IOptimizationResultItem> items, Dictionary<string, Queue<IDevice>> devicesList)
         {
-            bool flag = false;
+            bool shortfallFound = false;
             foreach (IGrouping<string, IOptimizationResultItem> grouping in from item in items
                                                                             group item by item.Material.MaterialNumber)
             {
                 string key = grouping.Key;
                 // Quantities are summed per material number, since the same material can appear in
                 // several items.
-                int num = grouping.Sum((IOptimizationResultItem item) => item.Quantity);
-                if (!devicesList.TryGetValue(key, out var value))
+                int quantity = grouping.Sum((IOptimizationResultItem item) => item.Quantity);
+                if (!devicesList.TryGetValue(key, out var devices))
                 {
-                    value = new Queue<IDevice>();
+                    devices = new Queue<IDevice>();
                 }
 
-                List<(IDevice device, IVariableContainer container)> list = (from d in value
+                List<(IDevice device, IVariableContainer container)> list = (from d in devices
                                                                              let container = d.SafetyBridgeSatellite()
                                                                              select (device: d, container: container)).ToList();
                 // Only the shortfall is added, meaning the quantity minus the devices already in
                 // this island. For example, a quantity of 3 with 1 device already present adds up
                 // to 2 free devices.
-                int num2 = num - (from t in list
+                int shortfall = quantity - (from t in list
                                   where object.Equals(t.container.Application, island)
                                   select t).Count();
-                if (num2 > 0)
+                if (shortfall > 0)
                 {
                     // Only devices not yet assigned to any island are used, so the number added
                     // can be less than the shortfall when free devices run out.
-                    IEnumerable<(IDevice, IVariableContainer)> enumerable = from t in list
+                    IEnumerable<(IDevice, IVariableContainer)> freeDevices = from t in list
                                                                             where t.container.Application == null
                                                                             select t;
-                    foreach (var (device, _) in enumerable.Take(num2))
+                    foreach (var (device, _) in freeDevices.Take(shortfall))
                     {
                         SafetyBridgeConstructor.AddDeviceToIsland(island, device);
                     }
 
                     // Set whenever a shortfall existed, even if no free device could be added.
-                    flag = true;
+                    shortfallFound = true;
                 }
             }
 
-            return flag;
+            return shortfallFound;
         }
 
         private void BinderOnFeatureInstancesRequired(object sender, FeatureInstancesRequiredEventArgs e)
