@@ -48,14 +48,14 @@ namespace LorveZo
         #endregion
 
         #region Events
-        protected void raise_OnProgress(int value0, int value1)  
+        protected void raise_OnProgress(int nState, int nValue)  
         {
             // Copying to a local keeps a handler removed after the null check from being invoked
             // as null.
             ProgressEventHandler handler = OnProgress;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(nState, nValue);
             }
         }
         #endregion
