@@ -349,7 +349,7 @@ internal partial class Module1
     internal static unsafe void GetMethodParameterTypes(SrcCnvMSILCodegeneration* @this, MethodInfo pMethodInfo, ref Type[] pMethodParameterTypes, bool* bReturnIsRefParameter)
     {
         var parameterInfos = pMethodInfo.GetParameters();
-        var num = 0;
+        var skippedCount = 0;
         var returnType = pMethodInfo.ReturnType;
         // A void method is taken to return through its first parameter, whose type becomes the
         // return type. Parameter 0 is indexed here, so a void method must have at least one
@@ -366,16 +366,16 @@ internal partial class Module1
         // The flag is only ever set to true here. For a non-void method it keeps the caller's
         // value, and a true value still drops the first parameter.
         if (*bReturnIsRefParameter)
-            num = 1;
-        var num2 = parameterInfos.Length - num;
+            skippedCount = 1;
+        var parameterCount = parameterInfos.Length - skippedCount;
         // The array is replaced only when parameters remain; otherwise the caller's array is left
         // as it was. Example: void M(ref int r, int a, double b) sets the flag and gives the types
         // int and double.
-        if (num2 > 0)
+        if (parameterCount > 0)
         {
-            pMethodParameterTypes = new Type[num2];
-            for (int i = 0; i < num2; i++)
-                pMethodParameterTypes[i] = parameterInfos[i + num].ParameterType;
+            pMethodParameterTypes = new Type[parameterCount];
+            for (int i = 0; i < parameterCount; i++)
+                pMethodParameterTypes[i] = parameterInfos[i + skippedCount].ParameterType;
         }
     }
 
@@ -391,27 +391,27 @@ internal partial class Module1
     {
         // Zero means success. Every failure returns this generic COM failure code.
         const int E_FAIL = unchecked((int)0x80004005);
-        var num2 = 0;
+        var hr = 0;
         // A null or empty string fails without touching *nImplicitAddress. For any other string
         // that gets past the per-part checks, the packed value is written at the end, even when
         // the result is E_FAIL.
         if (!string.IsNullOrEmpty(sImplicitAddressString))
         {
-            var num3 = 0;
-            var bits = false;
-            var index = false;
-            var words = false;
-            var bytes = false;
+            var bitOffset = 0;
+            var bitPart = false;
+            var bytePart = false;
+            var wordPart = false;
+            var dwordPart = false;
             // Each part is checked against the width of the current handle, and then the handle
             // narrows to what the part selects: X gives 1, B gives 17, W gives 18 and D gives 19.
             // So in "W1.B1.X3" on handle 20, B is checked against a word and X against a byte.
-            var chArray = sImplicitAddressString.Split(new char[]
+            var parts = sImplicitAddressString.Split(new char[]
             {
                 '.'
             });
-            for (var num4 = 0; num4 < chArray.Length; num4++)
+            for (var partIndex = 0; partIndex < parts.Length; partIndex++)
             {
-                var dataTypeAsString = chArray[num4].ToUpper();
+                var dataTypeAsString = parts[partIndex].ToUpper();
                 // Every part must be a letter followed by a number. A bare letter or an empty part
                 // such as the one in "X1..X2" fails. ToUpper lets lowercase letters through.
                 if (dataTypeAsString.Length <= 1)
@@ -419,10 +419,10 @@ internal partial class Module1
                     return E_FAIL;
                 }
                 var c = dataTypeAsString[0];
-                var num5 = 0;
+                var partNumber = 0;
                 // TryParse also accepts a sign and surrounding spaces. Negative numbers become
                 // large after the uint casts below, so they fail every range check.
-                if (!SRT.TryParse(dataTypeAsString.Substring(1), out num5))
+                if (!SRT.TryParse(dataTypeAsString.Substring(1), out partNumber))
                 {
                     return E_FAIL;
                 }
@@ -433,36 +433,36 @@ internal partial class Module1
                 {
                     // Handle 17 allows only X0 to X7.
                     case 0:
-                        if (c != 'X' || (uint)num5 > 7u)
+                        if (c != 'X' || (uint)partNumber > 7u)
                         {
                             return E_FAIL;
                         }
-                        num3 = num5 + num3;
+                        bitOffset = partNumber + bitOffset;
                         ulDataTypeHandle = 1;
-                        bits = true;
+                        bitPart = true;
                         break;
                     // Handle 18 allows X0 to X15 or B0 to B1. A second B after a B fails, because
                     // the handle has already narrowed to 17.
                     case 1:
                         if (c == 'X')
                         {
-                            if ((uint)num5 > 15u)
+                            if ((uint)partNumber > 15u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 + num3;
+                            bitOffset = partNumber + bitOffset;
                             ulDataTypeHandle = 1;
-                            bits = true;
+                            bitPart = true;
                         }
                         else if (c == 'B')
                         {
-                            if (num5 != 0 && num5 != 1)
+                            if (partNumber != 0 && partNumber != 1)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 8 + num3;
+                            bitOffset = partNumber * 8 + bitOffset;
                             ulDataTypeHandle = 17;
-                            index = true;
+                            bytePart = true;
                         }
                         else
                         {
@@ -473,33 +473,33 @@ internal partial class Module1
                     case 2:
                         if (c == 'X')
                         {
-                            if ((uint)num5 > 31u)
+                            if ((uint)partNumber > 31u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 + num3;
+                            bitOffset = partNumber + bitOffset;
                             ulDataTypeHandle = 1;
-                            bits = true;
+                            bitPart = true;
                         }
                         else if (c == 'B')
                         {
-                            if ((uint)num5 > 3u)
+                            if ((uint)partNumber > 3u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 8 + num3;
+                            bitOffset = partNumber * 8 + bitOffset;
                             ulDataTypeHandle = 17;
-                            index = true;
+                            bytePart = true;
                         }
                         else if (c == 'W')
                         {
-                            if (num5 != 0 && num5 != 1)
+                            if (partNumber != 0 && partNumber != 1)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 16 + num3;
+                            bitOffset = partNumber * 16 + bitOffset;
                             ulDataTypeHandle = 18;
-                            words = true;
+                            wordPart = true;
                         }
                         else
                         {
@@ -512,43 +512,43 @@ internal partial class Module1
                     case 3:
                         if (c == 'X')
                         {
-                            if ((uint)num5 > 63u)
+                            if ((uint)partNumber > 63u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 + num3;
+                            bitOffset = partNumber + bitOffset;
                             ulDataTypeHandle = 1;
-                            bits = true;
+                            bitPart = true;
                         }
                         else if (c == 'B')
                         {
-                            if ((uint)num5 > 7u)
+                            if ((uint)partNumber > 7u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 8 + num3;
+                            bitOffset = partNumber * 8 + bitOffset;
                             ulDataTypeHandle = 17;
-                            index = true;
+                            bytePart = true;
                         }
                         else if (c == 'W')
                         {
-                            if ((uint)num5 > 3u)
+                            if ((uint)partNumber > 3u)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 16 + num3;
+                            bitOffset = partNumber * 16 + bitOffset;
                             ulDataTypeHandle = 18;
-                            words = true;
+                            wordPart = true;
                         }
                         else if (c == 'D')
                         {
-                            if (num5 != 0 && num5 != 1)
+                            if (partNumber != 0 && partNumber != 1)
                             {
                                 return E_FAIL;
                             }
-                            num3 = num5 * 32 + num3;
+                            bitOffset = partNumber * 32 + bitOffset;
                             ulDataTypeHandle = 19;
-                            bytes = true;
+                            dwordPart = true;
                         }
                         else
                         {
@@ -557,9 +557,9 @@ internal partial class Module1
                         break;
                 }
             }
-            byte num6 = 0;
-            byte num7 = 0;
-            byte num8 = 0;
+            byte unitIndex = 0;
+            byte unitKind = 0;
+            byte partFlags = 0;
             // The final handle sets the unit. The offset is divided by that unit's width in bits,
             // and the kind becomes 1 for bit, 2 for byte, 3 for word or 4 for double word. A final
             // handle other than 1, 17, 18 or 19 gives E_FAIL; that happens only when the starting
@@ -567,52 +567,52 @@ internal partial class Module1
             switch ((int)ulDataTypeHandle - 1)
             {
                 case 0:
-                    num6 = (byte)num3;
-                    num7 = 1;
+                    unitIndex = (byte)bitOffset;
+                    unitKind = 1;
                     break;
                 case 16:
-                    num6 = (byte)(num3 / 8);
-                    num7 = 2;
+                    unitIndex = (byte)(bitOffset / 8);
+                    unitKind = 2;
                     break;
                 case 17:
-                    num6 = (byte)(num3 / 16);
-                    num7 = 3;
+                    unitIndex = (byte)(bitOffset / 16);
+                    unitKind = 3;
                     break;
                 case 18:
-                    num6 = (byte)(num3 / 32);
-                    num7 = 4;
+                    unitIndex = (byte)(bitOffset / 32);
+                    unitKind = 4;
                     break;
                 default:
-                    num2 = E_FAIL;
+                    hr = E_FAIL;
                     break;
             }
             // Each kind of part seen sets one flag: X 1, B 2, W 4, D 8. The flags go into bits 4
             // to 7, the unit index into bits 8 to 15 and the kind into bits 0 to 3. Example:
             // "W1.B1.X3" on handle 20 gives offset 16 + 8 + 3 = 27, kind 1 and flags 7, packed as
             // 0x1B71.
-            if (bits)
+            if (bitPart)
             {
-                num8 = 1;
+                partFlags = 1;
             }
-            if (index)
+            if (bytePart)
             {
-                num8 = (byte)(num8 | 2);
+                partFlags = (byte)(partFlags | 2);
             }
-            if (words)
+            if (wordPart)
             {
-                num8 = (byte)(num8 | 4);
+                partFlags = (byte)(partFlags | 4);
             }
-            if (bytes)
+            if (dwordPart)
             {
-                num8 = (byte)(num8 | 8);
+                partFlags = (byte)(partFlags | 8);
             }
-            *nImplicitAddress = (ushort)(num8 << 4 | num6 << 8 | num7);
+            *nImplicitAddress = (ushort)(partFlags << 4 | unitIndex << 8 | unitKind);
         }
         else
         {
-            num2 = E_FAIL;
+            hr = E_FAIL;
         }
-        return num2;
+        return hr;
     }
 
     /// <summary>

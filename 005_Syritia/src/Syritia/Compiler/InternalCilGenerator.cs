@@ -80,12 +80,12 @@ namespace Syritia.Compiler
                     {
                         do
                         {
-                            CompilerProjectNode obj = Module1.fdz(m_pMSILv2ResManagerEx, msilv2Error.sSourceLabel);
+                            CompilerProjectNode node = Module1.fdz(m_pMSILv2ResManagerEx, msilv2Error.sSourceLabel);
                             // Errors whose source label maps to no node are not sent to the
                             // message log.
-                            if (obj != null)
+                            if (node != null)
                             {
-                                SourceLabel label = obj.SourceLabel;
+                                SourceLabel label = node.SourceLabel;
                                 // Only a false return from SendError turns the overall result
                                 // false.
                                 if (!CilGeneratorCommon.SendError(msilv2Error.sErrorMessage, msilv2Error.nIsWarning, label, messageLog))
