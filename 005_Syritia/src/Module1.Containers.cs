@@ -16,29 +16,29 @@ internal partial class Module1
 	{
 		if ((int)self != (int)_Right)
 		{
-			int value = *(int*)((int)_Right + 16);
-			int value2 = *(int*)((int)_Right + 12);
+			int rightEnd = *(int*)((int)_Right + 16);
+			int rightBegin = *(int*)((int)_Right + 12);
 			// The element count is the byte span divided by 44. For example, begin 0x1000 and end
 			// 0x1084 give 132 / 44 = 3 edges.
-			uint num = (uint)((value - value2) / 44);
-			if (num == 0)
+			uint rightCount = (uint)((rightEnd - rightBegin) / 44);
+			if (rightCount == 0)
 			{
 				dwf(self);
 			}
 			else
 			{
-				int value3 = *(int*)((int)self + 16);
-				int value4 = *(int*)((int)self + 12);
-				uint num2 = (uint)((value3 - value4) / 44);
+				int selfEnd = *(int*)((int)self + 16);
+				int selfBegin = *(int*)((int)self + 12);
+				uint selfCount = (uint)((selfEnd - selfBegin) / 44);
 				// When the source is no longer than self, the existing slots are overwritten in
 				// place. The leftover tail is then passed to dsz one element at a time, and end is
 				// pulled back to begin + count * 44.
-				if (num <= num2)
+				if (rightCount <= selfCount)
 				{
-					Edge* ptr = dwd((Edge*)value2, (Edge*)value, (Edge*)value4);
-					Edge* ptr2 = (Edge*)*(int*)((int)self + 16);
+					Edge* copiedEnd = dwd((Edge*)rightBegin, (Edge*)rightEnd, (Edge*)selfBegin);
+					Edge* oldEnd = (Edge*)*(int*)((int)self + 16);
 					Edge* edge;
-					for (edge = ptr; (int)edge != (int)ptr2; edge = (Edge*)((int)edge + 44))
+					for (edge = copiedEnd; (int)edge != (int)oldEnd; edge = (Edge*)((int)edge + 44))
 					{
 						dsz(edge);
 					}
@@ -46,40 +46,40 @@ internal partial class Module1
 				}
 				else
 				{
-					int num4;
+					int capacity;
 					// A null begin means no buffer exists, so the capacity is taken as zero
 					// instead of being computed from null pointers.
-					if (value4 == 0)
+					if (selfBegin == 0)
 					{
-						num4 = 0;
+						capacity = 0;
 					}
 					else
 					{
-						int value5 = *(int*)((int)self + 20) - value4;
-						num4 = value5 / 44;
+						int capacityBytes = *(int*)((int)self + 20) - selfBegin;
+						capacity = capacityBytes / 44;
 					}
-					uint num3 = (uint)num4;
-					if (num <= num3)
+					uint selfCapacity = (uint)capacity;
+					if (rightCount <= selfCapacity)
 					{
-						int value6 = *(int*)((int)_Right + 12);
+						int sourceBegin = *(int*)((int)_Right + 12);
 						// This splits the source at self's current size. If self holds 2 edges,
 						// the split is source begin + 88 bytes. The part before the split
 						// overwrites existing slots, and the rest goes into spare capacity after
 						// the old end.
-						Edge* ptr3 = (Edge*)((int)num2 * 44 + value6);
-						dwd((Edge*)value6, ptr3, (Edge*)value4);
-						*(int*)((int)self + 16) = (int)dvx(self, ptr3, (Edge*)*(int*)((int)_Right + 16), (Edge*)*(int*)((int)self + 16));
+						Edge* split = (Edge*)((int)selfCount * 44 + sourceBegin);
+						dwd((Edge*)sourceBegin, split, (Edge*)selfBegin);
+						*(int*)((int)self + 16) = (int)dvx(self, split, (Edge*)*(int*)((int)_Right + 16), (Edge*)*(int*)((int)self + 16));
 					}
 					else
 					{
 						// The old elements are each passed to dsz and the buffer is freed before a
 						// buffer of exactly count elements is requested. If AllocateEdges returns
 						// false, nothing is copied.
-						if (value4 != 0)
+						if (selfBegin != 0)
 						{
-							Edge* ptr2 = (Edge*)value3;
+							Edge* oldEnd = (Edge*)selfEnd;
 							Edge* edge;
-							for (edge = (Edge*)value4; (int)edge != (int)ptr2; edge = (Edge*)((int)edge + 44))
+							for (edge = (Edge*)selfBegin; (int)edge != (int)oldEnd; edge = (Edge*)((int)edge + 44))
 							{
 								dsz(edge);
 							}
@@ -126,24 +126,24 @@ internal partial class Module1
 	{
 		if ((int)self != (int)_Right)
 		{
-			int value = *(int*)((int)_Right + 16);
-			int value2 = *(int*)((int)_Right + 12);
-			uint num = (uint)((value - value2) / 52);
-			if (num == 0)
+			int rightEnd = *(int*)((int)_Right + 16);
+			int rightBegin = *(int*)((int)_Right + 12);
+			uint rightCount = (uint)((rightEnd - rightBegin) / 52);
+			if (rightCount == 0)
 			{
 				dwl(self);
 			}
 			else
 			{
-				int value3 = *(int*)((int)self + 16);
-				int value4 = *(int*)((int)self + 12);
-				uint num2 = (uint)((value3 - value4) / 52);
-				if (num <= num2)
+				int selfEnd = *(int*)((int)self + 16);
+				int selfBegin = *(int*)((int)self + 12);
+				uint selfCount = (uint)((selfEnd - selfBegin) / 52);
+				if (rightCount <= selfCount)
 				{
-					Link* ptr = CopyLinkRange((Link*)value2, (Link*)value, (Link*)value4);
-					Link* ptr2 = (Link*)*(int*)((int)self + 16);
+					Link* copiedEnd = CopyLinkRange((Link*)rightBegin, (Link*)rightEnd, (Link*)selfBegin);
+					Link* oldEnd = (Link*)*(int*)((int)self + 16);
 					Link* link;
-					for (link = ptr; (int)link != (int)ptr2; link = (Link*)((int)link + 52))
+					for (link = copiedEnd; (int)link != (int)oldEnd; link = (Link*)((int)link + 52))
 					{
 						dtl(link);
 					}
@@ -151,38 +151,38 @@ internal partial class Module1
 				}
 				else
 				{
-					int num4;
-					if (value4 == 0)
+					int capacity;
+					if (selfBegin == 0)
 					{
-						num4 = 0;
+						capacity = 0;
 					}
 					else
 					{
-						int value5 = *(int*)((int)self + 20) - value4;
-						num4 = value5 / 52;
+						int capacityBytes = *(int*)((int)self + 20) - selfBegin;
+						capacity = capacityBytes / 52;
 					}
-					uint num3 = (uint)num4;
-					if (num <= num3)
+					uint selfCapacity = (uint)capacity;
+					if (rightCount <= selfCapacity)
 					{
-						int value6 = *(int*)((int)_Right + 12);
-						Link* ptr3 = (Link*)((int)num2 * 52 + value6);
-						CopyLinkRange((Link*)value6, ptr3, (Link*)value4);
-						*(int*)((int)self + 16) = (int)dwg(self, ptr3, (Link*)*(int*)((int)_Right + 16), (Link*)*(int*)((int)self + 16));
+						int sourceBegin = *(int*)((int)_Right + 12);
+						Link* split = (Link*)((int)selfCount * 52 + sourceBegin);
+						CopyLinkRange((Link*)sourceBegin, split, (Link*)selfBegin);
+						*(int*)((int)self + 16) = (int)dwg(self, split, (Link*)*(int*)((int)_Right + 16), (Link*)*(int*)((int)self + 16));
 					}
 					else
 					{
-						if (value4 != 0)
+						if (selfBegin != 0)
 						{
-							Link* ptr2 = (Link*)value3;
+							Link* oldEnd = (Link*)selfEnd;
 							Link* link;
-							for (link = (Link*)value4; (int)link != (int)ptr2; link = (Link*)((int)link + 52))
+							for (link = (Link*)selfBegin; (int)link != (int)oldEnd; link = (Link*)((int)link + 52))
 							{
 								dtl(link);
 							}
 							delete((void*)*(int*)((int)self + 12));
 						}
-						uint num5 = (uint)((*(int*)((int)_Right + 16) - *(int*)((int)_Right + 12)) / 52);
-						if (AllocateLinks(self, num5))
+						uint count = (uint)((*(int*)((int)_Right + 16) - *(int*)((int)_Right + 12)) / 52);
+						if (AllocateLinks(self, count))
 						{
 							*(int*)((int)self + 16) = (int)dwg(self, (Link*)*(int*)((int)_Right + 12), (Link*)*(int*)((int)_Right + 16), (Link*)*(int*)((int)self + 12));
 						}
@@ -384,47 +384,47 @@ internal partial class Module1
 	{
 		if ((int)self != (int)_Right)
 		{
-			int value = *(int*)((int)_Right + 16);
-			int value2 = *(int*)((int)_Right + 12);
-			int num = (value - value2) >> 2;
-			if (num == 0)
+			int rightEnd = *(int*)((int)_Right + 16);
+			int rightBegin = *(int*)((int)_Right + 12);
+			int rightCount = (rightEnd - rightBegin) >> 2;
+			if (rightCount == 0)
 			{
 				dza(self);
 			}
 			else
 			{
-				int value3 = *(int*)((int)self + 12);
-				int num2 = (*(int*)((int)self + 16) - value3) >> 2;
-				if (num <= num2)
+				int selfBegin = *(int*)((int)self + 12);
+				int selfCount = (*(int*)((int)self + 16) - selfBegin) >> 2;
+				if (rightCount <= selfCount)
 				{
-					MoveUintRange((uint*)value2, (uint*)value, (uint*)value3);
+					MoveUintRange((uint*)rightBegin, (uint*)rightEnd, (uint*)selfBegin);
 					*(int*)((int)self + 16) = ((*(int*)((int)_Right + 16) - *(int*)((int)_Right + 12) >> 2) * 4) + *(int*)((int)self + 12);
 				}
 				else
 				{
-					int num3;
-					if (value3 == 0)
+					int capacity;
+					if (selfBegin == 0)
 					{
-						num3 = 0;
+						capacity = 0;
 					}
 					else
 					{
-						int value4 = *(int*)((int)self + 20) - value3;
-						num3 = value4 >> 2;
+						int capacityBytes = *(int*)((int)self + 20) - selfBegin;
+						capacity = capacityBytes >> 2;
 					}
-					int num4 = num3;
-					if (num <= num4)
+					int selfCapacity = capacity;
+					if (rightCount <= selfCapacity)
 					{
-						int value5 = *(int*)((int)_Right + 12);
-						uint* ptr = (uint*)(num2 * 4 + value5);
-						MoveUintRange((uint*)value5, ptr, (uint*)value3);
-						*(int*)((int)self + 16) = (int)MoveUintRangeWithCapacity(self, ptr, (uint*)*(int*)((int)_Right + 16), (uint*)*(int*)((int)self + 16));
+						int sourceBegin = *(int*)((int)_Right + 12);
+						uint* split = (uint*)(selfCount * 4 + sourceBegin);
+						MoveUintRange((uint*)sourceBegin, split, (uint*)selfBegin);
+						*(int*)((int)self + 16) = (int)MoveUintRangeWithCapacity(self, split, (uint*)*(int*)((int)_Right + 16), (uint*)*(int*)((int)self + 16));
 					}
 					else
 					{
-						if (value3 != 0)
+						if (selfBegin != 0)
 						{
-							delete((void*)value3);
+							delete((void*)selfBegin);
 						}
 						uint count = (uint)(*(int*)((int)_Right + 16) - *(int*)((int)_Right + 12) >> 2);
 						if (AllocateIntBuffer(self, count))
