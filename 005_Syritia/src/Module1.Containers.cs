@@ -412,8 +412,7 @@ internal partial class Module1
 						int capacityBytes = *(int*)((int)self + 20) - selfBegin;
 						capacity = capacityBytes >> 2;
 					}
-					int selfCapacity = capacity;
-					if (rightCount <= selfCapacity)
+					if (rightCount <= capacity)
 					{
 						int sourceBegin = *(int*)((int)_Right + 12);
 						uint* split = (uint*)(selfCount * 4 + sourceBegin);
