@@ -23,7 +23,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe CUtlDebugHelper enq(jv* e)
+    internal static unsafe CUtlDebugHelper GetDebugHelper(jv* e)
     {
         // The first int at e holds a GCHandle value written by a matching allocator; a zero or
         // already-freed value makes the cast back to GCHandle fail.
@@ -34,7 +34,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe rd* enr(rd* e)
+    internal static unsafe rd* AllocAdapterHandle(rd* e)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((object)null);
         *(int*)e = (int)ptr.ToPointer();
@@ -46,7 +46,7 @@ internal partial class Module1
     /// value, so each copy can be freed on its own without freeing the other.
     /// </summary>
     [SpecialName]
-    internal static unsafe rd* enr(rd* e, rd* r)
+    internal static unsafe rd* AllocAdapterHandle(rd* e, rd* r)
     {
         nint value = new IntPtr(*(int*)r);
         IntPtr ptr;
@@ -58,7 +58,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void ens(rd* e)
+    internal static unsafe void FreeAdapterHandle(rd* e)
     {
         // Frees the handle and zeroes the slot; freeing the same slot twice, or one that was never
         // allocated, fails because the zero or stale value is not a valid handle.
@@ -70,7 +70,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe rd* ent(rd* e, MPOnlineAdapter t)
+    internal static unsafe rd* SetAdapter(rd* e, MPOnlineAdapter t)
     {
         // Replaces the handle's target in place; the handle value stored at e does not change, so
         // native copies of the slot stay valid.
@@ -81,7 +81,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe MPOnlineAdapter enu(rd* e)
+    internal static unsafe MPOnlineAdapter GetAdapter(rd* e)
     {
         // Returns null when no target has been stored since the handle was allocated with a null
         // target.
@@ -91,7 +91,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe MPOnlineAdapter env(rd* e)
+    internal static unsafe MPOnlineAdapter ToAdapter(rd* e)
     {
         nint value = new IntPtr(*(int*)e);
         GCHandle handle = (GCHandle)value;
@@ -100,7 +100,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe sz* enw(sz* e)
+    internal static unsafe sz* AllocRemoteDebugWrapperHandle(sz* e)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((object)null);
         *(int*)e = (int)ptr.ToPointer();
@@ -109,7 +109,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void enx(sz* e)
+    internal static unsafe void FreeRemoteDebugWrapperHandle(sz* e)
     {
         nint value = new IntPtr(*(int*)e);
         GCHandle handle = (GCHandle)value;
@@ -119,7 +119,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe sz* eny(sz* e, RemoteDebugIfManagedWrapper t)
+    internal static unsafe sz* SetRemoteDebugWrapper(sz* e, RemoteDebugIfManagedWrapper t)
     {
         nint value = new IntPtr(*(int*)e);
         GCHandle handle = (GCHandle)value;
@@ -128,7 +128,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe RemoteDebugIfManagedWrapper enz(sz* e)
+    internal static unsafe RemoteDebugIfManagedWrapper GetRemoteDebugWrapper(sz* e)
     {
         nint value = new IntPtr(*(int*)e);
         GCHandle handle = (GCHandle)value;
@@ -136,7 +136,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe SyritiaComponentFramework eoa(mh* e)
+    internal static unsafe SyritiaComponentFramework ToComponentFramework(mh* e)
     {
         nint value = new IntPtr(*(int*)e);
         GCHandle handle = (GCHandle)value;
