@@ -515,7 +515,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int epx(CButtonVE* e, tagCREATESTRUCTA* lpCreateStruct)
+    internal static unsafe int OnCreate(CButtonVE* e, tagCREATESTRUCTA* lpCreateStruct)
     {
         if (giz((CWnd*)e) == -1)
         {
@@ -525,7 +525,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe void eqb(CButtonVE* e, uint nIDEvent)
+    internal static unsafe void OnTimer(CButtonVE* e, uint nIDEvent)
     {
         int i;
         int num;
@@ -726,7 +726,7 @@ internal partial class Module1
         return eqm();
     }
 
-    internal static unsafe void erp(CFlashButton* e, uint nIDEvent)
+    internal static unsafe void OnTimer(CFlashButton* e, uint nIDEvent)
     {
         // Timer 101 drives the flashing; any other timer ID goes to the base button handler. The
         // on and off state flips every tick, and the remaining count drops once per lit phase.
@@ -750,7 +750,7 @@ internal partial class Module1
         }
         else
         {
-            eqb((CButtonVE*)e, nIDEvent);
+            OnTimer((CButtonVE*)e, nIDEvent);
         }
     }
 
@@ -763,7 +763,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ert(CFlashButton* e, uint highlightBackgroundColor)
+    internal static unsafe void SetHighlightBackgroundColor(CFlashButton* e, uint highlightBackgroundColor)
     {
         int num;
         // Passing uint.MaxValue turns the highlight off and falls back to the system button-face
@@ -792,13 +792,13 @@ internal partial class Module1
         InvalidateRect(*(int*)((nint)e + 32), 0, 1);
     }
 
-    internal static unsafe void eru(CFlashButton* e, uint highlightTextColor)
+    internal static unsafe void SetHighlightTextColor(CFlashButton* e, uint highlightTextColor)
     {
         *(int*)((nint)e + 196) = (int)highlightTextColor;
         InvalidateRect(*(int*)((nint)e + 32), 0, 1);
     }
 
-    internal static unsafe void erv(CFlashButton* e, int nInterval, int nCount, [MarshalAs(UnmanagedType.U1)] bool bKeepHighlighted)
+    internal static unsafe void StartFlashing(CFlashButton* e, int nInterval, int nCount, [MarshalAs(UnmanagedType.U1)] bool bKeepHighlighted)
     {
         // A new flash starts only when no flash is running and none has started since the last
         // reset. The count is stored minus one because the first lit phase is shown immediately.
