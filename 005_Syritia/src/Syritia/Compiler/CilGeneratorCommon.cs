@@ -22,19 +22,19 @@ namespace Syritia.Compiler
         public static List<int> GetPathIndices(CodeWorksheet codeWorksheet)
         {
             Stack<int> stack = new Stack<int>();
-            Method method = ((CompilerProjectNode)codeWorksheet).Parent as Method;
+            Method method = codeWorksheet.Parent as Method;
             // A worksheet outside a Method yields an empty list. A POU outside a CompilerProject
             // yields only the method and worksheet indices.
             if (method != null)
             {
                 stack.Push(method.CodeWorksheets.IndexOf(codeWorksheet));
-                ProgramOrganizationUnit parent = ((CompilerProjectNode)method).Parent as ProgramOrganizationUnit;
+                ProgramOrganizationUnit parent = method.Parent as ProgramOrganizationUnit;
                 if (parent != null)
                 {
                     stack.Push(parent.Methods.IndexOf(method));
                     CompilerProjectNode node = parent;
                     CompilerProject project;
-                    project = (((CompilerProjectNode)parent).Parent as CompilerProject);
+                    project = (parent.Parent as CompilerProject);
                     if (project != null)
                     {
                         do
@@ -42,7 +42,7 @@ namespace Syritia.Compiler
                             // The first step records the POU's index in its own project, and every
                             // later step records the index of the child project in its parent's
                             // Libraries. Example: the pushes 3, 1, 5, 0, 2 give [2, 0, 5, 1, 3].
-                            if ((object)node == (object)parent)
+                            if (node == parent)
                                 stack.Push(project.ProgramOrganizationUnits.IndexOf(parent));
                             else
                             {
@@ -50,7 +50,7 @@ namespace Syritia.Compiler
                                 stack.Push(project.Libraries.IndexOf(library));
                             }
                             node = project;
-                            project = (((CompilerProjectNode)project).Parent as CompilerProject);
+                            project = (project.Parent as CompilerProject);
                         } while (project != null);
                     }
                 }
