@@ -300,7 +300,6 @@ namespace Syritia.UIFramework
 
         /// <summary>
         /// Generates the layout tree by using the read layout items.
-        /// #1040
         /// </summary>
         /// <param name="layout">The layout.</param>
         /// <param name="hasEditorArea">Indicates if workspace has editor area</param>
