@@ -61,7 +61,7 @@ namespace Syritia.UIFramework
             uiFramework = ComponentFramework.GetComponent("Syritia.UIFramework.WpfUIFramework") as WpfUIFramework;
             uiFramework.CreateRoutedCommands();
 
-            ((INotifyPropertyChanged)uiFramework).PropertyChanged += new PropertyChangedEventHandler(UIFrameworkPropertyChanged);
+            uiFramework.PropertyChanged += new PropertyChangedEventHandler(UIFrameworkPropertyChanged);
 
             // Sets an initial title before any solution is open, so the title shows only the
             // application name.

@@ -493,7 +493,7 @@ namespace Syritia.UIFramework
 		{
 			// The map from control to frame is rebuilt on every focus change. ToDictionary throws
 			// if two frames share one control, or if a frame's control is null.
-			Dictionary<object, IEditorFrame> framesByControl = EditorFrames.ToDictionary(frame => (object)((IFrameworkWindow)frame).Control, frame => frame);
+			Dictionary<object, IEditorFrame> framesByControl = EditorFrames.ToDictionary(frame => frame.Control, frame => frame);
 			IEditorFrame editorFrame = null;
 
 			// For a WindowsFormsHost, only its direct child is matched. Hosted Windows Forms
@@ -534,7 +534,7 @@ namespace Syritia.UIFramework
 
 		private IControlBarFrame FindControlBarParent(DependencyObject findFrom)
 		{
-			Dictionary<object, IControlBarFrame> framesByControl = ControlBarFrames.Values.ToDictionary(frame => (object)((IFrameworkWindow)frame).Control, frame => frame);
+			Dictionary<object, IControlBarFrame> framesByControl = ControlBarFrames.Values.ToDictionary(frame => frame.Control, frame => frame);
 			IControlBarFrame controlBarFrame = null;
 
 			if (findFrom is WindowsFormsHost)
@@ -1948,7 +1948,7 @@ namespace Syritia.UIFramework
 				throw new ArgumentNullException("editorFrame");
 			}
 			IEnumerable<IEditorFrame> editors = EditorFrames.Where(editorFrameLocal =>
-				!ReferenceEquals(editorFrameLocal, editorFrame) && ((IFrameworkWindow)editorFrameLocal).IsVisible);
+				!ReferenceEquals(editorFrameLocal, editorFrame) && editorFrameLocal.IsVisible);
 			return CheckForClosingEditors(editors);
 		}
 
@@ -1959,7 +1959,7 @@ namespace Syritia.UIFramework
 
 		public bool CheckForClosingAllVisibleEditors()
 		{
-			IEnumerable<IEditorFrame> editors = EditorFrames.Where(editorFrameLocal => ((IFrameworkWindow)editorFrameLocal).IsVisible);
+			IEnumerable<IEditorFrame> editors = EditorFrames.Where(editorFrameLocal => editorFrameLocal.IsVisible);
 			return CheckForClosingEditors(editors);
 		}
 

@@ -403,7 +403,7 @@ namespace Syritia.Internal.UIFramework
                     IControlBarFrame controlBarFrame = this.framework.CurrentControlBarFrame;
                     if (controlBarFrame != null)
                     {
-                        ((IFrameworkWindow)controlBarFrame).Activate();
+                        controlBarFrame.Activate();
                     }
                 }
             }

@@ -55,7 +55,7 @@ namespace Syritia.Internal.UIFramework
         {
             if (menuItem != null)
             {
-                this.Click = (EventHandler)null;
+                this.Click = null;
                 menuItem.Click -= menuItem_Click;
             }
 
