@@ -331,7 +331,7 @@ namespace Syritia.Compiler.Model
 				{
 					while (enumerator.MoveNext())
 					{
-						node = (CompilerProjectNode) enumerator.Current;
+						node = enumerator.Current;
 						// Parents are detached before the base list is cleared, while the items
 						// can still be enumerated.
 						node.Parent = null;
