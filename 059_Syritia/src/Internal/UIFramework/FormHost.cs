@@ -150,7 +150,7 @@ namespace Syritia.Internal.UIFramework
         /// <param name="windowStyle">The window style.</param>
         internal static void SetWindowStyle(IntPtr hWnd, WindowStyles windowStyle)
         {
-            uint error = NativeMethods.SetWindowLong(hWnd, FormHost.GWL_STYLE, (uint)windowStyle);
+            NativeMethods.SetWindowLong(hWnd, FormHost.GWL_STYLE, (uint)windowStyle);
         }
 
         #endregion

@@ -156,8 +156,7 @@ namespace Syritia.Internal.UIFramework
          try
          {
             Uri imageUri = new Uri(imageName, UriKind.RelativeOrAbsolute);
-            BitmapImage statusBarImage = new BitmapImage(imageUri);
-            return statusBarImage;
+            return new BitmapImage(imageUri);
          }
          catch (IOException)
          {

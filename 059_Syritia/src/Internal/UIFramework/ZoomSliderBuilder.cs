@@ -20,8 +20,7 @@ namespace Syritia.Internal.UIFramework
 		internal static IZoomSliderViewModel BuildZoomSliderWithoutView(IUIFramework uiFramework)
 		{ 
 			ZoomSliderModel model = new ZoomSliderModel(uiFramework);
-			ZoomSliderViewModel viewModel = new ZoomSliderViewModel(model);
-			return viewModel;
+			return new ZoomSliderViewModel(model);
 		}
 	}
 }
