@@ -66,8 +66,7 @@ namespace ProjectPlus
 		private static string InitializeUserApplicationData()
 		{
 			var basePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-			var result = GetDataPath(basePath);
-			return result;
+			return GetDataPath(basePath);
 		}
 
 		/// <summary>
@@ -77,8 +76,7 @@ namespace ProjectPlus
 		private static string InitializeCommonApplicationData()
 		{
 			var basePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			var result = GetDataPath(basePath);
-			return result;
+			return GetDataPath(basePath);
 		}
 		
 		/// <summary>
@@ -87,8 +85,7 @@ namespace ProjectPlus
 		private static string InitializeMyDocuments()
 		{
 			var basePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			var result = GetDocumentPath(basePath);
-			return result;
+			return GetDocumentPath(basePath);
 		}
 		
 		private static string InitializeStartupPath()

@@ -75,8 +75,7 @@ namespace ProjectPlus
                 // Index 0 throws if the entry assembly has no file version attribute; the XAML
                 // reads this through x:Static when the window loads.
                 var versionAttribute = (AssemblyFileVersionAttribute)customAttributes[0];
-                string result = "(Build " + versionAttribute.Version + ")";
-                return result;
+                return "(Build " + versionAttribute.Version + ")";
             }
         }
 
