@@ -397,14 +397,14 @@ namespace Syritia.UIFramework
 
     private static object CoerceHeight(DependencyObject obj, object nValue)
     {
-      WorkspaceGridRowDefinition gridColumnDefinition = (WorkspaceGridRowDefinition)obj;
+      WorkspaceGridRowDefinition gridRowDefinition = (WorkspaceGridRowDefinition)obj;
       // Records the requested height before overriding it, so the value to restore is kept while
       // the row is hidden.
-      gridColumnDefinition.LastVisibleHeight = (GridLength)nValue;
+      gridRowDefinition.LastVisibleHeight = (GridLength)nValue;
 
-      if (gridColumnDefinition.Visible)
+      if (gridRowDefinition.Visible)
       {
-        if (gridColumnDefinition.TempStar)
+        if (gridRowDefinition.TempStar)
         {
           return new GridLength(1, GridUnitType.Star);
         }
