@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using Syritia.Compiler.Model;
 using Syritia.Compiler.Model.Pragma;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler
 {
@@ -35,7 +36,7 @@ namespace Syritia.Compiler
         /// read; the property getter creates it on first use.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 4)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.FourthVersion)]
         private CompilerProjectNodeCollection<InterfaceType> interfaces;
 
         /// <summary>
@@ -43,22 +44,22 @@ namespace Syritia.Compiler
         /// collection on demand.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 7)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SeventhVersion)]
         private CompilerProjectNodeCollection<ElementaryDataType> elementaryDataTypes;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 7)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SeventhVersion)]
         private CompilerProjectNodeCollection<GenericDataType> genericDataTypes;
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 5)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.FifthVersion)]
         private CompilerProjectNodeCollection<PragmaDefinition> pragmas;
 
         //Used for fast-building
         //This property contains either the time stamp of the assembly, or
         //(in case of a library) the maximum time stamp of the files in the library.
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         private DateTime timeStamp;
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.Serialization;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler.Model
 {
@@ -19,7 +20,7 @@ namespace Syritia.Compiler.Model
         /// Optional so that streams written before this field existed still deserialize; in that
         /// case it keeps the default DateTime value.
         /// </summary>
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private DateTime timeStamp;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.Serialization;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler.Model
 {
@@ -19,7 +20,7 @@ namespace Syritia.Compiler.Model
         /// Optional so that older streams without this field still load.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         private DateTime timeStamp;
 
         #endregion

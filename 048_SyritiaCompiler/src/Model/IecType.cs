@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Runtime.Serialization;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler.Model
 {
@@ -90,7 +91,7 @@ namespace Syritia.Compiler.Model
         /// <summary>
         /// Optional so streams written before this field existed still load, leaving it false.
         /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never), OptionalField(VersionAdded = 7)]
+        [DebuggerBrowsable(DebuggerBrowsableState.Never), OptionalField(VersionAdded = (int)CompilerProjectVersion.SeventhVersion)]
         private bool isSafety;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isCompilerGenerated;

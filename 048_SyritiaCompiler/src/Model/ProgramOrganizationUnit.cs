@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.Runtime.Serialization;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler.Model
 {
@@ -23,7 +24,7 @@ namespace Syritia.Compiler.Model
         private CompilerProjectNodeCollection<VariableWorksheet> variableWorksheets;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private CompilerProjectNodeCollection<Method> methods;
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private DateTime timeStamp;
         /// <summary>
@@ -40,20 +41,20 @@ namespace Syritia.Compiler.Model
         /// Optional fields like this one stay null, false or empty when an older stream is read;
         /// the Interfaces getter makes up for a null list.
         /// </summary>
-        [OptionalField(VersionAdded = 4)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.FourthVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<string> interfaces;
         /// <summary>
         /// After deserializing an older stream this field can be null, even though the constructors
         /// set it to an empty string.
         /// </summary>
-        [OptionalField(VersionAdded = 4)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.FourthVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string baseType;
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isFinal;
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isAbstract;
 

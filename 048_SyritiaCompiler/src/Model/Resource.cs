@@ -6,6 +6,7 @@ namespace Syritia.Compiler.Model
     using System.Runtime.Serialization;
     using System.Security.Permissions;
     using Syritia.Compiler.Model.Pragma;
+    using Syritia.Internal.Compiler;
 
 
     /// <summary>
@@ -57,14 +58,14 @@ namespace Syritia.Compiler.Model
         /// Time stamp, seldom used, read-only value.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         private DateTime timeStamp;
 
         /// <summary>
         /// Program (POU) file names.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 4)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.FourthVersion)]
         private List<string> programs;
 
         #endregion

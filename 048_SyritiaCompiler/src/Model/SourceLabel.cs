@@ -4,6 +4,7 @@ using System.Diagnostics.Contracts;
 using System.Globalization;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
+using Syritia.Internal.Compiler;
 
 namespace Syritia.Compiler.Model
 {
@@ -49,7 +50,7 @@ namespace Syritia.Compiler.Model
         /// for example to a ST source label without executable code (dataBlock, workspaceelement and so on)
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 3)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.ThirdVersion)]
         private bool noSequencePoint;
 
         /// <summary>

@@ -5,6 +5,7 @@ namespace Syritia.Compiler.Model
     using System.Diagnostics;
     using System.Runtime.Serialization;
     using System.Diagnostics.CodeAnalysis;
+    using Syritia.Internal.Compiler;
 
 
     /// <summary>
@@ -57,28 +58,28 @@ namespace Syritia.Compiler.Model
         /// Flag for using fixed point interval values.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         private bool useFixedPointInterval;
 
         /// <summary>
         /// Interval value.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         private float fixedPointInterval;
 
         /// <summary>
         /// Flag for using fixed point watchdog values.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         private bool useFixedPointWatchdog;
 
         /// <summary>
         /// Watchdog value.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 9)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.NinthVersion)]
         private float fixedPointWatchdog;
 
         #endregion

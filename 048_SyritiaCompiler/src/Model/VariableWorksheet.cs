@@ -5,6 +5,7 @@ namespace Syritia.Compiler.Model
     using System.Diagnostics;
     using System.Runtime.Serialization;
     using System.Diagnostics.CodeAnalysis;
+    using Syritia.Internal.Compiler;
 
 
     /// <summary>
@@ -32,7 +33,7 @@ namespace Syritia.Compiler.Model
         /// Time stamp, seldom used, read-only value.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [OptionalField(VersionAdded = 2)]
+        [OptionalField(VersionAdded = (int)CompilerProjectVersion.SecondVersion)]
         private DateTime timeStamp;
 
         #endregion

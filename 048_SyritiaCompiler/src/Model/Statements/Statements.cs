@@ -1134,7 +1134,7 @@ namespace Syritia.Compiler.Model.Statements
         /// deserialize; in those, IsSafeOperation comes back as false, the default for bool.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [System.Runtime.Serialization.OptionalField(VersionAdded=8)]
+        [System.Runtime.Serialization.OptionalField(VersionAdded=(int)CompilerProjectVersion.EighthVersion)]
         private bool isSafeOperation;
         
         /// <summary>
