@@ -948,18 +948,18 @@ namespace Syritia.Compiler.Model.Statements
             {
                 // Each branch list is walked by its own index and read from the same list on the
                 // source. Statements, elsif branches and else statements are never cross-matched.
-                for (int index1 = 0; (index1 < this.elsifStatements.Count); index1 = (index1 + 1))
+                for (int index = 0; (index < this.elsifStatements.Count); index = (index + 1))
                 {
-                    this.elsifStatements[index1].CopyUserData(sourceItem.elsifStatements[index1]);
+                    this.elsifStatements[index].CopyUserData(sourceItem.elsifStatements[index]);
                 }
             }
             if ((this.elseStatements != null))
             {
                 // The source must hold at least as many else-statements. A null source list throws
                 // once this list is non-empty.
-                for (int index2 = 0; (index2 < this.elseStatements.Count); index2 = (index2 + 1))
+                for (int index = 0; (index < this.elseStatements.Count); index = (index + 1))
                 {
-                    this.elseStatements[index2].CopyUserData(sourceItem.elseStatements[index2]);
+                    this.elseStatements[index].CopyUserData(sourceItem.elseStatements[index]);
                 }
             }
             CompilerProjectNode.StaticCopyUserData(this, sourceNode);
@@ -989,17 +989,17 @@ namespace Syritia.Compiler.Model.Statements
             {
                 // Elsif branches get this IfStatement as Parent, the same as plain statements.
                 this.elsifStatements.Parent = this;
-                foreach (ElsifStatement child1 in this.elsifStatements)
+                foreach (ElsifStatement child in this.elsifStatements)
                 {
-                    child1.Parent = this;
+                    child.Parent = this;
                 }
             }
             if ((this.elseStatements != null))
             {
                 this.elseStatements.Parent = this;
-                foreach (Statement child2 in this.elseStatements)
+                foreach (Statement child in this.elseStatements)
                 {
-                    child2.Parent = this;
+                    child.Parent = this;
                 }
             }
         }
