@@ -27,13 +27,13 @@ namespace Syritia.UIFramework
                 // Save for later
                 this.Track = track;
 
-                MultiBinding b1 = new MultiBinding();
-                b1.Bindings.Add(new Binding { Source = this });
+                MultiBinding layoutTransformBinding = new MultiBinding();
+                layoutTransformBinding.Bindings.Add(new Binding { Source = this });
                 // ActualHeight is bound only so the transform is recomputed whenever the control's
                 // height changes; the converter reads the height from the control itself.
-                b1.Bindings.Add(new Binding("ActualHeight") { Source = this });
-                b1.Converter = new LayoutTransformConverter();
-                track.SetBinding(FrameworkElement.LayoutTransformProperty, b1);
+                layoutTransformBinding.Bindings.Add(new Binding("ActualHeight") { Source = this });
+                layoutTransformBinding.Converter = new LayoutTransformConverter();
+                track.SetBinding(FrameworkElement.LayoutTransformProperty, layoutTransformBinding);
             }
         }
 
