@@ -147,9 +147,8 @@ namespace Syritia.Internal.UIFramework
          // merged items and every later such item is removed from the parent.
          foreach (var mergedSubitemGroup in mergedSubitems)
          {
-            MergeItemGroup subgroup1 = mergedSubitemGroup;
             IEnumerable<MergeItem> itemsWithSubitems = from item in @group.Items
-                                                       where item.HasItems && item.ItemGroup.SystemName == subgroup1.SystemName
+                                                       where item.HasItems && item.ItemGroup.SystemName == mergedSubitemGroup.SystemName
                                                        select item;
 
             //First relevant item gets the merged items
