@@ -510,10 +510,10 @@ namespace Syritia.UIFramework
                                 // leaves ActualWidth unchanged, so the nested grid's ActualWidth
                                 // handler will not fire. This flag triggers the recursive call
                                 // below so the nested grid still gets clamped.
-                                bool needNotifyRowHeightChanged = leftColumn.ActualWidth == width;
+                                bool needNotifyColumnWidthChanged = leftColumn.ActualWidth == width;
                                 leftColumn.Width = new GridLength(width, leftColumn.Width.GridUnitType);
 
-                                if (needNotifyRowHeightChanged && leftChildElement is WorkspaceGrid)
+                                if (needNotifyColumnWidthChanged && leftChildElement is WorkspaceGrid)
                                 {
                                     WorkspaceGrid childGrid = leftChildElement as WorkspaceGrid;
                                     this.OnWidthChanged(childGrid, EventArgs.Empty);
@@ -529,10 +529,10 @@ namespace Syritia.UIFramework
                                 {
                                     width = rightColumn.MinWidth;
                                 }
-                                needNotifyRowHeightChanged = rightColumn.ActualWidth == width;
+                                needNotifyColumnWidthChanged = rightColumn.ActualWidth == width;
                                 rightColumn.Width = new GridLength(width, rightColumn.Width.GridUnitType);
 
-                                if (needNotifyRowHeightChanged && rightChildElement is WorkspaceGrid)
+                                if (needNotifyColumnWidthChanged && rightChildElement is WorkspaceGrid)
                                 {
                                     WorkspaceGrid childGrid = rightChildElement as WorkspaceGrid;
                                     this.OnWidthChanged(childGrid, EventArgs.Empty);
@@ -574,10 +574,10 @@ namespace Syritia.UIFramework
                             {
                                 width = changedColumn.MinWidth;
                             }
-                            bool needNotifyRowHeightChanged = changedColumn.ActualWidth == width;
+                            bool needNotifyColumnWidthChanged = changedColumn.ActualWidth == width;
                             changedColumn.Width = new GridLength(width, changedColumn.Width.GridUnitType);
 
-                            if (needNotifyRowHeightChanged && lastChildElement is WorkspaceGrid)
+                            if (needNotifyColumnWidthChanged && lastChildElement is WorkspaceGrid)
                             {
                                 WorkspaceGrid childGrid = lastChildElement as WorkspaceGrid;
                                 this.OnWidthChanged(childGrid, EventArgs.Empty);
@@ -598,10 +598,10 @@ namespace Syritia.UIFramework
                                 {
                                     width = changedColumn.MinWidth;
                                 }
-                                needNotifyRowHeightChanged = changedColumn.ActualWidth == width;
+                                needNotifyColumnWidthChanged = changedColumn.ActualWidth == width;
                                 changedColumn.Width = new GridLength(width, changedColumn.Width.GridUnitType);
 
-                                if (needNotifyRowHeightChanged && firstChildElement is WorkspaceGrid)
+                                if (needNotifyColumnWidthChanged && firstChildElement is WorkspaceGrid)
                                 {
                                     WorkspaceGrid childGrid = firstChildElement as WorkspaceGrid;
                                     this.OnWidthChanged(childGrid, EventArgs.Empty);
