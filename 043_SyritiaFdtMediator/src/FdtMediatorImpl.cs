@@ -1375,13 +1375,13 @@ namespace Syritia.Fdt.Mediator {
         if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
           return returnValue;
         
-        string everyone0 = (new SecurityIdentifier(WellKnownSidType.WorldSid, null)
+        string everyone = (new SecurityIdentifier(WellKnownSidType.WorldSid, null)
                                   .Translate(typeof(NTAccount)) as NTAccount).ToString();
 
         try {
           // add access rights for every user
           var dirSecurity = Directory.GetAccessControl(filedir);
-          dirSecurity.AddAccessRule(new FileSystemAccessRule(everyone0,
+          dirSecurity.AddAccessRule(new FileSystemAccessRule(everyone,
                                                             FileSystemRights.FullControl,
                                                             InheritanceFlags.ContainerInherit |
                                                             InheritanceFlags.ObjectInherit,
@@ -2077,7 +2077,7 @@ namespace Syritia.Fdt.Mediator {
         } else {
           int functionId = GetFunctionId(e.FunctionCall);
           string functionName = GetFunctionName(e.ProjectNode, functionId);
-          ((Control)editorFrame.Control).Tag = (object)functionName; 
+          ((Control)editorFrame.Control).Tag = functionName; 
           FdtMediatorConfiguration config = FdtMediatorConfiguration;
           
           editorFrame.Caption = Utility.CreateDtmNameFromPattern(config.DtmNameDisplayPattern, config.DtmNameDisplayBusAddress, e.ProjectNode as IDtmProxy);
