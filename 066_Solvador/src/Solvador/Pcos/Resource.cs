@@ -285,12 +285,12 @@ namespace Solvador.Pcos {
 	{
 		static public object RGetObject(UIntPtr dataType)
 		{
-		    return (object)new char[128];
+		    return new char[128];
 		}
 		
 		static public object RGetArray(UIntPtr dataType, IntPtr numOfElements)
 		{
-		    return (object)new char[1024];
+		    return new char[1024];
 		}
 		
 		static public unsafe void* RGetValue(UIntPtr dataType)
@@ -977,7 +977,7 @@ namespace Solvador.Pcos {
 			currentCpuLoadTm -= (int)elapsed;
 			if (currentCpuLoadTm < 0)
 			{
-				LoadCount = (uint)cpuLoadCounter;
+				LoadCount = cpuLoadCounter;
 				if (cpuCores > 1) {
 					int avg = 0;
 					for (int i = 0; i < cpuLoadCounters.Length; i++)
