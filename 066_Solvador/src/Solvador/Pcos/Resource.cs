@@ -277,7 +277,7 @@ namespace Solvador.Pcos {
 	
 
 	/// <summary>
-	/// Implements class Retain. Observe AR000028 by changing this file.
+	/// Implements class Retain.
 	/// Class for buffering retain variables between warm start
 	/// </summary>
 	[Native]
