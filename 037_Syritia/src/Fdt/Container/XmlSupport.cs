@@ -51,24 +51,24 @@ namespace Syritia.Fdt.Container
       foreach (string xmlSchemaPathEntry in xmlSchemaPathEntries)
       {
         // An entry without ';' yields a single part, so its prefix is empty.
-        string[] strArray = xmlSchemaPathEntry.Split(';');
-        string str1;
-        if (strArray[0] != null && strArray.Length != 0)
+        string[] entryParts = xmlSchemaPathEntry.Split(';');
+        string schemaUri;
+        if (entryParts[0] != null && entryParts.Length != 0)
         {
-          str1 = strArray[0];
+          schemaUri = entryParts[0];
         }
         else
         {
           TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, resourceManager, "ArgumentNullException.XmlSchemaPath", TraceEventType.Error);
           throw new ArgumentNullException("xmlSchemaPath");
         }
-        string str2;
-        if (strArray.Length > 1 && strArray[1] != null && strArray.Length != 0)
-          str2 = strArray[1];
+        string schemaPrefix;
+        if (entryParts.Length > 1 && entryParts[1] != null && entryParts.Length != 0)
+          schemaPrefix = entryParts[1];
         else
-          str2 = string.Empty;
+          schemaPrefix = string.Empty;
         // An empty prefix is written as the default namespace declaration xmlns="...".
-        xmlTextWriter.WriteAttributeString("xmlns", str2, (string) null, str1);
+        xmlTextWriter.WriteAttributeString("xmlns", schemaPrefix, (string) null, schemaUri);
       }
       // With closeFirstElement false the FDT root stays open so the caller can write children and
       // then finish with EndXmlDocument.
@@ -253,7 +253,7 @@ namespace Syritia.Fdt.Container
     {
       XmlDocument xmlDocument = new XmlDocument();
       StringBuilder stringBuilder = new StringBuilder();
-      int num1 = 0;
+      int emptyStepCount = 0;
       if (documentContent == null || documentContent.Length < 1)
       {
         TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, resourceManager, "ArgumentNullException.DocumentContent", TraceEventType.Error);
@@ -314,30 +314,30 @@ namespace Syritia.Fdt.Container
       // Steps without a prefix get "def:". Single-character steps such as "." or "*" are kept
       // unchanged. Example: "Item/fdt:Data" becomes "def:Item/fdt:Data", and
       // "/Item/fdt:Data/Value" becomes "//def:Item/fdt:Data/def:Value".
-      string[] strArray = xPath.Split('/');
-      for (int index = 0; index < strArray.Length; ++index)
+      string[] steps = xPath.Split('/');
+      for (int index = 0; index < steps.Length; ++index)
       {
-        string str = strArray[index];
-        if (str.Length < 1)
+        string step = steps[index];
+        if (step.Length < 1)
         {
           stringBuilder.Append("/");
-          ++num1;
+          ++emptyStepCount;
         }
-        else if (str.IndexOf(':') < 0 && str.Length > 1)
+        else if (step.IndexOf(':') < 0 && step.Length > 1)
         {
-          if (stringBuilder.Length > 0 && index > 0 && num1 < 2)
+          if (stringBuilder.Length > 0 && index > 0 && emptyStepCount < 2)
             stringBuilder.Append("/");
           stringBuilder.Append("def");
           stringBuilder.Append(":");
-          stringBuilder.Append(str);
-          num1 = 0;
+          stringBuilder.Append(step);
+          emptyStepCount = 0;
         }
         else
         {
-          if (stringBuilder.Length > 0 && index > 0 && num1 < 2)
+          if (stringBuilder.Length > 0 && index > 0 && emptyStepCount < 2)
             stringBuilder.Append("/");
-          stringBuilder.Append(str);
-          num1 = 0;
+          stringBuilder.Append(step);
+          emptyStepCount = 0;
         }
       }
       xmlDocument.LoadXml(documentContent);
@@ -435,14 +435,14 @@ namespace Syritia.Fdt.Container
       if (searchedDataEntries != null && searchedDataEntries.Length != 0)
       {
         string[] dataEntriesFromNode = new string[searchedDataEntries.Length];
-        int index1 = 0;
+        int index = 0;
         XmlNode xmlNode = xmlNodeRoot.SelectSingleNode(xPath, namespaceManager);
         if (xmlNode != null)
         {
           foreach (string name in searchedDataEntries)
           {
-            dataEntriesFromNode[index1] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
-            ++index1;
+            dataEntriesFromNode[index] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
+            ++index;
           }
         }
         return dataEntriesFromNode;
@@ -465,24 +465,24 @@ namespace Syritia.Fdt.Container
         XmlNodeList xmlNodeList = xmlNodeRoot.SelectNodes(xPath, namespaceManager);
         if (xmlNodeList != null)
         {
-          string[][] strArrayArray = new string[xmlNodeList.Count][];
-          int index1 = 0;
+          string[][] dataEntriesFromNodes = new string[xmlNodeList.Count][];
+          int nodeIndex = 0;
           foreach (XmlNode xmlNode in xmlNodeList)
           {
-            int index2 = 0;
-            string[] strArray = new string[searchedDataEntries.Length];
+            int entryIndex = 0;
+            string[] dataEntries = new string[searchedDataEntries.Length];
             if (xmlNode != null)
             {
               foreach (string name in searchedDataEntries)
               {
-                strArray[index2] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
-                ++index2;
+                dataEntries[entryIndex] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
+                ++entryIndex;
               }
             }
-            strArrayArray[index1] = strArray;
-            ++index1;
+            dataEntriesFromNodes[nodeIndex] = dataEntries;
+            ++nodeIndex;
           }
-          return strArrayArray;
+          return dataEntriesFromNodes;
         }
       }
       return (string[][]) null;
