@@ -44,7 +44,7 @@ namespace Syritia.Fdt.Container
         TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, resourceManager, "ArgumentNullException.XmlSchemaPathEntries", TraceEventType.Warning);
       // The writer appends straight into the caller's builder. The builder holds the complete text
       // only after the writer is flushed or closed.
-      XmlTextWriter xmlTextWriter = new XmlTextWriter((TextWriter) new StringWriter(documentStringBuilder));
+      XmlTextWriter xmlTextWriter = new XmlTextWriter(new StringWriter(documentStringBuilder));
       xmlTextWriter.Namespaces = true;
       xmlTextWriter.WriteStartDocument();
       xmlTextWriter.WriteStartElement("FDT");
@@ -68,7 +68,7 @@ namespace Syritia.Fdt.Container
         else
           schemaPrefix = string.Empty;
         // An empty prefix is written as the default namespace declaration xmlns="...".
-        xmlTextWriter.WriteAttributeString("xmlns", schemaPrefix, (string) null, schemaUri);
+        xmlTextWriter.WriteAttributeString("xmlns", schemaPrefix, null, schemaUri);
       }
       // With closeFirstElement false the FDT root stays open so the caller can write children and
       // then finish with EndXmlDocument.
@@ -441,13 +441,13 @@ namespace Syritia.Fdt.Container
         {
           foreach (string name in searchedDataEntries)
           {
-            dataEntriesFromNode[index] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
+            dataEntriesFromNode[index] = XmlSupport.GetAttribute(xmlNode, name, null);
             ++index;
           }
         }
         return dataEntriesFromNode;
       }
-      return (string[]) null;
+      return null;
     }
 
     /// <summary>
@@ -475,7 +475,7 @@ namespace Syritia.Fdt.Container
             {
               foreach (string name in searchedDataEntries)
               {
-                dataEntries[entryIndex] = XmlSupport.GetAttribute(xmlNode, name, (ResourceManager) null);
+                dataEntries[entryIndex] = XmlSupport.GetAttribute(xmlNode, name, null);
                 ++entryIndex;
               }
             }
@@ -485,7 +485,7 @@ namespace Syritia.Fdt.Container
           return dataEntriesFromNodes;
         }
       }
-      return (string[][]) null;
+      return null;
     }
 
     /// <summary>
@@ -523,7 +523,7 @@ namespace Syritia.Fdt.Container
       XmlAttribute attributeNode = xmlNode.Attributes[attributeName];
       if (attributeNode != null)
         return attributeNode.Value;
-      return (string) null;
+      return null;
     }
 
     public static bool GetAttributeAsBool(
@@ -592,15 +592,15 @@ namespace Syritia.Fdt.Container
       }
       catch (ArgumentNullException ex)
       {
-        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, (ResourceManager) null, nameof (ArgumentNullException), (string) ex.Message, TraceEventType.Error);
+        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, null, nameof (ArgumentNullException), ex.Message, TraceEventType.Error);
       }
       catch (FormatException ex)
       {
-        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, (ResourceManager) null, nameof (FormatException), (string) ex.Message, TraceEventType.Error);
+        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, null, nameof (FormatException), ex.Message, TraceEventType.Error);
       }
       catch (OverflowException ex)
       {
-        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, (ResourceManager) null, nameof (OverflowException), (string) ex.Message, TraceEventType.Error);
+        TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, null, nameof (OverflowException), ex.Message, TraceEventType.Error);
       }
       return num;
     }
@@ -615,7 +615,7 @@ namespace Syritia.Fdt.Container
       // Matching is on member names and is case-sensitive, so numeric text such as "1" is not
       // matched. A missing or unknown value falls back to the member "unknown", so enumType must
       // define it or Enum.Parse throws ArgumentException.
-      if (attribute == null || !Enum.IsDefined(enumType, (object) attribute))
+      if (attribute == null || !Enum.IsDefined(enumType, attribute))
       {
         TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, resourceManager, "ArgumentNullException.Attribute", TraceEventType.Warning);
         attribute = "unknown";
@@ -641,7 +641,7 @@ namespace Syritia.Fdt.Container
       Type enumType,
       bool isRequired)
     {
-      object obj = (object) null;
+      object obj = null;
       if (xmlReader == null)
       {
         TraceWrapper.WriteMessageToLog(XmlSupport.traceSource, resourceManager, "ArgumentNullException.XmlReader", TraceEventType.Error);
@@ -690,7 +690,7 @@ namespace Syritia.Fdt.Container
             attribute = "string_EnumMember";
             break;
         }
-        if (Enum.IsDefined(enumType, (object) attribute))
+        if (Enum.IsDefined(enumType, attribute))
         {
           obj = Enum.Parse(enumType, attribute, false);
           if (obj == null)
@@ -710,7 +710,7 @@ namespace Syritia.Fdt.Container
       Type enumType,
       bool isRequired)
     {
-      return XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, attributeName, (string) null, enumType, isRequired);
+      return XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, attributeName, null, enumType, isRequired);
     }
 
     /// <summary>
