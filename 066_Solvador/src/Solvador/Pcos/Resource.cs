@@ -580,7 +580,7 @@ namespace Solvador.Pcos {
 				Tm2MaxLoadCalc=(*smptr).LdCalcTm;
 				MaxLoadCount=Tm2MaxLoadCalc;
 				MaxLoadTm=(*smptr).MaxLdTm;
-				SchedPeriod = (ushort)(*smptr).ScheduleInterval;
+				SchedPeriod = (*smptr).ScheduleInterval;
 				EsmSupport = (*smptr).EsmSupport;
 			}
 			// Divided by 10000: for example, the default 1000000 gives fullCycFakt 100, and

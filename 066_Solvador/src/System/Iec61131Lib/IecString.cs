@@ -54,7 +54,7 @@ namespace System.Iec61131Lib
         {
           if (i < m_currentLength)
           {
-            m_iecString[i] = (char)value[i];
+            m_iecString[i] = value[i];
           }
           else
           {
@@ -81,7 +81,7 @@ namespace System.Iec61131Lib
       {
         if (i < m_currentLength)
         {
-          m_iecString[i] = (char)iecString[i];
+          m_iecString[i] = iecString[i];
         }
         else
         {
@@ -342,12 +342,12 @@ namespace System.Iec61131Lib
       {
         for(index = 0; index < strA.Length; index++)
         {
-          strDest.m_iecString[index] = (char)strA[index];
+          strDest.m_iecString[index] = strA[index];
         }
 
         for(index2 = 0; index2 < strB.m_currentLength; index2++)
         {
-          strDest.m_iecString[index] = (char)strB.m_iecString[index2];
+          strDest.m_iecString[index] = strB.m_iecString[index2];
           index++;
         }
 
@@ -376,7 +376,7 @@ namespace System.Iec61131Lib
 
         for(index2 = 0; index2 < strB.Length; index2++)
         {
-          strDest.m_iecString[index] = (char)strB[index2];
+          strDest.m_iecString[index] = strB[index2];
           index++;
         }
 
@@ -400,12 +400,12 @@ namespace System.Iec61131Lib
       {
         for(index = 0; index < strA.Length; index++)
         {
-          strDest.m_iecString[index] = (char)strA[index];
+          strDest.m_iecString[index] = strA[index];
         }
 
         for(index2 = 0; index2 < strB.Length; index2++)
         {
-          strDest.m_iecString[index] = (char)strB[index2];
+          strDest.m_iecString[index] = strB[index2];
           index++;
         }
 
@@ -510,7 +510,7 @@ namespace System.Iec61131Lib
               if ((strSource.Length == index)||(strDest.m_maxLength == index2))
                 break;
 
-              strDest.m_iecString[index2] = (char)strSource[index];
+              strDest.m_iecString[index2] = strSource[index];
               index++;
               index2++;
             }
@@ -605,7 +605,7 @@ namespace System.Iec61131Lib
           index3 = 0;
           while (index < StartIndex)
           {					
-            strDest.m_iecString[index3] = (char)strSource[index];
+            strDest.m_iecString[index3] = strSource[index];
             index++;
             index3++;
           }
@@ -619,7 +619,7 @@ namespace System.Iec61131Lib
           }
           while (index < strSource.Length)
           {					
-            strDest.m_iecString[index3] = (char)strSource[index];
+            strDest.m_iecString[index3] = strSource[index];
             index++;
             index3++;
           }
@@ -662,7 +662,7 @@ namespace System.Iec61131Lib
           index2 = 0;
           while (index2 < strInsert.Length)
           {
-            strDest.m_iecString[index3] = (char)strInsert[index2];
+            strDest.m_iecString[index3] = strInsert[index2];
             index2++;
             index3++;
           }
@@ -704,7 +704,7 @@ namespace System.Iec61131Lib
           index3 = 0;
           while (index < StartIndex)
           {					
-            strDest.m_iecString[index3] = (char)strSource[index];
+            strDest.m_iecString[index3] = strSource[index];
             index++;
             index3++;
           }
@@ -712,14 +712,14 @@ namespace System.Iec61131Lib
           index2 = 0;
           while (index2 < strInsert.Length)
           {
-            strDest.m_iecString[index3] = (char)strInsert[index2];
+            strDest.m_iecString[index3] = strInsert[index2];
             index2++;
             index3++;
           }
 
           while (index < strSource.Length)
           {					
-            strDest.m_iecString[index3] = (char)strSource[index];
+            strDest.m_iecString[index3] = strSource[index];
             index++;
             index3++;
           }
@@ -806,7 +806,7 @@ namespace System.Iec61131Lib
 
           while (index < StartIndex)
           {					
-            strDest.m_iecString[index2] = (char)strSource[index];
+            strDest.m_iecString[index2] = strSource[index];
             index++;
             index2++;
           }
@@ -814,7 +814,7 @@ namespace System.Iec61131Lib
           index = (short)(index + Length);
           while (index < strSource.Length)
           {					
-            strDest.m_iecString[index2] = (char)strSource[index];
+            strDest.m_iecString[index2] = strSource[index];
 
             index++;
             index2++;
@@ -1086,7 +1086,7 @@ namespace System.Iec61131Lib
 
             while (index < StartIndex)
             {					
-              strDest.m_iecString[index3] = (char)strSource[index];
+              strDest.m_iecString[index3] = strSource[index];
               index++;
               index3++;
             }
@@ -1102,7 +1102,7 @@ namespace System.Iec61131Lib
 
             while (index < strSource.Length)
             {					
-              strDest.m_iecString[index3] = (char)strSource[index];
+              strDest.m_iecString[index3] = strSource[index];
               index++;
               index3++;
             }
@@ -1158,7 +1158,7 @@ namespace System.Iec61131Lib
             index2 = 0;
             while (index2 < Length) 
             {
-              strDest.m_iecString[index3] = (char)strReplace[index2];
+              strDest.m_iecString[index3] = strReplace[index2];
               ++index;
               ++index2;
               ++index3;
@@ -1213,7 +1213,7 @@ namespace System.Iec61131Lib
 
             while (index < StartIndex)
             {					
-              strDest.m_iecString[index3] = (char)strSource[index];
+              strDest.m_iecString[index3] = strSource[index];
               index++;
               index3++;
             }
@@ -1221,7 +1221,7 @@ namespace System.Iec61131Lib
             index2 = 0;
             while (index2 < Length) 
             {
-              strDest.m_iecString[index3] = (char)strReplace[index2];
+              strDest.m_iecString[index3] = strReplace[index2];
               ++index;
               ++index2;
               ++index3;
@@ -1229,7 +1229,7 @@ namespace System.Iec61131Lib
 
             while (index < strSource.Length)
             {					
-              strDest.m_iecString[index3] = (char)strSource[index];
+              strDest.m_iecString[index3] = strSource[index];
               index++;
               index3++;
             }
@@ -1266,7 +1266,7 @@ namespace System.Iec61131Lib
       {
         for (index = 0; index < strSource.Length; index++)
         {
-          strDest.m_iecString[index] = (char)strSource[index];
+          strDest.m_iecString[index] = strSource[index];
         }
 
         result = index;

@@ -639,17 +639,17 @@ namespace System.Iec61131Lib
         {
             if ((value < 0) && (specifier == 'D'))
             {
-                FormatIntern((char)specifier, (uint)-value, numbers, true, 0);
+                FormatIntern(specifier, (uint)-value, numbers, true, 0);
             }
             else
             {
-                FormatIntern((char)specifier, (uint)value, numbers, false);
+                FormatIntern(specifier, (uint)value, numbers, false);
             }
         }
 
         public void ToString(char specifier, uint value, int numbers = 0)
         {
-            FormatIntern((char)specifier, value, numbers, false);
+            FormatIntern(specifier, value, numbers, false);
         }
 
         public void ToString(char specifier, long value, int numbers = 0, int iecTypeCode = 0)
@@ -676,18 +676,18 @@ namespace System.Iec61131Lib
                 {
                     // Negative values in hex are cast to ulong and printed as their 64-bit
                     // two's-complement pattern.
-                    FormatIntern64((char)specifier, (ulong)value, numbers, false, iecTypeCode);
+                    FormatIntern64(specifier, (ulong)value, numbers, false, iecTypeCode);
                 }
             }
             else
             {
                 if (value > Int32.MaxValue)
                 {
-                    FormatIntern64((char)specifier, (ulong)value, numbers, false, iecTypeCode);
+                    FormatIntern64(specifier, (ulong)value, numbers, false, iecTypeCode);
                 }
                 else
                 {
-                    FormatIntern((char)specifier, (uint)value, numbers, false, iecTypeCode);
+                    FormatIntern(specifier, (uint)value, numbers, false, iecTypeCode);
                 }
             }
         }
@@ -696,22 +696,22 @@ namespace System.Iec61131Lib
         {
             if (value > Int32.MaxValue)
             {
-                FormatIntern64((char)specifier, value, numbers, false);
+                FormatIntern64(specifier, value, numbers, false);
             }
             else
             {
-                FormatIntern((char)specifier, (uint)value, numbers, false);
+                FormatIntern(specifier, (uint)value, numbers, false);
             }
         }
 
         public void ToString(char specifier, double value, int width = 0, int precision = 0)
         {
-            FormatInternDouble((char)specifier, value, width, precision);
+            FormatInternDouble(specifier, value, width, precision);
         }
 
         public void ToString(char specifier, float value, int width = 0, int precision = 0)
         {
-            FormatInternSingle((char)specifier, value, width, precision);
+            FormatInternSingle(specifier, value, width, precision);
         }
 
         private unsafe void FormatIntern(int specifier, uint value, int numbers, bool isNeg, int iecTypeCode = 0)
