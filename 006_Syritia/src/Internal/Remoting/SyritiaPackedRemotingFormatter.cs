@@ -280,10 +280,10 @@ namespace Syritia.Internal.Remoting
 		private static void WriteCoreElementType(BinaryWriter bw, Type type, SyritiaMarshalType marshalType)
 		{
 			byte coreType = GetCorElementType(type);
-			bw.Write((byte) coreType);
+			bw.Write(coreType);
 			if (coreType == (byte) CorElementType.Array)
 			{
-				bw.Write((byte) GetCorElementType(type.GetElementType()));
+				bw.Write(GetCorElementType(type.GetElementType()));
 			}
 			else if (coreType == (byte) CorElementType.String)
 			{

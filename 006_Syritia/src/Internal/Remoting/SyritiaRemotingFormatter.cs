@@ -849,7 +849,7 @@ namespace Syritia.Internal.Remoting
                     return null;
                 case CorElementType.Array:
 
-                    Int16 elementArrayType = (Int16)(((Int16)type) & 0x00FF);
+                    Int16 elementArrayType = (Int16)(type & 0x00FF);
 
                     Type arrElem = GetSystemType(elementArrayType);
                     Type arr = arrElem.MakeArrayType(1);
