@@ -20,7 +20,7 @@ namespace Solvador {
 			object domHandleStr = AppDomain.CurrentDomain.GetData("SOLVADOR_APPDOMAIN_HANDLE");
 			if (domHandleStr != null) {
 				// The stored data must be a boxed IntPtr, otherwise the cast throws.
-				AppDomainHandle = ((IntPtr)(IntPtr)domHandleStr).ToPointer();
+				AppDomainHandle = ((IntPtr)domHandleStr).ToPointer();
 			}
 		}
 		/// <summary>
