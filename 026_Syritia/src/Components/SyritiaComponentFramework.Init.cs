@@ -31,9 +31,9 @@ namespace Syritia.Components
 			if (Environment.OSVersion.Platform != PlatformID.Unix && Environment.OSVersion.Platform != PlatformID.MacOSX)
 			{
 				if (this.requestedAppConfig == null)
-					configurationService = new ConfigurationService2((IEnumerable)extensionFolders.ToArray(typeof(string)));
+					configurationService = new ConfigurationService2(extensionFolders.ToArray(typeof(string)));
 				else
-					configurationService = new ConfigurationService2(this.requestedAppConfig, this.requestedUserConfig, (IEnumerable)extensionFolders.ToArray(typeof(string)));
+					configurationService = new ConfigurationService2(this.requestedAppConfig, this.requestedUserConfig, extensionFolders.ToArray(typeof(string)));
 			}
 			else
 			{
@@ -704,7 +704,7 @@ namespace Syritia.Components
 					{
 						// normal working routine in our runtime:
 						if (appConfigName == null)
-							configurationService = new ConfigurationService2((IEnumerable)extensionFolders.ToArray(typeof(string)));
+							configurationService = new ConfigurationService2(extensionFolders.ToArray(typeof(string)));
 						else
 							configurationService = new ConfigurationService2(appConfigName, userConfigName, null);
 					}
