@@ -318,7 +318,7 @@ namespace Syritia.UserManagementUI
       }
       foreach ( ListViewItem item in items )
       {
-        IIdentity ident = ( item as ListViewItem ).Tag as IIdentity;
+        IIdentity ident = item.Tag as IIdentity;
         administration.RemoveUser( ident );
         listViewUsers.Items.Remove( item );
       }
