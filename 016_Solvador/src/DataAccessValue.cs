@@ -93,8 +93,7 @@ namespace Solvador
 				// Throws when no value has been stored.
 				Type t = m_value.GetType();
 				nuint handle = TypeInfo.GetHandleFromType(t);
-				int typeCode = TypeInfo.GetTypeCode(handle);
-				return typeCode;
+				return TypeInfo.GetTypeCode(handle);
 			}
 		}
 

@@ -204,8 +204,7 @@ namespace Solvador {
 
 		[Managed]
 		public static unsafe nuint GetCurrentDomainHandle() {
-			nuint handle = new UIntPtr(AppDomainHandle);
-			return handle;
+			return new UIntPtr(AppDomainHandle);
 		}
 
 		/// <summary>
