@@ -171,8 +171,7 @@ namespace Syritia.Internal.Components
       private static MergeInfo GetMergeInfo(string appConfigFileName) 
       { 
          Configuration appconfig = OpenSingleConfigFile(appConfigFileName); 
-         MergeInfo config = appconfig.GetSection(MERGE_INFO_SECTION_NAME) as MergeInfo;   
-         return config; 
+         return appconfig.GetSection(MERGE_INFO_SECTION_NAME) as MergeInfo; 
       } 
       /// <summary>
       /// A file holding merge info is treated as merged output, so the .bak is the original;
