@@ -23,8 +23,7 @@ namespace Syritia.MPOnline
         public byte[] ReadRawList(VariableList varList)
         {
             // A null result means the read failed; RetainManager relies on this.
-            byte[] values = onlineAdapter.ReadRawVariablesList(varList);
-            return values;
+            return onlineAdapter.ReadRawVariablesList(varList);
         }
         
         public bool WriteRawList(VariableList varList, byte[] values)
@@ -34,8 +33,7 @@ namespace Syritia.MPOnline
 		
 		public VariableList CreateList()
 		{
-			VariableList varList = new VariableList();
-			return varList;
+			return new VariableList();
 		}
 		#endregion
     }
