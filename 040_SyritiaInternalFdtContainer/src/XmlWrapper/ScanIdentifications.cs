@@ -162,10 +162,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 					namespac = tempXmlReader.GetAttribute("DevScanId", "http://www.w3.org/2000/xmlns/");
 				}
 
-				//Select the corresponding transformation schema file. PR12474
+				//Select the corresponding transformation schema file.
 				string xslFilePath = "";
 				System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo(xmlSchemaDirectoryPath);
-				//Try to find the file in case that xmlSchemaDirectoryPath is the path of the FDT Container (Schema files are storaged in FDT Container\schemas) PR12790
+				//Try to find the file in case that xmlSchemaDirectoryPath is the path of the FDT Container (Schema files are storaged in FDT Container\schemas)
 				foreach (System.IO.FileInfo file in dirInfo.GetFiles())
 				{
 					// Any file whose path contains IdentTransformation.xsl wins; if several match,
