@@ -54,7 +54,7 @@ internal class CecilAssemblyReader:AssemblyReader
                     for (int nParameterSeqNum = 0; nParameterSeqNum < nParameterCount; nParameterSeqNum++)
                     {
                         Mono.Cecil.ParameterDefinition lParameterInfo = lMethod.Parameters[nParameterSeqNum];
-                        System.Type lCurrentType = pRequiredParameterTypes[nParameterSeqNum] as System.Type;
+                        System.Type lCurrentType = pRequiredParameterTypes[nParameterSeqNum];
                         // Matching relies on the Cecil type name and the reflection type name
                         // printing the same text, so a method with no parameters matches on name
                         // alone.

@@ -459,7 +459,7 @@ internal partial class CUtlMSILGenerator
 			result = 0;
 			return result;
 		}
-		ulong ulHandle = (ulong)ulDataTypeHandle;
+		ulong ulHandle = ulDataTypeHandle;
 		// Subtracting 1 moves handles 1 to 21 onto cases 0 to 20, so handle 10 selects the float
 		// case and handle 11 the double case; handle 0 wraps to a very large value and falls
 		// through to the error result.

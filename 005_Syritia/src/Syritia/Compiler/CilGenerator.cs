@@ -49,7 +49,7 @@ namespace Syritia.Compiler
         public override IInstancePathMapper GetInstancePathMapper(CompilerProject compilerProject)
         {
             // A new mapper is created on every call and is never cached.
-            return new InstancePathMapper(compilerProject) as IInstancePathMapper;
+            return new InstancePathMapper(compilerProject);
         }
 
         /// <summary>

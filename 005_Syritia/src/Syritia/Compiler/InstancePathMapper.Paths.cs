@@ -67,7 +67,7 @@ namespace Syritia.Compiler
                 result.Add(instance.Name);
                 index++;
                 ProgramOrganizationUnit program = this.GetProgram(instance.Type);
-                variables = program != null ? (IEnumerable<Variable>)new VariableEnumerable(program) : new Variable[0];
+                variables = program != null ? new VariableEnumerable(program) : new Variable[0];
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Syritia.Compiler
                 Variable variable = GetVariable(variables, parts[index]);
                 result.Add(variable != null ? variable.Name : parts[index]);
                 StructureDataType structure = variable != null ? GetIecType(new IecTypeEnumerable(this.compilerProject), variable.DataType) as StructureDataType : null;
-                variables = structure != null ? (IEnumerable<Variable>)structure.Fields : new Variable[0];
+                variables = structure != null ? structure.Fields : new Variable[0];
             }
             return String.Join(".", result.ToArray());
         }

@@ -23,7 +23,7 @@ namespace Syritia.Compiler
             m_pNodeIDList = pNodeIDList;
             pNodeIDList.Clear();
             m_nIdCount = 1;
-            node.Accept((CompilerProjectNodeVisitor)this);
+            node.Accept(this);
         }
 
         /// <summary>

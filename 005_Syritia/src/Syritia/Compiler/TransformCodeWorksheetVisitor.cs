@@ -26,7 +26,7 @@ namespace Syritia.Compiler
         public List<KeyValuePair<CompilerProjectNode, string>> TransformCodeWorksheets(CompilerProject node)
         {
             m_pCompilerProject = node;
-            node.Accept((CompilerProjectNodeVisitor)this);
+            node.Accept(this);
             return m_pErrorMessages;
         }
         /// <summary>
