@@ -473,8 +473,8 @@ namespace Syritia.Internal.Remoting
 					cipherOut.IV = randomIV;
 				}
 
-				outBuf[i++] = (byte) 0;
-				outBuf[i++] = (byte) 0;
+				outBuf[i++] = 0;
+				outBuf[i++] = 0;
 				outBuf[i++] = (byte) outBacklog;
 				outBuf[i++] = (byte) (outBacklog >> 8);
 			}

@@ -617,7 +617,7 @@ namespace Syritia.Internal.Remoting
 				
 								// Packet type 0 and invoke packets are not valid answers to a
 								// GetService request.
-								if (((short)header.PacketType == 0) || (header.PacketType == SyritiaPacketType.InvokeRequest) || (header.PacketType == SyritiaPacketType.InvokeConfirmation))
+								if ((header.PacketType == 0) || (header.PacketType == SyritiaPacketType.InvokeRequest) || (header.PacketType == SyritiaPacketType.InvokeConfirmation))
 								{
 									throw new IOException("Wrong Command header");
 								}

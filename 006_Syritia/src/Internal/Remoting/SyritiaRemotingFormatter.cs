@@ -282,7 +282,7 @@ namespace Syritia.Internal.Remoting
                 {
                     Type objtype = obj.GetType();
                     Int16 marshal = (Int16)(GetCorElementType(objtype) << 8);
-                    if (marshal == (Int16)((Int16)CorElementType.Array << 8))
+                    if (marshal == (Int16)CorElementType.Array << 8)
                         marshal |= GetCorElementType(objtype.GetElementType());
                     else
                         marshal |= GetLegthOfType(objtype);
