@@ -21,7 +21,7 @@ namespace Solvador {
     [Managed]
     public static bool HasAttribute(nuint rfhndl, Type attrType) {
       int attrId;
-      return HasAttribute(rfhndl, (object)attrType, out attrId);
+      return HasAttribute(rfhndl, attrType, out attrId);
     }
 
     internal static bool HasAttribute(nuint rfhndl, object attrType, out int attrId) {
