@@ -2,7 +2,7 @@ using System;
 using stimdr = System.Runtime.InteropServices.DllImportAttribute;
 using stiocst = System.Runtime.InteropServices.CallingConvention;
 
-[module: System.Iec61131Lib.MODULE_IDENTIFICATION(Id = (ushort)0xDF5A, Version = "1.0.0.0", Name = "SELVOZA", Description = ".NET Framework 2.0 native class")]
+[module: System.Iec61131Lib.MODULE_IDENTIFICATION(Id = 0xDF5A, Version = "1.0.0.0", Name = "SELVOZA", Description = ".NET Framework 2.0 native class")]
 
 namespace SELVOZA.Managed
 {
