@@ -117,14 +117,14 @@ namespace Syritia.ObjectStore {
 		}
 
 		public override FileInfo GetFile(DirectoryInfo directory) {
-			if (directory != (DirectoryInfo)null) {
+			if (directory != null) {
 				return (FileInfo)this.FileRepository.GetData(this.fileId, directory.FullName, true);
 			}
 			return (FileInfo)this.FileRepository.GetData(this.fileId, true);
 		}
 
 		public override FileInfo CheckOut() {
-			return CheckOut((DirectoryInfo)null);
+			return CheckOut(null);
 		}
 
 		/// <summary>
@@ -133,7 +133,7 @@ namespace Syritia.ObjectStore {
 		/// </summary>
 		public override FileInfo CheckOut(DirectoryInfo directory) {
 			FileInfo fi;
-			if (directory != (DirectoryInfo)null) {
+			if (directory != null) {
 				fi = (FileInfo)FileRepository.GetData(fileId, directory.FullName, false);
 			} else {
 				fi = (FileInfo)FileRepository.GetData(fileId, false);

@@ -168,7 +168,7 @@ namespace Syritia.Internal.Archive
 		{
 			// The destination must also implement IArchiveFolder, or the cast throws
 			// InvalidCastException. Only the folder's contents are copied, with overwrite off.
-			innerFolder.Copy((IArchiveFolder)destination, false);
+			innerFolder.Copy(destination, false);
 		}
 
         public void Rename(string dataSource, string newName)

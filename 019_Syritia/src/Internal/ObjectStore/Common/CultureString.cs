@@ -183,7 +183,7 @@ namespace Syritia.Internal.ObjectStore.Common
 
 		public bool Equals(CultureString obj)
 		{
-			if ((object)this == (object)obj)
+			if (this == obj)
 				return true;
 
 			if (obj == null)

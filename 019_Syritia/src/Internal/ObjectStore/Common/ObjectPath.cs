@@ -140,7 +140,7 @@ namespace Syritia.Internal.ObjectStore.Common
 
 		public bool Equals(ObjectPath other)
 		{
-			if ((object)other == null || other.path.Length != this.path.Length)
+			if (other == null || other.path.Length != this.path.Length)
 				return false;
 			for (int i = 0; i < this.path.Length; i++)
 				if (!string.Equals(this.path[i], other.path[i], StringComparison.Ordinal))

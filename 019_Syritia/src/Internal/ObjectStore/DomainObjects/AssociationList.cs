@@ -665,7 +665,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 				return false;
 			}
 			// The cast to object forces a reference comparison between T and the context.
-			if ((object)obj == context)
+			if (obj == context)
 			{
 				if (throwException)
 				{
@@ -762,7 +762,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 									else
 									{
 										IDomainObjectList list = value as IDomainObjectList;
-										if (list != null && Helper.IsAssignableFrom(context.InterfaceType, list.InterfaceType) && ((IList)list).Contains(context))
+										if (list != null && Helper.IsAssignableFrom(context.InterfaceType, list.InterfaceType) && list.Contains(context))
 										{
 											BaseInsertItem(Count, target);
 										}
@@ -828,7 +828,7 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
 								else
 								{
 									IDomainObjectList targetObjectList = value as IDomainObjectList;
-									if (targetObjectList != null && ((IList)targetObjectList).Contains(context))
+									if (targetObjectList != null && targetObjectList.Contains(context))
 									{
 										index++;
 									}

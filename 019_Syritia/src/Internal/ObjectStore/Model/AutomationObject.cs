@@ -1292,7 +1292,7 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         foreach (AutomationObject obj in consumers)
         {
-          AutomationObject c = obj as AutomationObject;
+          AutomationObject c = obj;
           if (c != null)
             list.Add(c);
         }
@@ -1316,7 +1316,7 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         foreach (AutomationObject obj in consumers)
         {
-          AutomationObject c = obj as AutomationObject;
+          AutomationObject c = obj;
           if (c != null && type.IsInstanceOfType(c))
             list.Add(c);
         }
@@ -2946,7 +2946,7 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         foreach (AutomationObject obj in consumers)
         {
-          IObject c = obj as IObject;
+          IObject c = obj;
           if (c != null)
             consumer.Add(c);
         }
@@ -2964,7 +2964,7 @@ namespace Syritia.Internal.ObjectStore.Model
       {
         foreach (AutomationObject obj in consumers)
         {
-          IObject c = obj as IObject;
+          IObject c = obj;
           if (c != null && type.IsInstanceOfType(c))
             consumer.Add(c);
         }

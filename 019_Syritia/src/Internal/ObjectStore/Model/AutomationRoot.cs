@@ -292,7 +292,7 @@ namespace Syritia.Internal.ObjectStore.Model
         }
 
         protected AutomationRoot(AutomationRoot original)
-            : base((AutomationComposite)original)
+            : base(original)
         {
             if (original == null)
             {
@@ -588,12 +588,12 @@ namespace Syritia.Internal.ObjectStore.Model
         public IDomainObject Add(IDomainObject obj)
         {
             // Throws InvalidCastException when obj is not an AutomationObject.
-            return ((AutomationComposite)this).Add((AutomationObject)obj) as IDomainObject;
+            return this.Add((AutomationObject)obj) as IDomainObject;
         }
 
         public IDomainObject Insert(int index, IDomainObject obj)
         {
-            return ((AutomationComposite)this).Insert(index, (AutomationObject)obj) as IDomainObject;
+            return this.Insert(index, (AutomationObject)obj) as IDomainObject;
         }
 
         public int IndexOf(IDomainObject obj)

@@ -98,7 +98,7 @@ namespace Syritia.Internal.ObjectStore.Model
             else if (type == typeof(ICultureStringCollection))
             {
                 return new GlobalStringCollection(
-                    this.currentObject, (ICultureStringCollection)CultureStringCollection.Parse(value));
+                    this.currentObject, CultureStringCollection.Parse(value));
             }
             else if (type == typeof(ICultureImage))
             {

@@ -158,7 +158,7 @@ namespace Syritia.Internal.ObjectStore.Model
             this.isClipboardCatalog = name == "clpcat";
         }
 
-        public Catalog(Catalog original) : base((AutomationRoot)original)
+        public Catalog(Catalog original) : base(original)
         {
             if (original == null)
             {

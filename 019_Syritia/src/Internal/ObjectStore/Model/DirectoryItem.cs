@@ -141,7 +141,7 @@ namespace Syritia.Internal.ObjectStore.Model
             }
             else if (value is DirectoryItem)
             {
-                ((DirectoryItem)value).Remove();
+                value.Remove();
                 // The old stored folder is removed before the new one is added, so the replaced
                 // item's id becomes 0.
                 return new DirectoryItem(parent, dir);
@@ -199,7 +199,7 @@ namespace Syritia.Internal.ObjectStore.Model
                     using (archive = new Archive.MdbArchive())
                     {
                         archive.Open(pair[0], FileAccess.ReadWrite);
-                        var folder = ((IArchiveFolder)archive).GetFolder(pair[1]);
+                        var folder = archive.GetFolder(pair[1]);
                         // The folder is copied into the temp directory under its own name and then
                         // added to the parent's repository as a new folder.
                         dir = new DirectoryInfo(Path.Combine(Path.GetTempPath(), folder.Name));
@@ -208,7 +208,7 @@ namespace Syritia.Internal.ObjectStore.Model
                 }
                 else
                 {
-                    var folder = ((IArchiveFolder)archive).GetFolder(pair[1]);
+                    var folder = archive.GetFolder(pair[1]);
                     dir = new DirectoryInfo(Path.Combine(Path.GetTempPath(), folder.Name));
                     folder.Copy(dir, false, true);
                 }

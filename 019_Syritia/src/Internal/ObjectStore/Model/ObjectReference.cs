@@ -76,7 +76,7 @@ namespace Syritia.Internal.ObjectStore.Model
         public ObjectReference(ObjectReference original, AutomationObject parent)
             : base(parent)
         {
-            if (original == (ObjectReference)null)
+            if (original == null)
             {
                 throw new ArgumentNullException("original");
             }
@@ -345,7 +345,7 @@ namespace Syritia.Internal.ObjectStore.Model
             ObjectReference msobj = obj as ObjectReference;
             // Equality resolves both sides and compares the target and owner by identity, so two
             // unresolved references to a missing object are equal when their owners match.
-            return msobj != (ObjectReference)null && object.ReferenceEquals(this.Object, msobj.Object) && object.ReferenceEquals(this.Parent, msobj.Parent);
+            return msobj != null && object.ReferenceEquals(this.Object, msobj.Object) && object.ReferenceEquals(this.Parent, msobj.Parent);
         }
 
         /// <summary>
@@ -356,7 +356,7 @@ namespace Syritia.Internal.ObjectStore.Model
         /// <returns>The cloned object.</returns>
         public static ObjectReference Clone(ObjectReference original, AutomationObject parent)
         {
-            if (!(original != (ObjectReference)null))
+            if (!(original != null))
             {
                 return null;
             }
@@ -385,7 +385,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
             // Reading Object may resolve, and therefore load, the old supplier just so it can be
             // detached.
-            AutomationObject currentSupplier = objRef != (ObjectReference)null ? objRef.Object : null;
+            AutomationObject currentSupplier = objRef != null ? objRef.Object : null;
             if (currentSupplier != null) // Was not nullified due to boken link
             {
                 currentSupplier.DetachConsumer(consumer);
@@ -418,7 +418,7 @@ namespace Syritia.Internal.ObjectStore.Model
         /// <returns>The supplier, or <c>null</c> if none.</returns>
         public static AutomationObject Get(ObjectReference objRef)
         {
-            if (!(objRef != (ObjectReference)null))
+            if (!(objRef != null))
             {
                 return null;
             }
@@ -458,7 +458,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
             // A null reference is not written at all, so the field is absent from storage rather
             // than stored empty.
-            if (value != (ObjectReference)null)
+            if (value != null)
             {
                 writer.Write(name, value);
             }
@@ -472,7 +472,7 @@ namespace Syritia.Internal.ObjectStore.Model
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Validated by parameter assignment")]
         public static void OnSourceRemoved(ObjectReference destinationRef, AutomationComposite removeRoot)
         {
-            if (destinationRef != (ObjectReference)null)
+            if (destinationRef != null)
             {
                 AutomationObject obj = destinationRef.Object;
 
@@ -529,7 +529,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
             ObjectReference newBroken = null;
 
-            if (originalRef != (ObjectReference)null)
+            if (originalRef != null)
             {
                 AutomationObject originalObj = originalRef.Object;
 

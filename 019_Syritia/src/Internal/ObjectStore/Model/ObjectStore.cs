@@ -784,11 +784,11 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Catalog ||
 				solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.CatalogGroup)
 			{
-				return CreateObject(type, (AutomationRoot)solution.WorkingCatalog);
+				return CreateObject(type, solution.WorkingCatalog);
 			}
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Project)
 			{
-				return CreateObject(type, (AutomationRoot)solution.WorkingProject);
+				return CreateObject(type, solution.WorkingProject);
 			}
 			throw new InvalidOperationException();
 		}
@@ -801,11 +801,11 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Catalog ||
 				solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.CatalogGroup)
 			{
-				return CreateObject(type, (AutomationRoot)solution.WorkingCatalog, name);
+				return CreateObject(type, solution.WorkingCatalog, name);
 			}
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Project)
 			{
-				return CreateObject(type, (AutomationRoot)solution.WorkingProject, name);
+				return CreateObject(type, solution.WorkingProject, name);
 			}
 			throw new InvalidOperationException();
 		}
@@ -949,7 +949,7 @@ namespace Syritia.Internal.ObjectStore.Model
 		{
 			get
 			{
-				return (Syritia.ObjectStore.DomainObjects.IDomainObjectManager)this;
+				return this;
 			}
 		}
 
@@ -1581,7 +1581,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				{
 					AutomationObject obj = (AutomationObject)GetObject(od, root);
 
-					((IList)list).Add(obj);
+					list.Add(obj);
 				}
 			}
 		}
@@ -1735,11 +1735,11 @@ namespace Syritia.Internal.ObjectStore.Model
 		{
 			if (solution.WorkingProject != null)
 			{
-				return GetDomainObjects<T>((IDomainRoot)solution.WorkingProject);
+				return GetDomainObjects<T>(solution.WorkingProject);
 			}
 			else if (solution.WorkingCatalog != null)
 			{
-				return GetDomainObjects<T>((IDomainRoot)solution.WorkingCatalog);
+				return GetDomainObjects<T>(solution.WorkingCatalog);
 			}
 			return new T[0];
 		}
@@ -1863,11 +1863,11 @@ namespace Syritia.Internal.ObjectStore.Model
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Catalog ||
 				solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.CatalogGroup)
 			{
-				return CreateDomainObject(type, (IDomainRoot)solution.WorkingCatalog);
+				return CreateDomainObject(type, solution.WorkingCatalog);
 			}
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Project)
 			{
-				return CreateDomainObject(type, (IDomainRoot)solution.WorkingProject);
+				return CreateDomainObject(type, solution.WorkingProject);
 			}
 			throw new InvalidOperationException();
 		}
@@ -1884,11 +1884,11 @@ namespace Syritia.Internal.ObjectStore.Model
 		{
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Catalog ||
 				solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.CatalogGroup)			{
-				return CreateDomainObject(type, (IDomainRoot)solution.WorkingCatalog, name);
+				return CreateDomainObject(type, solution.WorkingCatalog, name);
 			}
 			if (solution.SolutionType == Syritia.ObjectStore.Model.SolutionType.Project)
 			{
-				return CreateDomainObject(type, (IDomainRoot)solution.WorkingProject, name);
+				return CreateDomainObject(type, solution.WorkingProject, name);
 			}
 			throw new InvalidOperationException();
 		}
@@ -2173,7 +2173,7 @@ namespace Syritia.Internal.ObjectStore.Model
 				throw new ArgumentNullException("destinationList");
 			}
 
-			if (index > ((ICollection)destinationList).Count)
+			if (index > destinationList.Count)
 			{
 				throw new ArgumentOutOfRangeException("index");
 			}

@@ -44,7 +44,7 @@ namespace Syritia.Internal.ObjectStore.Model
         this.ObjectStore.RegisterDac(container);
       }
       // The new project is added to the list but, unlike the open paths, Open is not called here.
-      Project project = (Project)this.ObjectManager.CreateProject(typeof(Project), projectName, container);
+      Project project = this.ObjectManager.CreateProject(typeof(Project), projectName, container);
       projects.Add(project);
       return project;
     }
@@ -339,7 +339,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
     public IEnumerator<Project> GetEnumerator()
     {
-      return (IEnumerator<Project>)projects.GetEnumerator();
+      return projects.GetEnumerator();
     }
 
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

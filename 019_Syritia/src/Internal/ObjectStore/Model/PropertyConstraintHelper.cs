@@ -113,7 +113,7 @@ namespace Syritia.Internal.ObjectStore.Model
       for (int i = 0; i < value_str.Length; i++)
       {
         // Fails on the first character above code 255, e.g. "é" (233) passes, "€" (8364) fails.
-        if ((int)value_str[i] > 255)
+        if (value_str[i] > 255)
         {
           failedConstraints.Add(propertyConstraint);
           return;
@@ -126,7 +126,7 @@ namespace Syritia.Internal.ObjectStore.Model
       // A null value, object or name, or an object without a composite parent, always passes.
       if (obj != null && propertyName != null && value != null)
       {
-        Syritia.Internal.ObjectStore.Model.AutomationComposite parent = obj.Parent as Syritia.Internal.ObjectStore.Model.AutomationComposite;
+        Syritia.Internal.ObjectStore.Model.AutomationComposite parent = obj.Parent;
 
         if (parent != null)
         {

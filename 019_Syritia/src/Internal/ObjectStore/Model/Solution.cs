@@ -2191,7 +2191,7 @@ namespace Syritia.Internal.ObjectStore.Model
 
 			// Probing starts with the zip signature check: zip files are tried as ZipArchive,
 			// anything else as SqlCeArchive.
-			IArchive test = !IsZipFile(dataSource) ? (IArchive)new SqlCeArchive() : (IArchive)new ZipArchive();
+			IArchive test = !IsZipFile(dataSource) ? new SqlCeArchive() : new ZipArchive();
 			if (TryOpenArchive(test, dataSource, access))
 				return test;
 
@@ -3057,7 +3057,7 @@ namespace Syritia.Internal.ObjectStore.Model
 					// After a completed close the archive field is null. It is disposed here only
 					// when the close left it set.
 					if (this.archive != null)
-						((IDisposable)this.archive).Dispose();
+						this.archive.Dispose();
 					this.State = SolutionStates.Disposed;
 				}
 			}

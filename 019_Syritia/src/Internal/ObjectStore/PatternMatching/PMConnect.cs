@@ -299,7 +299,7 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
                                    System.Collections.ICollection conditions)
     {
       this.element=element;
-      foreach(IRetrievalQuery query in (System.Collections.ICollection)conditions)
+      foreach(IRetrievalQuery query in conditions)
       {
 				InitializeQuery(query);
       }
@@ -328,7 +328,7 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
     {
       if(p is ITriggeredPattern)
       {
-        ((ITriggeredPattern)p).Check=(ITriggerCheck)this;
+        ((ITriggeredPattern)p).Check=this;
       }
       if(p is IPattern)
       {
@@ -336,7 +336,7 @@ namespace Syritia.Internal.ObjectStore.PatternMatching
         {
           if(el is ITriggeredPattern)
           {
-            ((ITriggeredPattern)el).Check=(ITriggerCheck)this;
+            ((ITriggeredPattern)el).Check=this;
           }
         }
       }

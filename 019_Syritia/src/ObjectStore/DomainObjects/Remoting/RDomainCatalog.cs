@@ -108,7 +108,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         
         foreach(IDomainObject obj in catalog.AssignedContents)
         {
-          list.Add((IDomainObject)CreateRemotableObject(obj)); 
+          list.Add(CreateRemotableObject(obj)); 
         }
         
         return list.AsReadOnly();

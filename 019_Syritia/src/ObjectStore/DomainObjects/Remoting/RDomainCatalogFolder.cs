@@ -110,7 +110,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         
         foreach(IDomainObject child in folder.AssignedContents )
         {
-          list.Add((IDomainObject)CreateRemotableObject(child)); 
+          list.Add(CreateRemotableObject(child)); 
         }
         
         return list.AsReadOnly();
@@ -128,7 +128,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         {
           // The cast to RDomainCatalogFolder fails at this point if the factory returns some other
           // type for a folder.
-          list.Add((IDomainCatalogFolder)(RDomainCatalogFolder)CreateRemotableObject(child)); 
+          list.Add((RDomainCatalogFolder)CreateRemotableObject(child)); 
         }
         
         return list;

@@ -90,7 +90,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         {
           // The double cast makes the factory result an RDomainCatalog, so the interface path
           // returns the same proxies as the public Catalogs.
-          list.Add((IDomainCatalog)(RDomainCatalog)RDomainObject.CreateRemotableObject(obj) );
+          list.Add((RDomainCatalog)RDomainObject.CreateRemotableObject(obj));
         }
         
         return list.ToArray();

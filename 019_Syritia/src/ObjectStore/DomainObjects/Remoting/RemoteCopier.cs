@@ -491,7 +491,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
 
                     // A project has no folder tree, so its contents go directly into the root's
                     // content list and associations are resolved after each item.
-                    IList<IDomainObject> dstContents = ((IDomainRoot)dstWorkingProject).Contents;
+                    IList<IDomainObject> dstContents = dstWorkingProject.Contents;
                     foreach (RDomainObject srcFolderContent in srcWorkingProject.Contents)
                     {
                         OnCopyContent(dstContents, srcFolderContent);
@@ -592,7 +592,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
                 RDomainCatalog srcParentCatalog = srcModule.Parent as RDomainCatalog;
                 if (dstFolder == null && srcParentCatalog != null)
                 {
-                    dstFolder = (IDomainObject)GetCorrespondingRoot(srcParentCatalog);
+                    dstFolder = GetCorrespondingRoot(srcParentCatalog);
                 }
 
                 IList<IDomainObject> dstContents = GetContents(dstFolder);
@@ -789,7 +789,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
             IDomainCatalog catalog = obj as IDomainCatalog;
             if (catalog != null)
             {
-                return ((IDomainRoot)catalog).Contents;
+                return catalog.Contents;
             }
 
             IDomainCatalogFolder folder = obj as IDomainCatalogFolder;
@@ -875,7 +875,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
         /// <param name="dstRoot">The destination catalog root.</param>
         private void CopyRepository(RDomainRoot srcRoot, IDomainRoot dstRoot)
         {
-            IRepository srcRepository = srcRoot as IRepository;
+            IRepository srcRepository = srcRoot;
             IRepository dstRepository = dstRoot as IRepository;
             if (srcRepository != null && dstRepository != null)
             {
@@ -895,7 +895,7 @@ namespace Syritia.ObjectStore.DomainObjects.Remoting
             // that was copied most recently.
             imageMapping.Clear();
 
-            IGlobalImagePool srcImagePool = srcRoot as IGlobalImagePool;
+            IGlobalImagePool srcImagePool = srcRoot;
             IGlobalImagePool dstImagePool = dstRoot as IGlobalImagePool;
             if (srcImagePool != null && dstImagePool != null)
             {
