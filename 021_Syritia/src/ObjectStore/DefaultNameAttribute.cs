@@ -47,7 +47,7 @@ namespace Syritia.ObjectStore
           }
         }
         // With no writable marked property, an empty value leaves the name unchanged.
-        if (obj is IDomainObject domainObject && !string.IsNullOrEmpty(value as string))
+        if (obj is IDomainObject domainObject && !string.IsNullOrEmpty(value))
         {
           if (domainObject.Parent == null || domainObject.Parent is IFolder)
           {
