@@ -46,8 +46,8 @@ namespace Syritia.Atom
   {
     // The keys must match those written in GetObjectData; a renamed key fails when older
     // serialized data is read.
-    _ConnectionName = (System.String)info.GetString("_ConnectionName");
-    _FullName = (System.String)info.GetString("_FullName");
+    _ConnectionName = info.GetString("_ConnectionName");
+    _FullName = info.GetString("_FullName");
   }
   
   [System.ComponentModel.Localizable(true)]

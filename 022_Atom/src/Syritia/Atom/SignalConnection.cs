@@ -132,8 +132,8 @@ namespace Syritia.Atom
   
   protected override void OnReading(IFieldReader reader)
   { base.OnReading(reader);
-    _From = (ObjectReference)ObjectReference.Read(this,reader,"_From");
-    _To = (ObjectReference)ObjectReference.Read(this,reader,"_To");
+    _From = ObjectReference.Read(this,reader,"_From");
+    _To = ObjectReference.Read(this,reader,"_To");
   }
   
   protected override void OnWriting(IFieldWriter writer)
@@ -173,8 +173,8 @@ namespace Syritia.Atom
   { base.OnResolveReferences(copyRoot,originalRoot,original);
     // After a copy, the links are redirected from the original tree to the matching objects in the
     // copy; the cast assumes original is a SignalConnection.
-    _From = (ObjectReference)ObjectReference.OnResolveReference(copyRoot,this,originalRoot,(original as SignalConnection)._From);
-    _To = (ObjectReference)ObjectReference.OnResolveReference(copyRoot,this,originalRoot,(original as SignalConnection)._To);
+    _From = ObjectReference.OnResolveReference(copyRoot,this,originalRoot,(original as SignalConnection)._From);
+    _To = ObjectReference.OnResolveReference(copyRoot,this,originalRoot,(original as SignalConnection)._To);
   }
 }
   
