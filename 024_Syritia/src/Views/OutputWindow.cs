@@ -203,7 +203,7 @@ namespace Syritia.Views
         {
             foreach (IControlBarFrame2 controlBarFrame in ((IUIFramework2)GetService(typeof(IUIFramework2))).ControlBarFrameDictionary.Values)
             {
-                if (((IFrameworkWindow2)controlBarFrame).Control == this)
+                if (controlBarFrame.Control == this)
                 {
                     // Invoke runs Activate on this control's UI thread, so Show can be called from
                     // any thread. Every frame that hosts this control is activated.

@@ -585,7 +585,7 @@ namespace Syritia.Views
 			// A new page gets the current button filter only while the filter buttons exist,
 			// because filter is the negated "remove filter" flag.
 			if (filter) {
-				IMessageView messageView = page as IMessageView;
+				IMessageView messageView = page;
 				if (messageView != null) {
 					FilterMessages(messageView);
 				}

@@ -71,7 +71,7 @@ namespace Syritia.Views
 				{
 					// The current control bar must be an IServiceProvider that offers
 					// ICommonResourceService2.
-					ICommonResourceService2 commonResourceService = (ICommonResourceService2)((IServiceProvider)this.uiFramework.CurrentControlBar).GetService(typeof(ICommonResourceService2));
+					ICommonResourceService2 commonResourceService = (ICommonResourceService2)this.uiFramework.CurrentControlBar.GetService(typeof(ICommonResourceService2));
 					dlg.Title = commonResourceService.GetString("CSVExport", CultureInfo.CurrentUICulture);
 					dlg.Filter = Strings.CSVFiles + " (*.csv)|*.csv|" + Strings.AllFiles + " (*.*)|*.*";
 					dlg.RestoreDirectory = true;
@@ -185,7 +185,7 @@ namespace Syritia.Views
 			{
 				// Every frame must implement IFrameworkWindow2; the first whose control is an
 				// IMessageViews is used.
-				outputWindow = ((IFrameworkWindow2)cbf).Control as IMessageViews;
+				outputWindow = cbf.Control as IMessageViews;
 				if (outputWindow != null)
 					break;
 			}

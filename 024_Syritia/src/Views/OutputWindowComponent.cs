@@ -409,7 +409,7 @@ namespace Syritia.Views
 							//cast required due to new message log interface migration
 							outputWindowPage = (OutputWindowPage)msgLog;
 							this.messageLogs.Add(kvPair.Key, outputWindowPage);
-							iOWMessageLog = (MessageLog)kvPair.Value;
+							iOWMessageLog = kvPair.Value;
 							// The inner log is set before the buffer is drained, so from here on
 							// new messages go straight to the page instead of the queue that is
 							// being emptied.
@@ -450,9 +450,9 @@ namespace Syritia.Views
 				// requested category name is ignored. A category not in the configuration yields
 				// null and an error trace.
 				if (this.messageLogTracers.ContainsKey("CommonPage")) 
-					log=(IMessageLog2)this.messageLogTracers["CommonPage"];
+					log=this.messageLogTracers["CommonPage"];
 				else if (this.messageLogTracers.ContainsKey(category))
-					log=(IMessageLog2)this.messageLogTracers[category];
+					log=this.messageLogTracers[category];
 
 				if (log==null)
 					SyritiaOutputWindow.TraceEvent(TraceEventType.Error,0, "The output window category '{0}' is not defined in the XML configuration file.", category);
@@ -469,7 +469,7 @@ namespace Syritia.Views
 
 			// With a single common page, clearing any category clears that page.
 			if (this.messageLogs.ContainsKey("CommonPage")){
-				OutputWindowPage owPage=(OutputWindowPage)this.messageLogs["CommonPage"];
+				OutputWindowPage owPage=this.messageLogs["CommonPage"];
 				owPage.Clear();
 			}else{
 				OutputWindowPage owPage;

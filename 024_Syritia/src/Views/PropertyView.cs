@@ -526,7 +526,7 @@ namespace Syritia.Views
 			IUIFramework2 framework = this.GetService( typeof( IUIFramework2 ) ) as IUIFramework2;
 			this.commonResourceService = GetService( typeof( ICommonResourceService2 ) ) as ICommonResourceService2;
 			this.selectedObjectContext =
-				( framework as IUIFramework2 ).GetContext( "Syritia.UIFramework.SelectedObject" );
+				framework.GetContext( "Syritia.UIFramework.SelectedObject" );
 
 			this.selectedObjectContext.ValueChanged +=
 				new ContextValueChangedEventHandler( this.selectedObjectContext_ValueChanged );
@@ -779,9 +779,9 @@ namespace Syritia.Views
 						{
 							foreach ( string controlType in this.categoryToControl.Values )
 							{
-								if ( this.typenamesToControls[ controlType ] == (object) syritiaControl )
+								if ( this.typenamesToControls[ controlType ] == syritiaControl)
 								{
-									this.SwitchPropertyControl( (Control) propertyGrid );
+									this.SwitchPropertyControl(propertyGrid);
 									this.showsGrid = true;
 									break;
 								}

@@ -312,7 +312,7 @@ namespace Syritia.Views {
 				IControlBarFrame2 boss = frameworkWindow as IControlBarFrame2;
 				if (boss != null) {
 					IUIFramework2 uiFramework = (IUIFramework2)GetService(typeof(IUIFramework2));
-					if (uiFramework.CurrentEditor != null && (object)uiFramework.CurrentEditor != (object)frameworkWindow) {
+					if (uiFramework.CurrentEditor != null && uiFramework.CurrentEditor != frameworkWindow) {
 						SetToolboxProvider(uiFramework.CurrentEditor);
 					}
 				} else {

@@ -282,7 +282,7 @@ namespace Syritia.Internal.Views
 				// Index and geometry are read on the UI thread; the result is in screen
 				// coordinates.
 				this.ListView.Invoke(new MethodInvoker(() => { rect = this.ListView.RectangleToScreen(this.ListView.GetItemRect(this.Index)); }));
-				return new Rect((double)rect.X, (double)rect.Y, (double)rect.Width, (double)rect.Height);
+				return new Rect(rect.X, rect.Y, rect.Width, rect.Height);
 			}
 		}
 

@@ -117,7 +117,7 @@ namespace Syritia.Views.Design {
             if (wrapped == null) {
                 // An empty collection rather than null, so callers can enumerate without a null
                 // check.
-                return new AttributeCollection((Attribute[])null);
+                return new AttributeCollection(null);
             }
             return TypeDescriptor.GetAttributes(wrapped);
         }
@@ -163,14 +163,14 @@ namespace Syritia.Views.Design {
 
         public EventDescriptorCollection GetEvents(Attribute[] attributes) {
             if (wrapped == null) {
-                return new EventDescriptorCollection((EventDescriptor[])null);
+                return new EventDescriptorCollection(null);
             }
             return TypeDescriptor.GetEvents(wrapped, attributes);
         }
 
         public EventDescriptorCollection GetEvents() {
             if (wrapped == null) {
-                return new EventDescriptorCollection((EventDescriptor[])null);
+                return new EventDescriptorCollection(null);
             }
             // Unlike the overload with attributes, this queries the wrapper itself rather than the
             // wrapped object.
@@ -179,7 +179,7 @@ namespace Syritia.Views.Design {
 
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes) {
             if (wrapped == null) {
-                return new PropertyDescriptorCollection((PropertyDescriptor[])null);
+                return new PropertyDescriptorCollection(null);
             }
 
             // Built from the raw Category value, so the filter compares against untranslated
@@ -189,7 +189,7 @@ namespace Syritia.Views.Design {
             // This path is never cached; each call creates fresh wrappers, so their localized
             // strings are looked up again.
             PropertyDescriptorCollection originalProps = TypeDescriptor.GetProperties(wrapped, attributes);
-            PropertyDescriptorCollection wrappedProps = new PropertyDescriptorCollection((PropertyDescriptor[])null);
+            PropertyDescriptorCollection wrappedProps = new PropertyDescriptorCollection(null);
 
             foreach (PropertyDescriptor pd in originalProps) {
                 // Contains compares attribute values, so a property matches only if its
@@ -203,7 +203,7 @@ namespace Syritia.Views.Design {
 
         public PropertyDescriptorCollection GetProperties() {
             if (wrapped == null) {
-                return new PropertyDescriptorCollection((PropertyDescriptor[])null);
+                return new PropertyDescriptorCollection(null);
             }
 
             // Shortcut - if category is set, return the subset belonging to the category.
@@ -220,7 +220,7 @@ namespace Syritia.Views.Design {
                 // its properties from metadata.
                 props = TypeDescriptor.GetProperties(wrapped, false);
 
-                globalizedProps = new PropertyDescriptorCollection((PropertyDescriptor[])null);
+                globalizedProps = new PropertyDescriptorCollection(null);
                 foreach (PropertyDescriptor prop in props) {
                     globalizedProps.Add(new GlobalizedPropertyWrapper(this, prop));
                 }
