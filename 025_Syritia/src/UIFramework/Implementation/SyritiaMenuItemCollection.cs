@@ -241,7 +241,7 @@ namespace Syritia.UIFramework.Implementation
             get
             {
                 ValidateIndex(index);
-                return (SyritiaMenuItem)mArray[index];
+                return mArray[index];
             }
             set
             {
@@ -854,7 +854,7 @@ namespace Syritia.UIFramework.Implementation
             int max = (allowEqualEnd) ? (mCount) : (mCount - 1);
             if (index < 0 || index > max)
             {
-                throw new ArgumentOutOfRangeException("index", (object)index, "Index was out of range.  Must be non-negative and less than the size of the collection.");
+                throw new ArgumentOutOfRangeException("index", index, "Index was out of range.  Must be non-negative and less than the size of the collection.");
             }
         }
 
