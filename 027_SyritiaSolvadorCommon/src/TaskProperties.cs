@@ -15,15 +15,15 @@ namespace Syritia.Solvador.Common
         /// </summary>
         public TaskProperties()
         {
-            this.minInterval = (UInt64)1000; // 1ms
-            this.maxInterval = (UInt64)1800000000; // 30 Mins
-            this.DefaultIntervalNewTask = (UInt64)100000; // 100 ms
-            this.minWatchdog = (UInt64)1000; // 1 ms
-            this.maxWatchdog = (UInt64)5000000; // 5s
-            this.DefaultWatchdogNewTask = (UInt64)100000; // 100 ms
-            this.maximumUserTasks = (UInt64)16;
-            this.taskTimeResolution = (UInt64)1000; // 1ms
-            this.availablePriorities = (UInt64)16;
+            this.minInterval = 1000; // 1ms
+            this.maxInterval = 1800000000; // 30 Mins
+            this.DefaultIntervalNewTask = 100000; // 100 ms
+            this.minWatchdog = 1000; // 1 ms
+            this.maxWatchdog = 5000000; // 5s
+            this.DefaultWatchdogNewTask = 100000; // 100 ms
+            this.maximumUserTasks = 16;
+            this.taskTimeResolution = 1000; // 1ms
+            this.availablePriorities = 16;
             this.uniquePriorities = false;
         }
         /// <summary>
