@@ -292,7 +292,7 @@ namespace Syritia.ConsoleUI
 					// A WPF element is hosted in an ElementHost. Any other object leaves ctrl
 					// null, and InternalOpenEditor then throws ArgumentNullException.
 					ctrl = new System.Windows.Forms.Integration.ElementHost(){
-						Child = (UIElement) fElement, BackColor = System.Drawing.Color.White,
+						Child = fElement, BackColor = System.Drawing.Color.White,
 						Dock = DockStyle.Fill
 					};
 				}

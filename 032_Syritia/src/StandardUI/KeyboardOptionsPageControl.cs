@@ -217,8 +217,8 @@ namespace Syritia.StandardUI
             {
                 // The cast is done once here, so every item's constructor gets the same manager to
                 // look up its category name.
-                var barManager = (StandardMainFrameBarManager)this.mainForm.BarMgr;
-                foreach (BarItem barItem in ((BarManager)this.mainForm.BarMgr).Items)
+                var barManager = this.mainForm.BarMgr;
+                foreach (BarItem barItem in this.mainForm.BarMgr.Items)
                 {
                     // A negative CategoryIndex would fail the Categories lookup in the
                     // CommandListItem constructor, so uncategorised items are skipped.
@@ -503,7 +503,7 @@ namespace Syritia.StandardUI
         {
             // Initialize must run before any other member. It needs the control to be sited, since
             // Site is dereferenced without a check.
-            this.mainForm = (StandardUIForm)StandardUIFramework.MainForm;
+            this.mainForm = StandardUIFramework.MainForm;
             this.resServ = (ICommonResourceService2)this.Site.GetService(typeof(ICommonResourceService2));
             this.commandsListBox.Site = this.Site;
             CommandListItem.ResourceService = this.resServ;
@@ -652,7 +652,7 @@ namespace Syritia.StandardUI
                 // example, category "Edit" and "&Copy..." give "Edit.Copy".
                 this.Text = string.Format(
                     "{0}.{1}",
-                    ((BarManager)barManager).Categories[barItem.CategoryIndex],
+                    barManager.Categories[barItem.CategoryIndex],
                     formatCommandName(barItem.Text)
                     );
             }

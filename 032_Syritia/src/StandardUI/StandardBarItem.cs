@@ -52,7 +52,7 @@ namespace Syritia.StandardUI
                     // If the command is not available for the focused control bar, it retries with
                     // the current editor's document type and control. Execution below happens
                     // either way.
-                    if (((object)framework.CurrentControlBar == focusedFrameworkWindow) && (framework.CurrentEditor != null))
+                    if ((framework.CurrentControlBar == focusedFrameworkWindow) && (framework.CurrentEditor != null))
                     {
                         context = framework.CurrentEditor.DocumentType;
                         //--

@@ -53,14 +53,14 @@ namespace Syritia.StandardUI
 
                 IUIFramework2 framework2 = Framework.Site.GetService(typeof(IUIFramework2)) as IUIFramework2;
                 IControlBarFrame2 controlBarFrame = framework2.ControlBarFrameDictionary.Values
-                                                                .FirstOrDefault(frame => ((IFrameworkWindow2) frame).Control == parent);
+                                                                .FirstOrDefault(frame => frame.Control == parent);
                 if (controlBarFrame != null)
                 {
                     controlParent = ((ControlBarFrame) controlBarFrame).Control;
                 }
                 else
                 {
-                    IEditorFrame2 editorFrame = framework2.Editors.FirstOrDefault(editor => ((IFrameworkWindow2) editor).Control == parent);
+                    IEditorFrame2 editorFrame = framework2.Editors.FirstOrDefault(editor => editor.Control == parent);
                     if (editorFrame != null)
                     {
                         controlParent = ((EditorFrame) editorFrame).Control;

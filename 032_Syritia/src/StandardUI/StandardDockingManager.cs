@@ -75,7 +75,7 @@ namespace Syritia.StandardUI
 
                     // First() throws if no registered frame owns this control. Every floated
                     // control bar must be present in ControlBarFrameDictionary.
-                    var frame = this.framework.ControlBarFrameDictionary.Values.Where(frm => ((IFrameworkWindow2)frm).Control == controlBar).First();
+                    var frame = this.framework.ControlBarFrameDictionary.Values.Where(frm => frm.Control == controlBar).First();
                     var context = this.framework.GetContext("Syritia.UIFramework.CurrentControlBar");
                     var focusContext = this.framework.GetContext("Syritia.UIFramework.FocusedFrameworkWindow");
                     context.Value = frame;

@@ -829,7 +829,7 @@ namespace Syritia.StandardUI
 
 			foreach (IEditorFrame2 editorFrame in editors)
 			{
-				var editor = ((IServiceProvider)editorFrame).GetService(typeof(IEditorControl)) as IEditorControl;
+				var editor = editorFrame.GetService(typeof(IEditorControl)) as IEditorControl;
 				if (editor != null && editor.IsModified == true)
 				{
 					modifiedEditors.Add(editorFrame);
@@ -864,7 +864,7 @@ namespace Syritia.StandardUI
 				{
 					foreach (var editorFrame in modifiedEditors)
 					{
-						IEditorControl editor = ((IServiceProvider)editorFrame).GetService(typeof(IEditorControl))
+						IEditorControl editor = editorFrame.GetService(typeof(IEditorControl))
 							as IEditorControl;
 						if (editor != null)
 						{
@@ -894,7 +894,7 @@ namespace Syritia.StandardUI
 				return;
 			}
 
-			var editor = ((IServiceProvider)editorFrame).GetService(typeof(IEditorControl)) as IEditorControl;
+			var editor = editorFrame.GetService(typeof(IEditorControl)) as IEditorControl;
 
 			// Returns early for editors that are already saved, so Yes does not rewrite documents
 			// that did not change.
@@ -916,7 +916,7 @@ namespace Syritia.StandardUI
 			}
 			else // this is a new file, that has not been used before.
 			{
-				IEditorControlPersistence editorPersistence = ((IServiceProvider)editorFrame).GetService(typeof(IEditorControlPersistence)) as IEditorControlPersistence;
+				IEditorControlPersistence editorPersistence = editorFrame.GetService(typeof(IEditorControlPersistence)) as IEditorControlPersistence;
 				if (editorPersistence != null)
 				{
 					editorPersistence.Save();
@@ -1186,7 +1186,7 @@ namespace Syritia.StandardUI
 			}
 
 			// add the build in status bar panels.
-			mainForm.StatusBar.Controls.AddRange((System.Windows.Forms.Control[])mainForm.BuildInStatusBarPanels);
+			mainForm.StatusBar.Controls.AddRange(mainForm.BuildInStatusBarPanels);
 
 			if (this.currentEditor != null)
 			{

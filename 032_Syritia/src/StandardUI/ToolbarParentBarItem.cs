@@ -148,7 +148,7 @@ namespace Syritia.StandardUI
 			{
 				this.DestroyDropDownBarItemList();
 			}
-			this.dropDownItems = new BarItems((BarItem[])((ArrayList)this.Items).ToArray(typeof(BarItem)));
+			this.dropDownItems = new BarItems((BarItem[])this.Items.ToArray(typeof(BarItem)));
 			foreach (BarItem item in (ArrayList)dropDownItems)
 			{
 				item.Click += new EventHandler(item_Click);

@@ -199,7 +199,7 @@ namespace Syritia.StandardUI {
                         else if (focusedWindow != null) {
                             activeControlBar = focusedWindow as IControlBarFrame2;
                             if (activeControlBar != null) {
-                                activeWnd = ((IFrameworkWindow2)activeControlBar).Control as Control;
+                                activeWnd = activeControlBar.Control as Control;
                                 if (activeWnd != null && activeWnd.Visible)
                                     activeControlBar.Activate();
                             }

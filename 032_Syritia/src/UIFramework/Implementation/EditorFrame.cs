@@ -701,7 +701,7 @@ namespace Syritia.UIFramework.Implementation
 		{
             foreach (IEditorFrame2 frame in this.InnerList)
 			{
-				if(((IFrameworkWindow2)frame).Control == control)
+				if(frame.Control == control)
 				{
 					return frame;
 				}
@@ -825,14 +825,14 @@ namespace Syritia.UIFramework.Implementation
 		#region public IEnumerator<EditorFrame> GetEnumerator()
 		public IEnumerator<EditorFrame> GetEnumerator()
 		{
-			return (IEnumerator<EditorFrame>)this.InnerList.GetEnumerator();
+			return this.InnerList.GetEnumerator();
 		}
 		#endregion public IEnumerator<EditorFrame> GetEnumerator()
 
 		#region public IEnumerator GetEnumerator()
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return (IEnumerator)this.InnerList.GetEnumerator();
+			return this.InnerList.GetEnumerator();
 		}
 		#endregion public IEnumerator GetEnumerator()
 		#endregion
