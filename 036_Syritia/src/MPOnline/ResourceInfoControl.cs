@@ -317,7 +317,7 @@ namespace Syritia.MPOnline
                     // Free data memory is the profile limit minus the non-retain size of the
                     // global variables plus, for each function block, its non-retain size times
                     // its number of instances. A negative result is clamped to 0.
-                    logicMemoryFree = (int)(logicMemorySizeInBytes - (long)logicMemoryUsed);
+                    logicMemoryFree = (int)(logicMemorySizeInBytes - logicMemoryUsed);
                     if (logicMemoryFree < 0)
                     {
                         logicMemoryFree = 0;
@@ -327,7 +327,7 @@ namespace Syritia.MPOnline
             // The 0.01 added to the divisor keeps a zero size from dividing by zero. A size of 0
             // gives a ratio of 0 instead of NaN. For a size of 1000 and 250 free, the ratio is
             // 250/1000.01, just under 0.25.
-            this.labelDataMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytes, logicMemoryFree, (double)logicMemoryFree / ((double)logicMemorySizeInBytes + 0.01));
+            this.labelDataMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytes, logicMemoryFree, logicMemoryFree / (logicMemorySizeInBytes + 0.01));
             if (this.resourceProfile != null && this.resourceProfile.VirtualLimitation.UserCodeSize > 0)
             {
                 if (this.pouInfoList != null || noConnectionToServer)
@@ -350,16 +350,16 @@ namespace Syritia.MPOnline
                     {
                         logicMemoryFreeActual = 0;
                     }
-                    this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, (double)logicMemoryFreeActual / ((double)logicMemorySizeInBytesActual + 0.01));
+                    this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, logicMemoryFreeActual / (logicMemorySizeInBytesActual + 0.01));
                 }
                 else
                 {
-                    this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, (double)logicMemoryFreeActual / ((double)logicMemorySizeInBytesActual + 0.01));
+                    this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, logicMemoryFreeActual / (logicMemorySizeInBytesActual + 0.01));
                 }
             }
             else
             {
-                this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, (double)logicMemoryFreeActual / ((double)logicMemorySizeInBytesActual + 0.01));
+                this.labelProgramMemory.Text = String.Format(Resources.FreeUsedMemory, logicMemorySizeInBytesActual, logicMemoryFreeActual, logicMemoryFreeActual / (logicMemorySizeInBytesActual + 0.01));
             }
             if (this.resourceProfile != null && this.resourceProfile.VirtualLimitation.RetainDataSize > 0)
             {
@@ -380,14 +380,14 @@ namespace Syritia.MPOnline
                     }
                     // Retain memory follows the same rule as data memory, using RetainSize of the
                     // global variables and function-block instances, and is clamped at 0.
-                    retainMemory = (int)(retainMemorySizeInBytesActual - (long)retainMemoryUsed);
+                    retainMemory = (int)(retainMemorySizeInBytesActual - retainMemoryUsed);
                     if (retainMemory < 0)
                     {
                         retainMemory = 0;
                     }
                 }
             }
-            this.labelRetainMemory.Text = String.Format(Resources.FreeUsedMemory, retainMemorySizeInBytesActual, retainMemory, (double)retainMemory / ((double)retainMemorySizeInBytesActual + 0.01));
+            this.labelRetainMemory.Text = String.Format(Resources.FreeUsedMemory, retainMemorySizeInBytesActual, retainMemory, retainMemory / (retainMemorySizeInBytesActual + 0.01));
         }
 
         private void StaticDataAccessUpdate()
@@ -503,8 +503,8 @@ namespace Syritia.MPOnline
                     // 300/1000 * (50/100) = 0.15, shown as "15.0%". A zero maxLoadCount or
                     // maxLoadTm yields Infinity or NaN instead of throwing, because the division
                     // is in floating point.
-                    float load = (float)loadCount.Value / (float)maxLoadCount.Value;
-                    load *= (float)((double)tm2MaxLoadCalc.Value / (double)maxLoadTm.Value);
+                    float load = loadCount.Value / (float)maxLoadCount.Value;
+                    load *= (float)(tm2MaxLoadCalc.Value / (double)maxLoadTm.Value);
 
 
                     // Clamps a near-zero load up to 0.001 only while the low nibble of the

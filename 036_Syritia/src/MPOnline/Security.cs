@@ -108,7 +108,7 @@ namespace Syritia.MPOnline
 				set
 				{
 					// Negative values are treated as positive, so -5 also means wait 5 seconds.
-					nextLogin = DateTime.Now + TimeSpan.FromSeconds ((double)Math.Abs (value));
+					nextLogin = DateTime.Now + TimeSpan.FromSeconds (Math.Abs(value));
 				}
 			}
 
