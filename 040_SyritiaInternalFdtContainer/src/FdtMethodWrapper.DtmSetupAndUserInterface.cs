@@ -104,7 +104,7 @@ namespace Syritia.Internal.Fdt.Container
                     else // Dtm is connected to a Channel 
                     {
                         // search the systemtag in all channels
-                        foreach (FdtChannelProxy fdtChannelProxy in ((IProjectNode)dtmProxy.ParentDtm).Children)
+                        foreach (FdtChannelProxy fdtChannelProxy in dtmProxy.ParentDtm.Children)
                         {
                             foreach (DtmProxy dtmSearchProxy in fdtChannelProxy.Children)
                             {
@@ -509,7 +509,7 @@ namespace Syritia.Internal.Fdt.Container
                         // keeps a culture change made by the DTM during Init from staying on the
                         // host thread.
                         cultInfo = Thread.CurrentThread.CurrentUICulture;
-                        hasInvocationSucceeded = dtmActiveXControl.Init(invokeId, functionCall, (IDtm)dtm);                
+                        hasInvocationSucceeded = dtmActiveXControl.Init(invokeId, functionCall, dtm);                
                         Thread.CurrentThread.CurrentUICulture = cultInfo;
                     }
                     catch (Exception exception)

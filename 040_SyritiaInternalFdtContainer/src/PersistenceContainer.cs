@@ -436,7 +436,7 @@ namespace Syritia.Internal.Fdt.Container
             // methodExecutionManager throws. Each public call depends on methodExecutionManager.
             if (resourceManager == null)
             {
-                TraceWrapper.WriteMessageToLog(PersistenceContainer.traceSource, (ResourceManager)null, ("ArgumentNullException.ResourceManager"), TraceEventType.Error);
+                TraceWrapper.WriteMessageToLog(PersistenceContainer.traceSource, null, ("ArgumentNullException.ResourceManager"), TraceEventType.Error);
             }
             this.resourceManager = resourceManager;
 

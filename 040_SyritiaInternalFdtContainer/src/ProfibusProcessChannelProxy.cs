@@ -48,7 +48,7 @@ namespace Syritia.Internal.Fdt.Container
         /// <value>The schema version.</value>
         public override double? SchemaVersion
         {
-            get { return fdtProfibusChannelParameters == null ? null : (double?)fdtProfibusChannelParameters.SchemaVersion; }
+            get { return fdtProfibusChannelParameters == null ? null : fdtProfibusChannelParameters.SchemaVersion; }
         }
         
         /// <summary>

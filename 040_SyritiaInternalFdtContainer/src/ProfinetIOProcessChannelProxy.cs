@@ -48,7 +48,7 @@ namespace Syritia.Internal.Fdt.Container
         /// <value>The schema version.</value>
         public override double? SchemaVersion
         {
-            get { return fdtProfinetIOChannelParameters == null ? null : (double?)fdtProfinetIOChannelParameters.SchemaVersion; }
+            get { return fdtProfinetIOChannelParameters == null ? null : fdtProfinetIOChannelParameters.SchemaVersion; }
         }
         
         /// <summary>

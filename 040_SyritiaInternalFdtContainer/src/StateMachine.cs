@@ -115,29 +115,29 @@ namespace Syritia.Internal.Fdt.Container
             switch (fdtMethod)
             {
                 case FdtMethod.CoCreateInstance:
-                    return state == DtmState.PreInitialization ? DtmState.Up : (DtmState?)null;
+                    return state == DtmState.PreInitialization ? DtmState.Up : null;
                 case FdtMethod.IUnknownRelease:
-                    return hasObject ? DtmState.PreInitialization : (DtmState?)null;
+                    return hasObject ? DtmState.PreInitialization : null;
                 case FdtMethod.IPersistXXXInitNew:
-                    return state == DtmState.Up ? DtmState.NewCreated : (DtmState?)null;
+                    return state == DtmState.Up ? DtmState.NewCreated : null;
                 case FdtMethod.IPersistXXXLoad:
-                    return state == DtmState.Up ? DtmState.ExistingCreated : (DtmState?)null;
+                    return state == DtmState.Up ? DtmState.ExistingCreated : null;
                 case FdtMethod.IPersistXXXSave:
-                    return created || ready ? state : (DtmState?)null;
+                    return created || ready ? state : null;
                 case FdtMethod.IDtmEnvironment:
                 case FdtMethod.IDtm2Environment2:
-                    return created ? DtmState.Configured : (configured ? state : (DtmState?)null);
+                    return created ? DtmState.Configured : (configured ? state : null);
                 case FdtMethod.IDtmInitNew:
-                    return configured ? state : (DtmState?)null;
+                    return configured ? state : null;
                 case FdtMethod.IDtmSetCommunication:
-                    return configured ? DtmState.CommunicationSet : (DtmState?)null;
+                    return configured ? DtmState.CommunicationSet : null;
                 case FdtMethod.IDtmPrepareToReleaseCommunication:
-                    return connected ? DtmState.GoingOffline : (DtmState?)null;
+                    return connected ? DtmState.GoingOffline : null;
                 case FdtMethod.IDtmReleaseCommunication:
-                    return connected || state == DtmState.GoingOffline ? DtmState.Configured : (DtmState?)null;
+                    return connected || state == DtmState.GoingOffline ? DtmState.Configured : null;
                 case FdtMethod.IDtmPrepareToRelease:
                 case FdtMethod.IDtmPrepareToDelete:
-                    return hasObject ? state : (DtmState?)null;
+                    return hasObject ? state : null;
                 case FdtMethod.IDtmOnlineParameterAllMethods:
                 case FdtMethod.IDtmOnlineDiagnosisAllMethods:
                 case FdtMethod.IDtmSingleDeviceDataAccessCancelRequest:
@@ -152,10 +152,10 @@ namespace Syritia.Internal.Fdt.Container
                 case FdtMethod.IFdtCommunicationAbort:
                 case FdtMethod.IFdtCommunicationTransactionRequest:
                 case FdtMethod.IDtmHardwareIdentificationAllMethods:
-                    return connected ? state : (DtmState?)null;
+                    return connected ? state : null;
                 default:
                     // Every other method of an instantiated DTM is allowed once it is configured.
-                    return ready ? state : (DtmState?)null;
+                    return ready ? state : null;
             }
         }
     }

@@ -229,7 +229,7 @@ namespace Syritia.Internal.Fdt.Container
             }
             else
             {
-                return (bool)this.InternalRemove(child, removeChildren, disposeRemoved, cutOperation);
+                return this.InternalRemove(child, removeChildren, disposeRemoved, cutOperation);
             }
         }
 

@@ -223,12 +223,12 @@ namespace Syritia.Internal.Fdt.Container.Manager
 
                 // The last argument is true here, whereas ExecuteMove passes false for the same
                 // Add call.
-                parent.Add((IDtmProxy)child, position, idTags, true);
+                parent.Add(child, position, idTags, true);
                 child.UpdateParameters();
                 EnableWindow(forGWindow, true);
                 success = true;
                 // The event is raised with the Project cast to IProjectNode.
-                OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)parent));
+                OnTopologyChanged(new TopologyChangedEventArgs(parent));
             }
             return success;
         }
@@ -261,11 +261,11 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 IntPtr forGWindow = GetForegroundWindow();
                 EnableWindow(forGWindow, false);
 
-                parent.Add((IDtmProxy)child, position, idTags, true);
+                parent.Add(child, position, idTags, true);
                 child.UpdateParameters();
                 EnableWindow(forGWindow, true);
                 success = true;
-                OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)parent));
+                OnTopologyChanged(new TopologyChangedEventArgs(parent));
             }
             return success;
         }
@@ -287,7 +287,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
             {
                 // The subtree's DTMs are counted before removal, because the tree cannot be walked
                 // afterwards to know how many instances to release.
-                int nodeCountInTree = TreeMethods.GetNodeCountInTree((IProjectNode)child, Syritia.Fdt.Container.NodeType.Dtm, resourceManager);
+                int nodeCountInTree = TreeMethods.GetNodeCountInTree(child, Syritia.Fdt.Container.NodeType.Dtm, resourceManager);
                 // The DTM parent is preferred. The plain parent is used only when there is no
                 // parent DTM.
                 ProjectNode parent = dtmProxy.ParentDtm as DtmProxy;
@@ -474,7 +474,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
 
                         // The event is raised once the save loop has succeeded, even when the
                         // final Remove returned false.
-                        OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)oldParent));
+                        OnTopologyChanged(new TopologyChangedEventArgs(oldParent));
                     }
                 }
             }         
@@ -521,7 +521,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
             TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "SyritiaFdtContainer.Paste", System.Diagnostics.TraceEventType.Verbose);
             // A null target or one refusing the paste returns false without touching the clipboard
             // or raising an event.
-            bool success = (nodeToAddTo != null ? ((IProjectNode)nodeToAddTo).CanPaste(ref errorMsg) : false);
+            bool success = (nodeToAddTo != null ? nodeToAddTo.CanPaste(ref errorMsg) : false);
             if (success)
             {
                 DtmProxy dtmProxy = internalClipboardNode as DtmProxy;
@@ -558,7 +558,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                                                     false);
                             break;
                     }
-                    OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)nodeToAddTo));
+                    OnTopologyChanged(new TopologyChangedEventArgs(nodeToAddTo));
                 }
             }
 
@@ -580,7 +580,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
             TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "SyritiaFdtContainer.Paste", System.Diagnostics.TraceEventType.Verbose);
             // A null target or a refused paste returns false, and neither the clipboard nor the
             // counter is changed.
-            bool success = (nodeToAddTo != null ? ((IProjectNode)nodeToAddTo).CanPaste(ref errorMsg) : false);
+            bool success = (nodeToAddTo != null ? nodeToAddTo.CanPaste(ref errorMsg) : false);
             if (success)
             {
                 DtmProxy dtmProxy = internalClipboardNode as DtmProxy;
@@ -619,7 +619,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                     {
                         item.UpdateParameters();
                     }
-                    OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)nodeToAddTo));
+                    OnTopologyChanged(new TopologyChangedEventArgs(nodeToAddTo));
                 }
             }
 
@@ -688,9 +688,9 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 FdtChannelProxy oldChannelParent;
                 bool currentDtmParentIsFdtChannel = false;
 
-                oldChannelParent = ((IProjectNode)child).Parent as FdtChannelProxy;
+                oldChannelParent = child.Parent as FdtChannelProxy;
                 oldDtmParent = child.ParentDtm as DtmProxy;
-                newDtmParent = ((IProjectNode)newParent).Parent as DtmProxy;
+                newDtmParent = newParent.Parent as DtmProxy;
                 // The channel's own parent must be a DTM. Otherwise this throws before anything in
                 // the tree has been touched.
                 if (newDtmParent == null)
@@ -702,18 +702,18 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 // Get old position
                 if (oldChannelParent != null)
                 {
-                    oldPosition = oldChannelParent.Children.IndexOf((IProjectNode)child);
+                    oldPosition = oldChannelParent.Children.IndexOf(child);
                 }
                 else if (oldDtmParent != null)
                 {
-                    oldPosition = oldDtmParent.Children.IndexOf((IProjectNode)child);
+                    oldPosition = oldDtmParent.Children.IndexOf(child);
                 }
                 else
                 {
                     oldPosition = 0;
                 }
                 // Check if child is already child of new parent
-                if ((((IProjectNode)newParent).Children).Contains((IProjectNode)child)
+                if ((newParent.Children).Contains(child)
                     && !copyOperation)
                 {
                     currentDtmParentIsFdtChannel = true;
@@ -722,7 +722,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 if (currentDtmParentIsFdtChannel)
                 {
                     // Get list of the children of the new parent
-                    IList<IProjectNode> children = ((ProjectNode)((IProjectNode)child).Parent).children;
+                    IList<IProjectNode> children = ((ProjectNode)child.Parent).children;
                     if (children == null)
                     {
                         TraceWrapper.WriteMessageToLog(traceSource, resourceManager, "ArgumentNullException.Children", System.Diagnostics.TraceEventType.Error);
@@ -748,12 +748,12 @@ namespace Syritia.Internal.Fdt.Container.Manager
                     if (oldPosition != position)
                     {
                         // Remove child from old position in children list
-                        success = children.Remove((IProjectNode)child);
+                        success = children.Remove(child);
                         if (success)
                         {
                             // Insert child at new position in children list
-                            children.Insert(position, (IProjectNode)child);
-                            OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)newParent));
+                            children.Insert(position, child);
+                            OnTopologyChanged(new TopologyChangedEventArgs(newParent));
                         }
                     }
                 }
@@ -764,7 +764,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                     // The new parent DTM's path is initialised before cloning or moving, and the
                     // child's path only while it is still attached to a parent.
                     FdtMethodWrapper.InitializePathToDtm(newDtmParent);
-                    if (((IProjectNode)child).Parent != null)
+                    if (child.Parent != null)
                     {
                         FdtMethodWrapper.InitializePathToDtm(dtmChild);
                     }
@@ -775,11 +775,11 @@ namespace Syritia.Internal.Fdt.Container.Manager
                         {
                             // When id tags are supplied, the copy takes only the first one. The
                             // remaining tags are passed on to Add.
-                            newChild = ((IProjectNode)child).Clone(idTags[0], true) as DtmProxy;
+                            newChild = child.Clone(idTags[0], true) as DtmProxy;
                         }
                         else
                         {
-                            newChild = ((IProjectNode)child).Clone(true) as DtmProxy;
+                            newChild = child.Clone(true) as DtmProxy;
                         }
                     }
                     else
@@ -1015,7 +1015,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                             // Both the old channel parent and the new parent get an event. The old
                             // one may be null when the node did not sit under a channel.
                             OnTopologyChanged(new TopologyChangedEventArgs(oldChannelParent));
-                            OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)newParent));
+                            OnTopologyChanged(new TopologyChangedEventArgs(newParent));
                         }
                     }
                 }
@@ -1044,7 +1044,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 oldDtmParent = child.ParentDtm as DtmProxy;
                 if (oldDtmParent == null)
                 {
-                    oldDtmParent = ((IProjectNode)child).Parent as ProjectNode;
+                    oldDtmParent = child.Parent as ProjectNode;
                 }
                 if (oldDtmParent != null)
                 {
@@ -1055,7 +1055,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                         throw new ArgumentNullException("children");
                     }
                     // Check if child is already child of new parent
-                    if ((((IProjectNode)newParent).Children).Contains((IProjectNode)child)
+                    if ((newParent.Children).Contains(child)
                          && !copyOperation)
                     {
                         currentDtmParentIsFdtChannel = true;
@@ -1066,7 +1066,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                 {
                     if (children != null)
                     {
-                        int oldPosition = children.IndexOf((IProjectNode)child);
+                        int oldPosition = children.IndexOf(child);
                         // Avoid ArgumentOutOfRangeException
                         if (position == -1)
                         {
@@ -1083,12 +1083,12 @@ namespace Syritia.Internal.Fdt.Container.Manager
                         if (oldPosition != position)
                         {
                             // Remove child from old position in children list
-                            success = children.Remove((IProjectNode)child);
+                            success = children.Remove(child);
                             if (success)
                             {
                                 // Insert child at new position in children list
-                                children.Insert(position, (IProjectNode)child);
-                                OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)newParent));
+                                children.Insert(position, child);
+                                OnTopologyChanged(new TopologyChangedEventArgs(newParent));
                             }
                         }
                     }
@@ -1110,11 +1110,11 @@ namespace Syritia.Internal.Fdt.Container.Manager
                         {
                             // As in the channel variant, a copy is cloned with only the first id
                             // tag.
-                            newChild = ((IProjectNode)child).Clone(idTags[0], true) as DtmProxy;
+                            newChild = child.Clone(idTags[0], true) as DtmProxy;
                         }
                         else
                         {
-                            newChild = ((IProjectNode)child).Clone(true) as DtmProxy;
+                            newChild = child.Clone(true) as DtmProxy;
                         }
                     }
                     else
@@ -1281,7 +1281,7 @@ namespace Syritia.Internal.Fdt.Container.Manager
                             }
                             // Only the new parent is reported, because a Project parent has no old
                             // channel to notify.
-                            OnTopologyChanged(new TopologyChangedEventArgs((IProjectNode)newParent));
+                            OnTopologyChanged(new TopologyChangedEventArgs(newParent));
                         }
                     }
                 }

@@ -343,20 +343,20 @@ namespace Syritia.Internal.Fdt.Container.Manager
 
             // Item order here is the insertion order of the dictionary; seven items are added, so
             // the initial capacity of 5 is exceeded once.
-            AsyncAddMenuItem(UIMenuItemID.Connect, ((IProjectNode)currentProxy).CanConnect(ref message));
+            AsyncAddMenuItem(UIMenuItemID.Connect, currentProxy.CanConnect(ref message));
 
-            AsyncAddMenuItem(UIMenuItemID.DisConnrct, ((IProjectNode)currentProxy).CanDisconnect(ref message));
+            AsyncAddMenuItem(UIMenuItemID.DisConnrct, currentProxy.CanDisconnect(ref message));
 
             // Docking is always offered as enabled, independent of the device state.
             AsyncAddMenuItem(UIMenuItemID.DeviceDocking, true);
 
-            AsyncAddMenuItem(UIMenuItemID.Upload, ((IProjectNode)currentProxy).CanUpload(ref message));
+            AsyncAddMenuItem(UIMenuItemID.Upload, currentProxy.CanUpload(ref message));
 
-            AsyncAddMenuItem(UIMenuItemID.Downlaod, ((IProjectNode)currentProxy).CanDownload(ref message));
+            AsyncAddMenuItem(UIMenuItemID.Downlaod, currentProxy.CanDownload(ref message));
 
-            AsyncAddMenuItem(UIMenuItemID.ScanTopology, ((IProjectNode)currentProxy).CanScanTopology(ref message));
+            AsyncAddMenuItem(UIMenuItemID.ScanTopology, currentProxy.CanScanTopology(ref message));
 
-            AsyncAddMenuItem(UIMenuItemID.ScanTopology2, ((IProjectNode)currentProxy).CanScanTopology2(ref message));
+            AsyncAddMenuItem(UIMenuItemID.ScanTopology2, currentProxy.CanScanTopology2(ref message));
 
             // Always true; a failure shows up only as an exception from one of the Can* calls.
             return true;

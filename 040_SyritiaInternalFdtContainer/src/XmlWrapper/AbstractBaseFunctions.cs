@@ -44,7 +44,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		/// Deep copy: every entry is cloned, so changing the clone's list or entries leaves the
 		/// source untouched.
 		/// </summary>
-		protected AbstractBaseFunctions(AbstractBaseFunctions abstractBaseFunctions) : base((AbstractBaseFunction) abstractBaseFunctions)
+		protected AbstractBaseFunctions(AbstractBaseFunctions abstractBaseFunctions) : base(abstractBaseFunctions)
 		{
 			functionEntries = new List<IAbstractBaseElement>(abstractBaseFunctions.FunctionEntries.Count);
 			foreach (IAbstractBaseElement entry  in abstractBaseFunctions.FunctionEntries)

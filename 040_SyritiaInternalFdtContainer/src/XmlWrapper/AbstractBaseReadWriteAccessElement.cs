@@ -84,7 +84,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 		}
 
-		protected AbstractBaseReadWriteAccessElement(AbstractBaseReadWriteAccessElement abstractBaseReadWriteAccessElement) : base((AbstractBaseElement) abstractBaseReadWriteAccessElement)
+		protected AbstractBaseReadWriteAccessElement(AbstractBaseReadWriteAccessElement abstractBaseReadWriteAccessElement) : base(abstractBaseReadWriteAccessElement)
 		{
 			readAccess  = abstractBaseReadWriteAccessElement.readAccess;
 			writeAccess = abstractBaseReadWriteAccessElement.writeAccess;

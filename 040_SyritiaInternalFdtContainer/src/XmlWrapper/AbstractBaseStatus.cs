@@ -109,7 +109,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 		/// Constructor with given AbstractBaseStatus object (cloned)
 		/// </summary>
 		/// <param name="abstractBaseStatus">the AbstractBaseStatus instance</param>
-		protected AbstractBaseStatus(AbstractBaseStatus abstractBaseStatus): base((AbstractBaseElement) abstractBaseStatus)
+		protected AbstractBaseStatus(AbstractBaseStatus abstractBaseStatus): base(abstractBaseStatus)
 		{
 			// Values are copied through the public getters, so cloning also writes three verbose
 			// trace entries.

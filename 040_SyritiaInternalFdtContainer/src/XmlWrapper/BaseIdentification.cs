@@ -83,12 +83,12 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // Each identification element is cloned, so the copy does not share them with the
             // source. An element that is still null, for example when the element was never read
             // from XML, stays null in the copy.
-            idBusProtocol = baseIdentification.IdBusProtocol == null ? null : (IIdElement)((ICloneable)baseIdentification.IdBusProtocol).Clone();
-            idBusProtocolVersion = baseIdentification.IdBusProtocolVersion == null ? null : (IIdElement)((ICloneable)baseIdentification.IdBusProtocolVersion).Clone();
-            idManufacturer = baseIdentification.IdManufacturer == null ? null : (IIdElement)((ICloneable)baseIdentification.IdManufacturer).Clone();
-            idTypeID = baseIdentification.IdTypeID == null ? null : (IIdElement)((ICloneable)baseIdentification.IdTypeID).Clone();
-            idSoftwareRevision = baseIdentification.IdSoftwareRevision == null ? null : (IIdElement)((ICloneable)baseIdentification.IdSoftwareRevision).Clone();
-            idHardwareRevision = baseIdentification.IdHardwareRevision == null ? null : (IIdElement)((ICloneable)baseIdentification.IdHardwareRevision).Clone();
+            idBusProtocol = baseIdentification.IdBusProtocol == null ? null : (IIdElement)baseIdentification.IdBusProtocol.Clone();
+            idBusProtocolVersion = baseIdentification.IdBusProtocolVersion == null ? null : (IIdElement)baseIdentification.IdBusProtocolVersion.Clone();
+            idManufacturer = baseIdentification.IdManufacturer == null ? null : (IIdElement)baseIdentification.IdManufacturer.Clone();
+            idTypeID = baseIdentification.IdTypeID == null ? null : (IIdElement)baseIdentification.IdTypeID.Clone();
+            idSoftwareRevision = baseIdentification.IdSoftwareRevision == null ? null : (IIdElement)baseIdentification.IdSoftwareRevision.Clone();
+            idHardwareRevision = baseIdentification.IdHardwareRevision == null ? null : (IIdElement)baseIdentification.IdHardwareRevision.Clone();
             // Makes a new list but keeps the same IIdValue objects, so the entries themselves are
             // shared with the source.
             idValueList = new List<IIdValue>(baseIdentification.IdValueList);

@@ -154,8 +154,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          // element in these files does.
          WriteBaseAttributes(xmlWriter, true);
 
-         ((IAbstractBaseElement)this.busCategories).WriteInstanceToXml(xmlWriter);
-         ((IAbstractBaseElement)this.channelModes).WriteInstanceToXml(xmlWriter);
+         this.busCategories.WriteInstanceToXml(xmlWriter);
+         this.channelModes.WriteInstanceToXml(xmlWriter);
 
          xmlWriter.WriteEndElement();
       }

@@ -51,7 +51,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             this.current = dataSetFormats.Current == null ? null : (ICurrent)dataSetFormats.Current.Clone();
             foreach (ISupported supported in dataSetFormats.Supporteds)
             {
-                this.supporteds.Add((ISupported)((ICloneable)supported).Clone());
+                this.supporteds.Add((ISupported)supported.Clone());
             }
         }
 

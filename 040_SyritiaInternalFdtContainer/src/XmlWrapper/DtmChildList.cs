@@ -114,7 +114,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         {
             // The source list must be non-null and a DtmSystemTagList, otherwise the cast or the
             // as yields null or throws.
-            this.dtmSystemTagList = ((ICloneable)dtmChildList.DtmSystemTagList).Clone() as DtmSystemTagList;
+            this.dtmSystemTagList = dtmChildList.DtmSystemTagList.Clone() as DtmSystemTagList;
         }
         /// <summary>
         /// Builds a standalone document against the system tag list schema, rather than writing

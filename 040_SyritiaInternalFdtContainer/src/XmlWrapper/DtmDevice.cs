@@ -335,22 +335,22 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 {
                     // Each element is cast to ICloneable, so an element that does not implement it
                     // throws InvalidCastException and the copy fails.
-                    busInformations.Add((IBusInformation)((ICloneable)temp[index]).Clone());
+                    busInformations.Add((IBusInformation)temp[index].Clone());
                 }
             }
             if (dtmDevice.ChannelReferences != null)
             {
                 // The "as" cast gives null if Clone returns an object of another type. A null
                 // source child stays null in the copy.
-                channelReferences = ((ICloneable)dtmDevice.ChannelReferences).Clone() as IChannelReferences;
+                channelReferences = dtmDevice.ChannelReferences.Clone() as IChannelReferences;
             }
             if (dtmDevice.InternalTopology != null)
             {
-                internalTopology = ((ICloneable)dtmDevice.InternalTopology).Clone() as IInternalTopology;
+                internalTopology = dtmDevice.InternalTopology.Clone() as IInternalTopology;
             }
             if (dtmDevice.ExportedVariables != null)
             {
-                exportedVariables = ((ICloneable)dtmDevice.ExportedVariables).Clone() as IExportedVariables;
+                exportedVariables = dtmDevice.ExportedVariables.Clone() as IExportedVariables;
             }
             redundant = dtmDevice.Redundant;
         }
@@ -396,21 +396,21 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // BusInformation, then InternalTopology, then ExportedVariables. Null children and an
             // empty list produce no element.
             if (channelReferences != null)
-                ((IAbstractBaseElement)channelReferences).WriteInstanceToXml(xmlWriter);
+                channelReferences.WriteInstanceToXml(xmlWriter);
             if ((busInformations != null) && (busInformations.Count > 0))
             {
                 foreach (var vSection in busInformations)
                 {
-                    ((IAbstractBaseElement)vSection).WriteInstanceToXml(xmlWriter);
+                    vSection.WriteInstanceToXml(xmlWriter);
                 }
             }
             if (internalTopology != null)
             {
-                ((IAbstractBaseElement)internalTopology).WriteInstanceToXml(xmlWriter);
+                internalTopology.WriteInstanceToXml(xmlWriter);
             }
             if (exportedVariables != null)
             {
-                ((IAbstractBaseElement)exportedVariables).WriteInstanceToXml(xmlWriter);
+                exportedVariables.WriteInstanceToXml(xmlWriter);
             }
 
             xmlWriter.WriteEndElement();

@@ -327,8 +327,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // The device and device type are cloned rather than shared, so changes to the copy do
             // not reach the source. An object that does not implement ICloneable makes this cast
             // throw InvalidCastException.
-            this.dtmDevice = dtmParameters.DtmDevice == null ? null : ((ICloneable)(dtmParameters.DtmDevice)).Clone() as IDtmDevice;
-            this.dtmDeviceType = dtmParameters.DtmDeviceType == null ? null : ((ICloneable)(dtmParameters.DtmDeviceType)).Clone() as IDtmDeviceType;
+            this.dtmDevice = dtmParameters.DtmDevice == null ? null : dtmParameters.DtmDevice.Clone() as IDtmDevice;
+            this.dtmDeviceType = dtmParameters.DtmDeviceType == null ? null : dtmParameters.DtmDeviceType.Clone() as IDtmDeviceType;
             this.storageState = dtmParameters.StorageState;
             this.dataSetState = dtmParameters.DataSetState;
             this.modifiedInDevice = dtmParameters.ModifiedInDevice;
@@ -779,12 +779,12 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // not shared.
             if (dtmSystemTagListDocument.dtmChildList != null)
             {
-                dtmChildList = ((ICloneable)(dtmSystemTagListDocument.DtmChildList)).Clone() as IDtmChildList;
+                dtmChildList = dtmSystemTagListDocument.DtmChildList.Clone() as IDtmChildList;
             }
 
             if (dtmSystemTagListDocument.dtmParentList != null)
             {
-                dtmParentList = ((ICloneable)(dtmSystemTagListDocument.DtmParentList)).Clone() as IDtmParentList;
+                dtmParentList = dtmSystemTagListDocument.DtmParentList.Clone() as IDtmParentList;
             }
         }
         

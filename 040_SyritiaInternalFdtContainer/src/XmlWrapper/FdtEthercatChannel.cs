@@ -259,15 +259,15 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 // The "as" cast yields null if the clone is not the concrete RxPdoRef type, so the
                 // copy then has no receive reference.
-                this.rxPdoRef = ((ICloneable)fdtEthercatChannel.rxPdoRef).Clone() as RxPdoRef;
+                this.rxPdoRef = fdtEthercatChannel.rxPdoRef.Clone() as RxPdoRef;
             }
             if (fdtEthercatChannel.txPdoRef != null)
             {
-                this.txPdoRef = ((ICloneable)fdtEthercatChannel.txPdoRef).Clone() as TxPdoRef;
+                this.txPdoRef = fdtEthercatChannel.txPdoRef.Clone() as TxPdoRef;
             }
             if (fdtEthercatChannel.coEEntry != null)
             {
-                this.coEEntry = ((ICloneable)fdtEthercatChannel.coEEntry).Clone() as CoEEntry;
+                this.coEEntry = fdtEthercatChannel.coEEntry.Clone() as CoEEntry;
             }
 			this.iecDataType = fdtEthercatChannel.iecDataType;
 			// Strings are immutable, so sharing the reference with the source is enough for the
@@ -425,15 +425,15 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			base.WriteBaseElements(xmlWriter);
 			if (this.rxPdoRef != null)
 			{
-                ((IAbstractBaseElement)this.rxPdoRef).WriteInstanceToXml(xmlWriter);
+                this.rxPdoRef.WriteInstanceToXml(xmlWriter);
 			}
 			if (this.txPdoRef != null)
 			{
-                ((IAbstractBaseElement)this.txPdoRef).WriteInstanceToXml(xmlWriter);
+                this.txPdoRef.WriteInstanceToXml(xmlWriter);
 			}
 			if (this.coEEntry != null)
 			{
-				((IAbstractBaseElement)this.coEEntry).WriteInstanceToXml(xmlWriter);
+				this.coEEntry.WriteInstanceToXml(xmlWriter);
 			}
 			xmlWriter.WriteEndElement();
 		}

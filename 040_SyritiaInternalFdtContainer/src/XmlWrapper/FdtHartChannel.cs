@@ -299,11 +299,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			// Ranges are written before the scan mode. Elements that are null are omitted.
 			if (busAddressRanges != null)
 			{
-				((IAbstractBaseElement)busAddressRanges).WriteInstanceToXml(xmlWriter);
+				busAddressRanges.WriteInstanceToXml(xmlWriter);
 			}
 			if (scanMode != null)
 			{
-				((IAbstractBaseElement)scanMode).WriteInstanceToXml(xmlWriter);
+				scanMode.WriteInstanceToXml(xmlWriter);
 			}
 			xmlWriter.WriteEndElement();
 		}
@@ -947,11 +947,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			// omitted.
 			if (this.readCommand != null)
 			{
-				((IAbstractBaseElement)this.readCommand).WriteInstanceToXml(xmlWriter);
+				this.readCommand.WriteInstanceToXml(xmlWriter);
 			}
 			if (this.writeCommand != null)
 			{
-				((IAbstractBaseElement)this.writeCommand).WriteInstanceToXml(xmlWriter);
+				this.writeCommand.WriteInstanceToXml(xmlWriter);
 			}
 
             xmlWriter.WriteEndElement();

@@ -200,7 +200,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.InterbusAddress.Get", TraceEventType.Verbose);
                 if (this.processAddress != null)
                 {
-                    return new SignalAddress((Int64)this.processAddress.BitPosition);
+                    return new SignalAddress(this.processAddress.BitPosition);
                 }
                 else if (this.pcpAddress != null)
                 {

@@ -453,14 +453,14 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             {
                 // The clone is cast to the concrete class with "as". Any other implementation of
                 // IIODataAddress would make the copy's address null.
-                this.ioDataAddress = (fdtProfinetIOChannel.IODataAddress as ICloneable).Clone() as IODataAddress;
+                this.ioDataAddress = fdtProfinetIOChannel.IODataAddress.Clone() as IODataAddress;
             }
 
             if (fdtProfinetIOChannel.RecordDataAddress != null)
             {
                 // The same "as" cast applies here: only a RecordDataAddress clone survives, and
                 // anything else becomes null.
-                this.recordDataAddress = (fdtProfinetIOChannel.RecordDataAddress as ICloneable).Clone() as RecordDataAddress;
+                this.recordDataAddress = fdtProfinetIOChannel.RecordDataAddress.Clone() as RecordDataAddress;
             }
         }
 
@@ -515,12 +515,12 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // omitted, which the reader accepts.
             if (ioDataAddress != null)
             {
-                (ioDataAddress as IAbstractBaseElement).WriteInstanceToXml(xmlWriter);
+                ioDataAddress.WriteInstanceToXml(xmlWriter);
             }
 
             if (recordDataAddress != null)
             {
-                (recordDataAddress as IAbstractBaseElement).WriteInstanceToXml(xmlWriter);
+                recordDataAddress.WriteInstanceToXml(xmlWriter);
             }
 
             xmlWriter.WriteEndElement();

@@ -83,7 +83,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // the same namespace under another prefix is skipped.
                 if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "fdt:Range")
                 {
-                    this.rangeList.Add(new Range(this.resourceManager, xmlReader) as IRange);
+                    this.rangeList.Add(new Range(this.resourceManager, xmlReader));
                 }
             }
             subTreeReader.Close();

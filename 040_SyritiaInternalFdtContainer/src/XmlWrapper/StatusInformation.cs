@@ -84,7 +84,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // The name must match "fdt:EnumeratorEntry" literally, prefix included.
                 if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "fdt:EnumeratorEntry")
                 {
-                    this.enumeratorEntries.Add(new EnumeratorEntry(this.resourceManager, xmlReader) as IEnumeratorEntry);
+                    this.enumeratorEntries.Add(new EnumeratorEntry(this.resourceManager, xmlReader));
                 }
             }
             subTreeReader.Close();
@@ -109,7 +109,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // clone each enumerator entry of the list
             foreach (EnumeratorEntry enumeratorEntry in statusInformation.EnumeratorEntries)
             {
-                this.enumeratorEntries.Add(enumeratorEntry.Clone() as EnumeratorEntry as IEnumeratorEntry);
+                this.enumeratorEntries.Add(enumeratorEntry.Clone() as EnumeratorEntry);
             }
         }
         #endregion

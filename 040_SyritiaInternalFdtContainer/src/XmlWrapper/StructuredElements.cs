@@ -127,7 +127,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 			foreach (IStructuredElement structuredElement in structuredElementList)
 			{
-				((IAbstractBaseElement)structuredElement).WriteInstanceToXml(xmlWriter);
+				structuredElement.WriteInstanceToXml(xmlWriter);
 			}
 
 			xmlWriter.WriteEndElement();

@@ -181,8 +181,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 				xmlWriter.WriteAttributeString("dataTypeDescriptor", dataTypeDescriptor);
 			}
 
-			((IAbstractBaseElement)binaryVariable).WriteInstanceToXml(xmlWriter);
-			((IAbstractBaseElement)structuredElements).WriteInstanceToXml(xmlWriter);
+			binaryVariable.WriteInstanceToXml(xmlWriter);
+			structuredElements.WriteInstanceToXml(xmlWriter);
 
 			xmlWriter.WriteEndElement();
 		}

@@ -186,11 +186,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			switch (substituteValueEntry)
 			{
 				case SubstituteValueEntry.SubstituteType:
-					((IAbstractBaseElement)substituteType).WriteInstanceToXml(xmlWriter);
+					substituteType.WriteInstanceToXml(xmlWriter);
 					break;
 
 				case SubstituteValueEntry.Variant:
-					((IAbstractBaseElement)variant).WriteInstanceToXml(xmlWriter);
+					variant.WriteInstanceToXml(xmlWriter);
 					break;
 			}
 

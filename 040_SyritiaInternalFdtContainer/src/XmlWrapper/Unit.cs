@@ -178,7 +178,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 					// points at that kind.
 					if (null != enumeratorVariable)
 					{
-						((IAbstractBaseElement)enumeratorVariable).WriteInstanceToXml(xmlWriter);
+						enumeratorVariable.WriteInstanceToXml(xmlWriter);
 					}
 
 					break;
@@ -187,7 +187,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
 					if (null != channelReference)
 					{
-						((IAbstractBaseElement)channelReference).WriteInstanceToXml(xmlWriter);
+						channelReference.WriteInstanceToXml(xmlWriter);
 					}
 
 					break;

@@ -136,9 +136,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                 // reads back.
                 xmlWriter.WriteAttributeString(XmlDataFormatAttribute, DataFormat.ToString());
 
-                if (Devices            != null) ((IAbstractBaseElement)Devices           ).WriteInstanceToXml(xmlWriter); // optional sequence
-                if (NetworkStatus      != null) ((IAbstractBaseElement)NetworkStatus     ).WriteInstanceToXml(xmlWriter); // optional sequence
-                if (ImplementationSpecific != null) ((IAbstractBaseElement)ImplementationSpecific).WriteInstanceToXml(xmlWriter); // optional sequence
+                if (Devices            != null) Devices.WriteInstanceToXml(xmlWriter); // optional sequence
+                if (NetworkStatus      != null) NetworkStatus.WriteInstanceToXml(xmlWriter); // optional sequence
+                if (ImplementationSpecific != null) ImplementationSpecific.WriteInstanceToXml(xmlWriter); // optional sequence
             }
             xmlWriter.WriteEndElement();
         }

@@ -117,7 +117,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                 // Each master writes its own Master element inside Masters, in list order. An
                 // empty list gives an empty Masters element.
                 foreach (IFdtFaMaster item in this)
-                    ((IAbstractBaseElement)item).WriteInstanceToXml(xmlWriter);
+                    item.WriteInstanceToXml(xmlWriter);
 
             }
             xmlWriter.WriteEndElement();

@@ -76,7 +76,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
 
                 // A null StatusRun produces an empty NetworkStatus element, because StatusRun is
                 // optional in the sequence.
-                if (StatusRun != null) ((IAbstractBaseElement)StatusRun).WriteInstanceToXml(xmlWriter); // optional sequence
+                if (StatusRun != null) StatusRun.WriteInstanceToXml(xmlWriter); // optional sequence
             }
             xmlWriter.WriteEndElement();
         }

@@ -169,8 +169,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                     xmlWriter.WriteAttributeString(XmlAddressOffsetAttribute, AddressOffset.ToString());
 
                 // Optional subElements
-                if (Signals != null && (Signals.Count > 0 || !string.IsNullOrEmpty(((IAbstractBaseElement)Signals).NodeId))) // container object is created at FdtFaSignal constructor, if it was created, but is null, not to write
-                      ((IAbstractBaseElement)Signals).WriteInstanceToXml(xmlWriter); // optional container
+                if (Signals != null && (Signals.Count > 0 || !string.IsNullOrEmpty(Signals.NodeId))) // container object is created at FdtFaSignal constructor, if it was created, but is null, not to write
+                      Signals.WriteInstanceToXml(xmlWriter); // optional container
             }
             xmlWriter.WriteEndElement();
         }

@@ -114,7 +114,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
 
                 // Each item writes its own Signal element in list order.
                 foreach (IFdtFaSignal item in this)
-                        ((IAbstractBaseElement)item).WriteInstanceToXml(xmlWriter);
+                        item.WriteInstanceToXml(xmlWriter);
             }
             xmlWriter.WriteEndElement();
         }

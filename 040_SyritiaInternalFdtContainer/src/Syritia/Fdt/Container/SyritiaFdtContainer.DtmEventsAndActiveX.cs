@@ -469,7 +469,7 @@ namespace Syritia.Fdt.Container
             catch (ArgumentNullException ane)
             {
                 TraceWrapper.WriteMessageToLog(
-                    traceSource, (ResourceManager)null,
+                    traceSource, null,
                     "ArgumentNullException.SyritiaFdtContainer", ane.Message,
                     System.Diagnostics.TraceEventType.Error);
             }
@@ -507,7 +507,7 @@ namespace Syritia.Fdt.Container
             catch (ArgumentNullException ane)
             {
                 TraceWrapper.WriteMessageToLog(
-                    traceSource, (ResourceManager)null,
+                    traceSource, null,
                     "ArgumentNullException.SyritiaFdtContainer", ane.Message,
                     System.Diagnostics.TraceEventType.Error);
             }

@@ -361,7 +361,7 @@ namespace Syritia.Fdt.Container
             // callback can recognise the reply that belongs to this call. Only one such call can
             // be outstanding at a time, because the tag, the result document and the wait handle
             // are single fields shared by every caller.
-            _systemSenderTagGetProcessImage = ((IProjectNode)dtmProxy).SystemTag;
+            _systemSenderTagGetProcessImage = dtmProxy.SystemTag;
 
             Internal.Fdt.Container.FdtMethodWrapper.DelegateIDtmProcessImageCall delegateSetProcessImageParameterRequest =
                 delegate(Jigfdt.FdtFa.IDtmProcessImage dtmProcessImageFunctionality)
@@ -451,7 +451,7 @@ namespace Syritia.Fdt.Container
             Internal.Fdt.Container.FdtMethodWrapper.DelegateIDtmProcessImageCall delegateSetProcessImageParameterRequest =
                 delegate(Jigfdt.FdtFa.IDtmProcessImage dtmProcessImageFunctionality)
                 {
-                    string systemTag = ((IProjectNode)dtmProxy).SystemTag;
+                    string systemTag = dtmProxy.SystemTag;
                     string processImageDoc = processImage.ToString();
                     result = dtmProcessImageFunctionality.SetProcessImageParameterRequest(systemTag, processImageDoc);
                     return result;
@@ -473,7 +473,7 @@ namespace Syritia.Fdt.Container
             Internal.Fdt.Container.FdtMethodWrapper.DelegateIDtmProcessImageCall delegateSetProcessImageParameterRequest =
                 delegate(Jigfdt.FdtFa.IDtmProcessImage dtmProcessImageFunctionality)
                 {
-                    string systemTag = ((IProjectNode)dtmProxy).SystemTag;
+                    string systemTag = dtmProxy.SystemTag;
                     result = dtmProcessImageFunctionality.GetProcessImageParameterRequest(systemTag);
                     return result;
                 };
@@ -766,7 +766,7 @@ namespace Syritia.Fdt.Container
                     // so catalogue order decides which entry wins when more than one matches.
                     if (deviceDefinitionCleaned.Contains(deviceDefinitionComparable))
                     {
-                        newDtmProxy = ((ICloneable)dtmProxy).Clone() as IDtmProxy;
+                        newDtmProxy = dtmProxy.Clone() as IDtmProxy;
                         break;
                     }
                 }
@@ -784,7 +784,7 @@ namespace Syritia.Fdt.Container
                     if (newDtmProxy != null)
                     {
                         AddChild(Project, newDtmProxy);
-                        systemTag = ((IProjectNode)newDtmProxy).SystemTag;
+                        systemTag = newDtmProxy.SystemTag;
                     }
                 }
                 else
@@ -807,14 +807,14 @@ namespace Syritia.Fdt.Container
                         // Every child of the parent is cast to FdtChannelProxy, so a child of any
                         // other type makes the loop throw an InvalidCastException, which the catch
                         // below does not handle.
-                        foreach (Internal.Fdt.Container.FdtChannelProxy fdtChannelProxy in ((IProjectNode)parentDtmProxy).Children)
+                        foreach (Internal.Fdt.Container.FdtChannelProxy fdtChannelProxy in parentDtmProxy.Children)
                         {
                             // The system tag stays null when no channel has exactly this path, and
                             // callers see null as failure.
                             if (fdtChannelProxy.ChannelPath.Equals(channelPath))
                             {
                                 AddChild(fdtChannelProxy, newDtmProxy);
-                                systemTag = ((IProjectNode)newDtmProxy).SystemTag;
+                                systemTag = newDtmProxy.SystemTag;
                                 break;
                             }
                         }
@@ -945,7 +945,7 @@ namespace Syritia.Fdt.Container
 
                 if (dtmProxy != null && destinationDtmProxy != null)
                 {
-                    foreach (Internal.Fdt.Container.FdtChannelProxy fdtChannelProxy in ((IProjectNode)destinationDtmProxy).Children)
+                    foreach (Internal.Fdt.Container.FdtChannelProxy fdtChannelProxy in destinationDtmProxy.Children)
                     {
                         if (fdtChannelProxy.ChannelPath.Equals(destinationchannelPath))
                         {

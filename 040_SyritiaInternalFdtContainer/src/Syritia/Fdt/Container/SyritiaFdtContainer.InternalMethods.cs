@@ -70,7 +70,7 @@ namespace Syritia.Fdt.Container
                     {
                         //
                         // Initialization of all nodes (ProjectNode, FdtChannelProxy or ProcessChannelProxy)
-                        projectNode.InternalInitialize((ISyritiaFdtContainer)this, true, false);
+                        projectNode.InternalInitialize(this, true, false);
 
                         // Cancellation is checked once per node, after its initialization; a
                         // cancelled load closes the DTM instances silently and returns false
@@ -164,7 +164,7 @@ namespace Syritia.Fdt.Container
                             var processChannelProxy = childChannel as ProcessChannelProxy;
                             if (processChannelProxy != null)
                             {
-                                processChannelProxy.InternalInitialize((ISyritiaFdtContainer)this, true, false);
+                                processChannelProxy.InternalInitialize(this, true, false);
                             }
                         }
                         success = true;

@@ -1316,7 +1316,7 @@ namespace Syritia.Fdt.Container
                 {
                     // This assumes the project object also implements IProjectNode. The cast
                     // throws if it does not.
-                    topologyChanged(this, new TopologyChangedEventArgs((IProjectNode)this.project));
+                    topologyChanged(this, new TopologyChangedEventArgs(this.project));
                 }
             }
         }
