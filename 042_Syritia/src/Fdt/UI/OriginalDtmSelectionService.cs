@@ -36,7 +36,7 @@ namespace Syritia.Fdt.UI
             {
                 // A clone of the selected proxy is returned, so the caller does not share the
                 // instance the dialog holds.
-                return ((ICloneable)dialog.SelectedDtm).Clone() as IDtmProxy;
+                return dialog.SelectedDtm.Clone() as IDtmProxy;
             }
 
             return null;

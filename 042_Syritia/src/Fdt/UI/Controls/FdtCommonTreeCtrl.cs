@@ -763,7 +763,7 @@ namespace Syritia.Fdt.UI.Controls
             else
             {
                 this.SuspendUpdateTree(true, null);
-                this.UpdateDtmNameInSubNodes((IProjectNode)this.syritiaFdtContainer.Project);
+                this.UpdateDtmNameInSubNodes(this.syritiaFdtContainer.Project);
                 this.SuspendUpdateTree(false, e.ProjectNode);
             }
         }
@@ -1245,7 +1245,7 @@ namespace Syritia.Fdt.UI.Controls
                 newsibling = newsibling.Clone() as IDtmProxy;
 
                 int position = -1;
-                if ((IProjectNode)sibling.Parent != null)
+                if (sibling.Parent != null)
                 {
                     position = sibling.Parent.Children.IndexOf(sibling);
                     if (position != -1)
@@ -1264,7 +1264,7 @@ namespace Syritia.Fdt.UI.Controls
             {
                 newsibling = newsibling.Clone() as IDtmProxy;
                 int position = -1;
-                if ((IProjectNode)sibling.Parent != null)
+                if (sibling.Parent != null)
                 {
                     position = sibling.Parent.Children.IndexOf(sibling);
                 }

@@ -385,7 +385,7 @@ namespace Syritia.Fdt.UI.Controls
 					TreeNodeAdv actNode = treeNodeAdvs[0];
 					this.fdtTree.SelectedNode = actNode;
 					this.fdtTree.ExtendSelectionTo(actNode);
-					((Control)this.fdtTree).Refresh();
+					this.fdtTree.Refresh();
 					result = true;
 				}
 			}

@@ -221,9 +221,9 @@ namespace Syritia.Internal.Fdt.UI
             {
                 // The subscriber's result may be null; callers treat null as a cancelled selection
                 // and do nothing.
-                return (IFdtChannelProxy)fdtChannelProxySelectionRequired(this, arg);
+                return fdtChannelProxySelectionRequired(this, arg);
             }
-            return ((IFdtChannelProxy)arg.UsableFdtChannelProxies[0]);
+            return arg.UsableFdtChannelProxies[0];
         }
 
         /// <summary>
@@ -1471,7 +1471,7 @@ namespace Syritia.Internal.Fdt.UI
 
             // The visibility entry has no click handler; it acts only through its three submenu
             // toggles, which are added only when the DTM supports channel visibility.
-            showHideChannelsMenuItem = new FdtMenuItem(resourceManager.GetString("CHSHOWHIDE"), (System.EventHandler)null);
+            showHideChannelsMenuItem = new FdtMenuItem(resourceManager.GetString("CHSHOWHIDE"), null);
             if (deactivatedMenuEntryList.Contains("Edit.ShowHideChannels"))
             {
                 showHideChannelsMenuItem.Enabled = false;
@@ -1654,7 +1654,7 @@ namespace Syritia.Internal.Fdt.UI
                 }
 
 
-            FdtMenuItem parametersSubmenu = new FdtMenuItem(resourceManager.GetString("PARAMETERS_SUBMENU"), (System.EventHandler)null);
+            FdtMenuItem parametersSubmenu = new FdtMenuItem(resourceManager.GetString("PARAMETERS_SUBMENU"), null);
             if (deactivatedMenuEntryList.Contains("Device.Parameter"))
             {
                 parametersSubmenu.Enabled = false;
