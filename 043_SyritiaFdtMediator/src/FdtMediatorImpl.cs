@@ -1984,7 +1984,7 @@ namespace Syritia.Fdt.Mediator {
       if (appid != null) {
         string appidString = appid.ApplicationIdValue.ToString();
         foreach (var entry in editorInvokeIdTable) {
-          Control appid_tag_control = (Control)((IFrameworkWindow2)entry.Key).Control;
+          Control appid_tag_control = (Control)entry.Key.Control;
           if (appid_tag_control!=null && appid_tag_control.Tag != null) {
             string test = appid_tag_control.Tag.ToString();
             if (!string.IsNullOrEmpty(test) && appidString.Contains(test)) {
@@ -2000,7 +2000,7 @@ namespace Syritia.Fdt.Mediator {
         int functionId = GetFunctionId(e.FunctionCall);
         string functionName = GetFunctionName(e.ProjectNode, functionId);
         foreach (var entry in editorInvokeIdTable) {
-          Control appid_tag_control = (Control)((IFrameworkWindow2)entry.Key).Control;
+          Control appid_tag_control = (Control)entry.Key.Control;
           if (appid_tag_control != null && appid_tag_control.Tag != null) {
             string test = appid_tag_control.Tag.ToString();
             if (!string.IsNullOrEmpty(test) && functionName.Contains(test)) {
@@ -2178,7 +2178,7 @@ namespace Syritia.Fdt.Mediator {
       string appIdString = e.ApplicationId;
       if(!string.IsNullOrEmpty(appIdString)) {
         foreach (var entry in editorInvokeIdTable) {
-          Control appid_tag_control = (Control) ((IFrameworkWindow2) entry.Key).Control;
+          Control appid_tag_control = (Control)entry.Key.Control;
           if (appid_tag_control != null && appid_tag_control.Tag != null) {
             string test = appid_tag_control.Tag.ToString();
             if (!string.IsNullOrEmpty(test) && appIdString.Contains(test)) {
@@ -2758,7 +2758,7 @@ namespace Syritia.Fdt.Mediator {
 
                   if (dtmProxy.DtmState == DtmState.CommunicationActive)
                   {
-                    var onlineStandardFunction = dtmProxy.Functions.GetStandardFunction(ApplicationID.fdtOnlineCompare) as IDtmStandardFunction;
+                    var onlineStandardFunction = dtmProxy.Functions.GetStandardFunction(ApplicationID.fdtOnlineCompare);
                     int timeout = 1000;
                     int count = 0;
                     while ((onlineStandardFunction == null || onlineStandardFunction.DtmFunctionStatus.Enabled == false) && count < timeout)

@@ -69,7 +69,7 @@ namespace Syritia.Fdt.Mediator.Commands
                 {
 					// The container's menu manager decides whether connect is enabled; the item's
 					// absence leaves it disabled.
-					IDictionary<UIMenuItemID, IUIMenuItem> items = ((IProjectNode)dtmProxy).SyritiaFdtContainer.MenuManager.GetFdtStdFunctionMenu((IProjectNode)dtmProxy, true);
+					IDictionary<UIMenuItemID, IUIMenuItem> items = dtmProxy.SyritiaFdtContainer.MenuManager.GetFdtStdFunctionMenu(dtmProxy, true);
 					if (items != null && items.ContainsKey(UIMenuItemID.EnumStructureConnect))
 					{
                         result = items[UIMenuItemID.EnumStructureConnect].Enabled ? CommandStates.Enabled : CommandStates.None;

@@ -68,7 +68,7 @@ namespace Syritia.Fdt.Mediator.Commands
                 {
 					// Enablement comes from the container's disconnect menu item; its absence
 					// leaves the command disabled.
-					IDictionary<UIMenuItemID, IUIMenuItem> items = ((IProjectNode)dtmProxy).SyritiaFdtContainer.MenuManager.GetFdtStdFunctionMenu((IProjectNode)dtmProxy, true);
+					IDictionary<UIMenuItemID, IUIMenuItem> items = dtmProxy.SyritiaFdtContainer.MenuManager.GetFdtStdFunctionMenu(dtmProxy, true);
 					if (items != null && items.ContainsKey(UIMenuItemID.EnumStructureDisconnect))
 					{
                         result = items[UIMenuItemID.EnumStructureDisconnect].Enabled ? CommandStates.Enabled : CommandStates.None;

@@ -83,12 +83,12 @@ namespace Syritia.Fdt.Mediator.Commands
             // it is registered.
             if (uiFramework.ControlBarFrameDictionary.ContainsKey("FdtTree"))
             {
-                fdtTreeCtrl = (((IFrameworkWindow2)uiFramework.ControlBarFrameDictionary["FdtTree"]).Control as FdtTreeCtrl);
+                fdtTreeCtrl = (uiFramework.ControlBarFrameDictionary["FdtTree"].Control as FdtTreeCtrl);
             }
 
             if (uiFramework.ControlBarFrameDictionary.ContainsKey("FdtStructTree"))
             {
-                fdtStruTreeCtrl = (((IFrameworkWindow2)uiFramework.ControlBarFrameDictionary["FdtStructTree"]).Control as FdtStructTreeCtrl);
+                fdtStruTreeCtrl = (uiFramework.ControlBarFrameDictionary["FdtStructTree"].Control as FdtStructTreeCtrl);
             }
 
             if (fdtMediator == null)

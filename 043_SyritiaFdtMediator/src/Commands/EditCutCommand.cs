@@ -103,12 +103,12 @@ namespace Syritia.Fdt.Mediator.Commands
 			// null; the focus comparisons below then simply do not match.
 			if (this.uiFramework.ControlBarFrameDictionary.ContainsKey("FdtTree"))
 			{
-				fdtTreeCtrl = ((IFrameworkWindow2)this.uiFramework.ControlBarFrameDictionary["FdtTree"]).Control as FdtTreeCtrl;
+				fdtTreeCtrl = this.uiFramework.ControlBarFrameDictionary["FdtTree"].Control as FdtTreeCtrl;
 			}
 
             if (this.uiFramework.ControlBarFrameDictionary.ContainsKey("FdtStructTree"))
             {
-                fdtStructTreeCtrl = ((IFrameworkWindow2)this.uiFramework.ControlBarFrameDictionary["FdtStructTree"]).Control as FdtStructTreeCtrl;
+                fdtStructTreeCtrl = this.uiFramework.ControlBarFrameDictionary["FdtStructTree"].Control as FdtStructTreeCtrl;
             }
 
 

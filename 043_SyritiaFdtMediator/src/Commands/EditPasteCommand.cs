@@ -70,7 +70,7 @@ namespace Syritia.Fdt.Mediator.Commands
 			FdtTreeCtrl fdtTreeCtrl = null;
 			if (this.uiFramework.ControlBarFrameDictionary.ContainsKey("FdtTree"))
 			{
-				fdtTreeCtrl = ((IFrameworkWindow2)this.uiFramework.ControlBarFrameDictionary["FdtTree"]).Control as FdtTreeCtrl;
+				fdtTreeCtrl = this.uiFramework.ControlBarFrameDictionary["FdtTree"].Control as FdtTreeCtrl;
 			}
 			// Enables Paste for text pasted into a label being edited, independent of CanPaste;
 			// only the main tree is checked here, though execution also handles the structure
@@ -107,12 +107,12 @@ namespace Syritia.Fdt.Mediator.Commands
 
 			if (this.uiFramework.ControlBarFrameDictionary.ContainsKey("FdtTree"))
 			{
-				fdtTreeCtrl = ((IFrameworkWindow2)this.uiFramework.ControlBarFrameDictionary["FdtTree"]).Control as FdtTreeCtrl;
+				fdtTreeCtrl = this.uiFramework.ControlBarFrameDictionary["FdtTree"].Control as FdtTreeCtrl;
 			}
             FdtStructTreeCtrl fdtStructTreeCtrl = null;
             if (this.uiFramework.ControlBarFrameDictionary.ContainsKey("FdtStructTree"))
             {
-                fdtStructTreeCtrl = ((IFrameworkWindow2)this.uiFramework.ControlBarFrameDictionary["FdtStructTree"]).Control as FdtStructTreeCtrl;
+                fdtStructTreeCtrl = this.uiFramework.ControlBarFrameDictionary["FdtStructTree"].Control as FdtStructTreeCtrl;
             }
 
 			if (this.fdtMediator.SyritiaFdtContainer.IsWorkInProgress)
@@ -214,7 +214,7 @@ namespace Syritia.Fdt.Mediator.Commands
 								}
 								else
 								{
-									IFdtService fdtService = ((System.ComponentModel.Component)this.fdtMediator).Site.GetService(typeof(IFdtService)) as IFdtService;
+									IFdtService fdtService = this.fdtMediator.Site.GetService(typeof(IFdtService)) as IFdtService;
 									if (fdtService != null)
 									{
 										fdtService.SetSelectedObject(parent.Parent.Children[index]);

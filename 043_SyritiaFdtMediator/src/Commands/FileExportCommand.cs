@@ -77,7 +77,7 @@ namespace Syritia.Fdt.Mediator.Commands
 				// when the user types no extension.
 				saveFileDialog.DefaultExt = "fdt";
 				//schlägt per Default dier Projekt-Datei vor
-				saveFileDialog.FileName = ((IProjectNode)this.fdtMediator.SyritiaFdtContainer.Project).Name;
+				saveFileDialog.FileName = this.fdtMediator.SyritiaFdtContainer.Project.Name;
 				saveFileDialog.Filter = "FDT Export file (*.xml)|*.xml|All Files (*.*)|*.*";
 				saveFileDialog.FilterIndex = 0;
 				saveFileDialog.OverwritePrompt = true;

@@ -121,7 +121,7 @@ namespace Syritia.Internal.Fdt.Mediator
 			else
 			{
 				// The initial capacity is capped at the default length.
-				recentFiles = new List<string>((int)Math.Min(this.maxListLength, (uint)DefaultListLength));
+				recentFiles = new List<string>((int)Math.Min(this.maxListLength, DefaultListLength));
 			}
 		}
 		#endregion
