@@ -78,8 +78,8 @@ namespace Syritia.Compiler.Model.Statements
             // The child expression is visited first and the parameter last, so visitors see
             // operands before the node that holds them.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitExpressionParameter(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitExpressionParameter(this)}, visitor);
         }
         
         /// <summary>
@@ -186,8 +186,8 @@ namespace Syritia.Compiler.Model.Statements
             }
             // The expression is visited before the statement itself.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitExpressionStatement(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitExpressionStatement(this)}, visitor);
         }
         
         /// <summary>
@@ -423,12 +423,12 @@ namespace Syritia.Compiler.Model.Statements
             // Children are visited in order: control variable, start, end, step, then body
             // statements. The node itself is visited last, so visitors see a post-order walk.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.controlVariable, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.startExpression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.endExpression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.stepExpression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.statements, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitForStatement(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.controlVariable, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.startExpression, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.endExpression, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.stepExpression, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.statements, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitForStatement(this)}, visitor);
         }
         
         /// <summary>
@@ -604,8 +604,8 @@ namespace Syritia.Compiler.Model.Statements
             }
             // All parameters are visited before the call statement itself.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.parameters, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitFunctionBlockCallStatement(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.parameters, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitFunctionBlockCallStatement(this)}, visitor);
         }
         
         /// <summary>
@@ -705,8 +705,8 @@ namespace Syritia.Compiler.Model.Statements
             }
             // Parameters are visited first, then the call expression itself.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.parameters, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitFunctionCallExpression(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.parameters, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitFunctionCallExpression(this)}, visitor);
         }
         
         /// <summary>
@@ -917,11 +917,11 @@ namespace Syritia.Compiler.Model.Statements
             // Visiting order is condition, then statements, elsif branches, else statements, and
             // finally the IfStatement itself.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.statements, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.elsifStatements, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.elseStatements, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitIfStatement(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.statements, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.elsifStatements, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.elseStatements, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitIfStatement(this)}, visitor);
         }
         
         /// <summary>
@@ -1073,8 +1073,8 @@ namespace Syritia.Compiler.Model.Statements
             }
             // The bound expression is visited before the parameter itself.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitInputParameter(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.expression, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitInputParameter(this)}, visitor);
         }
         
         /// <summary>
@@ -1246,9 +1246,9 @@ namespace Syritia.Compiler.Model.Statements
             }
             // The left operand is visited before the right, and the node itself after both.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.leftExpression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.rightExpression, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitBinaryExpression(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.leftExpression, temp),
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.rightExpression, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitBinaryExpression(this)}, visitor);
         }
         
         /// <summary>
@@ -1392,8 +1392,8 @@ namespace Syritia.Compiler.Model.Statements
             // Only the variable is visited as a child. The Name and IsNegated values carry no
             // node.
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.variable, temp))),
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitOutputParameter(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => CompilerProjectNode.VisitItemHelper(this.variable, temp),
+                        (CompilerProjectNodeVisitor temp) => temp.VisitOutputParameter(this)}, visitor);
         }
         
         /// <summary>
@@ -1497,7 +1497,7 @@ namespace Syritia.Compiler.Model.Statements
                 throw new System.ArgumentNullException("visitor");
             }
             CompilerProjectNode.ExecuteVisitorActions(new Action<CompilerProjectNodeVisitor>[] {
-                        ((System.Action<CompilerProjectNodeVisitor>)((CompilerProjectNodeVisitor temp) => temp.VisitPragmaStatement(this)))}, visitor);
+                        (CompilerProjectNodeVisitor temp) => temp.VisitPragmaStatement(this)}, visitor);
         }
         
         /// <summary>
