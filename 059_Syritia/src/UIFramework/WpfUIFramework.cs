@@ -411,7 +411,7 @@ namespace Syritia.UIFramework
 
 				if (CurrentControlBarFrame != null)
 				{
-					Tracing.SyritiaUIFramework.TraceInformation("Current ControlBar Frame >>> " + ((IFrameworkWindow)CurrentControlBarFrame).SystemName);
+					Tracing.SyritiaUIFramework.TraceInformation("Current ControlBar Frame >>> " + CurrentControlBarFrame.SystemName);
 				}
 				else
 				{
@@ -437,10 +437,10 @@ namespace Syritia.UIFramework
 		{
 			if (CurrentControlBarFrame != null)
 			{
-				FrameworkElement control = ((IFrameworkWindow)CurrentControlBarFrame).Control as FrameworkElement;
+				FrameworkElement control = CurrentControlBarFrame.Control as FrameworkElement;
 				if (control == null)
 				{
-					ControlBarDataItem dataItem = GetControlBarDataItem(((IFrameworkWindow)CurrentControlBarFrame).SystemName);
+					ControlBarDataItem dataItem = GetControlBarDataItem(CurrentControlBarFrame.SystemName);
 					if (dataItem != null)
 					{
 						control = dataItem.ControlBar;
@@ -450,7 +450,7 @@ namespace Syritia.UIFramework
 				// The current control bar stays current only while it is still registered and its
 				// control, or the control of its data item, is visible. Focus falls back to the
 				// current editor if the bar held it.
-				if (!ControlBarFrames.ContainsKey(((IFrameworkWindow)CurrentControlBarFrame).SystemName) || control == null || !control.IsVisible)
+				if (!ControlBarFrames.ContainsKey(CurrentControlBarFrame.SystemName) || control == null || !control.IsVisible)
 				{
 					if (ReferenceEquals(FocusedFrameworkWindow, CurrentControlBarFrame))
 					{
@@ -465,7 +465,7 @@ namespace Syritia.UIFramework
 		{
 			if (CurrentEditorFrame != null)
 			{
-				FrameworkElement control = ((IFrameworkWindow)CurrentEditorFrame).Control as FrameworkElement;
+				FrameworkElement control = CurrentEditorFrame.Control as FrameworkElement;
 				if (control == null)
 				{
 					EditorDataItem dataItem = EditorDataItems.FirstOrDefault(di => ReferenceEquals(di.EditorFrame, CurrentEditorFrame));
@@ -645,7 +645,7 @@ namespace Syritia.UIFramework
 				{
 					// The global event service is looked up lazily and cached once it is found. A
 					// null result is retried on the next access.
-					globalEventService = ((ISyritiaServiceProvider)ComponentFramework).GetService<IGlobalEventService>();
+					globalEventService = ComponentFramework.GetService<IGlobalEventService>();
 				}
 				return globalEventService;
 			}
@@ -1053,7 +1053,7 @@ namespace Syritia.UIFramework
 			{
 				if (FocusedFrameworkWindow != null)
 				{
-					commandExecuter = ((ISyritiaServiceProvider)FocusedFrameworkWindow).GetService<ICommandExecuter>();
+					commandExecuter = FocusedFrameworkWindow.GetService<ICommandExecuter>();
 					if (commandExecuter == null)
 					{
 						commandExecuter = FocusedFrameworkWindow.Control;
@@ -1108,7 +1108,7 @@ namespace Syritia.UIFramework
 			CommandStates state = CommandStates.None;
 			if (CurrentEditorFrame != null)
 			{
-				IEditorControl editorControl = ((ISyritiaServiceProvider)CurrentEditorFrame).GetService<IEditorControl>();
+				IEditorControl editorControl = CurrentEditorFrame.GetService<IEditorControl>();
 				if (editorControl != null && editorControl.IsModified)
 				{
 					state = CommandStates.Enabled;
@@ -1122,7 +1122,7 @@ namespace Syritia.UIFramework
 			if (CurrentEditorFrame != null)
 			{
 				IEditorFrame editorFrame = CurrentEditorFrame;
-				IEditorControl editorControl = ((ISyritiaServiceProvider)editorFrame).GetService<IEditorControl>();
+				IEditorControl editorControl = editorFrame.GetService<IEditorControl>();
 				if (editorControl != null && editorControl.IsModified)
 				{
 					try
@@ -1148,7 +1148,7 @@ namespace Syritia.UIFramework
 			{
 				foreach (IEditorFrame editorFrame in editorFrameCollection)
 				{
-					IEditorControl editorControl = ((ISyritiaServiceProvider)editorFrame).GetService<IEditorControl>();
+					IEditorControl editorControl = editorFrame.GetService<IEditorControl>();
 					if (editorControl != null && editorControl.IsModified)
 					{
 						return CommandStates.Enabled;
@@ -1162,7 +1162,7 @@ namespace Syritia.UIFramework
 		{
 			foreach (IEditorFrame editorFrame in editorFrameCollection)
 			{
-				IEditorControl editorControl = ((ISyritiaServiceProvider)editorFrame).GetService<IEditorControl>();
+				IEditorControl editorControl = editorFrame.GetService<IEditorControl>();
 				if (editorControl != null && editorControl.IsModified)
 				{
 					try
@@ -1865,7 +1865,7 @@ namespace Syritia.UIFramework
 			List<IEditorFrame> modifiedEditors = new List<IEditorFrame>();
 			foreach (IEditorFrame editor in editors)
 			{
-				IEditorControl editorControl = ((ISyritiaServiceProvider)editor).GetService<IEditorControl>();
+				IEditorControl editorControl = editor.GetService<IEditorControl>();
 				if (editorControl != null && editorControl.IsModified)
 				{
 					modifiedEditors.Add(editor);
@@ -1896,7 +1896,7 @@ namespace Syritia.UIFramework
 				{
 					foreach (IEditorFrame editor in modifiedEditors)
 					{
-						IEditorControl editorControl = ((ISyritiaServiceProvider)editor).GetService<IEditorControl>();
+						IEditorControl editorControl = editor.GetService<IEditorControl>();
 						if (editorControl != null)
 						{
 							IDocument2 document = editor.Document;
@@ -1915,7 +1915,7 @@ namespace Syritia.UIFramework
 					// without another prompt.
 					foreach (IEditorFrame editor in modifiedEditors)
 					{
-						IEditorControl editorControl = ((ISyritiaServiceProvider)editor).GetService<IEditorControl>();
+						IEditorControl editorControl = editor.GetService<IEditorControl>();
 						if (editorControl != null)
 						{
 							editorControl.NotifyContentPersistent();

@@ -47,7 +47,7 @@ namespace Syritia.Internal.UIFramework
 			{
 				// The focused window must implement ISyritiaServiceProvider, or this cast throws
 				// InvalidCastException.
-				actualZoomableComponent = ((ISyritiaServiceProvider)this.uiFramework.FocusedFrameworkWindow).GetService<IZoomable>();
+				actualZoomableComponent = this.uiFramework.FocusedFrameworkWindow.GetService<IZoomable>();
 			}
 
 			if (actualZoomableComponent != null)
