@@ -19,7 +19,7 @@ namespace ALROTRA.UIControlLibrary
             BackColor = Color.Transparent;
             ForeColor = Konstanten.colorText;
             AutoSize = true;
-            (this as Label).UseCompatibleTextRendering = false;
+            this.UseCompatibleTextRendering = false;
             Margin = new Padding(0,5,0,0);
 
             // Caps height at one line so long text cannot grow the label downwards.

@@ -10,7 +10,7 @@ namespace ALROTRA.UIControlLibrary
 		/// Parameterless form uses the large logo from the project resources.
 		/// </summary>
 		public IdentLogo()
-            : this((Image)Properties.Resources.LogoGross)
+            : this(Properties.Resources.LogoGross)
         {
         }
 	}
