@@ -997,7 +997,7 @@ namespace Solvador.Pcos {
 					SysMem2* smptr = ((SysMem2*)M1_2.GetMemPtr());
 					if ((*smptr).WatchdogDisabled == 0)
 					{
-						ErrorLog.SetError((ushort)32768, (ushort)2, PcosDomain.GetHandle());
+						ErrorLog.SetError(32768, 2, PcosDomain.GetHandle());
 						AbortProcess(5);
 					}
 				}

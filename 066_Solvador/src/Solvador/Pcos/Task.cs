@@ -219,7 +219,7 @@ namespace Solvador.Pcos
 
 		public void WatchdogElapsed()
 		{
-			ErrorLog.SetError((ushort)32768, (ushort)4, PcosDomain.GetHandle());
+			ErrorLog.SetError(32768, 4, PcosDomain.GetHandle());
 		}
 
 		public void GetProperties(ref StaticTaskProperties properties)

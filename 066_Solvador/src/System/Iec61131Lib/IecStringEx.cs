@@ -227,7 +227,7 @@ namespace System.Iec61131Lib
             byte* pDst = GetIecString();
             if (count > 0)
             {
-                Helper.Memset(pDst, (int)c, (uint)count);  //Copy the string into the IEC-string area
+                Helper.Memset(pDst, c, (uint)count);  //Copy the string into the IEC-string area
             }
             pDst[count] = 0; // 0 terminated
             currentLength = (short)count;
@@ -322,7 +322,7 @@ namespace System.Iec61131Lib
                 // currentLength does not grow and the terminator overwrites it.
                 if (count > 1)
                 {
-                    Helper.Memset(pDst, (int)asciiChar, (uint)count);
+                    Helper.Memset(pDst, asciiChar, (uint)count);
                 }
                 else
                 {
@@ -1220,7 +1220,7 @@ namespace System.Iec61131Lib
                     }
                 }
             }
-            else if ((*pFormat) == (byte)0)
+            else if ((*pFormat) == 0)
             {
                 // The end of the format with no field returns the terminator position, so the
                 // caller's loop stops after appending the trailing literal.
