@@ -305,7 +305,7 @@ namespace Syritia.Solvador.Reflection
             if (newImage.Length > 0 && imageStream.CanWrite)
             {
                 imageStream.Position = 0;
-                imageStream.Write(newImage, 0, (int)(newImage.Length));
+                imageStream.Write(newImage, 0, newImage.Length);
                 imageStream.SetLength(newImage.Length);
                 returnValue = true;
             }
