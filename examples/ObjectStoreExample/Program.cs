@@ -155,7 +155,7 @@ namespace ObjectStoreExample
             solution.Save();
             IDomainModuleType type = objects.GetModuleType("Motor");
             Check("module type", type != null && type.Member == motor);
-            Version version = ((IDomainRoot)solution.WorkingCatalog).Version;
+            Version version = solution.WorkingCatalog.Version;
             solution.Close();
 
             store.CatalogRegistry.Register("Library", library, version, false, true);
@@ -168,8 +168,8 @@ namespace ObjectStoreExample
 
             type = objects.GetModuleType("Motor");
             transactions.StartTransaction("Exemplar");
-            var exemplar = (IDomainModule)((IModuleType)type).CreateExemplar((IRoot)solution.WorkingProject);
-            ((IDomainRoot)solution.WorkingProject).Contents.Add(exemplar);
+            var exemplar = (IDomainModule)((IModuleType)type).CreateExemplar(solution.WorkingProject);
+            solution.WorkingProject.Contents.Add(exemplar);
             transactions.CommitTransaction();
             Check("exemplar", type.IsExemplarOfType(exemplar) && objects.GetSubject(exemplar) != null);
             Console.WriteLine("Exemplar " + exemplar.Name + " of " + type.Name);
