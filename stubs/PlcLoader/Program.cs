@@ -254,7 +254,7 @@ namespace PlcLoader
                     return name[2] == 'W' ? BitConverter.ToInt16(image, offset).ToString() : image[offset].ToString();
                 }
                 FieldInfo sys = typeof(SysMem1).GetField(name) ?? typeof(SysMem5).GetField(name);
-                if (sys != null) return sys.GetValue(sys.DeclaringType == typeof(SysMem1) ? (object)M1_1.m1_1 : M1_5.m1_5).ToString();
+                if (sys != null) return sys.GetValue(sys.DeclaringType == typeof(SysMem1) ? M1_1.m1_1 : M1_5.m1_5).ToString();
 
                 string[] path = name.Split('.');
                 object o = null;

@@ -150,7 +150,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
                 return new ToolStripSeparator();
             }
 
-            ToolStripItem item = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+            ToolStripItem item = inMenu ? new ToolStripMenuItem() : new ToolStripButton();
             item.Click += delegate { this.OnItemClicked(EventArgs.Empty); };
             this.AddView(item);
             return item;
