@@ -284,6 +284,17 @@ namespace Syritia.Tests.ObjectStore
         }
 
         [Fact]
+        public void AnIdWithoutARootEqualsTheSameIdWithOneEitherWayAndInASet()
+        {
+            Int32Id own = Int32Id.Parse("7");
+            Int32Id rooted = Int32Id.Parse("7#Plant");
+
+            Assert.True(own.Equals(rooted));
+            Assert.True(rooted.Equals(own));
+            Assert.Contains(own, new System.Collections.Generic.HashSet<Int32Id> { rooted });
+        }
+
+        [Fact]
         public void ObjectPathsAreRelativeOrAbsoluteAndCombine()
         {
             ObjectPath root = ObjectPath.Parse("/Plant");

@@ -199,8 +199,8 @@ namespace Syritia.Internal.ObjectStore.Common
         public bool Equals( Int32Id obj )
         {
             // The module path never takes part in equality, and the root is compared only when
-            // this instance has one.
-            if ( this.Root != null )
+            // both instances have one, since a null root stands for the referrer's own root.
+            if ( this.Root != null && obj.root != null )
             {
                 return ( this.root == obj.root ) && ( this.id == obj.id );
             }
@@ -212,11 +212,8 @@ namespace Syritia.Internal.ObjectStore.Common
         /// </summary>
         public override int GetHashCode()
         {
-            if ( this.root == null )
-            {
-                return this.Id;
-            }
-            return this.root.GetHashCode() ^ this.Id;
+            // Only the id, because an id without a root equals the same id with any root.
+            return this.Id;
         }
 
         /// <summary>
