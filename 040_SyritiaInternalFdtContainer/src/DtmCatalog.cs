@@ -270,10 +270,10 @@ namespace Syritia.Internal.Fdt.Container
 			
 			if (dtmTypes != null)
 			{
-				// Only the list is cleared; the hash-key table keeps entries from earlier loads,
-				// so reloading the same driver logs the duplicate error and Contains and
-				// FindDevices still see removed drivers.
+				// Both the list and the hash-key table are cleared, so only the supplied drivers
+				// remain in the catalog.
 				this.dtmTypes.Clear();
+				this.dtmHashKeyToDtmProxyTable.Clear();
 
 				// The cast means the supplied list must hold only DtmProxy instances, otherwise
 				// the loop throws partway through after the list was already cleared.

@@ -241,6 +241,22 @@ namespace Syritia.Tests.Fdt
         }
 
         [Fact]
+        public void ReloadingTheCatalogWithoutADtmNoLongerContainsIt()
+        {
+            var all = container.DtmCatalog.DtmTypes.ToList();
+            IDtmProxy device = fixture.CatalogEntry("Las.FDT.RS6045DTM");
+            try
+            {
+                Assert.True(container.LoadCatalog(all.Where(d => d != device).ToList()));
+                Assert.False(container.DtmCatalog.Contains(device));
+            }
+            finally
+            {
+                Assert.True(container.LoadCatalog(all));
+            }
+        }
+
+        [Fact]
         public void TopologyScanAddsTheDeviceFoundOnTheBus()
         {
             IDtmProxy comm = fixture.CreateProject("Scan", false);
