@@ -10,7 +10,7 @@ using System.Xml;
 namespace Syritia.Internal.Fdt.Container.XmlWrapper
 {
     /// <summary>
-    /// Lists the system tags of the child devices under a channel, held as one DtmSystemTagList.
+    /// Lists the system tags of the child devices under a channel (or the project), held as one DtmSystemTagList.
     /// </summary>
     [Serializable()]
     public class DtmChildList : AbstractBaseElement, IDtmChildList
@@ -31,7 +31,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
         #endregion
 
         #region Constructors
-        public DtmChildList(ResourceManager resourceManager, string nodeId, IFdtChannelProxy fdtChannelProxy) :
+        public DtmChildList(ResourceManager resourceManager, string nodeId, IProjectNode fdtChannelProxy) :
             base(resourceManager, nodeId)
         {
             // Tags are gathered first and wrapped into the list only once all children are read,

@@ -257,6 +257,16 @@ namespace Syritia.Tests.Fdt
         }
 
         [Fact]
+        public void ChildNodesOfAnEmptySystemTagAreTheTopLevelNodes()
+        {
+            IDtmProxy comm = fixture.CreateProject("TopLevel", false);
+            string childNodes = ((SyritiaFdtContainer)container).GetChildNodes(string.Empty, string.Empty);
+            fixture.CloseProject();
+
+            Assert.Contains("systemTag=\"" + comm.SystemTag + "\"", childNodes);
+        }
+
+        [Fact]
         public void TopologyScanAddsTheDeviceFoundOnTheBus()
         {
             IDtmProxy comm = fixture.CreateProject("Scan", false);

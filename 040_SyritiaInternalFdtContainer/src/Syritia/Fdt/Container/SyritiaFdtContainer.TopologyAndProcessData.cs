@@ -50,11 +50,11 @@ namespace Syritia.Fdt.Container
             FdtChannelProxy fdtChannelProxy = null;
             try
             {
-                // An empty tag is rejected here and reported as an empty list through the catch
-                // below, even though the interface text allows an empty tag for top level nodes.
+                // An empty tag requests the top level nodes, which are the children of the project;
+                // the channel path is not used then.
                 if (string.IsNullOrEmpty(systemTag))
                 {
-                    throw new ArgumentNullException("systemTag");
+                    return new Syritia.Internal.Fdt.Container.XmlWrapper.DtmSystemTagListDocument(this.resourceManager, null, new Syritia.Internal.Fdt.Container.XmlWrapper.DtmChildList(this.resourceManager, null, this.project)).ToString();
                 }
 
                 if (string.IsNullOrEmpty(channelPath))
