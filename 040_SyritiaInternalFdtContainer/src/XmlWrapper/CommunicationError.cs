@@ -168,8 +168,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 					throw new ArgumentNullException("tag");
 				}
 
-				// The code is read from binData but written as errorCode. A missing attribute
-				// gives an empty array, and empty arrays are not written back.
+				// The code is read from and written as binData. A missing attribute gives an
+				// empty array, and empty arrays are not written back.
 				String temp = xmlReader.GetAttribute("binData");
 				if (temp != null)
 				{
@@ -248,7 +248,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 			// appear in the output.
 			if (this.errorCode != null && this.errorCode.Length != 0)
 			{
-				xmlWriter.WriteAttributeString("errorCode", XmlConvertAdvanced.ToString(this.errorCode));
+				xmlWriter.WriteAttributeString("binData", XmlConvertAdvanced.ToString(this.errorCode));
 			}
 			if (this.descriptor != null && this.descriptor.Length > 0)
 			{

@@ -147,6 +147,18 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(new[] { 3u, 7u, 5u, 9u }, new[] { readTx.BitPosition, readTx.Index, readRx.BitPosition, readRx.Index });
         }
 
+        [Fact]
+        public void CommunicationErrorIsReadBackWithItsErrorCode()
+        {
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                new Syritia.Internal.Fdt.Container.XmlWrapper.CommunicationError(null, null, Syritia.Fdt.Container.CommunicationError.abort, "Timeout", new byte[] { 0x1A, 0x02 }, null).WriteInstanceToXml(writer);
+            }
+
+            Assert.Equal(new byte[] { 0x1A, 0x02 }, new Syritia.Internal.Fdt.Container.XmlWrapper.CommunicationError(null, Reader(written.ToString())).ErrorCode);
+        }
+
         private static XmlReader Reader(string xml)
         {
             XmlReader reader = XmlReader.Create(new StringReader(xml));
