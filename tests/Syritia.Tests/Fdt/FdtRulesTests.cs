@@ -159,6 +159,22 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(new byte[] { 0x1A, 0x02 }, new Syritia.Internal.Fdt.Container.XmlWrapper.CommunicationError(null, Reader(written.ToString())).ErrorCode);
         }
 
+        [Fact]
+        public void ImplementationSpecificDataIsWrittenBackAsTheElementsItWasReadFrom()
+        {
+            var read = new Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa.ImplementationSpecificData(null, Reader("<ImplementationSpecificData><Vendor setting=\"1\"/></ImplementationSpecificData>"));
+
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                writer.WriteStartElement("ImplementationSpecific");
+                read.WriteInstanceToXml(writer);
+                writer.WriteEndElement();
+            }
+
+            Assert.Contains("<ImplementationSpecificData><Vendor setting=\"1\" /></ImplementationSpecificData>", written.ToString());
+        }
+
         private static XmlReader Reader(string xml)
         {
             XmlReader reader = XmlReader.Create(new StringReader(xml));

@@ -39,9 +39,9 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper.FdtFa
                 throw new ArgumentNullException("xmlWriter");
             }
     
-            // WriteString escapes the markup, so the data is written as text content rather than
-            // as child elements, and it does not round-trip as elements.
-            xmlWriter.WriteString(this.XmlData);
+            // WriteRaw copies the captured markup unchanged, so the element is written back as
+            // elements rather than as escaped text.
+            xmlWriter.WriteRaw(this.XmlData);
         }
 
         #region ICloneable members
