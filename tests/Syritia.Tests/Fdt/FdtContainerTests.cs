@@ -186,6 +186,16 @@ namespace Syritia.Tests.Fdt
             File.Delete(path);
         }
 
+        [Fact]
+        public void AFileHoldingATypeThatNoProjectIsBuiltOfIsNotLoaded()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "fdt" + Guid.NewGuid().ToString("N") + ".fdt");
+            var store = new FdtStore();
+            store.SaveProject(new Version(1, 2), path);
+            Assert.Null(store.LoadProject(path));
+            File.Delete(path);
+        }
+
         private sealed class NotSerializable
         {
         }

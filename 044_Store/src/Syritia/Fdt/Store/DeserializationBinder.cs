@@ -1,12 +1,18 @@
 namespace Syritia.Fdt.Store
 {
     using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
     using System.Reflection;
     using System.Runtime.Serialization;
 
     /// <summary>Binder to provide new signatures and assembly names for serialization</summary>
     internal sealed class DeserializationBinder : SerializationBinder
     {
+        /// <summary>The generic collections that a project's object graph is built of</summary>
+        private static readonly Type[] ProjectCollectionTypes = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition() };
+
         /// <overloads>Type binding behavior takeover for upcoming type load process</overloads>
         /// <summary>
         /// Perform Deserialization with user defined Binding class.
@@ -45,7 +51,22 @@ namespace Syritia.Fdt.Store
                 deserializedType = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
             }
 
+            // Only the program's own types and the framework types that a project is built of are read
+            if (deserializedType == null && !assemblyName.StartsWith("Syritia.", StringComparison.Ordinal) && !IsProjectType(Type.GetType(string.Format("{0}, {1}", typeName, assemblyName))))
+            {
+                throw new SerializationException(string.Format("The type {0} is no part of a project.", typeName));
+            }
+
             return deserializedType;
+        }
+
+        /// <summary>Whether the type is one of the program's own types or a framework type that a project is built of</summary>
+        private static bool IsProjectType(Type type)
+        {
+            return type != null
+                && (type.Assembly.GetName().Name.StartsWith("Syritia.", StringComparison.Ordinal)
+                    || type.IsPrimitive || type == typeof(string) || type == typeof(object) || type == typeof(Guid) || type == typeof(MemoryStream)
+                    || (type.IsGenericType && ProjectCollectionTypes.Contains(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsProjectType)));
         }
     }
 }
