@@ -338,11 +338,11 @@ internal partial class Module1
 		int result;
 		if (CompareStrings(str1, psz2) == 0)
 		{
-			result = 0;
+			result = 1;
 		}
 		else
 		{
-			result = 1;
+			result = 0;
 		}
 		return (byte)result != 0;
 	}
