@@ -2,7 +2,10 @@ namespace Syritia.Tests.Online
 {
     using System;
     using System.IO;
+    using System.IO.Pipes;
     using System.Text;
+    using System.Threading;
+    using System.Threading.Tasks;
     using Syritia.Internal.Remoting;
     using Syritia.Remoting;
     using Syritia.Security.Cryptography;
@@ -95,6 +98,23 @@ namespace Syritia.Tests.Online
             receiver.InitializeProtection(1024, Keys(true));
             Assert.Equal(Plain.Length, receiver.Read(buffer, 0, buffer.Length));
             Assert.Equal(Plain, buffer);
+        }
+
+        [Fact]
+        public void ReadWaitingForAReplyHoldsUpNoOtherConnection()
+        {
+            using (AnonymousPipeServerStream replies = new AnonymousPipeServerStream(PipeDirection.Out))
+            using (AnonymousPipeClientStream waiting = new AnonymousPipeClientStream(PipeDirection.In, replies.ClientSafePipeHandle))
+            {
+                RemotingSecurityLayer first = new RemotingSecurityLayer(waiting);
+                Task<int> read = Task.Run(() => first.Read(new byte[1], 0, 1));
+                Thread.Sleep(500);
+
+                Task write = Task.Run(() => new RemotingSecurityLayer(new MemoryStream()).Write(Plain, 0, Plain.Length));
+                Assert.True(write.Wait(5000));
+                replies.WriteByte(1);
+                Assert.Equal(1, read.Result);
+            }
         }
     }
 }

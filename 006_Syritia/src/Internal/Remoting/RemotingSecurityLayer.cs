@@ -27,15 +27,14 @@ namespace Syritia.Internal.Remoting
 	internal class RemotingSecurityLayer : Stream, ISecurableLayer
 	{
 		/// <summary>
-		/// The lock object is the proxy-wide SyritiaRemotingProxy.syncRoot, so every locked
-		/// operation here serializes with the client sink's service lookups as well as with other
-		/// streams sharing that root.
+		/// The lock object belongs to this layer alone, so a Read blocked on the transport holds up
+		/// neither other streams nor the proxy's calls.
 		/// </summary>
 		public RemotingSecurityLayer(Stream transportStream)
 		{
 			if (transportStream == null) { throw new ArgumentNullException("transportStream"); }
 
-			SyncRoot = SyritiaRemotingProxy.syncRoot;
+			SyncRoot = new object();
 			this.transportStream = transportStream;
 		}
 
@@ -424,7 +423,6 @@ namespace Syritia.Internal.Remoting
 		private void WriteBacklogSecured()
 		{
 			// NB: No synchronization.
-			// The effect of locking SyncRoot is now global.
 
 			if (nextOutputSequence == 0)
 			{

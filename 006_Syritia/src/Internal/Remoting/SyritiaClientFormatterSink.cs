@@ -74,8 +74,8 @@ namespace Syritia.Internal.Remoting
 			int serviceHandle;
 			Stream networkStream;
 	
-			// Locks the proxy-wide root that RemotingSecurityLayer also uses, so a lookup cannot
-			// interleave with other traffic on the same stream.
+			// Locks the proxy-wide root that every call takes, so a lookup cannot interleave with
+			// other traffic on the same stream.
 			lock(SyritiaRemotingProxy.syncRoot)
 			{
 				this.methodCallActive = true;
