@@ -417,8 +417,8 @@ namespace Syritia.MPOnline
             if (changedTypes.Contains(typeName))
                 return true;
 
-            // This is a reference comparison of the two type objects.
-            if (plcTypeInfo == localTypeInfo)
+            // The two type objects come from separate meta data sets, so name and layout decide.
+            if (plcTypeInfo != null && localTypeInfo != null && plcTypeInfo.FullName == localTypeInfo.FullName && plcTypeInfo.Size == localTypeInfo.Size)
             {
                 unchangedTypes.Add(typeName);
                 return false;

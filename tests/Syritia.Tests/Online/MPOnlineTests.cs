@@ -2,7 +2,9 @@ namespace Syritia.Tests.Online
 {
     using System;
     using System.Collections.Generic;
+    using System.Collections.Specialized;
     using System.IO;
+    using System.Linq;
     using System.Reflection;
     using System.Reflection.Emit;
     using System.Text;
@@ -14,6 +16,7 @@ namespace Syritia.Tests.Online
     using Syritia.Online.Services;
     using Syritia.Security.Authentication;
     using Syritia.Security.Cryptography;
+    using Syritia.Solvador.Reflection;
     using Xunit;
 
     /// <summary>
@@ -244,20 +247,49 @@ namespace Syritia.Tests.Online
             Assert.Equal(1234, BitConverter.ToInt32(manager.ReadRawList(list), 0));
         }
 
+        [Fact]
+        public void RetainListKeepsAStructureThatAnotherTypeMovedInTheMetaData()
+        {
+            Type retainManager = typeof(MPOnlineAdapter).Assembly.GetType("Syritia.MPOnline.RetainManager");
+            object manager = Activator.CreateInstance(retainManager, this.adapter, "Resource");
+            using (MetaData plc = MetaData.Create(this.Image("A", false, true)))
+            using (MetaData project = MetaData.Create(this.Image("B", true, true, true)))
+            {
+                StringCollection list = (StringCollection)retainManager.GetMethod("CreateRetainVariableList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, new object[] { plc, project });
+                Assert.Equal(new[] { Total, "ProConOS_solvaDor.ResGlobalVars.Saved.Level", "ProConOS_solvaDor.ResGlobalVars.Saved.Counts" }, list.Cast<string>());
+            }
+        }
+
         /// <summary>
-        /// A project image: the global variables with the retained block Saved (Total, Level), and
-        /// with a second retained variable when the layout is to change.
+        /// A project image: the global variables with the retained block Saved (Total, Level, and
+        /// the structure Counts if asked), with a second retained variable when the layout is to
+        /// change, and with a type before the block's types if asked.
         /// </summary>
-        private string Image(string name, bool withAdded)
+        private string Image(string name, bool withAdded, bool withCounts = false, bool withTypeBefore = false)
         {
             AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(name), AssemblyBuilderAccess.Save, this.folder);
             ModuleBuilder module = assembly.DefineDynamicModule(name, name + ".dll");
             TypeBuilder retain = module.DefineType("ProConOS_solvaDor.RETAIN", TypeAttributes.Public, typeof(Attribute));
             CustomAttributeBuilder retained = new CustomAttributeBuilder(retain.DefineDefaultConstructor(MethodAttributes.Public), new object[0]);
             retain.CreateType();
+            if (withTypeBefore)
+            {
+                module.DefineType("ProConOS_solvaDor.Program", TypeAttributes.Public).CreateType();
+            }
+            Type countsType = null;
+            if (withCounts)
+            {
+                TypeBuilder counts = module.DefineType("ProConOS_solvaDor.Counts", TypeAttributes.Public | TypeAttributes.Sealed | TypeAttributes.SequentialLayout, typeof(ValueType));
+                counts.DefineField("Count", typeof(short), FieldAttributes.Public);
+                countsType = counts.CreateType();
+            }
             TypeBuilder block = module.DefineType("ProConOS_solvaDor.RetainBlock", TypeAttributes.Public | TypeAttributes.Sealed | TypeAttributes.SequentialLayout, typeof(ValueType));
             block.DefineField("Total", typeof(int), FieldAttributes.Public);
             block.DefineField("Level", typeof(short), FieldAttributes.Public);
+            if (countsType != null)
+            {
+                block.DefineField("Counts", countsType, FieldAttributes.Public);
+            }
             Type blockType = block.CreateType();
             TypeBuilder globals = module.DefineType("ProConOS_solvaDor.ResGlobalVars", TypeAttributes.Public | TypeAttributes.Abstract | TypeAttributes.Sealed);
             globals.DefineField("Saved", blockType, FieldAttributes.Public | FieldAttributes.Static).SetCustomAttribute(retained);
