@@ -44,6 +44,8 @@ namespace Syritia.Tests.UI
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Guarded\" AccessRight=\"Right.Denied\" />"
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.InOutput\" WindowContexts=\"OutputWindow\" />"
                 + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Unchecked\" AccessRight=\"Right.Unchecked\" />"
+                + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Shared\" />"
+                + "<CommandInfo ComponentName=\"Syritia.Tests.UI.RulesUIFramework\" SystemName=\"Test.Shared\" WindowContexts=\"OutputWindow\" />"
                 + "</Syritia.UIFramework.Commands>"
                 + Menu("<MenuItem DisplayName=\"#&amp;File\" MergeOrder=\"1000\"><MenuItem CommandName=\"File.Open\" MergeOrder=\"100\" /><MenuItem CommandName=\"File.Exit\" MergeOrder=\"700\" /></MenuItem>"
                     + "<MenuItem DisplayName=\"#&amp;Help\" MergeOrder=\"20000\"><MenuItem CommandName=\"Help.Info\" MergeOrder=\"100\" /></MenuItem>")
@@ -98,6 +100,17 @@ namespace Syritia.Tests.UI
         {
             var commands = new CommandManager(this.framework);
             Assert.Equal(CommandStates.Checked, commands.GetCommandState("Test.Unchecked", null, null));
+        }
+
+        [Fact]
+        public void ACommandRegisteredTwiceRunsInTheGlobalContext()
+        {
+            var commands = new CommandManager(this.framework);
+            CommandInfo shared = commands.GetCommandInfo("Test.Shared");
+            Assert.True(shared.IsAvailable(string.Empty));
+            RulesUIFramework.Executed = 0;
+            shared.Execute(string.Empty, null);
+            Assert.Equal(1, RulesUIFramework.Executed);
         }
 
         [Fact]
@@ -166,9 +179,11 @@ namespace Syritia.Tests.UI
         }
     }
 
-    /// <summary>The UI framework's merging, without a window, and four commands whose state is Enabled and Checked.</summary>
+    /// <summary>The UI framework's merging, without a window, and five commands whose state is Enabled and Checked and that count their runs.</summary>
     public sealed class RulesUIFramework : Framework
     {
+        public static int Executed;
+
         public MenuConfiguration MergedMenu
         {
             get { return this.GetMergedMenuConfiguration(); }
@@ -181,7 +196,7 @@ namespace Syritia.Tests.UI
 
         public override IEnumerable Commands
         {
-            get { return new[] { "Test.Toggle", "Test.Guarded", "Test.InOutput", "Test.Unchecked" }.Select(name => new CheckedCommand { OriginalName = name }).ToArray(); }
+            get { return new[] { "Test.Toggle", "Test.Guarded", "Test.InOutput", "Test.Unchecked", "Test.Shared" }.Select(name => new CheckedCommand { OriginalName = name }).ToArray(); }
         }
 
         protected override Syritia.UIFramework.Implementation.EditorFrame InternalOpenEditor(string systemName, Control editorControl)
@@ -198,6 +213,7 @@ namespace Syritia.Tests.UI
 
             protected override void OnExecute(object context, params object[] parameters)
             {
+                Executed++;
             }
         }
     }

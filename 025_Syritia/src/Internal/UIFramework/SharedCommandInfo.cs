@@ -126,11 +126,7 @@ namespace Syritia.Internal.UIFramework
         {
             CommandInfo commandInfo = GetCommandInfo(windowContext);
 
-            // This does nothing for the global context or when no window control is given.
-            if (!string.IsNullOrEmpty(windowContext) && activeWindowControl != null)
-            {
-                commandInfo.Execute(windowContext, activeWindowControl, parameters);
-            }
+            commandInfo.Execute(windowContext, activeWindowControl, parameters);
         }
 
         /// <summary>
