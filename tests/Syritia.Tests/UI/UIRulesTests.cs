@@ -5,6 +5,7 @@ namespace Syritia.Tests.UI
     using System.Drawing;
     using System.IO;
     using System.Linq;
+    using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
     using Syncfusion.Runtime.Serialization;
     using Syncfusion.Windows.Forms.Tools;
@@ -126,6 +127,23 @@ namespace Syritia.Tests.UI
             ContextMenuItemCollectionConfiguration items2 = ContextMenuItemCollectionConfiguration.Synchronized(items);
             Assert.Equal(1, new ContextMenuItemCollectionConfiguration(items2).Count);
             Assert.Same(items[0], ((ContextMenuItemCollectionConfiguration)items2.Clone())[0]);
+        }
+
+        [Fact]
+        public void MenuListsKeepTheirItemsThroughSerialization()
+        {
+            var items = new ContextMenuItemCollectionConfiguration();
+            items.Add(new ContextMenuItemConfiguration { CommandName = "Edit.Copy" });
+            var menu = new SyritiaMenuItemCollection(new[] { new SyritiaMenuItem { CommandName = "File.Open" } });
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, items);
+                formatter.Serialize(stream, menu);
+                stream.Position = 0;
+                Assert.Equal("Edit.Copy", ((ContextMenuItemCollectionConfiguration)formatter.Deserialize(stream))[0].CommandName);
+                Assert.Equal("File.Open", ((SyritiaMenuItemCollection)formatter.Deserialize(stream))[0].CommandName);
+            }
         }
 
         [Fact]

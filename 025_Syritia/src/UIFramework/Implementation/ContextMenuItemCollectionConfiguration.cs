@@ -9,11 +9,6 @@ namespace Syritia.UIFramework.Implementation {
 	[Serializable]
 	public class ContextMenuItemCollectionConfiguration : ICollection, IList, ICloneable {
 		private const int DEFAULT_CAPACITY = 16;
-		/// <summary>
-		/// The backing array is not serialized, so after deserialization only the count survives
-		/// and the array must be rebuilt by other means.
-		/// </summary>
-		[NonSerialized]
 		private ContextMenuItemConfiguration[] mArray;
 		private int mCount;
 		/// <summary>

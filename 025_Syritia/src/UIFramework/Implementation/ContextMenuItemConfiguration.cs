@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 namespace Syritia.UIFramework.Implementation
 {
+    [System.Serializable]
     [XmlRoot("ContextMenuItem")]
     public class ContextMenuItemConfiguration
     {

@@ -9,6 +9,7 @@ namespace Syritia.UIFramework.Implementation {
   /// This is a recursive element type that can contain other <see cref="Syritia.UIFramework.Implementation.SyritiaMenuItem"/> instances.
   /// This class is generic and is not IDE specific.
   /// </summary>
+  [System.Serializable]
   [XmlRoot("MenuItem")]
   public class SyritiaMenuItem
   {

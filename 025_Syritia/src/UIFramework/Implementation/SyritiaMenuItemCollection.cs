@@ -19,7 +19,6 @@ namespace Syritia.UIFramework.Implementation
 
         #region Fields
 
-        [NonSerialized]
         private SyritiaMenuItem[] mArray;
         private int mCount=0;
         [NonSerialized]
