@@ -191,6 +191,23 @@ namespace Syritia.Tests.Components
         }
 
         [Fact]
+        public void ASectionOfAnotherHandlerIsWrittenBackAsItWasRead()
+        {
+            string settings = "<appSettings><add key=\"Color\" value=\"Red\" /></appSettings>";
+            var file = new Syritia.Internal.Components.ConfigFile("App.exe.config");
+            file.Read(System.Xml.XmlReader.Create(new StringReader("<configuration><configSections>"
+                + "<section name=\"appSettings\" type=\"System.Configuration.AppSettingsSection, System.Configuration\" /></configSections>" + settings + "</configuration>")));
+            var written = new StringWriter();
+            using (var writer = System.Xml.XmlWriter.Create(written))
+            {
+                file.Write(writer);
+            }
+
+            Assert.Equal(new[] { settings }, file.ForeignSections.ToArray());
+            Assert.Contains(settings, written.ToString());
+        }
+
+        [Fact]
         public void LimitsWithoutAValidSignatureAreRefused()
         {
             string limits = "<Syritia.SyritiaComponentFramework.Limits type=\"Syritia.Components.LimitsConfiguration, Syritia.Components\">"

@@ -103,7 +103,9 @@ namespace Syritia.Internal.Components
 						}
 						else
 						{
-							// ignore section types that we cannot handle
+							// section types that we cannot handle are kept as they are
+							ForeignSections.Add(reader.ReadOuterXml());
+							continue;
 						}
 					}
 					cont = reader.Read();
