@@ -891,6 +891,12 @@ namespace Syritia.TranslationManager
 
                     if (false == error)
                     {
+                        // Without any language left, the project gets back the "undefined" language it started with
+                        if (doc.Languages.Count == 0)
+                        {
+                            doc.Languages.Add(new Language(Constants.UndefinedLanguage));
+                        }
+
                         // Check if the requestedLanguage was the "current" language of the project
                         if (doc.CurrentLanguage == requestedLanguage)
                         {

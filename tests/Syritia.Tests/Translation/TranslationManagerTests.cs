@@ -140,6 +140,17 @@ namespace Syritia.Tests.Translation
         }
 
         [Fact]
+        public void RemovingTheOnlyLanguageLeavesTheProjectUndefined()
+        {
+            ITranslationManager manager = this.Open();
+            Assert.True(manager.SetInitialProjectLanguage("en-US"));
+            Assert.True(manager.RemoveProjectLanguage("en-US"));
+            Assert.Equal(Constants.UndefinedLanguage, manager.CurrentLanguage);
+            Assert.True(manager.SetInitialProjectLanguage("de-DE"));
+            Assert.Equal(1031, this.Open().GetLanguageAt(0));
+        }
+
+        [Fact]
         public void PoolTextsFollowTheirRules()
         {
             ITranslationManager manager = this.Open();
