@@ -1643,9 +1643,7 @@ namespace Syritia.StandardUI
 					msgBox = MessageBoxButtons.YesNoCancel;
 					defaultButtons[SyritiaMessageBoxResult.Yes] = MessageBoxDefaultButton.Button1;
 					defaultButtons[SyritiaMessageBoxResult.No] = MessageBoxDefaultButton.Button2;
-					// With YesNoCancel, asking for Cancel as the default maps to Button2, the No
-					// button, not Button3, so pressing Enter answers No rather than cancelling.
-					defaultButtons[SyritiaMessageBoxResult.Cancel] = MessageBoxDefaultButton.Button2;
+					defaultButtons[SyritiaMessageBoxResult.Cancel] = MessageBoxDefaultButton.Button3;
 					break;
 				case SyritiaMessageBoxButton.OKCancel:
 					msgBox = MessageBoxButtons.OKCancel;

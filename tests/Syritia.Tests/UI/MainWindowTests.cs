@@ -102,6 +102,26 @@ namespace Syritia.Tests.UI
         }
 
         [Fact]
+        public void EnterCancelsAMessageBoxWhoseDefaultIsCancel()
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Visible && form.Text == "Unsaved");
+                if (box != null)
+                {
+                    // Enter, as the focused button of the box gets it.
+                    timer.Stop();
+                    typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box.ActiveControl, new object[] { Keys.Enter });
+                }
+            };
+            this.window.Ui(timer.Start);
+            SyritiaMessageBoxResult result = this.window.Ui(() => this.window.Service<IMessageBox>().Show("Save the changes?", "Unsaved", SyritiaMessageBoxButton.YesNoCancel, SyritiaMessageBoxIcon.None, SyritiaMessageBoxResult.Cancel));
+            this.window.Ui(timer.Dispose);
+            Assert.Equal(SyritiaMessageBoxResult.Cancel, result);
+        }
+
+        [Fact]
         public void ViewShowsAndHidesEachControlBar()
         {
             foreach (var bar in new[] { Tuple.Create("OutputWindow", "Output"), Tuple.Create("PropertyView", "Properties") })
