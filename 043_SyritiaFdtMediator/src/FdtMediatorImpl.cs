@@ -1283,7 +1283,7 @@ namespace Syritia.Fdt.Mediator {
         try {
           using (FileStream stream = File.OpenRead(path)) {
             try {
-              var formatter = new BinaryFormatter { AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple, Binder = new CatalogBinder() };
+              var formatter = new BinaryFormatter { AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple, Binder = new Syritia.Fdt.Store.DeserializationBinder() };
 
               IList<IDtmProxy> list = formatter.Deserialize(stream) as IList<IDtmProxy>;
 
@@ -1332,23 +1332,6 @@ namespace Syritia.Fdt.Mediator {
         }
       }
       return returnValue;
-    }
-
-    /// <summary>
-    /// Reads only the types that the catalog is written of: the program's own, lists of them, strings and Guids.
-    /// </summary>
-    private sealed class CatalogBinder : System.Runtime.Serialization.SerializationBinder {
-      public override Type BindToType(string assemblyName, string typeName) {
-        if (!assemblyName.StartsWith("Syritia.", StringComparison.Ordinal) && !IsCatalogType(Type.GetType(typeName + ", " + assemblyName)))
-          throw new System.Runtime.Serialization.SerializationException("The type " + typeName + " is no part of the DTM catalog.");
-        return null;
-      }
-
-      private static bool IsCatalogType(Type type) {
-        return type != null
-          && (type.Assembly.GetName().Name.StartsWith("Syritia.", StringComparison.Ordinal) || type == typeof(string) || type == typeof(Guid)
-              || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsCatalogType(type.GetGenericArguments()[0])));
-      }
     }
 
     /// <summary>

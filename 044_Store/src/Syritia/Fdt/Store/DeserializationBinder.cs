@@ -8,7 +8,7 @@ namespace Syritia.Fdt.Store
     using System.Runtime.Serialization;
 
     /// <summary>Binder to provide new signatures and assembly names for serialization</summary>
-    internal sealed class DeserializationBinder : SerializationBinder
+    public sealed class DeserializationBinder : SerializationBinder
     {
         /// <summary>The generic collections that a project's object graph is built of</summary>
         private static readonly Type[] ProjectCollectionTypes = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition() };
