@@ -97,16 +97,16 @@ namespace Syritia.Compiler
 			// Splitting on brackets, quotes, ":=", commas and whitespace leaves alternating key
 			// and value tokens, e.g. "( MaxDataSize := '100' )" becomes ["MaxDataSize", "100"].
 			string[] segments = text.Split(new string[] { "(", ")", "'", ":=", ",", "\r", "\n", "\t", " " }, StringSplitOptions.RemoveEmptyEntries);
-			// Pairs are read two tokens at a time; an odd token count makes segments[i + 1] throw
-			// IndexOutOfRangeException.
+			// Pairs are read two tokens at a time; an odd token count before any Assemblies key
+			// makes segments[i + 1] throw IndexOutOfRangeException.
 			for (int i = 0; i < segments.Length; i += 2)
 			{
 				var key = segments[i];
-				var value = segments[i + 1];
 				// Everything from an Assemblies key onward is ignored, since its value is not a
 				// single token.
 				if (key == "Assemblies")
 					break;
+				var value = segments[i + 1];
 				// A repeated key keeps its last value; keys not read below are accepted and
 				// dropped.
 				dictionary[key] = value;

@@ -208,6 +208,13 @@ namespace Syritia.Tests.Compiler
         }
 
         [Fact]
+        public void DeviceDescriptionStopsReadingAtAnEmptyAssembliesList()
+        {
+            var description = (DeviceDescription)new DeviceDescriptionTypeConverter().ConvertFrom("( MaxDataSize := '100', Assemblies := () )");
+            Assert.Equal(100, description.MaxDataSize);
+        }
+
+        [Fact]
         public void IecStringsEscapeDollarBeforeQuote()
         {
             Assert.Equal("it$27s $245", IecStringHelper.Escape("it's $5"));
