@@ -303,7 +303,17 @@ namespace Syritia.StandardUI
 								}
 
 								// If the type is neither a Control nor a UIElement, newControl is
-								// null at this point.
+								// null at this point; an error is traced as for a missing type and
+								// the bar is skipped.
+								if (newControl == null)
+								{
+									SyritiaStandardUI.TraceEvent(
+										TraceEventType.Error,
+										0,
+										string.Format(Properties.Resources.ErrorWithControlBar, cbc.ClassName));
+									continue;
+								}
+
 								newControl.Name = cbc.SystemName;
 								var controlBar = new StandardControlBar(
 									mainForm,

@@ -134,6 +134,25 @@ namespace Syritia.Tests.UI
         }
 
         [Fact]
+        public void AControlBarClassThatIsNoControlIsSkipped()
+        {
+            var framework = (StandardUIFramework)this.window.Service<IUIFramework2>();
+            FieldInfo configuration = typeof(StandardUIFramework).GetField("controlBarConfiguration", BindingFlags.NonPublic | BindingFlags.Instance);
+            object configured = configuration.GetValue(framework);
+            configuration.SetValue(framework, new[] { new StandardUIControlBarConfiguration { ClassName = typeof(object).AssemblyQualifiedName, SystemName = "NoControl", DefaultDockStyle = DockStyle.Right } });
+            try
+            {
+                this.window.Ui(() => typeof(StandardUIFramework).GetMethod("CreateControlBarForArea", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(framework, new object[] { DockStyle.Right }));
+            }
+            finally
+            {
+                configuration.SetValue(framework, configured);
+            }
+
+            Assert.False(this.window.Service<IUIFramework2>().ControlBarFrameDictionary.ContainsKey("NoControl"));
+        }
+
+        [Fact]
         public void WindowArrangesTheEditors()
         {
             IEditorFrame2[] editors = this.window.Ui(() => new[] { "A", "B" }.Select(caption =>
