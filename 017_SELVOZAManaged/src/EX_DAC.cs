@@ -16,10 +16,10 @@ namespace SELVOZA.Managed
         public bool Enable;
 
         /// <summary>
-        /// DINT input held in a float field.
+        /// DINT input held in an int field.
         /// </summary>
         [VAR_INPUT("DINT")]
-        public float DAC_Value;
+        public int DAC_Value;
 
         [VAR_INPUT("WORD")]
         public ushort Mode;
