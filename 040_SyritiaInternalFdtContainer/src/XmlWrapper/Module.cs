@@ -412,7 +412,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
 
             if ((this.configurationData != null) && (this.configurationData.Length > 0))
             {
-                xmlWriter.WriteAttributeString("configurationData", this.configurationData.ToString());
+                xmlWriter.WriteAttributeString("configurationData", XmlConvertAdvanced.ToString(this.configurationData));
             }
 
             // The version information is written first and unconditionally, as every constructor

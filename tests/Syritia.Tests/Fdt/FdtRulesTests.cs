@@ -253,5 +253,17 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(1, XmlSupport.GetXmlNodeList(xml, "//Item/Data", "def", "urn:a", "p", "urn:a", out namespaces, null).Count);
             Assert.Equal(1, XmlSupport.GetXmlNodeList(xml, "p:Item", "def", "urn:a", "p", "urn:a", out namespaces, null).Count);
         }
+
+        [Fact]
+        public void ModuleConfigurationDataIsReadBackAsItsBytes()
+        {
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                new Module(null, null, true, true, new VersionInformation(null, null, true, true, "IO", null, null, null, null), 1, null, null, null, null, new byte[] { 0x0A, 0xFF }, null).WriteInstanceToXml(writer);
+            }
+
+            Assert.Equal(new byte[] { 0x0A, 0xFF }, new Module(null, Reader(written.ToString())).ConfigurationData);
+        }
     }
 }
