@@ -43,10 +43,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             set
             {
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.InvokeId.Set", System.Diagnostics.TraceEventType.Verbose);
-                if (value < 10)
-                {
-                    this.invokeId = value;
-                }
+                this.invokeId = value;
             }
         }
 
@@ -61,10 +58,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             set
             {
                 TraceWrapper.WriteMessageToLogDebug(traceSource, resourceManager, "Property.Index.Set", System.Diagnostics.TraceEventType.Verbose);
-                if (value > 100)
-                {
-                    this.index = value;
-                }
+                this.index = value;
             }
         }
 
@@ -126,8 +120,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                           uint? bitLength)
           : base(resourceManager, nodeId)
         {
-            // The constructor stores every value as given and applies none of the checks in the
-            // property setters.
+            // The constructor stores every value as given, as the property setters do.
             this.invokeId = invokeId;
             this.index = index;
             this.subIndex = subIndex;

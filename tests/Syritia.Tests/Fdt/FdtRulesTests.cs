@@ -265,5 +265,15 @@ namespace Syritia.Tests.Fdt
 
             Assert.Equal(new byte[] { 0x0A, 0xFF }, new Module(null, Reader(written.ToString())).ConfigurationData);
         }
+
+        [Fact]
+        public void PcpAddressTakesTheInvokeIdAndIndexItIsGiven()
+        {
+            var address = new PcpAddress(null, null, 1, 200, 0);
+            address.InvokeId = 12;
+            address.Index = 5;
+
+            Assert.Equal(new[] { 12u, 5u }, new[] { address.InvokeId, address.Index });
+        }
     }
 }
