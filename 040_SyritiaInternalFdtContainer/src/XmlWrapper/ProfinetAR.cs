@@ -160,6 +160,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             }
 
             xmlWriter.WriteStartElement("pnio", "AR", "x-schema:#FDTProfinetIOParameterSchema.xml");
+            base.WriteBaseAttributes(xmlWriter);
 
             xmlWriter.WriteAttributeString("arType", XmlConvert.ToString(this.arType));
 

@@ -160,6 +160,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             // The attributes are written in the same order and under the same names as they are
             // read, so written output can be read back.
             xmlWriter.WriteStartElement("pnio", "AlarmCR", "x-schema:#FDTProfinetIOParameterSchema.xml");
+            base.WriteBaseAttributes(xmlWriter);
 
             xmlWriter.WriteAttributeString("alarmCRType", XmlConvert.ToString(this.alarmCRType));
 

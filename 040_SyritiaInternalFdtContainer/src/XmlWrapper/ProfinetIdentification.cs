@@ -156,6 +156,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             }
 
             xmlWriter.WriteStartElement("pnio", "Identification", "x-schema:#FDTProfinetIOParameterSchema.xml");
+            base.WriteBaseAttributes(xmlWriter);
         
 			// Written with the culture-dependent ToString, while reading uses XmlConvert; plain
 			// integers come out in the same form in both.

@@ -275,5 +275,27 @@ namespace Syritia.Tests.Fdt
 
             Assert.Equal(new[] { 12u, 5u }, new[] { address.InvokeId, address.Index });
         }
+
+        [Fact]
+        public void ProfinetElementsAreWrittenBackWithTheirNodeIds()
+        {
+            const string ns = " xmlns:pnio=\"x-schema:#FDTProfinetIOParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"";
+            var identification = new ProfinetIdentification(null, Reader("<pnio:Identification" + ns + " fdt:nodeId=\"ident\" localIndex=\"1\" fdt:deviceTypeId=\"2\" fdt:manufacturerId=\"3\"/>"));
+            var ar = new ProfinetAR(null, Reader("<pnio:AR" + ns + " fdt:nodeId=\"ar\" arType=\"1\" arProperties=\"2\" arUUID=\"00000000-0000-0000-0000-000000000001\">" +
+                "<pnio:AlarmCR fdt:nodeId=\"alarm\" alarmCRType=\"1\" alarmCRProperties=\"0\" rtaTimeoutFactor=\"1\" rtaRetries=\"3\" localAlarmReference=\"1\" maxAlarmDataLength=\"200\"/></pnio:AR>"));
+
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                writer.WriteStartElement("Root");
+                identification.WriteInstanceToXml(writer);
+                ar.WriteInstanceToXml(writer);
+                writer.WriteEndElement();
+            }
+
+            Assert.Contains("fdt:nodeId=\"ident\"", written.ToString());
+            Assert.Contains("fdt:nodeId=\"ar\"", written.ToString());
+            Assert.Contains("fdt:nodeId=\"alarm\"", written.ToString());
+        }
     }
 }
