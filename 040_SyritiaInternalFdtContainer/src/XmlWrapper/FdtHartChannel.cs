@@ -142,6 +142,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                     throw new ArgumentException("busAddressRange");
                 }
                 tempRangeList.Add(busAddressRange);
+                this.busAddressRanges = new Syritia.Internal.Fdt.Container.XmlWrapper.BusAddressRanges(resourceManager, null, tempRangeList, Guid.Empty);
             }
             catch (ArgumentNullException e)
             {

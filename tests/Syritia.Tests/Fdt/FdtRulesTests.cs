@@ -297,5 +297,13 @@ namespace Syritia.Tests.Fdt
             Assert.Contains("fdt:nodeId=\"ar\"", written.ToString());
             Assert.Contains("fdt:nodeId=\"alarm\"", written.ToString());
         }
+
+        [Fact]
+        public void TopologyScanRequestCarriesTheRangeItIsBuiltFrom()
+        {
+            var fromRange = new FdtTopologyScanRequest(null, null, new BusAddressRange(null, null, "1", "5"));
+
+            Assert.Equal("1", fromRange.BusAddressRanges.BusAddressRangeList.Single().BusAddressBegin);
+        }
     }
 }
