@@ -168,6 +168,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 IBusAddressRange busAddressRange = new BusAddressRange(resourceManager, nodeIdBusAddressRange, busAddressBegin, busAddressEnd);
                 System.Collections.Generic.List<IBusAddressRange> tempRangeList = new System.Collections.Generic.List<IBusAddressRange>(1);
                 tempRangeList.Add(busAddressRange);
+                this.busAddressRanges = new Syritia.Internal.Fdt.Container.XmlWrapper.BusAddressRanges(resourceManager, null, tempRangeList, Guid.Empty);
             }
             catch (ArgumentNullException e)
             {

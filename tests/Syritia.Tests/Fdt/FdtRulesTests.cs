@@ -302,8 +302,10 @@ namespace Syritia.Tests.Fdt
         public void TopologyScanRequestCarriesTheRangeItIsBuiltFrom()
         {
             var fromRange = new FdtTopologyScanRequest(null, null, new BusAddressRange(null, null, "1", "5"));
+            var fromBegin = new FdtTopologyScanRequest(null, "7");
 
             Assert.Equal("1", fromRange.BusAddressRanges.BusAddressRangeList.Single().BusAddressBegin);
+            Assert.Equal("7", fromBegin.BusAddressRanges.BusAddressRangeList.Single().BusAddressBegin);
         }
     }
 }
