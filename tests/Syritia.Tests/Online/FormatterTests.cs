@@ -81,6 +81,9 @@ namespace Syritia.Tests.Online
                 { typeof(object), 5u, SyritiaMarshalType.Ansi },
                 { typeof(object), "text", SyritiaMarshalType.String },
                 { typeof(object), null, SyritiaMarshalType.None },
+                { typeof(char), 'c', SyritiaMarshalType.None },
+                { typeof(object), 'c', SyritiaMarshalType.None },
+                { typeof(char[]), new[] { 'a', 'b' }, SyritiaMarshalType.None },
             };
         }
 

@@ -129,6 +129,10 @@ namespace Syritia.Internal.Remoting
 			{
 				bw.Write((ushort)obj);
 			}
+			else if (type == typeof(char))
+			{
+				bw.Write((ushort)(char)obj);
+			}
 			else if (type == typeof(int))
 			{
 				bw.Write((int)obj);
@@ -403,6 +407,10 @@ namespace Syritia.Internal.Remoting
 			else if (type == typeof(ushort))
 			{
 				retVal = br.ReadUInt16();
+			}
+			else if (type == typeof(char))
+			{
+				retVal = (char)br.ReadUInt16();
 			}
 			else if (type == typeof(int))
 			{

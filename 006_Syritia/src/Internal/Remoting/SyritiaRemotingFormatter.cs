@@ -102,6 +102,10 @@ namespace Syritia.Internal.Remoting
             {
                 bw.Write((ushort)obj);
             }
+            else if (type == typeof(char))
+            {
+                bw.Write((ushort)((char)obj));
+            }
             else if (type == typeof(int))
             {
                 if ((bw.BaseStream.Position & 3) != 0)
@@ -645,6 +649,10 @@ namespace Syritia.Internal.Remoting
             {
                 value = br.ReadUInt16();
             }
+            else if (type == typeof(char))
+            {
+                value = (char)br.ReadUInt16();
+            }
             else if (type == typeof(int))
             {
                 if ((br.BaseStream.Position & 3) != 0)
@@ -737,7 +745,7 @@ namespace Syritia.Internal.Remoting
                         {
                             len = 1;
                         }
-                        else if (type.GetElementType() == typeof(short) || type.GetElementType() == typeof(ushort))
+                        else if (type.GetElementType() == typeof(short) || type.GetElementType() == typeof(ushort) || type.GetElementType() == typeof(char))
                         {
                             len = 2;
                         }
