@@ -84,7 +84,15 @@ namespace Syritia.Tests.Online
                 { typeof(char), 'c', SyritiaMarshalType.None },
                 { typeof(object), 'c', SyritiaMarshalType.None },
                 { typeof(char[]), new[] { 'a', 'b' }, SyritiaMarshalType.None },
+                { typeof(StructWithStaticField), new StructWithStaticField { Value = 5 }, SyritiaMarshalType.None },
             };
+        }
+
+        /// <summary>Only the instance field is the value; the static field belongs to no value.</summary>
+        public struct StructWithStaticField
+        {
+            public static StructWithStaticField Empty;
+            public int Value;
         }
 
         /// <summary>

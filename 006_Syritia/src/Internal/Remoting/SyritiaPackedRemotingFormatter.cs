@@ -242,8 +242,8 @@ namespace Syritia.Internal.Remoting
 			else if (type.IsValueType)
 			{
 				// "type" is a struct (custom struct or .net type like decimal or DateTime):
-				// serialize each field of the ValueType
-				foreach (FieldInfo fi in type.GetFields())
+				// serialize each public instance field of the ValueType
+				foreach (FieldInfo fi in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
 					SyritiaMarshalType fieldMarshalType = SyritiaRemotingProxy.GetMarshalType(fi.GetCustomAttributes(false));
 					SerializeValue(fi.FieldType, fi.GetValue(obj), fieldMarshalType, bw);
@@ -486,7 +486,7 @@ namespace Syritia.Internal.Remoting
 			else if (type.IsValueType)
 			{
 				retVal = Activator.CreateInstance(type);
-				foreach (FieldInfo fi in type.GetFields())
+				foreach (FieldInfo fi in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
 					SyritiaMarshalType fieldMarshalType = SyritiaRemotingProxy.GetMarshalType(fi.GetCustomAttributes(false));
 					fi.SetValue(retVal, DeSerializeValue(fi.FieldType, fieldMarshalType, br));

@@ -266,7 +266,7 @@ namespace Syritia.Internal.Remoting
             }
             else if (type.IsValueType)
             {
-                FieldInfo[] fieldInfos = type.GetFields();
+                FieldInfo[] fieldInfos = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
                 for (int i = 0; i < fieldInfos.Length; i++)
                 {
@@ -784,7 +784,7 @@ namespace Syritia.Internal.Remoting
             {
                 value = Activator.CreateInstance(type);
 
-                FieldInfo[] fields = type.GetFields();
+                FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
                 foreach (FieldInfo fi in fields)
                 {
