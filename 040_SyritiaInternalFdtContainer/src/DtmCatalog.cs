@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Resources;
 using System.Configuration;
@@ -212,10 +213,12 @@ namespace Syritia.Internal.Fdt.Container
 
 		private string GetManufacturerId(string dtmInfo)
 		{
-			// Lazy match takes the first manufacturerId attribute; the second match keeps only its
-			// first run of digits, so manufacturerId="0x26" yields "0" and a missing attribute
-			// yields an empty string.
+			// Lazy match takes the first manufacturerId attribute; a "0x" hexadecimal value yields
+			// its decimal number, otherwise the second match keeps only the first run of digits,
+			// and a missing attribute yields an empty string.
 			var matchResult = Regex.Match(dtmInfo, "manufacturerId=\"(.*?)\"");
+			if (matchResult.Groups[1].Value.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+				return Convert.ToUInt32(matchResult.Groups[1].Value, 16).ToString(CultureInfo.InvariantCulture);
 
 			return Regex.Match(matchResult.Value, @"\d+").Value;
 		}

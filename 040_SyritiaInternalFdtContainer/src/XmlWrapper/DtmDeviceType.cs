@@ -478,10 +478,11 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 // All attributes are read before the subtree is entered, while the reader is still
                 // positioned on the DtmDeviceType start tag.
                 string attributeValue = xmlReader.GetAttribute("manufacturerId");
-                // An empty attribute counts as absent and leaves the value null. Convert.ToUInt32
-                // throws on text that is not a decimal number or on values above 4294967295.
+                // An empty attribute counts as absent and leaves the value null. A "0x" prefix marks
+                // a hexadecimal id. Convert.ToUInt32 throws on text that is not a number in that
+                // notation or on values above 4294967295.
                 if (attributeValue != null && attributeValue.Length > 0)
-                    manufacturerId = Convert.ToUInt32(attributeValue);
+                    manufacturerId = attributeValue.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToUInt32(attributeValue, 16) : Convert.ToUInt32(attributeValue);
                 attributeValue = xmlReader.GetAttribute("deviceTypeId");
                 if (attributeValue != null && attributeValue.Length > 0)
                     deviceTypeId = Convert.ToUInt32(attributeValue);

@@ -306,5 +306,26 @@ namespace Syritia.Tests.Fdt
             Assert.Equal("1", found.BusAddress);
             fixture.CloseProject();
         }
+
+        [Fact]
+        public void ADriverWithAHexadecimalManufacturerIdIsFoundByItsVendorId()
+        {
+            IDtmProxy device = fixture.CatalogEntry("Las.FDT.RS6045DTM");
+            string info = device.XmlDtmInfo;
+            device.XmlDtmInfo = info.Replace("<fdt:DtmDeviceType ", "<fdt:DtmDeviceType manufacturerId=\"0x002A\" ");
+            try
+            {
+                Assert.Same(device, Assert.Single(container.DtmCatalog.FindDevices("42", device.DeviceTypeId)));
+            }
+            finally
+            {
+                device.XmlDtmInfo = info;
+            }
+
+            XmlReader reader = XmlReader.Create(new StringReader("<fdt:DtmDeviceType xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" manufacturerId=\"0x002A\">" +
+                "<fdt:VersionInformation name=\"RS6045\" vendor=\"Las\" version=\"1.0\" date=\"2022-09-09\"/></fdt:DtmDeviceType>"));
+            reader.MoveToContent();
+            Assert.Equal(42u, new Syritia.Internal.Fdt.Container.XmlWrapper.DtmDeviceType(null, reader).ManufacturerId);
+        }
     }
 }
