@@ -59,9 +59,7 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
       /// <param name="xmlReader">The XML reader.</param>
       public ChannelMode(ResourceManager resourceManager, XmlReader xmlReader) : base(resourceManager, xmlReader)
       {
-         // The reader is moved forward once before the attribute is read, so the attribute comes
-         // from the node after the one the reader started on.
-         xmlReader.Read();
+         // The attribute is read from the ChannelMode element the reader is positioned on.
          // The last argument is false and a null result is handled below, so a missing attribute
          // leaves the mode null instead of failing.
          object value = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "channelMode", typeof(Channelmode), false);

@@ -307,5 +307,15 @@ namespace Syritia.Tests.Fdt
             Assert.Equal("1", fromRange.BusAddressRanges.BusAddressRangeList.Single().BusAddressBegin);
             Assert.Equal("7", fromBegin.BusAddressRanges.BusAddressRangeList.Single().BusAddressBegin);
         }
+
+        [Fact]
+        public void ChannelModesAreReadFromTheirOwnElements()
+        {
+            var read = new ChannelModes(null, Reader("<fdt:ChannelModes xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
+                "<fdt:ChannelMode channelMode=\"moduleSlot\"/><fdt:ChannelMode channelMode=\"processValue\"/></fdt:ChannelModes>"));
+
+            Assert.Equal(new Syritia.Fdt.Container.ChannelMode?[] { Syritia.Fdt.Container.ChannelMode.moduleSlot, Syritia.Fdt.Container.ChannelMode.processValue },
+                read.ChannelModeList.Select(m => m.ChannelModeValue).ToArray());
+        }
     }
 }
