@@ -112,9 +112,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
          XmlReader searchReader = xmlReader.ReadSubtree();
          while (searchReader.Read())
          {
-            // Only elements named fdt:Classification become entries; ClassificationId elements
-            // that the writer emits are not matched.
-            if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "fdt:Classification")
+            // Only elements named fdt:ClassificationId, as the writer emits them, become entries.
+            if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "fdt:ClassificationId")
             {
                classificationIdList.Add(new ClassificationId(this.resourceManager, xmlReader));
             }

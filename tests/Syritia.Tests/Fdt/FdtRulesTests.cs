@@ -317,5 +317,19 @@ namespace Syritia.Tests.Fdt
             Assert.Equal(new Syritia.Fdt.Container.ChannelMode?[] { Syritia.Fdt.Container.ChannelMode.moduleSlot, Syritia.Fdt.Container.ChannelMode.processValue },
                 read.ChannelModeList.Select(m => m.ChannelModeValue).ToArray());
         }
+
+        [Fact]
+        public void ClassificationIdsAreReadBackAsTheyAreWritten()
+        {
+            var written = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(written))
+            {
+                new ClassificationIds(null, null, new List<Syritia.Fdt.Container.XmlWrapper.IClassificationId> { new Syritia.Internal.Fdt.Container.XmlWrapper.ClassificationId(null, null, Syritia.Fdt.Container.ClassificationId.pressure) }).WriteInstanceToXml(writer);
+            }
+
+            var read = new ClassificationIds(null, Reader(written.ToString()));
+
+            Assert.Equal(Syritia.Fdt.Container.ClassificationId.pressure, Assert.Single(read.ClassificationIdList).ClassificationIdValue);
+        }
     }
 }
