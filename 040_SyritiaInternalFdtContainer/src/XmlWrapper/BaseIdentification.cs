@@ -145,9 +145,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 XmlReader xmlReaderHelp2 = xmlReader.ReadSubtree();
                 while (xmlReaderHelp2.Read())
                 {
-                    // Unlike the element names above, IdValue is matched without the namespace
-                    // prefix.
-                    if (xmlReaderHelp2.NodeType == XmlNodeType.Element && xmlReaderHelp2.Name.Equals("IdValue"))
+                    // Like the element names above, IdValue is matched with the namespace prefix.
+                    if (xmlReaderHelp2.NodeType == XmlNodeType.Element && xmlReaderHelp2.Name.Equals(namespacePrefix + "IdValue"))
                     {
                         this.idValueList.Add(new IdValue(this.resourceManager, xmlReaderHelp2));
                     }

@@ -331,5 +331,14 @@ namespace Syritia.Tests.Fdt
 
             Assert.Equal(Syritia.Fdt.Container.ClassificationId.pressure, Assert.Single(read.ClassificationIdList).ClassificationIdValue);
         }
+
+        [Fact]
+        public void PrefixedIdValuesOfADeviceIdentificationAreRead()
+        {
+            var read = new DeviceIdentification(null, Reader("<ident:DeviceIdentification xmlns:ident=\"x-schema:LasDeviceTypeIdentSchema.xml\">" +
+                "<ident:IdValues><ident:IdValue ident:name=\"Serial\" ident:value=\"17\"/></ident:IdValues></ident:DeviceIdentification>"), "ident");
+
+            Assert.Equal("Serial", Assert.Single(read.IdValueList).Name);
+        }
     }
 }
