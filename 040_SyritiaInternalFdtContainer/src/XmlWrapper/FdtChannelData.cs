@@ -196,16 +196,14 @@ using IRanges = Syritia.Fdt.Container.XmlWrapper.IRanges;
             this.descriptor = xmlReader.GetAttribute("descriptor", "x-schema:FDTDataTypesSchema.xml");
 
             string temp = xmlReader.GetAttribute("protectedByChannelAssignment");
-            // An empty or missing protectedByChannelAssignment is treated as absent. The exception
-            // is caught below, so the object is left with the defaults of the remaining fields.
-            if (string.IsNullOrEmpty(temp))
+            // An empty or missing protectedByChannelAssignment is treated as absent and leaves the
+            // flag false; the remaining attributes are still read.
+            if (!string.IsNullOrEmpty(temp))
             {
-               throw new ArgumentNullException("temp");
+               // XmlConvert accepts only "true", "false", "1" or "0". Any other text throws a
+               // FormatException, which the catch below does not handle.
+               this.protectedByChannelAssignment = XmlConvert.ToBoolean(temp);
             }
-
-            // XmlConvert accepts only "true", "false", "1" or "0". Any other text throws a
-            // FormatException, which the catch below does not handle.
-            this.protectedByChannelAssignment = XmlConvert.ToBoolean(temp);
 
             object attribut = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "dataType", "x-schema:FDTDataTypesSchema.xml", typeof(DataType), true);
             this.dataType = (DataType)attribut;
@@ -253,12 +251,10 @@ using IRanges = Syritia.Fdt.Container.XmlWrapper.IRanges;
             this.semanticInformations = new List<ISemanticInformation>(3);
 
             temp = xmlReader.GetAttribute("protectedByChannelAssignment");
-            if (string.IsNullOrEmpty(temp))
+            if (!string.IsNullOrEmpty(temp))
             {
-               throw new ArgumentNullException("protectedByChannelAssignment");
+               this.protectedByChannelAssignment = XmlConvert.ToBoolean(temp);
             }
-
-            this.protectedByChannelAssignment = XmlConvert.ToBoolean(temp);
 
             attribut = XmlSupport.GetAttributeAsEnum(resourceManager, xmlReader, "dataType", "x-schema:FDTDataTypesSchema.xml", typeof(DataType), true);
             // Here dataType and signalType are checked for null before the cast. A failed read is

@@ -340,5 +340,17 @@ namespace Syritia.Tests.Fdt
 
             Assert.Equal("Serial", Assert.Single(read.IdValueList).Name);
         }
+
+        [Fact]
+        public void ChannelWithoutProtectedByChannelAssignmentKeepsItsOtherAttributes()
+        {
+            var proxy = new HartProcessChannelProxy(null, (Syritia.Fdt.Container.IDtmProxy)null, null, null, null, null, 0);
+            var read = new FdtHartChannel(null, Reader("<FDTChannel xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" fdt:tag=\"TT\" fdt:id=\"1\" " +
+                "fdt:dataType=\"unsigned\" fdt:signalType=\"output\" frameApplicationTag=\"Frame\" byteLength=\"4\"/>"), proxy);
+
+            Assert.Equal(DataType.unsigned, read.DataType);
+            Assert.Equal(SignalType.output, read.SignalType);
+            Assert.Equal("Frame", read.FrameApplicationTag);
+        }
     }
 }
