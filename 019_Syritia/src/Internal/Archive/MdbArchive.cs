@@ -539,16 +539,17 @@ namespace Syritia.Internal.Archive
             if (!IsOpen)
                 throw new InvalidOperationException("Archive is closed.");
 
-            // Import takes its own scope and backup. On failure, AbortUpdate discards every open
-            // scope, including the caller's, and restores the backup.
-            BeginUpdate();
-            if (!backup)
-                Backup();
-
             using (Stream stream = File.OpenRead(filename))
             {
                 try
                 {
+                    // Import takes its own scope and backup once the file is open. On failure,
+                    // AbortUpdate discards every open scope, including the caller's, and restores
+                    // the backup.
+                    BeginUpdate();
+                    if (!backup)
+                        Backup();
+
                     ArchiveInputStream input = new ArchiveInputStream(stream);
 
                     ArchiveEntry entry;
