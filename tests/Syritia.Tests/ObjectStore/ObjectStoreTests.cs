@@ -9,6 +9,7 @@ namespace Syritia.Tests.ObjectStore
     using Syritia.Atom;
     using Syritia.Components;
     using Syritia.Internal.Archive;
+    using Syritia.Internal.ObjectStore;
     using Syritia.Internal.ObjectStore.Common;
     using Syritia.ObjectStore;
     using Syritia.ObjectStore.DomainObjects;
@@ -439,5 +440,19 @@ namespace Syritia.Tests.ObjectStore
 
             Assert.False(((IObject)cell).Parent.CanMove((IObject)cell, cell, -1, null));
         }
+
+        [Fact]
+        public void TwoVersionsOfACatalogInTheConfigurationAreBothLoaded()
+        {
+            var registry = (CatalogRegistry)this.store.CatalogRegistry;
+            string library = Path.Combine(this.folder, "Library" + FileTypes.Catalog);
+            registry.Register("Library", library, new Version(1, 0), false, false);
+            registry.Register("Library", library, new Version(2, 0), false, false);
+
+            registry.Clear();
+            registry.LoadConfiguration((ISyritiaConfigurationService)this.framework.GetService(typeof(ISyritiaConfigurationService)));
+            Assert.Equal(new[] { new Version(1, 0), new Version(2, 0) }, registry.Select(e => e.Version).ToArray());
+        }
+
     }
 }

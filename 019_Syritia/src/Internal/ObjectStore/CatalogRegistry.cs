@@ -36,11 +36,12 @@ namespace Syritia.Internal.ObjectStore {
 			this.configurationService = conService;
 			configuration = this.ReadConfiguration(CatalogRegistry.ConfigurationSection)
 				as CatalogRegistryConfiguration[];
-			// Entries matching an existing name and version lookup are skipped, so reloading does
-			// not duplicate them; a missing section adds nothing.
+			// Entries whose name and version are registered already are skipped, so reloading does
+			// not duplicate them; other versions of the same name are added. A missing section adds
+			// nothing.
 			if (configuration != null) {
 				foreach (CatalogRegistryConfiguration item in configuration)
-					if (GetEntry(item.CatalogName, item.Version) == null)
+					if (GetEntry(item.CatalogName, item.Version)?.Version.Equals(item.Version) != true)
 						this.Add(new RegistryEntry(item.CatalogName, item.Version, item.Path, item.LoadOnNewSolution, item.AutomaticUpdate));
 			}
 		}
