@@ -454,5 +454,25 @@ namespace Syritia.Tests.ObjectStore
             Assert.Equal(new[] { new Version(1, 0), new Version(2, 0) }, registry.Select(e => e.Version).ToArray());
         }
 
+        [Fact]
+        public void AStoreWrittenByANewerVersionIsRefusedAndAnOlderOneOpens()
+        {
+            string file = this.NewSolution("Plant", Dir);
+            this.NewCell();
+            this.store.Solution.Save();
+            this.store.Solution.Close();
+            string[] headers = Directory.GetFiles(file, "DacInfo", SearchOption.AllDirectories);
+            string[] texts = headers.Select(File.ReadAllText).ToArray();
+
+            for (int i = 0; i < headers.Length; i++)
+                File.WriteAllText(headers[i], texts[i].Replace("version=\"1.0.0\"", "version=\"9.0.0\""));
+            Assert.ThrowsAny<Exception>(() => this.store.Solution.Open(file));
+            Assert.False(this.store.Solution.IsOpen);
+
+            for (int i = 0; i < headers.Length; i++)
+                File.WriteAllText(headers[i], texts[i].Replace("version=\"1.0.0\"", "version=\"0.9.0\""));
+            this.store.Solution.Open(file);
+            Assert.NotNull(this.Objects.GetDomainObject("/Plant/Cell/Domains#Inputs/Signals#Sensor"));
+        }
     }
 }

@@ -1,13 +1,23 @@
+using System;
 using System.Globalization;
 
 namespace Syritia.Internal.ObjectStore.Data
 {
 	/// <summary>
-	/// Holds the next-id counters for objects, strings, repositories and images plus the culture.
-	/// All are fixed at construction, so a changed counter needs a new header.
+	/// Holds the stored version, the next-id counters for objects, strings, repositories and images
+	/// plus the culture. All are fixed at construction, so a changed counter needs a new header.
 	/// </summary>
 	internal class ContainerHeader
 	{
+		private Version version;
+		public Version Version
+		{
+			get
+			{
+				return version;
+			}
+		}
+
 		private CultureInfo culture;
 		public CultureInfo Culture
 		{
@@ -53,8 +63,9 @@ namespace Syritia.Internal.ObjectStore.Data
 			}
 		}
 
-		public ContainerHeader(int nextObjectId, int nextStringId, int nextRepositoryId, int nextImageId, CultureInfo culture)
+		public ContainerHeader(Version version, int nextObjectId, int nextStringId, int nextRepositoryId, int nextImageId, CultureInfo culture)
 		{
+			this.version = version;
 			this.nextObjectId = nextObjectId;
 			this.nextStringId = nextStringId;
 			this.nextRepositoryId = nextRepositoryId;

@@ -83,6 +83,10 @@ namespace Syritia.Internal.ObjectStore.Data
 		// The current state of this object.
 		private EngineState state = EngineState.Closed;
 
+		// Set while Open reads a store again after the update hook has accepted its older version,
+		// so that the still older header does not start the update once more.
+		private bool updating;
+
 		// Remebers resolved and unresolved Types.
 		private TypeBinder typeBinder = new TypeBinder();
 
@@ -718,7 +722,7 @@ namespace Syritia.Internal.ObjectStore.Data
 
 				// CheckVersion returns true only when the stored version is older. A newer stored
 				// version throws, and an equal one falls through to the normal open.
-				if (CheckVersion(storedVersion))
+				if (!updating && CheckVersion(storedVersion))
 				{
 					// Closed must be set before the recursive call, because Open throws when
 					// IsOpen is true and any state other than Closed counts as open.
@@ -726,8 +730,16 @@ namespace Syritia.Internal.ObjectStore.Data
 					Update(storedVersion);
 					// After the update hook accepts the older stored version, the state is reset
 					// to Closed so that the recursive Open passes the IsOpen check and reads the
-					// store again from the start.
-					Open(archive, name);
+					// store again from the start, as it is if the hook left it unchanged.
+					updating = true;
+					try
+					{
+						Open(archive, name);
+					}
+					finally
+					{
+						updating = false;
+					}
 					return;
 				}
 
@@ -2024,8 +2036,7 @@ namespace Syritia.Internal.ObjectStore.Data
 				repositoryIdGenerator.Initialize(header.NextRepositoryId);
 				imageIdGenerator.Initialize(header.NextImageId);
 
-				// The Version property is returned, not a version from the header.
-				return Version;
+				return header.Version;
 			}
 		}
 

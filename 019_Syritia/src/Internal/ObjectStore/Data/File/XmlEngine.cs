@@ -92,6 +92,7 @@ namespace Syritia.Internal.ObjectStore.Data.File {
 			XmlElement e = doc.DocumentElement;
 
 			return new ContainerHeader(
+				new Version(e.GetAttribute("version")),
 				GetInt(e, "nextObjectId"),
 				GetInt(e, "nextStringId"),
 				GetInt(e, "nextRepositoryId"),
