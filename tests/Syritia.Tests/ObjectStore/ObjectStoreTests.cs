@@ -11,6 +11,7 @@ namespace Syritia.Tests.ObjectStore
     using Syritia.Internal.Archive;
     using Syritia.Internal.ObjectStore;
     using Syritia.Internal.ObjectStore.Common;
+    using Syritia.Internal.ObjectStore.Model;
     using Syritia.ObjectStore;
     using Syritia.ObjectStore.DomainObjects;
     using Syritia.ObjectStore.Model;
@@ -439,6 +440,23 @@ namespace Syritia.Tests.ObjectStore
             var cell = (IComposite)this.Objects.GetDomainObject("/Plant/Cell");
 
             Assert.False(((IObject)cell).Parent.CanMove((IObject)cell, cell, -1, null));
+        }
+
+        [Fact]
+        public void SettingTheIndexMovesTheObjectAndUndoMovesItBack()
+        {
+            this.NewSolution("Plant");
+            var inputs = (AutomationObject)this.NewCell().Domain;
+            var cell = (IComposite)this.Objects.GetDomainObject("/Plant/Cell");
+            Assert.Equal(0, inputs.Index);
+
+            this.Transactions.StartTransaction("Index");
+            inputs.Index = 1;
+            this.Transactions.CommitTransaction();
+            Assert.Equal(1, inputs.Index);
+            Assert.Equal("Domains#Logic", cell.Children[0].Name);
+            this.Transactions.Undo();
+            Assert.Equal(0, inputs.Index);
         }
 
         [Fact]

@@ -2717,6 +2717,9 @@ namespace Syritia.Internal.ObjectStore.Model
       set
       {
         CreateMemento();
+        // Move takes a position in the list as it stands before the object is taken out, so a
+        // later position is passed one further on.
+        parent.Move(this, parent, value > Index ? value + 1 : value);
         OnPropertyChanged("Index");
       }
     }
