@@ -208,6 +208,19 @@ namespace Syritia.Tests.Components
         }
 
         [Fact]
+        public void SectionsDeclaredAfterASectionGroupAreRead()
+        {
+            string settings = "<appSettings><add key=\"Color\" value=\"Red\" /></appSettings>";
+            var file = new Syritia.Internal.Components.ConfigFile("App.exe.config");
+            file.Read(System.Xml.XmlReader.Create(new StringReader("<configuration><configSections>"
+                + "<sectionGroup name=\"group\"><section name=\"inner\" type=\"System.Configuration.DefaultSection, System.Configuration\" /></sectionGroup>"
+                + "<section name=\"appSettings\" type=\"System.Configuration.AppSettingsSection, System.Configuration\" /></configSections>" + settings + "</configuration>")));
+
+            Assert.True(file.SectionTypes.Contains("appSettings"));
+            Assert.Equal(new[] { settings }, file.ForeignSections.ToArray());
+        }
+
+        [Fact]
         public void LimitsWithoutAValidSignatureAreRefused()
         {
             string limits = "<Syritia.SyritiaComponentFramework.Limits type=\"Syritia.Components.LimitsConfiguration, Syritia.Components\">"

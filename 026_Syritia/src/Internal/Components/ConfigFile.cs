@@ -324,10 +324,11 @@ namespace Syritia.Internal.Components
 
 		private void ReadSectionTypes(XmlReader reader)
 		{
+			int depth = reader.Depth;
 			while (reader.Read())
 			{
-				// Reads section declarations until the first end element, which ends
-				// configSections; a nested sectionGroup end element would stop it early.
+				// Reads section declarations, also those in a sectionGroup, until the end element
+				// of configSections.
 				if (reader.NodeType == XmlNodeType.Element
 					&& reader.Name == "section")
 				{
@@ -354,7 +355,7 @@ namespace Syritia.Internal.Components
 						htSectionTypes.Add(sectionName, sectionInformation);
 					}
 				}
-				if (reader.NodeType == XmlNodeType.EndElement)
+				if (reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth)
 				{
 					break;
 				}
