@@ -221,6 +221,24 @@ namespace Syritia.Tests.Components
         }
 
         [Fact]
+        public void AFileWithoutSectionDeclarationsIsReadBackAsItWasWritten()
+        {
+            string settings = "<appSettings><add key=\"Color\" value=\"Red\" /></appSettings>";
+            var file = new Syritia.Internal.Components.ConfigFile("User.config");
+            file.Read(System.Xml.XmlReader.Create(new StringReader("<configuration>" + settings + "</configuration>")));
+            var written = new StringWriter();
+            using (var writer = System.Xml.XmlWriter.Create(written))
+            {
+                file.Write(writer);
+            }
+
+            var again = new Syritia.Internal.Components.ConfigFile("User.config");
+            again.Read(System.Xml.XmlReader.Create(new StringReader(written.ToString())));
+            Assert.Contains("<configSections />", written.ToString());
+            Assert.Equal(new[] { settings }, again.ForeignSections.ToArray());
+        }
+
+        [Fact]
         public void LimitsWithoutAValidSignatureAreRefused()
         {
             string limits = "<Syritia.SyritiaComponentFramework.Limits type=\"Syritia.Components.LimitsConfiguration, Syritia.Components\">"

@@ -324,6 +324,13 @@ namespace Syritia.Internal.Components
 
 		private void ReadSectionTypes(XmlReader reader)
 		{
+			// An empty configSections element, as Write makes it without declarations, has no
+			// end element; the reader is only moved past it.
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return;
+			}
 			int depth = reader.Depth;
 			while (reader.Read())
 			{
