@@ -259,6 +259,16 @@ namespace Syritia.Tests.ObjectStore
         }
 
         [Fact]
+        public void TheSamePropertyOfTwoObjectsIsTwoNodes()
+        {
+            this.NewSolution("Plant");
+            this.NewCell();
+            XPathNavigator navigator = ((IXPathNavigable)this.store).CreateNavigator();
+
+            Assert.Equal(2, navigator.Select("//Signals/*/..").Count);
+        }
+
+        [Fact]
         public void TheRecorderRecordsCommandsAndTakesBackUndoneOnes()
         {
             this.NewSolution("Plant");

@@ -222,9 +222,9 @@ namespace Syritia.Internal.ObjectStore.DomainObjects
         /// <param name="other">The XPathNavigator used for the comparison. </param>
         public override bool IsSamePosition(System.Xml.XPath.XPathNavigator other)
         {
-            // Equality compares only currObj, so two navigators on the same property of different
-            // owners count as the same position whenever the PropertyInfo instances are equal.
-            return Equals(other);
+            // A property node is also told apart by its owner, so the same property of two
+            // different owners is two positions.
+            return Equals(other) && (!(currObj is PropertyInfo) || Equals(parent, ((Navigator)other).parent));
         }
 
         /// <summary>
