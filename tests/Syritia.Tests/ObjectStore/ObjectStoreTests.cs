@@ -393,6 +393,22 @@ namespace Syritia.Tests.ObjectStore
         }
 
         [Fact]
+        public void ExtractingOverALongerFileLeavesOnlyTheExtractedBytes()
+        {
+            var zip = new MemoryStream();
+            var output = new Syritia.Internal.Zip.ZipOutputStream(zip);
+            output.PutNextEntry(new Syritia.Internal.Zip.ZipEntry("data.txt"));
+            output.Write(new byte[] { (byte)'n', (byte)'e', (byte)'w' }, 0, 3);
+            output.Finish();
+            string file = Path.Combine(this.folder, "data.txt");
+            File.WriteAllText(file, "old and longer");
+
+            DirectoryObject.FromArray(zip.ToArray(), this.folder);
+
+            Assert.Equal("new", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void AReopenedZipArchiveClosesAgain()
         {
             string file = Path.Combine(this.folder, "a.arc");

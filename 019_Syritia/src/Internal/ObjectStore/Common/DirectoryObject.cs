@@ -408,7 +408,7 @@ namespace Syritia.Internal.ObjectStore.Common
 						file.Directory.Create();
 					}
 
-					FileStream fs = file.OpenWrite();
+					FileStream fs = file.Create();
 					try
 					{
 						byte[] buffer = new byte[4 * 1024];
