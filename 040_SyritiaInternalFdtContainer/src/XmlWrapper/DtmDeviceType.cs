@@ -579,9 +579,8 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
                 //check the mandatory objects of the sequence
                 if (versionInformation == null)
                 {
-                    // VersionInformation is the one mandatory child that has no default. The
-                    // exception thrown here is caught by the handler at the end of this
-                    // constructor and only logged, so construction still completes.
+                    // VersionInformation is the one mandatory child that has no default. A
+                    // device type without it is refused: the exception reaches the caller.
                     TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "VersionInformation", TraceEventType.Error);
                     throw new ArgumentNullException("versionInformation");
                 }
@@ -597,10 +596,10 @@ namespace Syritia.Internal.Fdt.Container.XmlWrapper
             }
             catch (ArgumentNullException e)
             {
-                // Only ArgumentNullException is caught here. Format or overflow errors from the
-                // attribute conversions, and errors from the child constructors, leave the
-                // constructor.
+                // An ArgumentNullException is logged and passed on. Other errors leave the
+                // constructor unlogged.
                 TraceWrapper.WriteMessageToLog(traceSource, this.resourceManager, "ArgumentNullException", e.Message, TraceEventType.Error);
+                throw;
             }
         }
 

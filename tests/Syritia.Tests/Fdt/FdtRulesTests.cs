@@ -84,6 +84,15 @@ namespace Syritia.Tests.Fdt
         }
 
         [Fact]
+        public void DtmParametersWithADeviceTypeWithoutVersionInformationAreRefused()
+        {
+            const string parameters = "<FDT xmlns=\"x-schema:DTMParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" +
+                "<fdt:DtmDeviceType deviceTypeId=\"6045\"/><DtmDevice fdt:tag=\"TT-101\"><BusInformation busCategory=\"x\"><SlaveAddress slaveAddress=\"12\"/></BusInformation></DtmDevice></FDT>";
+
+            Assert.Throws<System.ArgumentNullException>(() => DtmParameters.CreateInstance(parameters, null, false));
+        }
+
+        [Fact]
         public void FunctionStatusIsWrittenAndReadBackWithItsToggle()
         {
             var written = new StringBuilder();
