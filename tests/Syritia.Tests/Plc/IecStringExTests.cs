@@ -70,5 +70,17 @@ namespace Syritia.Tests.Plc
             Assert.Equal(-1, IecString.IndexOf(rest, "AB"));
             Assert.Equal(-1, IecString.IndexOf("XA", "AB"));
         }
+
+        [Fact]
+        public void CopyOfAnArrayKeepsTheCurrentValues()
+        {
+            var source = new[] { new IecString(10) };
+            source[0].set_Content("AB");
+            var destination = new[] { new IecString(10) };
+
+            IecString.Copy(source, destination, 1);
+
+            Assert.Equal(0, IecString.Compare(source[0], destination[0]));
+        }
     }
 }

@@ -91,7 +91,7 @@ namespace System.Iec61131Lib
     }
 
     /// <summary>
-    /// Copies element by element through Content, so each destination keeps its own capacity and
+    /// Copies each current value element by element, so each destination keeps its own capacity and
     /// truncates if smaller. The count is limited by both array lengths, so an oversized length
     /// never overruns either array.
     /// </summary>
@@ -104,9 +104,8 @@ namespace System.Iec61131Lib
 
       for (int i = 0; i<length; i++)
       {
-        // The getter returns the whole buffer, so the destination length becomes the source
-        // capacity, capped at the destination capacity, not the source's current length.
-        destinationArray[i].Content = sourceArray[i].Content;
+        // Only the source's current value is copied, so the destination gets its current length.
+        destinationArray[i].set_Content(new string(sourceArray[i].m_iecString, 0, sourceArray[i].m_currentLength));
       }
 
     }
