@@ -152,11 +152,14 @@ namespace Syritia.Solvador.Reflection
 
                 System.String ret = null;
 
-                // SolvadorAssembly can be null when the native type has no assembly; assembly.Name
-                // would then throw.
+                // SolvadorAssembly is null when the native type has no assembly; the name is then
+                // just FullName.
                 assembly = SolvadorAssembly;
 
                 ret = FullName;
+
+                if (assembly == null)
+                    return ret;
 
                 ret = ret + ", ";
 
