@@ -74,6 +74,7 @@ namespace Syritia.Tests.Online
                 { typeof(string), "Grüße", SyritiaMarshalType.Unicode },
                 { typeof(byte[]), new byte[] { 1, 2, 3 }, SyritiaMarshalType.None },
                 { typeof(int[]), new[] { 1, -2 }, SyritiaMarshalType.None },
+                { typeof(bool[]), new[] { true, false, true }, SyritiaMarshalType.None },
                 { typeof(string[]), new[] { "a", "bc" }, SyritiaMarshalType.Unicode },
                 { typeof(MyDummyTestEnum), MyDummyTestEnum.Zwei, SyritiaMarshalType.None },
                 { typeof(MyDummyTestStruct), structure, SyritiaMarshalType.None },

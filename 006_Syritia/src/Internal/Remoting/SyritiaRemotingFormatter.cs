@@ -208,6 +208,9 @@ namespace Syritia.Internal.Remoting
                     byte val = (byte)(b ? 0xff : 0);
                     bw.Write(val);
                 }
+
+                if ((((bool[])obj).Length & 1) == 1)
+                    bw.Write(((byte)0));
             }
             else if (type.IsArray && type.GetElementType().IsPrimitive)
             {
