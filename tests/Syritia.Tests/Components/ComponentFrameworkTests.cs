@@ -239,6 +239,18 @@ namespace Syritia.Tests.Components
         }
 
         [Fact]
+        public void ASingleInstanceSectionReadWithoutContentTakesTheValueItIsSet()
+        {
+            var file = new Syritia.Internal.Components.ConfigFile("User.config");
+            file.Read(System.Xml.XmlReader.Create(new StringReader("<configuration><configSections><section name=\"Lang\" " + Section + " /></configSections>"
+                + "<Lang type=\"Syritia.Components.StartupUILanguageConfiguration, Syritia.Components\"></Lang></configuration>")));
+
+            file.SetSection("Lang", new StartupUILanguageConfiguration { LanguageName = "de-DE" });
+
+            Assert.Equal("de-DE", ((StartupUILanguageConfiguration)file.GetConfig("Lang")).LanguageName);
+        }
+
+        [Fact]
         public void LimitsWithoutAValidSignatureAreRefused()
         {
             string limits = "<Syritia.SyritiaComponentFramework.Limits type=\"Syritia.Components.LimitsConfiguration, Syritia.Components\">"

@@ -246,7 +246,11 @@ namespace Syritia.Internal.Components
 				sectionData = new SectionData(sectionName, configurationData);
 				sections.Add(sectionName, sectionData);
 			}
-			sectionData.Extensions[0] = configurationData;
+			// A section read from a file without an extension has no slot to replace yet.
+			if (sectionData.Extensions.Count == 0)
+				sectionData.Extensions.Add(configurationData);
+			else
+				sectionData.Extensions[0] = configurationData;
 			this.EnsureSettingsSectionDeclaration(sectionName);
 		}
 
