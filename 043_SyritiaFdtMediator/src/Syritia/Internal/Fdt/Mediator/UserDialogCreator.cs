@@ -121,7 +121,7 @@ namespace Syritia.Internal.Fdt.Mediator
                 // Each message type maps to a MessageBoxIcon. Any type not listed here gets no
                 // icon.
                 case MessageType.Error:
-                    icon = MessageBoxIcon.Exclamation;
+                    icon = MessageBoxIcon.Hand;
                     break;
                 case MessageType.Information:
                     icon = MessageBoxIcon.Asterisk;
@@ -130,7 +130,7 @@ namespace Syritia.Internal.Fdt.Mediator
                     icon = MessageBoxIcon.Question;
                     break;
                 case MessageType.Warning:
-                    icon = MessageBoxIcon.Hand;
+                    icon = MessageBoxIcon.Exclamation;
                     break;
                 default:
                     icon = MessageBoxIcon.None;
