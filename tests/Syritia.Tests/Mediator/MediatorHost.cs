@@ -314,6 +314,33 @@ namespace Syritia.Tests.Mediator
             });
         }
 
+        /// <summary>
+        /// The device's DTM asks the user through the container's UserDialog, with the buttons and the
+        /// default that it names; Enter answers the message box, as its focused button gets it. Returns
+        /// the answer in the response.
+        /// </summary>
+        public string AnswerUserDialogWithEnter(string buttons, string defaultButton)
+        {
+            string message = "<FDT xmlns=\"x-schema:FDTUserMessageSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><FDTUserMessage messageType=\"messageQuestion\" messageButtons=\""
+                + buttons + "\" messageDefault=\"" + defaultButton + "\" title=\"Asked\"><TextLine fdt:string=\"Go on?\" /></FDTUserMessage></FDT>";
+            string tag = this.Ui(() => this.Device.SystemTag);
+            IAsyncResult asked = this.Form.BeginInvoke((Func<string>)(() => ((SyritiaFdtContainer)this.Container).UserDialog(tag, message)));
+            DateTime end = DateTime.Now.AddSeconds(30);
+            Form box;
+            while ((box = this.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Asked"))) == null)
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("Asked");
+                }
+
+                Thread.Sleep(50);
+            }
+
+            this.Ui(() => typeof(Control).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box.ActiveControl, new object[] { Keys.Enter }));
+            return System.Text.RegularExpressions.Regex.Match((string)this.Form.EndInvoke(asked), "resultMessage=\"(\\w+)\"").Groups[1].Value;
+        }
+
         /// <summary>The device's DTM reports a state with a message, as through the container's SetDtmStateChangedEx; true if taken.</summary>
         public bool ReportDeviceState(string message)
         {

@@ -66,6 +66,13 @@ namespace Syritia.Tests.Mediator
         }
 
         [Fact]
+        public void EnterAnswersNoToADtmsYesNoCancelQuestionWhoseDefaultIsNo()
+        {
+            this.host.NewProjectWithDevice();
+            Assert.Equal("buttonNo", this.host.AnswerUserDialogWithEnter("buttonsYesNoCancel", "buttonNo"));
+        }
+
+        [Fact]
         public void ADeviceDraggedFromTheResourceViewOntoTheProjectShowsInTheProjectView()
         {
             this.host.NewProjectWithDevice();

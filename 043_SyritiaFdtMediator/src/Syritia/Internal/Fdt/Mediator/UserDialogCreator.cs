@@ -80,19 +80,27 @@ namespace Syritia.Internal.Fdt.Mediator
                     messageDefaultButton = MessageBoxDefaultButton.Button1;
                     break;
                 case MessageDefault.DefaultNo:
-                    // Default buttons are positional, e.g. for YesNoCancel "No" is the third
-                    // button. Combinations not listed keep Button1.
+                    // Default buttons are positional: "No" is the second button of YesNo and
+                    // YesNoCancel. Combinations not listed keep Button1.
                     if (buttons == MessageBoxButtons.OKCancel || buttons == MessageBoxButtons.RetryCancel)
                     {
                         messageDefaultButton = MessageBoxDefaultButton.Button2;
                     }
-                    else if (buttons == MessageBoxButtons.YesNoCancel)
+                    else if (buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel)
                     {
-                        messageDefaultButton = MessageBoxDefaultButton.Button3;
+                        messageDefaultButton = MessageBoxDefaultButton.Button2;
                     }
                     break;
                 case MessageDefault.DefaultCancel:
-                    messageDefaultButton = MessageBoxDefaultButton.Button3;
+                    // "Cancel" is the second button of OKCancel and RetryCancel, the third of YesNoCancel.
+                    if (buttons == MessageBoxButtons.OKCancel || buttons == MessageBoxButtons.RetryCancel)
+                    {
+                        messageDefaultButton = MessageBoxDefaultButton.Button2;
+                    }
+                    else
+                    {
+                        messageDefaultButton = MessageBoxDefaultButton.Button3;
+                    }
                     break;
                 case MessageDefault.DefaultOptional2:
                     messageDefaultButton = MessageBoxDefaultButton.Button2;
