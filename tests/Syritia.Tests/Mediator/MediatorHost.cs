@@ -325,18 +325,7 @@ namespace Syritia.Tests.Mediator
                 + buttons + "\" messageDefault=\"" + defaultButton + "\" title=\"Asked\"><TextLine fdt:string=\"Go on?\" /></FDTUserMessage></FDT>";
             string tag = this.Ui(() => this.Device.SystemTag);
             IAsyncResult asked = this.Form.BeginInvoke((Func<string>)(() => ((SyritiaFdtContainer)this.Container).UserDialog(tag, message)));
-            DateTime end = DateTime.Now.AddSeconds(30);
-            Form box;
-            while ((box = this.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Asked"))) == null)
-            {
-                if (DateTime.Now > end)
-                {
-                    throw new TimeoutException("Asked");
-                }
-
-                Thread.Sleep(50);
-            }
-
+            Form box = this.WaitForForm(f => f.Text == "Asked", "Asked");
             this.Ui(() => typeof(Control).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box.ActiveControl, new object[] { Keys.Enter }));
             return System.Text.RegularExpressions.Regex.Match((string)this.Form.EndInvoke(asked), "resultMessage=\"(\\w+)\"").Groups[1].Value;
         }
@@ -572,13 +561,18 @@ namespace Syritia.Tests.Mediator
 
         private Form WaitForForm(Type type)
         {
+            return this.WaitForForm(f => type.IsInstanceOfType(f), type.Name);
+        }
+
+        private Form WaitForForm(Func<Form, bool> match, string name)
+        {
             DateTime end = DateTime.Now.AddSeconds(30);
             Form form;
-            while ((form = this.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => type.IsInstanceOfType(f) && f.Visible))) == null)
+            while ((form = this.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => match(f) && f.Visible))) == null)
             {
                 if (DateTime.Now > end)
                 {
-                    throw new TimeoutException(type.Name);
+                    throw new TimeoutException(name);
                 }
 
                 Thread.Sleep(50);

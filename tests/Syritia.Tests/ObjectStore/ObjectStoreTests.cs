@@ -253,19 +253,10 @@ namespace Syritia.Tests.ObjectStore
             XPathNavigator navigator = ((IXPathNavigable)this.store).CreateNavigator();
 
             Assert.Equal(2, navigator.Select("//Signals/*").Count);
+            Assert.Equal(2, navigator.Select("//Signals/*/..").Count);
             XPathNavigator input = navigator.SelectSingleNode("/Solution/Projects/DomainProject/AutomationModule/Domains/DomainElement[@Name='Domains#Logic']/Signals/*");
             Assert.Equal("Signals#In", input.GetAttribute("Name", string.Empty));
             Assert.Equal(1, navigator.Select("//SignalConnection/From[@Name='Signals#Sensor']").Count);
-        }
-
-        [Fact]
-        public void TheSamePropertyOfTwoObjectsIsTwoNodes()
-        {
-            this.NewSolution("Plant");
-            this.NewCell();
-            XPathNavigator navigator = ((IXPathNavigable)this.store).CreateNavigator();
-
-            Assert.Equal(2, navigator.Select("//Signals/*/..").Count);
         }
 
         [Fact]
